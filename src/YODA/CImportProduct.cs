@@ -1,0 +1,323 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using ELMERIA;
+using FendatraLib;
+using FendatraSQL;
+using Fendatra;
+using System.IO;
+using YodaLib;
+
+namespace YODA
+{
+    static public class CImportProduct
+    {
+        const int MAX_IMPORT = 20000;
+        static private LibSQL_YODA m_GP = null;
+        static private int m_LineCount = 0;
+        static private Thread m_Thread = null;
+        static List<int> m_Columns = null;
+        static string[] m_Token = null;
+        static string m_ErrorMsg = "";
+      
+        static public void Set(LibSQL_YODA GSM)
+        {
+            m_GP = GSM;
+        }
+
+
+        static public void LaunchThread()
+        {
+           
+            m_Thread=new Thread(new ThreadStart(MethodeThread));
+            m_Thread.Start();
+        }
+
+
+        static public  void MethodeThread()
+        {
+            // m_LineCount starts at 1, so subtracting 1 gives the number of lines processed so
+            // far.
+            MessageBox.Show("Importation de " + (m_LineCount - 1).ToString() + " enregistrements réussie");
+        }
+
+ 
+        /// <summary>
+        /// Any line containing both "Famille" and "Mini" counts as the header. LoadFile checks only
+        /// the first line.
+        /// </summary>
+        static bool IsHeaderProduct(string Line)
+        {
+          if(!Line.Contains("Famille"))        return false;
+          if(!Line.Contains("Mini"))           return false;
+          return true;
+        }
+      
+
+        static int  InsertCompany(ELMERIA.CCompany Obj,string  Line)
+        {
+            int n = 0;
+
+            // 1 Try to create company
+            n = m_GP.CreateCompany(Obj);
+            if (n > 0)
+            {   // 1.1 create failed
+                Fendatra.Local.MsgBox("Erreur sur la ligne " +m_LineCount.ToString()+"\r\n","Error line\r\n", Line);
+                Fendatra.Local.MsgBox(m_GP.ErrorMsg);
+                return n;
+            }
+            return n;
+        }
+        static string MessageFilter(string Line)
+        {
+            // "\0x0B" is a NUL character followed by "x0B", not a vertical tab.
+            Line = Line.Replace("\0x0B", " ");
+            // Quotes are replaced by spaces before the fields are split.
+            Line = Line.Replace("'", " ");
+            Line = Line.Replace("\"", " ");
+            return Line;
+        }
+      
+        /// <summary>
+        /// col is a logical field number; m_Columns maps it to a position in the line. -1 or a
+        /// position past the end of the line gives an empty string, so short lines do not throw
+        /// here.
+        /// </summary>
+        static private string GetNext(int col)
+        {
+            int colnum = m_Columns[col];
+            if (colnum == -1) return "";
+            if (colnum >= m_Token.Length) return "";
+            return m_Token[colnum];
+        }
+
+        /// <summary>
+        /// With the Groupe option on, every field moves one place to the right, and ContactFromText
+        /// starts at 15 instead of 14.
+        /// </summary>
+        static public CCompany CompanyFromText(string Line, int Num, List<int> Columns, char Sep, ref CAction Action)
+        {
+            m_Columns = Columns;
+            CCompany obj = new CCompany();
+            m_Token = Line.Split(Sep);
+            if (m_Token.Length == 0) return null;
+            int n = 0; 
+            int  nCol = m_Token.Length;
+
+            try
+            {
+                if (CConfig.Groupe)         obj.Groupe =     GetNext(n++);
+                obj.Nom   =          GetNext(n++);
+                obj.Website =             GetNext(n++);
+                obj.activite = GetNext(n++);
+                obj.ca =       GetNext(n++);
+                obj.effectif = GetNext(n++);
+                obj.status =   GetNext(n++);
+                // Two fields are skipped, so the address field sits two places after status.
+                n++;// lien
+                n++;// groupesociete
+                obj.adresse = GetNext(n++);
+                obj.cp =      GetNext(n++);
+                obj.ville =   GetNext(n++);
+                obj.pays =    GetNext(n++);
+                obj.documents = GetNext(n++);
+                Action.texte    = GetNext(n++);
+
+            }
+            catch
+            {
+                m_ErrorMsg = "Format incorrect ligne " + Num.ToString() + " colonne " + n.ToString()+"\r\n";
+                // This replaces the message set just above, so the line number is lost.
+                if(nCol>n)      m_ErrorMsg = "Champ " + m_Token[n].ToString() + " incorrect\r\n";
+                else             m_ErrorMsg = "Colonne " + n.ToString() + " manquante\r\n";
+                m_ErrorMsg  += Line+"\r\n";
+                obj = null;
+            }
+            return obj;
+        }
+        static public CContact ContactFromText(string Line, int Num, List<int> Columns, char Sep)
+        {
+            m_Columns = Columns;
+            CContact obj = new CContact();
+            m_Token = Line.Split(Sep);
+            if (m_Token.Length == 0) return null;
+            // The contact fields follow the 14 company fields (15 with Groupe), reading the same
+            // line again.
+            int n = 14;
+            if (CConfig.Groupe) n = 15;
+            int nCol = m_Token.Length;
+            try
+            {
+                obj.nom     = GetNext(n++);
+                obj.prenom  =  GetNext(n++);
+                obj.poste   =  GetNext(n++);
+                obj.poste = FendatraLib.Tools.CutString(obj.poste, 48);
+                obj.mail    =  GetNext(n++);
+                obj.tel1    =  GetNext(n++);
+                obj.tel1 = FendatraLib.Tools.CutString(obj.tel1, 24);
+                obj.tel2    =  GetNext(n++);
+                obj.tel2 = FendatraLib.Tools.CutString(obj.tel2, 24);
+                obj.listes  =  GetNext(n++);
+                obj.listes = FendatraLib.Tools.CutString(obj.listes, 24);
+            }
+            catch
+            {
+                m_ErrorMsg = "Format incorrect ligne " + Num.ToString() + " colonne " + n.ToString() + "\r\n";
+                if (nCol > n) m_ErrorMsg = "Champ " + m_Token[n].ToString() + " incorrect\r\n";
+                else m_ErrorMsg = "Colonne " + n.ToString() + " manquante\r\n";
+                m_ErrorMsg += Line + "\r\n";
+                obj = null;
+            }
+            return obj;
+        }
+        /// <summary>
+        /// Imports each CSV line as a company, an action and a contact. Returns 0 when it succeeds
+        /// or is stopped early by a failed line, nonzero when the open or an exception fails. A
+        /// null Format maps fields 0 to 29 straight to the columns.
+        /// </summary>
+        static public int LoadFile(string Name, List<int> Format,char Separator)
+        {
+            int n = 0;// ret
+            int nFailed = 0;
+            m_LineCount = 1;
+            string Line = "";
+            int nDouble = 0;
+            if (Format == null)
+            {
+                Format = new List<int>();
+                for (int i = 0; i < 30; i++) Format.Add(i);
+            }
+            // 1 Open file
+            n = m_GP.Open();
+            if (n > 0) return n;
+
+            try
+            {
+                System.IO.StreamReader sr = null;
+                string Temp = "TEMP/import.txt";
+                // The source is copied to TEMP/import.txt first, so a file that another program
+                // has open can still be read. The TEMP folder must exist.
+                File.Copy(Name, Temp, true);
+                if (CConfig.ImportCSV_UTF7 == 0)
+                    sr = new System.IO.StreamReader(Temp, System.Text.Encoding.UTF8);
+                else
+                    sr = new System.IO.StreamReader(Temp, System.Text.Encoding.UTF7);
+                while (true)
+                {
+                    Line = FendatraFile.MyReadLine(sr, 13000);
+                    if (Line == null) break;
+                    // Line[0] throws on an empty line, and the catch below then ends the whole
+                    // import.
+                    if (Line[0] < '0' && Line[0] != Separator) MessageBox.Show("" + Line[0]);
+
+                    if (m_LineCount == 1 && IsHeaderProduct(Line))
+                    {
+                        if(Line.Contains("Id"))
+                        {
+                           MessageBox.Show("Les identifiants de la colonne 'Id' sont ignorés");
+                        }
+                        
+                    }
+                    else
+                    {
+                        Line = MessageFilter(Line);
+                        CAction Action = new CAction(); 
+                        CCompany Obj = CompanyFromText(Line, m_LineCount, Format, Separator, ref Action);
+                        if (Obj == null)
+                        {
+                            Fendatra.Local.MsgBox("Impossible d'analyser la société");
+                            // Post-increment: the loop stops at the fifth line that cannot be
+                            // read, not the fourth.
+                            if (nFailed++ > 3) 
+                            {
+                                break;
+                            }
+                        }
+                        if (Obj != null)
+                        {
+                            // Merge mode: a company whose name already exists is not created
+                            // again, and the new action and contact are attached to the existing
+                            // one.
+                            if (CConfig.ImportSocietes == 0)// MERGE
+                            {
+                                 CCompany CompanyPointed = m_GP.GetCompanyByName(Obj.Nom);
+                                if (CompanyPointed == null)
+                                   n = m_GP.CreateCompany(Obj);
+                                else
+								{
+                                	nDouble++;
+								}
+                            }
+                            else
+                                n = m_GP.CreateCompany(Obj);
+                            // In merge mode a duplicate leaves n at its earlier value, 0 after a
+                            // successful create or open.
+                            if (n != 0)
+                            {
+                                m_GP.Error();
+                                Fendatra.Local.MsgBox("Impossible de créer la société" + "\r\n" + Line);
+                                break;
+                            }
+
+                            // Read back by name to get the database id; with duplicate names this
+                            // returns whichever company the lookup finds.
+                            Obj = m_GP.GetCompanyByName(Obj.Nom);
+                            // insert action
+                            Action.id_societe = Obj.id;
+                            m_GP.InsertAction(Action);
+
+
+                            // m_LineCount is advanced only for companies that were read
+                            // successfully, so skipped lines do not count. Every 500th one shows a
+                            // progress box on its own thread so the import is not blocked.
+                            if ((m_LineCount++) % 500 == 0)
+                                LaunchThread();
+
+                            // m_LineCount has already been advanced, so error messages for the
+                            // contact show the next line number.
+                            CContact C = ContactFromText(Line, m_LineCount, Format, Separator);
+                            if (C != null)
+                            {
+                                // 3 si contact à importer
+                                CCompany CompanyContact = m_GP.GetCompanyByName(Obj.Nom);
+                                C.id_societe = CompanyContact.id;
+
+                                n = m_GP.CreateContact(C);
+                                if (n != 0)
+                                {
+                                    m_GP.Error();
+                                    Fendatra.Local.MsgBox("Impossible de créer le contact" + "\r\n" + Line);
+                                    break;
+                                }
+
+                            }
+                        }
+                    }
+                }
+
+                sr.Close();
+                n = 0;
+            }
+            catch(Exception e)
+            {
+                Fendatra.Local.MsgBox("Erreur ","Error ", e.Message);
+                MessageBox.Show(Line);
+                n = 1;
+            }
+            m_GP.Close();
+            // Removes the starting 1 so the count matches the lines imported.
+            m_LineCount--;
+            if (n == 0)         Fendatra.Local.MsgBox(m_LineCount.ToString()+" lignes importées",m_LineCount.ToString()+"lines imported","");
+			if(CConfig.ImportSocietes == 0)
+			{
+				// nDouble counts companies found again by name.
+				MessageBox.Show(nDouble.ToString()+" contacts sont ajoutés à une enteprise existante");
+			}
+            return n;
+        }
+      
+
+    }
+}
