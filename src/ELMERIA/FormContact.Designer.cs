@@ -61,7 +61,7 @@ namespace ELMERIA
       this.buttonSpecial1 = new YodaLib.RButton();
       this.tabControlTop = new System.Windows.Forms.TabControl();
       this.tabPageCompany = new System.Windows.Forms.TabPage();
-      this.companyControl1 = new YODA.UC_ControlCompany();
+      this.companyControl1 = new YODA.UC_Control();
       this.tabPageCustom1 = new System.Windows.Forms.TabPage();
       this.customDataControl1 = new YODA.UC_CustomData1();
       this.tabPageCustom2 = new System.Windows.Forms.TabPage();
@@ -772,7 +772,7 @@ namespace ELMERIA
     private System.Windows.Forms.TabControl tabControlTop;
     private System.Windows.Forms.TabPage tabPageCompany;
     private System.Windows.Forms.TabPage tabPageCustom1;
-    private YODA.UC_ControlCompany companyControl1;
+    private YODA.UC_Control companyControl1;
     private YODA.UC_CustomData1 customDataControl1;
     private YodaLib.RButton buttonPhoto;
     private System.Windows.Forms.OpenFileDialog openFileDialog2;

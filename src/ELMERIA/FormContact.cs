@@ -91,7 +91,7 @@ namespace ELMERIA
       CConfig.ChangeAppearance(this);
 
       companyControl1.InitCombos(m_GP);
-      companyControl1.SetCallBack(new UC_ControlCompany.MyDelegate(UpdateCustomData));
+      companyControl1.SetCallBack(new UC_Control.MyDelegate(UpdateCustomData));
 
     }
 

@@ -110,7 +110,7 @@ namespace ELMERIA
 			if( radioButtonsynchro.Checked ) nRes = YODA.CExport.ExportMode.Synchro;
 			if( radioButtonCSV_Noact.Checked ) nRes = YODA.CExport.ExportMode.CSV_All_No_Action;
 			if( radioButtonCSV_Companies.Checked ) nRes = YODA.CExport.ExportMode.CSV_Companies;
-			if( radioButtonLandeRo.Checked ) nRes = YODA.CExport.ExportMode.LandeRo_20;
+			if( radioButtonLandeRo.Checked ) nRes = YODA.CExport.ExportMode.BelnenorEco_20;
 			return nRes;
 		}
 

@@ -8,9 +8,9 @@ using System.Text ;
 using System.Windows.Forms ;
 using System.IO ;
 
-using FendatraLib ;
+using SoltiLib ;
 using YodaLib ;
-using FendatraSQL ;
+using SoltiSQL ;
 
 namespace ELMERIA
 {
@@ -61,7 +61,7 @@ namespace ELMERIA
             // The map-export choice is persisted through checkBoxComma_CheckedChanged and restored
             // here.
             checkBoxComma.Checked = Persistant2.GetBool("CB_SQL_Comma.txt");
-            FendatraLib.Tools.LoadComboBox2(comboBoxFileReq, FILE_COMBO_REQ, false);
+            SoltiLib.Tools.LoadComboBox2(comboBoxFileReq, FILE_COMBO_REQ, false);
             Width = 1050;
             Height = 650;
             // MinimumSize is taken after the size is forced, so the form cannot shrink below 1050
@@ -306,7 +306,7 @@ namespace ELMERIA
             if (checkBoxRequeteAuto.Checked) BuildRequest();
             int ret = RefreshFromDB(textBoxRequest.Text);
             if (ret == 0) { 
-                Fendatra.Local.Popup(this, "OK"); 
+                Solti.Local.Popup(this, "OK"); 
                 // Only successful requests go into the history, newest first, capped at 30 entries
                 // and saved to FILE_COMBO_REQ.
                 comboBoxFileReq.Items.Insert(0, textBoxRequest.Text);
@@ -414,7 +414,7 @@ namespace ELMERIA
             foreach (var dr in toDelete) {
                 dataGridView1.Rows.Remove(dr);
             }
-            Fendatra.Local.MsgBox("Adresses supprimées : ", "Deleted adresses : ", toDelete.Count.ToString());
+            Solti.Local.MsgBox("Adresses supprimées : ", "Deleted adresses : ", toDelete.Count.ToString());
         }
 
         private void buttonEnregistrer_Click(object sender, EventArgs e)
@@ -430,7 +430,7 @@ namespace ELMERIA
                 int ret = DGV.DGV_CopyToCSV2(FileName, dataGridView1, true, ";");
                 if (checkBoxComma.Checked) {
                     StreamReader sr = new StreamReader(FileName);
-                    string TempName = FendatraFile.GetTempName("google") + ".txt";
+                    string TempName = SoltiFile.GetTempName("google") + ".txt";
                     StreamWriter sw = new StreamWriter(TempName);
                     // The order matters. Commas inside fields become spaces first, then every ';'
                     // becomes ','. For example, "Dupont, SA;75001" becomes "Dupont  SA,75001", so
@@ -454,10 +454,10 @@ namespace ELMERIA
                         // In map mode the file opens in Notepad and the map page opens in Chrome.
                         // Otherwise the file opens with its default program.
                         if (checkBoxComma.Checked) {
-                            FendatraLib.Tools.Launcher("NotePad.exe", FileName);
-                            FendatraLib.Tools.Launcher("chrome.exe", "https://www.google.fr/maps/d/?hl=fr");
+                            SoltiLib.Tools.Launcher("NotePad.exe", FileName);
+                            SoltiLib.Tools.Launcher("chrome.exe", "https://www.google.fr/maps/d/?hl=fr");
                         }
-                        else FendatraLib.Tools.Launcher(FileName, true);
+                        else SoltiLib.Tools.Launcher(FileName, true);
                     }
                 }
                 else MessageBox.Show("Le fichier " + FileName + " n'a pas pu être crée");
@@ -487,7 +487,7 @@ namespace ELMERIA
         }
 
         private void buttonBase_Click(object sender, EventArgs e) {
-            FendatraMessageForm dlg = new FendatraMessageForm();
+            SoltiMessageForm dlg = new SoltiMessageForm();
             int ret;
             if (LibSQL.IsSQL)
             {
@@ -526,7 +526,7 @@ namespace ELMERIA
 
         private void rButtonCustom_Click(object sender, EventArgs e)
         {
-            bool reset = FendatraLib.Tools.MyQuestion(this, "Reset table custom", false);
+            bool reset = SoltiLib.Tools.MyQuestion(this, "Reset table custom", false);
             // Drops and recreates t_custom, so all its rows are lost. This happens only after the
             // user confirms.
             if (reset)

@@ -55,7 +55,7 @@ namespace ELMERIA
             this.dataGridViewContacts = new System.Windows.Forms.DataGridView();
             this.dataGridViewCustom = new System.Windows.Forms.DataGridView();
             this.tabPageGeneral = new System.Windows.Forms.TabPage();
-            this.userControlToolsGen1 = new GP.UserControlToolsGen();
+            this.userControlToolsGen1 = new ELMERIA.UserControlToolsGen();
             this.tabControl1 = new System.Windows.Forms.TabControl();
             this.tabPage1 = new System.Windows.Forms.TabPage();
             this.groupBoxImport = new System.Windows.Forms.GroupBox();

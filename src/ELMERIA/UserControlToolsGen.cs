@@ -7,8 +7,8 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
-using FendatraLib;
-using FendatraSQL;
+using SoltiLib;
+using SoltiSQL;
 
 using YodaLib;
 using YODA;
@@ -42,7 +42,7 @@ namespace ELMERIA
 		private RButton buttonMail;
 		private RButton rButtonSales;
 		private System.ComponentModel.IContainer components = null;
-		private ToolTip toolTip1 = FendatraLib.FendatraDesign.MyToolTip();
+		private ToolTip toolTip1 = SoltiLib.SoltiDesign.MyToolTip();
 
 		public bool m_French = true;
 
@@ -93,14 +93,14 @@ namespace ELMERIA
 
 		private void buttonReset_Click(object sender, EventArgs e)
 		{
-			bool rep = FendatraLib.Tools.MyQuestion(this, "Voulez-vous relancer l'application", "Do you want to restart application");
+			bool rep = SoltiLib.Tools.MyQuestion(this, "Voulez-vous relancer l'application", "Do you want to restart application");
 
 			if (rep)
 			{
 
 				// Any other running YODA process is ended before this instance exits, so that the
 				// changed configuration is read on the next start.
-				FendatraProcess.Suicide(this, "YODA");
+				SoltiProcess.Suicide(this, "YODA");
 				Application.Exit();
 			}
 		}
@@ -164,7 +164,7 @@ namespace ELMERIA
 
         private void buttonDoublons_Click(object sender, EventArgs e)
 		{
-			bool rep = FendatraLib.Tools.MyQuestion(this, "Supprimer les contacts en double ?", false);
+			bool rep = SoltiLib.Tools.MyQuestion(this, "Supprimer les contacts en double ?", false);
 			if (!rep) return;
 
 			m_GP.Open();
@@ -385,7 +385,7 @@ namespace ELMERIA
         {
 			if(Lst.Count == 0)
             {
-				Fendatra.Local.MsgBox("Aucune erreur", " No errors");
+				Solti.Local.MsgBox("Aucune erreur", " No errors");
 				return;
             }
 

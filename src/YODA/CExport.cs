@@ -4,11 +4,11 @@ using System.Text;
 using System.Data;
 using System.Windows.Forms;
 using System.IO;
-using Fendatra;
-using FendatraLib;
+using Solti;
+using SoltiLib;
 using ELMERIA;
 using YodaLib;
-using FendatraSQL;
+using SoltiSQL;
 
 namespace YODA
 {
@@ -261,7 +261,7 @@ namespace YODA
                         if (Anniv && j == 16)
                         {
                             string s = (string)row.Cells[j].Value;
-                            DateTime ad = FendatraDate.AddOneYearToStringDate(s);
+                            DateTime ad = SoltiDate.AddOneYearToStringDate(s);
                             Line = Line + ad.ToShortDateString() + ";";
                             continue;
                         }
@@ -325,15 +325,15 @@ namespace YODA
                 if ((int)row.Cells[0].Value == CompanyID)
                 {
                     object Lat = row.Cells["Latitude"].Value;
-                    if (!FendatraLib.Tools.IsValidString2(Lat)) continue;
+                    if (!SoltiLib.Tools.IsValidString2(Lat)) continue;
                     object Lon = row.Cells["Longitude"].Value;
-                    if (!FendatraLib.Tools.IsValidString2(Lon)) continue;
+                    if (!SoltiLib.Tools.IsValidString2(Lon)) continue;
                     object Act = row.Cells["Activite"].Value;
-                    if (!FendatraLib.Tools.IsValidString2(Act)) Act = "divers";
+                    if (!SoltiLib.Tools.IsValidString2(Act)) Act = "divers";
                     object Adresse = row.Cells["Adresse"].Value;
                     object cp = row.Cells["Cp"].Value;
                     object ville = row.Cells["Ville"].Value;
-                    if (!FendatraLib.Tools.IsValidString2(Adresse)) Adresse = "";
+                    if (!SoltiLib.Tools.IsValidString2(Adresse)) Adresse = "";
 
                     Line = Line + "\""+Lat.ToString() + ";" + Lon.ToString() + ";" + row.Cells[1].Value.ToString();
                     Line=Line+";"+Act.ToString()+ ";" + Adresse.ToString() + ";" + cp.ToString() + ";" + ville?.ToString() + "\"";
@@ -451,7 +451,7 @@ namespace YODA
                             if (m_Option == ExportMode.CSV_Name) m_SW.Write(Line);
                             else if (m_Option == ExportMode.TXT_Mail)
                             {
-                                if (FendatraLib.Tools.IsValidString2(Line)) m_SW.Write(Line);
+                                if (SoltiLib.Tools.IsValidString2(Line)) m_SW.Write(Line);
                             }
                             else if (IsSELTARIX(m_Option)) m_SW.WriteLine(CompanyLine + CustomLine + Line + action);
                             else m_SW.WriteLine(CompanyLine + Line + action);
@@ -473,7 +473,7 @@ namespace YODA
                 }
                 else		// uniquement pour les societes
                 {
-                    if (FendatraLib.Tools.IsValidString(CompanyLine))
+                    if (SoltiLib.Tools.IsValidString(CompanyLine))
                     {
 						if (m_Option == ExportMode.GeocodeurAuto)
 						{

@@ -4,9 +4,9 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using ELMERIA;
-using FendatraLib;
-using FendatraSQL;
-using Fendatra;
+using SoltiLib;
+using SoltiSQL;
+using Solti;
 using System.IO;
 using YodaLib;
 
@@ -64,8 +64,8 @@ namespace YODA
             n = m_GP.CreateCompany(Obj);
             if (n > 0)
             {   // 1.1 create failed
-                Fendatra.Local.MsgBox("Erreur sur la ligne " +m_LineCount.ToString()+"\r\n","Error line\r\n", Line);
-                Fendatra.Local.MsgBox(m_GP.ErrorMsg);
+                Solti.Local.MsgBox("Erreur sur la ligne " +m_LineCount.ToString()+"\r\n","Error line\r\n", Line);
+                Solti.Local.MsgBox(m_GP.ErrorMsg);
                 return n;
             }
             return n;
@@ -153,14 +153,14 @@ namespace YODA
                 obj.nom     = GetNext(n++);
                 obj.prenom  =  GetNext(n++);
                 obj.poste   =  GetNext(n++);
-                obj.poste = FendatraLib.Tools.CutString(obj.poste, 48);
+                obj.poste = SoltiLib.Tools.CutString(obj.poste, 48);
                 obj.mail    =  GetNext(n++);
                 obj.tel1    =  GetNext(n++);
-                obj.tel1 = FendatraLib.Tools.CutString(obj.tel1, 24);
+                obj.tel1 = SoltiLib.Tools.CutString(obj.tel1, 24);
                 obj.tel2    =  GetNext(n++);
-                obj.tel2 = FendatraLib.Tools.CutString(obj.tel2, 24);
+                obj.tel2 = SoltiLib.Tools.CutString(obj.tel2, 24);
                 obj.listes  =  GetNext(n++);
-                obj.listes = FendatraLib.Tools.CutString(obj.listes, 24);
+                obj.listes = SoltiLib.Tools.CutString(obj.listes, 24);
             }
             catch
             {
@@ -206,7 +206,7 @@ namespace YODA
                     sr = new System.IO.StreamReader(Temp, System.Text.Encoding.UTF7);
                 while (true)
                 {
-                    Line = FendatraFile.MyReadLine(sr, 13000);
+                    Line = SoltiFile.MyReadLine(sr, 13000);
                     if (Line == null) break;
                     // Line[0] throws on an empty line, and the catch below then ends the whole
                     // import.
@@ -227,7 +227,7 @@ namespace YODA
                         CCompany Obj = CompanyFromText(Line, m_LineCount, Format, Separator, ref Action);
                         if (Obj == null)
                         {
-                            Fendatra.Local.MsgBox("Impossible d'analyser la société");
+                            Solti.Local.MsgBox("Impossible d'analyser la société");
                             // Post-increment: the loop stops at the fifth line that cannot be
                             // read, not the fourth.
                             if (nFailed++ > 3) 
@@ -257,7 +257,7 @@ namespace YODA
                             if (n != 0)
                             {
                                 m_GP.Error();
-                                Fendatra.Local.MsgBox("Impossible de créer la société" + "\r\n" + Line);
+                                Solti.Local.MsgBox("Impossible de créer la société" + "\r\n" + Line);
                                 break;
                             }
 
@@ -288,7 +288,7 @@ namespace YODA
                                 if (n != 0)
                                 {
                                     m_GP.Error();
-                                    Fendatra.Local.MsgBox("Impossible de créer le contact" + "\r\n" + Line);
+                                    Solti.Local.MsgBox("Impossible de créer le contact" + "\r\n" + Line);
                                     break;
                                 }
 
@@ -302,14 +302,14 @@ namespace YODA
             }
             catch(Exception e)
             {
-                Fendatra.Local.MsgBox("Erreur ","Error ", e.Message);
+                Solti.Local.MsgBox("Erreur ","Error ", e.Message);
                 MessageBox.Show(Line);
                 n = 1;
             }
             m_GP.Close();
             // Removes the starting 1 so the count matches the lines imported.
             m_LineCount--;
-            if (n == 0)         Fendatra.Local.MsgBox(m_LineCount.ToString()+" lignes importées",m_LineCount.ToString()+"lines imported","");
+            if (n == 0)         Solti.Local.MsgBox(m_LineCount.ToString()+" lignes importées",m_LineCount.ToString()+"lines imported","");
 			if(CConfig.ImportSocietes == 0)
 			{
 				// nDouble counts companies found again by name.

@@ -5,12 +5,12 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 
 using YodaLib;
-using FendatraSQL;
-using FendatraLib;
+using SoltiSQL;
+using SoltiLib;
 
 namespace YODA {
     public partial class F_Alarms : Form {
-        GP.LibSQL_YODA m_GP = null;
+        LibSQL_YODA m_GP = null;
         public string m_CompanyName = "";
         public bool m_Found = false;
 
@@ -23,7 +23,7 @@ namespace YODA {
         /// Reloads the status list from distinct values currently in t_societes, using the given
         /// connection from then on.
         /// </summary>
-        public void InitCombos(GP.LibSQL_YODA GP) {
+        public void InitCombos(LibSQL_YODA GP) {
 
             m_GP = GP;
             int iRet = m_GP.Open();
@@ -42,7 +42,7 @@ namespace YODA {
             dataGridView1.DataSource = bindingSource1;
 
             // pour les TOOL TIPS
-            ToolTip tt = FendatraDesign.MyToolTip();
+            ToolTip tt = SoltiDesign.MyToolTip();
             tt.SetToolTip(buttonAction, "Execute manuellement l'action choisie");
             tt.SetToolTip(buttonAlarms, "Rafraîchit l'affichage");
             tt.SetToolTip(buttonAuto, "Execute automatiquement l'action, imprime et change le statut");
@@ -75,7 +75,7 @@ namespace YODA {
         /// Must be called before the form loads, because FormAlarms_Load uses m_GP without checking
         /// it.
         /// </summary>
-        public void Set(GP.LibSQL_YODA GP) {
+        public void Set(LibSQL_YODA GP) {
             m_GP = GP;                       // pointeur vers la GP - Adresses
         }
         public string GetCompanyName() {
@@ -91,7 +91,7 @@ namespace YODA {
 
             // Column widths are saved only through this button, not through the to-do tab's
             // Quitter button.
-            FendatraGrid.SaveColWidth3(dataGridView1, "alarmes");
+            SoltiGrid.SaveColWidth3(dataGridView1, "alarmes");
 
             MyClose();
         }
@@ -111,7 +111,7 @@ namespace YODA {
                 dataGridView1.Columns.Add("action" , "action");
             // Widths are loaded after "action" exists so that this column also gets its saved
             // width.
-            FendatraGrid.LoadColWidth2(dataGridView1, @"TEMP\yodagrids.txt", "alarmes");
+            SoltiGrid.LoadColWidth2(dataGridView1, @"TEMP\yodagrids.txt", "alarmes");
         }
         public void PrepareActions() {
 

@@ -2,9 +2,9 @@ using System;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.IO;
-using FendatraLib;
-using FendatraSQL;
-using FendatraDoc;
+using SoltiLib;
+using SoltiSQL;
+using SoltiDoc;
 using YodaLib;
 using ELMERIA;
 
@@ -98,7 +98,7 @@ namespace YODA
 
         public void SetToolTipCompany()
         {
-            ToolTip toolTip = FendatraDesign.MyToolTip();
+            ToolTip toolTip = SoltiDesign.MyToolTip();
             if (m_French)
             {
                 toolTip.SetToolTip(textBoxID, "Permet de déplacer les contacts d'une société à une autre");
@@ -187,11 +187,11 @@ namespace YODA
                 Process process = new Process();
                 try
                 { Process.Start(strURL); }
-                catch { Fendatra.Local.MsgBox("Impossible de lancer", "Cannot start ", process.StartInfo.FileName); }
+                catch { Solti.Local.MsgBox("Impossible de lancer", "Cannot start ", process.StartInfo.FileName); }
             }
             catch (Exception ex)
             {
-                Fendatra.Local.MsgBox("Impossible de lancer le explorer", "Cannot start explorer ", ex.Message);
+                Solti.Local.MsgBox("Impossible de lancer le explorer", "Cannot start explorer ", ex.Message);
             }
         }
         /// <summary>
@@ -254,7 +254,7 @@ namespace YODA
         /// </summary>
         public void ReplaceLabels()
         {
-            if (Fendatra.Local.IsFrench())
+            if (Solti.Local.IsFrench())
             {
                 labelCompany.Text = GetLabel(1, "Société");
                 buttonWeb.Text = GetLabel(2, "Site Web");
@@ -306,10 +306,10 @@ namespace YODA
                 // Adds the hour and minute of the time picker to the date. For example, a time of
                 // 14:30 adds 14 h 30 min.
                 DateTime EventDate = dateTimePickerNext.Value + new TimeSpan(dateTimePickerTime.Value.Hour, dateTimePickerTime.Value.Minute, 0);
-                int ret = FendatraApointmentClasss.CreateOutlook("Yoda: " + textBoxName.Text, DateTime.Now.ToShortDateString(), EventDate);
+                int ret = SoltiApointmentClasss.CreateOutlook("Yoda: " + textBoxName.Text, DateTime.Now.ToShortDateString(), EventDate);
                 if (ret != 0)
                 {
-                    Fendatra.Local.MsgBox("Impossible de positionner le rendez-vous dans Outlook\r\n" + FendatraApointmentClasss.m_ErrorMsg);
+                    Solti.Local.MsgBox("Impossible de positionner le rendez-vous dans Outlook\r\n" + SoltiApointmentClasss.m_ErrorMsg);
                 }
             }
         }
@@ -616,7 +616,7 @@ namespace YODA
             // Special treatment: if Control pressed, reset Path to ""
             if ((ModifierKeys & Keys.Control) == Keys.Control)
             {
-                bool ret = FendatraLib.Tools.MyQuestion(this, "Voulez-vous supprimer ce chemin ?\r\nLe dossier ne sera pas détruit.");
+                bool ret = SoltiLib.Tools.MyQuestion(this, "Voulez-vous supprimer ce chemin ?\r\nLe dossier ne sera pas détruit.");
                 if (ret)
                 {
                     Path = "";
@@ -628,10 +628,10 @@ namespace YODA
             {
                 if (Path.Length == 0)
                 {
-                    bool ret = FendatraLib.Tools.MyQuestion(this, "Voulez-vous choisir ou créer le répertoire des documents ? ");
+                    bool ret = SoltiLib.Tools.MyQuestion(this, "Voulez-vous choisir ou créer le répertoire des documents ? ");
                     if (!ret)
                     {
-                        ret = FendatraLib.Tools.MyQuestion(this, "Voulez-vous saisir le chemin directement en texte ? ");
+                        ret = SoltiLib.Tools.MyQuestion(this, "Voulez-vous saisir le chemin directement en texte ? ");
                         if (!ret) return;
                         // Lets the user type the path by hand instead of browsing.
                         textBoxDocuments.Enabled = true;
@@ -647,7 +647,7 @@ namespace YODA
                 }
                 if (!Directory.Exists(Path))
                 {
-                    bool ret = FendatraLib.Tools.MyQuestion(this, "Le répertoire " + Path + " n'existe pas, voulez-vous le créer ?");
+                    bool ret = SoltiLib.Tools.MyQuestion(this, "Le répertoire " + Path + " n'existe pas, voulez-vous le créer ?");
                     if (!ret) return;
                     Directory.CreateDirectory(Path);
                     m_Modif++;
@@ -659,7 +659,7 @@ namespace YODA
                     // The path is written back only after the folder opens successfully.
                     textBoxDocuments.Text = Path;
                 }
-                catch { Fendatra.Local.MsgBox("Impossible d'atteindre le répertoire ", "Cannot acces directory", Path); }
+                catch { Solti.Local.MsgBox("Impossible d'atteindre le répertoire ", "Cannot acces directory", Path); }
             }
         }
 
@@ -677,12 +677,12 @@ namespace YODA
 
         private void SetLocalTexts()
         {
-            labelGroup.Text = Fendatra.Local.Text(45);
-            labelCompany.Text = Fendatra.Local.Text(46);
-            labelActivity.Text = Fendatra.Local.Text(47);
-            labelCA.Text = Fendatra.Local.Text(48);
-            labelEffectif.Text = Fendatra.Local.Text(49);
-            labelStatut.Text = Fendatra.Local.Text(50);
+            labelGroup.Text = Solti.Local.Text(45);
+            labelCompany.Text = Solti.Local.Text(46);
+            labelActivity.Text = Solti.Local.Text(47);
+            labelCA.Text = Solti.Local.Text(48);
+            labelEffectif.Text = Solti.Local.Text(49);
+            labelStatut.Text = Solti.Local.Text(50);
 
         }
 
@@ -708,7 +708,7 @@ namespace YODA
 
 
             // For non-French sessions, localized texts replace the headers set above.
-            if (!Fendatra.Local.IsFrench()) SetLocalTexts();
+            if (!Solti.Local.IsFrench()) SetLocalTexts();
         }
     }
 }

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace YODA
 {
-    public class YodaExcelClass : FendatraLib.CExcelDoc
+    public class YodaExcelClass : SoltiLib.CExcelDoc
     {
         static public string InitModelDir(string DirPath)
         {
