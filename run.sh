@@ -1,0 +1,20 @@
+#!/bin/bash
+# Start YODA: builds if needed, prepares the run folder ./run and starts Yoda.exe under Mono
+# (under xvfb-run when there is no display).
+set -e
+ROOT="$(cd "$(dirname "$0")" && pwd)"
+RUN="${YODA_RUN:-$ROOT/run}"
+dotnet build "$ROOT/src/YODA/YODA.csproj" -nologo -v q
+BIN="$ROOT/src/YODA/bin/Debug/net48"
+mkdir -p "$RUN/TEMP" "$RUN/DOC"
+cp -u "$BIN"/*.exe "$BIN"/*.dll "$RUN"/
+[ -f "$RUN/yoda.ini" ] || cp "$ROOT/src/YODA/yoda.ini" "$RUN/yoda.ini"
+cp -u "$ROOT"/models/* "$RUN"/ 2>/dev/null || true
+cd "$RUN"
+# The code spells some file names in several cases; Mono does not fold case.
+for l in Yoda.ini YODA.ini; do [ -e $l ] || ln -s yoda.ini $l; done
+[ -e Yoda.mdb ] || ln -s YODA.mdb Yoda.mdb
+[ -e temp ] || ln -s TEMP temp
+[ -e Doc ] || ln -s DOC Doc
+export PATH="$ROOT/stubs/bin:$PATH" MONO_IOMAP=all
+if [ -n "$DISPLAY" ]; then exec mono Yoda.exe "$@"; else exec xvfb-run -a mono Yoda.exe "$@"; fi
