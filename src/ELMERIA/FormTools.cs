@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.OleDb;
+using Stubs.OleDb;
 using System.Drawing;
 using System.IO;
 using System.Linq;

@@ -1,5 +1,5 @@
 using System;
-using System.Data.OleDb;
+using Stubs.OleDb;
 using System.IO;
 using System.Windows.Forms;
 
