@@ -77,13 +77,17 @@ namespace Stubs.OleDb
             catch (Exception) { return DBNull.Value; }
         }
 
-        /// <summary>A value read from SQLite converted to the Jet type of its column.</summary>
+        /// <summary>A value read from SQLite converted to the Jet type of its column (t = null: an
+        /// expression such as COUNT(*) or MAX(date): integers as Int32, stored dates as DateTime).</summary>
         public static object ToJet(object v, Type t)
         {
             if (v == null || v is DBNull) return DBNull.Value;
             if (t == null)
             {
                 if (v is long && (long)v >= int.MinValue && (long)v <= int.MaxValue) return (int)(long)v;
+                DateTime d;
+                if (v is string && ((string)v).Length == DateFormat.Length
+                    && DateTime.TryParseExact((string)v, DateFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out d)) return d;
                 return v;
             }
             if (t == typeof(DateTime)) return ToDate(v);
@@ -154,7 +158,7 @@ namespace Stubs.OleDb
             if (m.Success)
             {
                 s = s.Remove(m.Index, m.Length).Insert(m.Index, "SELECT " + m.Groups[1].Value);
-                s = Regex.Replace(s, @"\s*;?\s*$", " LIMIT " + m.Groups[2].Value);
+                s = s.TrimEnd().TrimEnd(';') + " LIMIT " + m.Groups[2].Value;
             }
             m = Regex.Match(s, @"(?is)^(\s*CREATE\s+TABLE\s+\S+\s*\()(.*)\)(\s*;?\s*)$");
             if (m.Success)

@@ -80,6 +80,12 @@ namespace Stubs.OleDb
             m_State = ConnectionState.Closed;
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) Close();
+            base.Dispose(disposing);
+        }
+
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
         {
             if (Sqlite == null) throw new NotSupportedException("Transactions need an open Jet base.");

@@ -12,6 +12,7 @@ namespace Stubs.OleDb
         readonly DbDataReader m_Inner;
         readonly SqliteCommand m_Command;   // null: rows already typed (Excel sheet)
         readonly Type[] m_Types;
+        readonly bool[] m_Declared;   // false: an expression, converted by its value
 
         internal OleDbDataReader(DbDataReader inner, SqliteCommand command)
         {
@@ -19,9 +20,11 @@ namespace Stubs.OleDb
             m_Command = command;
             if (command == null) return;
             m_Types = new Type[inner.FieldCount];
+            m_Declared = new bool[inner.FieldCount];
             for (int i = 0; i < m_Types.Length; i++)
             {
                 m_Types[i] = JetSql.TypeOf(inner.GetDataTypeName(i));
+                m_Declared[i] = m_Types[i] != null;
                 if (m_Types[i] == null)
                 {
                     Type t = inner.GetFieldType(i);
@@ -41,7 +44,7 @@ namespace Stubs.OleDb
                 catch (Exception) { raw = Raw(i); }
             }
             else raw = Raw(i);
-            return JetSql.ToJet(raw, m_Types[i]);
+            return JetSql.ToJet(raw, m_Declared[i] ? m_Types[i] : null);
         }
 
         object Raw(int i)

@@ -85,6 +85,7 @@ namespace SoltiSQL
         {
             bool opened = m_Connexion == null;
             if (opened && Open() != 0) return failed;
+            ErrorMsg = "";
             try
             {
                 return work();
