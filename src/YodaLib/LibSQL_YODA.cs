@@ -533,47 +533,6 @@ namespace YodaLib
             return InsertBank("t_expenses", s);
         }
 
-        // ---------------------------------------------------------------- queries given as text
-
-        /// <summary>Fills the list with the first value of every row (clear: empties it first).</summary>
-        public int FillComboBox2(ComboBox combo, string sql, bool clear)
-        {
-            List<object[]> rows = ReadRows(sql);
-            if (rows == null) return 1;
-            if (clear) combo.Items.Clear();
-            foreach (object[] r in rows)
-                if (r.Length > 0 && r[0] != null && !(r[0] is DBNull)) combo.Items.Add(r[0].ToString());
-            return 0;
-        }
-
-        /// <summary>Every value of every row as text, row by row; null on error.</summary>
-        public List<string> GetMyStringList(string sql)
-        {
-            List<object[]> rows = ReadRows(sql);
-            if (rows == null) return null;
-            List<string> list = new List<string>();
-            foreach (object[] r in rows)
-                foreach (object o in r) list.Add(Str(o));
-            return list;
-        }
-
-        /// <summary>The first value of every row as a number; null on error.</summary>
-        public List<int> GetMyIntList(string sql)
-        {
-            List<object[]> rows = ReadRows(sql);
-            if (rows == null) return null;
-            List<int> list = new List<int>();
-            foreach (object[] r in rows) list.Add(Int(r[0]));
-            return list;
-        }
-
-        /// <summary>Runs the statement and gives its first row, or null.</summary>
-        public object[] ExecReadLine(string sql)
-        {
-            List<object[]> rows = ReadRows(sql);
-            return (rows == null || rows.Count == 0) ? null : rows[0];
-        }
-
         // ---------------------------------------------------------------- values
 
         static string Marks(int n)
