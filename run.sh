@@ -6,10 +6,13 @@ ROOT="$(cd "$(dirname "$0")" && pwd)"
 RUN="${YODA_RUN:-$ROOT/run}"
 dotnet build "$ROOT/src/YODA/YODA.csproj" -nologo -v q
 BIN="$ROOT/src/YODA/bin/Debug/net48"
-mkdir -p "$RUN/TEMP" "$RUN/DOC"
+mkdir -p "$RUN/TEMP" "$RUN/MODELE"
 cp -u "$BIN"/*.exe "$BIN"/*.dll "$RUN"/
 [ -f "$RUN/yoda.ini" ] || cp "$ROOT/src/YODA/yoda.ini" "$RUN/yoda.ini"
-cp -u "$ROOT"/models/* "$RUN"/ 2>/dev/null || true
+# The six models that YodaExcelClass.InitModel copies into DOC, and the models of MODELE.
+cp -u "$ROOT"/models/* "$RUN"/
+cp -u "$ROOT"/models/* "$RUN/MODELE"/
+cp -u "$ROOT"/stubs/bin/CASH.exe "$ROOT"/stubs/bin/Cash.exe "$RUN"/
 cd "$RUN"
 # The code spells some file names in several cases; Mono does not fold case.
 for l in Yoda.ini YODA.ini; do [ -e $l ] || ln -s yoda.ini $l; done

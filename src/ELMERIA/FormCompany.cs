@@ -2136,7 +2136,7 @@ namespace ELMERIA
             if (CConfig.CheckConnection != 0)
             {
                 string currentDirectory = Environment.CurrentDirectory;
-                if (!PingSynchrone("172.217.22.131", CConfig.CheckConnection))
+                if (!PingSynchrone(CConfig.GetValue("DIVERS", "PING", "172.217.22.131"), CConfig.CheckConnection))
                     MessageBox.Show("Vous n'êtes pas connecté");
                 if (Environment.CurrentDirectory.Contains("dropbox") && (SoltiProcess.GetProcID("DropBox") == 0))
                 {

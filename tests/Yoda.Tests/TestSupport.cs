@@ -33,7 +33,14 @@ namespace Yoda.Tests
                 File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
             string models = Path.Combine(Root, "models");
             if (Directory.Exists(models))
-                foreach (string f in Directory.GetFiles(models)) File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+            {
+                Directory.CreateDirectory(Path.Combine(dir, "MODELE"));
+                foreach (string f in Directory.GetFiles(models))
+                {
+                    File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+                    File.Copy(f, Path.Combine(dir, "MODELE", Path.GetFileName(f)));
+                }
+            }
             List<string> ini = File.ReadAllLines(Path.Combine(Root, "src", "YODA", "yoda.ini")).ToList();
             foreach (string line in iniLines)
             {
