@@ -45,26 +45,21 @@ namespace SoltiLib
         /// <summary>Writes the visible columns of the grid to a CSV file, with a title line if Header. 0 = written.</summary>
         public static int DGV_CopyToCSV2(string file, DataGridView grid, bool Header, string separator)
         {
-            return Write(file, Lines(grid, Header, separator, false));
+            return SoltiFile.WriteLines(file, Lines(grid, Header, separator, false));
         }
 
         /// <summary>Writes the grid (titles and rows, or the selected rows only) to a CSV file. 0 = written.</summary>
         public static int ExportCSV(string file, DataGridView grid, bool SelectedOnly, char separator)
         {
-            return Write(file, Lines(grid, true, separator.ToString(), SelectedOnly));
+            return SoltiFile.WriteLines(file, Lines(grid, true, separator.ToString(), SelectedOnly));
         }
 
         /// <summary>Writes the grid to a ';' CSV file, with a title line if Header. 0 = written.</summary>
         public static int ExportCSV2(bool Header, string file, DataGridView grid, bool SelectedOnly)
         {
-            return Write(file, Lines(grid, Header, ";", SelectedOnly));
+            return SoltiFile.WriteLines(file, Lines(grid, Header, ";", SelectedOnly));
         }
 
-        static int Write(string file, IEnumerable<string> lines)
-        {
-            try { File.WriteAllLines(file, lines); return 0; }
-            catch (Exception) { return 1; }
-        }
 
         // The title line (if Header) then one line per row (the selected ones if SelectedOnly), in
         // the grid's order, visible columns in display order. A field holding the separator, a
@@ -89,14 +84,14 @@ namespace SoltiLib
     /// name;width;width;...</summary>
     public static class SoltiGrid
     {
-        static readonly string FILE = SoltiFile.Native("TEMP\\yodagrids.txt");
+        const string FILE = "TEMP\\yodagrids.txt";
 
         public static void LoadColWidth3(DataGridView grid, string name) { LoadColWidth2(grid, FILE, name); }
 
         /// <summary>Gives the columns the widths saved under name (nothing when none were saved).</summary>
         public static void LoadColWidth2(DataGridView grid, string file, string name)
         {
-            string[] widths = ReadLines(file).Select(l => l.Split(';')).FirstOrDefault(f => f[0] == name);
+            string[] widths = SoltiFile.ReadLines(file).Select(l => l.Split(';')).FirstOrDefault(f => f[0] == name);
             if (widths == null) return;
             for (int i = 0; i + 1 < widths.Length && i < grid.Columns.Count; i++)
                 if (int.TryParse(widths[i + 1], out int w) && w > 0) grid.Columns[i].Width = w;
@@ -106,21 +101,9 @@ namespace SoltiLib
         public static void SaveColWidth3(DataGridView grid, string name)
         {
             if (grid.Columns.Count == 0) return;
-            List<string> lines = ReadLines(FILE).Where(l => l.Split(';')[0] != name).ToList();
+            List<string> lines = SoltiFile.ReadLines(FILE).Where(l => l.Split(';')[0] != name).ToList();
             lines.Add(name + ";" + string.Join(";", grid.Columns.Cast<DataGridViewColumn>().Select(c => c.Width)));
-            try
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(FILE));
-                File.WriteAllLines(FILE, lines);
-            }
-            catch (Exception) { }
-        }
-
-        static string[] ReadLines(string file)
-        {
-            file = SoltiFile.Native(file);
-            try { return File.Exists(file) ? File.ReadAllLines(file) : new string[0]; }
-            catch (Exception) { return new string[0]; }
+            SoltiFile.WriteLines(FILE, lines);
         }
     }
 }

@@ -18,6 +18,27 @@ namespace SoltiLib
             return Path.DirectorySeparatorChar == '\\' || path == null ? path : path.Replace('\\', '/');
         }
 
+        /// <summary>The lines of the file; none when it is missing or unreadable.</summary>
+        internal static string[] ReadLines(string file)
+        {
+            try { return File.ReadAllLines(Native(file)); }
+            catch (Exception) { return new string[0]; }
+        }
+
+        /// <summary>Writes the lines, making the file's folder if needed. 0 = written.</summary>
+        internal static int WriteLines(string file, IEnumerable<string> lines)
+        {
+            try
+            {
+                file = Native(file);
+                string dir = Path.GetDirectoryName(file);
+                if (dir.Length != 0) Directory.CreateDirectory(dir);
+                File.WriteAllLines(file, lines);
+                return 0;
+            }
+            catch (Exception) { return 1; }
+        }
+
         /// <summary>The next line (ended by \n, a trailing \r dropped), at most max characters
         /// (the rest of a longer line is the next line); null at the end of the file.</summary>
         public static string MyReadLine(StreamReader reader, int max)

@@ -108,16 +108,8 @@ namespace SoltiLib
         /// <summary>Writes the items, one a line (a line break inside an item becomes a space).</summary>
         public static int SaveComboBox(ComboBox cb, string file)
         {
-            try
-            {
-                file = SoltiFile.Native(file);
-                string dir = Path.GetDirectoryName(file);
-                if (IsValidString(dir)) Directory.CreateDirectory(dir);
-                File.WriteAllLines(file, cb.Items.Cast<object>()
-                    .Select(i => i.ToString().Replace("\r\n", " ").Replace('\n', ' ').Replace('\r', ' ')));
-                return 0;
-            }
-            catch { return 1; }
+            return SoltiFile.WriteLines(file, cb.Items.Cast<object>()
+                .Select(i => i.ToString().Replace("\r\n", " ").Replace('\n', ' ').Replace('\r', ' ')));
         }
 
         /// <summary>Saves a search history (FormCompany's combos).</summary>
@@ -143,9 +135,7 @@ namespace SoltiLib
 
         static IEnumerable<string> ReadItems(string file)
         {
-            file = SoltiFile.Native(file);
-            if (!File.Exists(file)) return new string[0];
-            return File.ReadAllLines(file).Where(IsValidString).Distinct();
+            return SoltiFile.ReadLines(file).Where(IsValidString).Distinct();
         }
 
         static int Fill(ComboBox cb, IEnumerable<string> items, bool Clear)
@@ -162,16 +152,18 @@ namespace SoltiLib
         /// Verbose shows a message when it cannot. 0 = started.</summary>
         public static int Launcher(string target, bool Verbose = true)
         {
-            int err = SoltiProcess.Start(target, null);
-            if (err != 0 && Verbose) Solti.Local.MsgBox("Impossible de lancer ", "Cannot start ", target);
-            return err;
+            return Started(SoltiProcess.Start(target, null), Verbose, target);
         }
 
         /// <summary>Starts a program with its arguments. 0 = started.</summary>
         public static int Launcher(string program, string arguments)
         {
-            int err = SoltiProcess.Start(program, arguments);
-            if (err != 0) Solti.Local.MsgBox("Impossible de lancer ", "Cannot start ", program);
+            return Started(SoltiProcess.Start(program, arguments), true, program);
+        }
+
+        static int Started(int err, bool Verbose, string what)
+        {
+            if (err != 0 && Verbose) Solti.Local.MsgBox("Impossible de lancer ", "Cannot start ", what);
             return err;
         }
     }
