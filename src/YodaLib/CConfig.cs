@@ -172,13 +172,13 @@ namespace YodaLib
         }
 
         /// <summary>
-        /// Applies the colours of section APPARENCE: FOND to the window, BOUTONS to its RButtons.
+        /// Applies the colours of section APPARENCE: FENETRES to the window (the keys ColorSelectForm writes), BOUTONS to its RButtons.
         /// Without these keys the window keeps its own colours.
         /// </summary>
         public static void ChangeAppearance(Form form)
         {
-            if (!string.IsNullOrEmpty(GetValue("APPARENCE", "FOND")))
-                form.BackColor = GetColorValue("APPARENCE", "FOND", 0xFFFFFF);
+            if (!string.IsNullOrEmpty(GetValue("APPARENCE", "FENETRES")))
+                form.BackColor = GetColorValue("APPARENCE", "FENETRES", 0xFFFFFF);
             if (!string.IsNullOrEmpty(GetValue("APPARENCE", "BOUTONS")))
                 ColorButtons(form.Controls, GetColorValue("APPARENCE", "BOUTONS", 0xFFFFFF));
         }
