@@ -197,7 +197,7 @@ namespace ELMERIA
                 }
             }
             this.m_FastExit = CConfig.GetBoolValue("Divers", "Exit", 0);
-            Color color = CConfig.GetColorValue("APPARENCE", "SOCIETES", 15663086);
+            Color color = CConfig.GetColorValue("Societes", "FENETRES", 15663086);
             DGV.ChangeColor(this.dataGridView1, color);
             this.m_Verbose = CConfig.GetBoolValue("Divers", "VERBOSE", 0);
             CLog.Start();
