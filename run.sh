@@ -15,9 +15,8 @@ cp -u "$ROOT"/models/* "$RUN/MODELE"/
 cp -u "$ROOT"/stubs/bin/CASH.exe "$ROOT"/stubs/bin/Cash.exe "$RUN"/
 cd "$RUN"
 # The code spells some file names in several cases; Mono does not fold case.
-for l in Yoda.ini YODA.ini; do [ -e $l ] || ln -s yoda.ini $l; done
-[ -e Yoda.mdb ] || ln -s YODA.mdb Yoda.mdb
-[ -e temp ] || ln -s TEMP temp
-[ -e Doc ] || ln -s DOC Doc
+link() { [ -e "$2" ] || [ -L "$2" ] || ln -s "$1" "$2"; }
+link yoda.ini Yoda.ini; link yoda.ini YODA.ini; link YODA.mdb Yoda.mdb
+link TEMP temp; link TEMP Temp; link DOC Doc
 export PATH="$ROOT/stubs/bin:$PATH" MONO_IOMAP=all
 if [ -n "$DISPLAY" ]; then exec mono Yoda.exe "$@"; else exec xvfb-run -a mono Yoda.exe "$@"; fi

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using YodaLib;
 
@@ -15,11 +16,40 @@ namespace YODA
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            Application.Idle += GridsFollowBindingSources;
             CConfig.Open(@".\yoda.ini");
             LibSQL_YODA GP = new LibSQL_YODA();
             if (GP.Open(null) == 0 && GP.GetCount("t_societes") < 0) GP.CreateTables();
             GP.Close();
-            Application.Run(new ELMERIA.FormCompany());
+            ELMERIA.FormCompany main = new ELMERIA.FormCompany();
+            Follow(main);
+            Application.Run(main);
+        }
+
+        static readonly ConditionalWeakTable<DataGridView, object> s_Grids = new ConditionalWeakTable<DataGridView, object>();
+
+        /// <summary>
+        /// Under Mono a grid bound to a BindingSource does not follow a new DataSource of that
+        /// BindingSource, as it does on Windows: such grids are bound again when it changes.
+        /// </summary>
+        public static void GridsFollowBindingSources(object sender, EventArgs e)
+        {
+            foreach (Form f in Application.OpenForms) Follow(f);
+        }
+
+        static void Follow(Control c)
+        {
+            DataGridView grid = c as DataGridView;
+            BindingSource bs = grid == null ? null : grid.DataSource as BindingSource;
+            object hooked;
+            if (bs != null && !s_Grids.TryGetValue(grid, out hooked))
+            {
+                s_Grids.Add(grid, bs);
+                EventHandler rebind = (s, a) => { grid.DataSource = null; grid.DataSource = bs; };
+                bs.DataSourceChanged += rebind;
+                if (grid.Columns.Count == 0 && bs.DataSource != null) rebind(bs, EventArgs.Empty);
+            }
+            foreach (Control child in c.Controls) Follow(child);
         }
     }
 }

@@ -12,24 +12,21 @@ namespace Yoda.Tests
     public class StartTests
     {
         /// <summary>Runs Main; once the main window shows its list, reads it and closes the window.</summary>
-        public static DataGridView RunMain(Action<FormCompany> whenShown = null)
+        public static void RunMain(Action<FormCompany> whenShown)
         {
-            DataGridView grid = null;
             var timer = new Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
                 FormCompany main = Application.OpenForms.OfType<FormCompany>().FirstOrDefault();
-                if (main == null || !main.Visible || Application.OpenForms.Cast<Form>().Any(f => f.Modal)) return;
+                if (main == null || !main.Visible || Field<bool>(main, "m_Loading") || Application.OpenForms.Cast<Form>().Any(f => f.Modal)) return;
                 timer.Stop();
-                grid = Field<DataGridView>(main, "dataGridView1");
-                whenShown?.Invoke(main);
+                whenShown(main);
                 main.Close();
             };
             timer.Start();
             using (var closer = new DialogCloser { Answer = DialogResult.No })
                 typeof(YODA.CWorkFlow).Assembly.EntryPoint.Invoke(null, null);
             timer.Dispose();
-            return grid;
         }
 
         public static T Field<T>(object o, string name)
@@ -41,9 +38,10 @@ namespace Yoda.Tests
         public void Main_MakesTheBaseOnFirstStart_AndTheListLoads()
         {
             RunFolder.Make();
-            DataGridView grid = RunMain();
-            Assert.NotNull(grid);
-            Assert.Equal(0, grid.Rows.Count);
+            int rows = -1;
+            string nom = null;
+            RunMain(main => rows = Field<DataGridView>(main, "dataGridView1").Rows.Count);
+            Assert.Equal(0, rows);
             var gp = new LibSQL_YODA();
             gp.Open(null);
             var c = new ELMERIA.CCompany();
@@ -51,9 +49,14 @@ namespace Yoda.Tests
             c.Nom = "Alpine";
             Assert.Equal(0, gp.CreateCompany(c));
             gp.Close();
-            grid = RunMain();
-            Assert.Equal(1, grid.Rows.Count);
-            Assert.Equal("Alpine", grid.Rows[0].Cells["nom"].Value);
+            RunMain(main =>
+            {
+                DataGridView grid = Field<DataGridView>(main, "dataGridView1");
+                rows = grid.Rows.Count;
+                nom = (string)grid.Rows[0].Cells["nom"].Value;
+            });
+            Assert.Equal(1, rows);
+            Assert.Equal("Alpine", nom);
         }
     }
 }

@@ -86,7 +86,8 @@ namespace Yoda.Tests
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                     if (!m_Keep.Contains(f) && f.Visible && f.Modal)
                     {
-                        Closed.Add(f.GetType().Name + ":" + f.Text);
+                        var text = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                        Closed.Add(text != null ? (string)text.GetValue(f) : f.GetType().Name + ":" + f.Text);
                         f.DialogResult = f.GetType().Name == "MessageBoxForm" ? Answer : DialogResult.Cancel;
                         f.Close();
                     }
