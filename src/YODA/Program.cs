@@ -5,7 +5,7 @@ using YodaLib;
 
 namespace YODA
 {
-    static class Program
+    public static class Program
     {
         /// <summary>
         /// The program's start: the main window is the companies list. On first start the YODA
