@@ -31,6 +31,7 @@ namespace YODA
         /// <summary>
         /// Under Mono a grid bound to a BindingSource does not follow a new DataSource of that
         /// BindingSource, as it does on Windows: such grids are bound again when it changes.
+        /// Their cells are not edited where only the code may start an edit.
         /// </summary>
         public static void GridsFollowBindingSources(object sender, EventArgs e)
         {
@@ -47,6 +48,9 @@ namespace YODA
                 s_Grids.Add(grid, bs);
                 EventHandler rebind = (s, a) => { grid.DataSource = null; grid.DataSource = bs; };
                 bs.DataSourceChanged += rebind;
+                // Mono starts editing a cell clicked twice even when only the code may start it
+                // (EditProgrammatically, and no code here does); such an edit breaks the next reload.
+                if (grid.EditMode == DataGridViewEditMode.EditProgrammatically) grid.CellBeginEdit += (s, a) => a.Cancel = true;
                 if (grid.Columns.Count == 0 && bs.DataSource != null) rebind(bs, EventArgs.Empty);
             }
             foreach (Control child in c.Controls) Follow(child);
