@@ -1620,7 +1620,7 @@ namespace ELMERIA
                     SelectForm.Set(list);
                     SelectForm.ShowDialog();
                     string sBottomFile = SelectForm.GetString();
-                    Tools.Launcher(sBottomFile);
+                    Tools.Launcher(sPath + sBottomFile);
                 }
             }
         }
