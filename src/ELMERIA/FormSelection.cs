@@ -358,8 +358,7 @@ namespace ELMERIA
 
             string FileName = openFileDialog1.FileName;
             try {
-                // The file is decoded as UTF-7.
-                StreamReader rd = new StreamReader(FileName, Encoding.UTF7);
+                StreamReader rd = new StreamReader(FileName, Encoding.UTF8);
                 if (rd != null) {
                     m_LastReq = rd.ReadToEnd();
                     rd.Close();

@@ -47,9 +47,26 @@ namespace YODA
                 s_Grids.Add(grid, bs);
                 EventHandler rebind = (s, a) => { grid.DataSource = null; grid.DataSource = bs; };
                 bs.DataSourceChanged += rebind;
+                grid.Rows.CollectionChanged += (s, a) => RemoveBoundItem(grid, bs, a);
                 if (grid.Columns.Count == 0 && bs.DataSource != null) rebind(bs, EventArgs.Empty);
             }
             foreach (Control child in c.Controls) Follow(child);
+        }
+
+        /// <summary>
+        /// On Windows, Rows.Remove on a bound grid deletes the row's item from its source; Mono only
+        /// drops the grid row, and the grid then shows the source's items shifted. The item is
+        /// deleted here, without telling the grid, which has already dropped its row.
+        /// </summary>
+        static void RemoveBoundItem(DataGridView grid, BindingSource bs, System.ComponentModel.CollectionChangeEventArgs a)
+        {
+            DataGridViewRow row = a.Element as DataGridViewRow;
+            int rows = grid.Rows.Count - (grid.AllowUserToAddRows ? 1 : 0);
+            if (a.Action != System.ComponentModel.CollectionChangeAction.Remove || row == null || grid.DataSource != bs
+                || rows >= bs.Count || row.Index < 0 || row.Index >= bs.Count) return;
+            bs.RaiseListChangedEvents = false;
+            try { bs.RemoveAt(row.Index); }
+            finally { bs.RaiseListChangedEvents = true; }
         }
     }
 }
