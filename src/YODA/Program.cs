@@ -27,6 +27,9 @@ namespace YODA
         }
 
         static readonly ConditionalWeakTable<DataGridView, object> s_Grids = new ConditionalWeakTable<DataGridView, object>();
+        static readonly ConditionalWeakTable<DataGridView, object> s_DoubleClicks = new ConditionalWeakTable<DataGridView, object>();
+        static readonly System.Reflection.MethodInfo s_OnCellContentDoubleClick = typeof(DataGridView).GetMethod("OnCellContentDoubleClick",
+            System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 
         /// <summary>
         /// Under Mono a grid bound to a BindingSource does not follow a new DataSource of that
@@ -42,6 +45,11 @@ namespace YODA
             DataGridView grid = c as DataGridView;
             BindingSource bs = grid == null ? null : grid.DataSource as BindingSource;
             object hooked;
+            if (grid != null && !s_DoubleClicks.TryGetValue(grid, out hooked))
+            {
+                s_DoubleClicks.Add(grid, grid);
+                grid.CellDoubleClick += RaiseCellContentDoubleClick;
+            }
             if (bs != null && !s_Grids.TryGetValue(grid, out hooked))
             {
                 s_Grids.Add(grid, bs);
@@ -51,6 +59,17 @@ namespace YODA
                 if (grid.Columns.Count == 0 && bs.DataSource != null) rebind(bs, EventArgs.Empty);
             }
             foreach (Control child in c.Controls) Follow(child);
+        }
+
+        /// <summary>
+        /// Mono never raises CellContentDoubleClick for a text cell; Windows does when its text is
+        /// double-clicked: it is raised here from the cell's double click.
+        /// </summary>
+        static void RaiseCellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            DataGridView grid = (DataGridView)sender;
+            if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && grid[e.ColumnIndex, e.RowIndex] is DataGridViewTextBoxCell)
+                s_OnCellContentDoubleClick.Invoke(grid, new object[] { e });
         }
 
         /// <summary>
