@@ -265,7 +265,7 @@ namespace Yoda.Tests
             grid.CurrentCell = grid.Rows[1].Cells[1];
             string company = null;
             var boxes = new List<string>();
-            int seen = -1;
+            int ticks = 0;
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
@@ -276,11 +276,11 @@ namespace Yoda.Tests
                     box.Close();
                 }
                 FormContact fc = Application.OpenForms.OfType<FormContact>().FirstOrDefault(x => x.Visible);
-                bool loaded = fc != null && boxes.Count == seen;
-                seen = boxes.Count;
-                if (!loaded || Application.OpenForms.Cast<Form>().Any(x => x.Modal && x != fc && x.Visible)) return;
-                timer.Dispose();
+                if (fc == null || Application.OpenForms.Cast<Form>().Any(x => x.Modal && x != fc && x.Visible)) return;
+                // the record is filled once its Load is through
                 company = fc.FormToCompany().Nom;
+                if (company == "" && ++ticks < 40) return;
+                timer.Dispose();
                 fc.Close();
             };
             timer.Start();
