@@ -27,6 +27,9 @@ namespace YODA
         }
 
         static readonly ConditionalWeakTable<DataGridView, object> s_Grids = new ConditionalWeakTable<DataGridView, object>();
+        static readonly ConditionalWeakTable<DataGridView, object> s_DoubleClicks = new ConditionalWeakTable<DataGridView, object>();
+        static readonly System.Reflection.MethodInfo s_OnCellContentDoubleClick = typeof(DataGridView).GetMethod("OnCellContentDoubleClick",
+            System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 
         /// <summary>
         /// Under Mono a grid bound to a BindingSource does not follow a new DataSource of that
@@ -43,6 +46,11 @@ namespace YODA
             DataGridView grid = c as DataGridView;
             BindingSource bs = grid == null ? null : grid.DataSource as BindingSource;
             object hooked;
+            if (grid != null && !s_DoubleClicks.TryGetValue(grid, out hooked))
+            {
+                s_DoubleClicks.Add(grid, grid);
+                grid.CellDoubleClick += RaiseCellContentDoubleClick;
+            }
             if (bs != null && !s_Grids.TryGetValue(grid, out hooked))
             {
                 s_Grids.Add(grid, bs);
@@ -51,9 +59,37 @@ namespace YODA
                 // Mono starts editing a cell clicked twice even when only the code may start it
                 // (EditProgrammatically, and no code here does); such an edit breaks the next reload.
                 if (grid.EditMode == DataGridViewEditMode.EditProgrammatically) grid.CellBeginEdit += (s, a) => a.Cancel = true;
+                grid.Rows.CollectionChanged += (s, a) => RemoveBoundItem(grid, bs, a);
                 if (grid.Columns.Count == 0 && bs.DataSource != null) rebind(bs, EventArgs.Empty);
             }
             foreach (Control child in c.Controls) Follow(child);
+        }
+
+        /// <summary>
+        /// Mono never raises CellContentDoubleClick for a text cell; Windows does when its text is
+        /// double-clicked: it is raised here from the cell's double click.
+        /// </summary>
+        static void RaiseCellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            DataGridView grid = (DataGridView)sender;
+            if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && grid[e.ColumnIndex, e.RowIndex] is DataGridViewTextBoxCell)
+                s_OnCellContentDoubleClick.Invoke(grid, new object[] { e });
+        }
+
+        /// <summary>
+        /// On Windows, Rows.Remove on a bound grid deletes the row's item from its source; Mono only
+        /// drops the grid row, and the grid then shows the source's items shifted. The item is
+        /// deleted here, without telling the grid, which has already dropped its row.
+        /// </summary>
+        static void RemoveBoundItem(DataGridView grid, BindingSource bs, System.ComponentModel.CollectionChangeEventArgs a)
+        {
+            DataGridViewRow row = a.Element as DataGridViewRow;
+            int rows = grid.Rows.Count - (grid.AllowUserToAddRows ? 1 : 0);
+            if (a.Action != System.ComponentModel.CollectionChangeAction.Remove || row == null || grid.DataSource != bs
+                || rows >= bs.Count || row.Index < 0 || row.Index >= bs.Count) return;
+            bs.RaiseListChangedEvents = false;
+            try { bs.RemoveAt(row.Index); }
+            finally { bs.RaiseListChangedEvents = true; }
         }
     }
 }
