@@ -1342,8 +1342,7 @@ namespace ELMERIA
 
 
       DataTable table = new DataTable();
-      // Cash and document lists are read through the products connection, not the main one.
-      int Ret = m_PROD.LoadTable(sql, table);
+      int Ret = m_GP.LoadTable(sql, table);
       bindingSourceCash.DataSource = table;
 
       SoltiGrid.LoadColWidth2(dataGridViewCash, "TEMP\\yodagrids.txt", "cash");
@@ -1366,7 +1365,7 @@ namespace ELMERIA
       sql += " ORDER BY id DESC";
 
       DataTable table = new DataTable();
-      int Ret = m_PROD.LoadTable(sql, table);
+      int Ret = m_GP.LoadTable(sql, table);
       bindingSourceExchanges.DataSource = table;
 
 
