@@ -72,7 +72,8 @@ namespace YODA
             m_Custom.id = Company.id;
             int Ret = m_GP.Open();
             if (Ret != 0 && Ret != 2) return Ret;
-            Ret = m_GP.UpdateCustom(m_Custom);
+            // A company with no custom row yet gets one.
+            Ret = m_GP.GetCustom(m_Custom.id) == null ? m_GP.InsertCustom(m_Custom) : m_GP.UpdateCustom(m_Custom);
             m_GP.Close();
             if (Ret == 0) m_Modif = 0;
             return Ret;

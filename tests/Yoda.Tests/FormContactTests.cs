@@ -17,6 +17,59 @@ namespace Yoda.Tests
         static FormContactTests()
         {
             Application.Idle += YODA.Program.GridsFollowBindingSources;
+            string bin = Path.Combine(RunFolder.Root, "stubs", "bin");
+            if (!Environment.GetEnvironmentVariable("PATH").StartsWith(bin))
+                Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
+        }
+
+        /// <summary>Adds a section to the run folder's yoda.ini and reads it again.</summary>
+        static void Ini(string section, params string[] lines)
+        {
+            File.AppendAllText("yoda.ini", "\r\n[" + section + "]\r\n" + string.Join("\r\n", lines) + "\r\n");
+            CConfig.Open(@".\yoda.ini");
+        }
+
+        /// <summary>The stand-in programs' log of the run folder, once it holds text (programs run apart).</summary>
+        static string StandinLog(string expected)
+        {
+            string log = "";
+            for (int i = 0; i < 50 && !log.Contains(expected); i++)
+            {
+                Pump(100);
+                if (File.Exists(Path.Combine("TEMP", "standin.log"))) log = File.ReadAllText(Path.Combine("TEMP", "standin.log"));
+            }
+            return log;
+        }
+
+        /// <summary>Runs act on the first dialog of type T that shows (the closer leaves it alone).</summary>
+        static void When<T>(DialogCloser closer, Action<T> act) where T : Form
+        {
+            var t = new System.Windows.Forms.Timer { Interval = 20 };
+            t.Tick += (s, e) =>
+            {
+                T f = Application.OpenForms.OfType<T>().FirstOrDefault();
+                if (f == null || !f.Visible) return;
+                t.Stop();
+                act(f);
+            };
+            closer.KeepTypes.Add(typeof(T));
+            t.Start();
+        }
+
+        /// <summary>Holds or releases the Ctrl key as Mono's X11 keyboard state sees it (Control.ModifierKeys).</summary>
+        static void Ctrl(bool down)
+        {
+            Assembly swf = typeof(Control).Assembly;
+            FieldInfo kbf = swf.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance);
+            object kb = kbf.GetValue(kbf.IsStatic ? null : swf.GetType("System.Windows.Forms.XplatUI").GetField("driver", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
+            ((byte[])kb.GetType().GetField("key_state_table", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(kb))[0x11] = (byte)(down ? 0x80 : 0);
+        }
+
+        static DataTable Rows(string sql)
+        {
+            var t = new DataTable();
+            Assert.Equal(0, new LibSQL_YODA().LoadTable(sql, t));
+            return t;
         }
 
         /// <summary>A base with company 1 "ALPINE" (two contacts, a journal, a document, a sale) and company 2 "BORA".</summary>
@@ -29,6 +82,7 @@ namespace Yoda.Tests
             {
                 var c = new CCompany();
                 c.Nom = nom;
+                c.adresse = "1 rue du Lac";
                 c.ville = "Chambery";
                 c.cp = "73000";
                 Assert.Equal(0, gp.CreateCompany(c));
@@ -92,6 +146,370 @@ namespace Yoda.Tests
                 Assert.Equal("2 Contacts ", Get<Label>(f, "labelContact").Text);
                 f.Close();
                 Assert.Empty(closer.Closed);
+            }
+        }
+
+        [Fact]
+        public void Open_RemembersFooterTabAndColumnWidths()
+        {
+            Base();
+            using (var closer = new DialogCloser())
+            {
+                FormContact f = Open(1);
+                Get<TabControl>(f, "tabControlFooter").SelectedIndex = 1;
+                Get<DataGridView>(f, "dataGridViewContacts").Columns[1].Width = 222;
+                Click(f, "buttonEnregistrer");
+                Click(f, "buttonFermer");
+                f = Open(1);
+                Assert.Equal(1, Get<TabControl>(f, "tabControlFooter").SelectedIndex);
+                Assert.Equal(222, Get<DataGridView>(f, "dataGridViewContacts").Columns[1].Width);
+                f.Close();
+            }
+        }
+
+        [Fact]
+        public void Save_WritesCompanyContactsAndJournal()
+        {
+            Base();
+            Ini("CONTACTS", "TELEPHONE_FORMAT=1");
+            using (var closer = new DialogCloser())
+            {
+                FormContact f = Open(1);
+                Get<YODA.UC_Control>(f, "companyControl1").textBoxAdresse.Text = "3 place Centrale";
+                DataGridView grid = Get<DataGridView>(f, "dataGridViewContacts");
+                grid.Rows[0].Cells["tel2"].Value = "0479123456";
+                Get<TextBox>(f, "textBoxActions").Text = "Devis envoyé";
+                Click(f, "buttonEnregistrer");
+                f.Close();
+                Assert.Empty(closer.Closed);
+            }
+            Assert.Equal("3 place Centrale", Rows("select adresse from t_societes where id = 1").Rows[0][0]);
+            DataTable c = Rows("select tel1, tel2 from t_contacts where id = 1");
+            Assert.Equal("06 12 34 56 78", c.Rows[0][0]);
+            Assert.Equal("04 79 12 34 56", c.Rows[0][1]);
+            Assert.Equal("Devis envoyé", Rows("select texte from t_actions where id_societe = 1").Rows[0][0]);
+        }
+
+        [Fact]
+        public void Save_OfANewCompany_RefusesATakenName_AndCreatesAFreeOne()
+        {
+            Base();
+            using (var closer = new DialogCloser())
+            {
+                var f = new FormContact();
+                f.SetDefaultCompany(new CCompany { Nom = "ALPINE" });
+                f.Show();
+                Pump(500);
+                Click(f, "buttonEnregistrer");
+                Assert.Contains("Le nom de société ALPINE existe déja", closer.Closed);
+                Assert.Contains("Sauvegarde impossible", closer.Closed);
+                Get<YODA.UC_Control>(f, "companyControl1").textBoxName.Text = "CIME";
+                Get<TextBox>(f, "textBoxActions").Text = "Nouveau client";
+                Click(f, "buttonEnregistrer");
+                Assert.Equal("3", Get<YODA.UC_Control>(f, "companyControl1").textBoxID.Text);
+                f.Close();
+            }
+            Assert.Equal("CIME", Rows("select nom from t_societes where id = 3").Rows[0][0]);
+            Assert.Equal("Nouveau client", Rows("select texte from t_actions where id_societe = 3").Rows[0][0]);
+        }
+
+        [Fact]
+        public void Save_Geocodes_WhenGeocodingIsSet()
+        {
+            Base("GEOCODING=1", "GEOCODER=http://127.0.0.1:18089/maps/api/geocode/json");
+            using (var server = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("python3",
+                "\"" + Path.Combine(RunFolder.Root, "stubs", "geocoder", "geocoder.py") + "\" 18089") { UseShellExecute = false, RedirectStandardError = true }))
+            using (var closer = new DialogCloser())
+            {
+                try
+                {
+                    Thread.Sleep(1000);
+                    FormContact f = Open(1);
+                    Click(f, "buttonEnregistrer");
+                    f.Close();
+                }
+                finally { server.Kill(); }
+            }
+            Assert.Equal(45.5646, Convert.ToDouble(Rows("select Latitude from t_societes where id = 1").Rows[0][0]), 3);
+        }
+
+        [Fact]
+        public void Save_WritesTheCustomerTab_AndItsAnniversaryDate()
+        {
+            Base("CUSTOM=SELTARIX");
+            using (var closer = new DialogCloser())
+            {
+                FormContact f = Open(1);
+                YODA.UC_CustomData1 custom = Get<YODA.UC_CustomData1>(f, "customDataControl1");
+                Assert.True(Get<TabControl>(f, "tabControlTop").TabPages.Contains(Get<TabPage>(f, "tabPageCustom1")));
+                custom.Controls["champ0"].Text = "D-2024-7";
+                custom.dateTimePickerAnniversary.Value = new DateTime(2025, 3, 14);
+                custom.dateTimePickerAnniversary.Checked = true;
+                Click(f, "buttonEnregistrer");
+                f.Close();
+                Assert.Empty(closer.Closed);
+            }
+            DataTable c = Rows("select champ0, champ15 from t_custom where id = 1");
+            Assert.Equal("D-2024-7", c.Rows[0][0]);
+            Assert.Equal(new DateTime(2025, 3, 14).ToShortDateString(), c.Rows[0][1]);
+            Assert.Equal(new DateTime(2025, 3, 14), ((DateTime)Rows("select dernierRV from t_societes where id = 1").Rows[0][0]).Date);
+        }
+
+        [Fact]
+        public void Save_SendsTheNextMeeting_ToOutlookAndGoogleCalendar()
+        {
+            Base("AGENDA=7");
+            string log = Path.Combine(Environment.CurrentDirectory, "TEMP", "calendar.log");
+            Environment.SetEnvironmentVariable("YODA_GOOGLE_CALENDAR", "http://127.0.0.1:18091/calendar/v3/calendars/primary/events");
+            using (var server = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("python3",
+                "\"" + Path.Combine(RunFolder.Root, "stubs", "google", "calendar_standin.py") + "\" 18091 \"" + log + "\"") { UseShellExecute = false }))
+            using (var closer = new DialogCloser())
+            {
+                try
+                {
+                    Thread.Sleep(1000);
+                    FormContact f = Open(1);
+                    YODA.UC_Control panel = Get<YODA.UC_Control>(f, "companyControl1");
+                    Get<DateTimePicker>(panel, "dateTimePickerNext").Value = new DateTime(2031, 5, 6);
+                    Click(f, "buttonEnregistrer");
+                    f.Close();
+                    Assert.Empty(closer.Closed);
+                }
+                finally { server.Kill(); Environment.SetEnvironmentVariable("YODA_GOOGLE_CALENDAR", null); }
+            }
+            Assert.Contains("2031-05-06", File.ReadAllText(log));
+            Assert.Single(Directory.GetFiles(Path.Combine("TEMP", "Calendar"), "20310506-*.ics"));
+        }
+
+        [Fact]
+        public void Save_MOIS_StoresTheSectorOfANewPostalCode()
+        {
+            Base("CUSTOM=MOIS");
+            using (var closer = new DialogCloser())
+            {
+                FormContact f = Open(1);
+                YODA.UC_Control panel = Get<YODA.UC_Control>(f, "companyControl1");
+                panel.textBoxCP.Text = "74000";
+                Get<ComboBox>(panel, "comboBoxCountry").Text = "5";
+                Click(f, "buttonEnregistrer");
+                f.Close();
+            }
+            Assert.Equal(5, Convert.ToInt32(Rows("select pays from t_codezone where cp = 74000").Rows[0][0]));
+        }
+
+        [Fact]
+        public void Close_AsksToSavePendingEdits_AndClearsTheOpenedFlag()
+        {
+            Base();
+            new LibSQL_YODA().NonQuery("UPDATE t_societes SET opened = '1' where id = 1");
+            using (var closer = new DialogCloser())
+            {
+                FormContact f = Open(1);
+                Get<TextBox>(f, "textBoxActions").Text = "Rappeler lundi";
+                Click(f, "buttonFermer");
+                Assert.Contains("Voulez-vous enregistrer les modifications ? ", closer.Closed);
+                Assert.False(f.Visible);
+            }
+            Assert.Equal("Rappeler lundi", Rows("select texte from t_actions where id_societe = 1").Rows[0][0]);
+            Assert.Equal("0", Rows("select opened from t_societes where id = 1").Rows[0][0]);
+        }
+
+        [Fact]
+        public void DeleteContact_RemovesTheSelectedOne_AfterConfirmation()
+        {
+            Base();
+            using (var closer = new DialogCloser())
+            {
+                FormContact f = Open(1);
+                DataGridView grid = Get<DataGridView>(f, "dataGridViewContacts");
+                grid.ClearSelection();
+                grid.Rows[1].Selected = true;
+                Click(f, "buttonSupprimer");
+                Assert.Contains("Voulez-vous supprimer DURAND ?", closer.Closed);
+                Assert.Equal("1 Contacts ", Get<Label>(f, "labelContact").Text);
+                f.Close();
+            }
+            Assert.Equal(1, Rows("select * from t_contacts").Rows.Count);
+        }
+
+        [Fact]
+        public void NextAndPrevious_ShowTheNeighbourCompanies()
+        {
+            Base();
+            using (var closer = new DialogCloser())
+            {
+                FormContact f = Open(1);
+                YODA.UC_Control panel = Get<YODA.UC_Control>(f, "companyControl1");
+                Click(f, "buttonNext");
+                Assert.Equal("BORA", panel.textBoxName.Text);
+                Assert.Equal(1, Get<DataGridView>(f, "dataGridViewContacts").Rows.Count);
+                Click(f, "buttonNext");
+                Assert.Equal("BORA", panel.textBoxName.Text);
+                Click(f, "buttonPrevious");
+                Assert.Equal("ALPINE", panel.textBoxName.Text);
+                Assert.Equal("Premier contact", Get<TextBox>(f, "textBoxActions").Text);
+                f.Close();
+                Assert.Empty(closer.Closed);
+            }
+        }
+
+        [Fact]
+        public void Journal_NewEntry_Find_AndMailHeaderKeyword()
+        {
+            Base();
+            using (var closer = new DialogCloser())
+            {
+                FormContact f = Open(2);
+                TextBox box = Get<TextBox>(f, "textBoxActions");
+                Click(f, "buttonNew");
+                Assert.StartsWith(DateTime.Now.ToString("dd/MM/yyyy"), box.Text);
+                box.Text += "\r\nDe : Jean Dupont [jean.dupont@voilerie.fr]";
+                When<SoltiLib.SoltiMessageForm>(closer, m => { Get<TextBox>(m, "m_Text").Text = "Dupont"; m.DialogResult = DialogResult.OK; });
+                Ctrl(true);
+                try
+                {
+                    Call(f, "textBoxActions_KeyUp", box, new KeyEventArgs(Keys.F | Keys.Control));
+                    Assert.Equal("Dupont", box.SelectedText);
+                    box.Select(box.Text.IndexOf("De :"), box.Text.Length - box.Text.IndexOf("De :"));
+                    Click(f, "buttonSpecial1");
+                }
+                finally { Ctrl(false); }
+                Assert.Contains("Prénom: jean\r\nNom: DUPONT\r\nMail: jean.DUPONT@voilerie.fr", closer.Closed);
+                Assert.Equal("voilerie.fr", Get<YODA.UC_Control>(f, "companyControl1").textBoxWeb.Text);
+                Assert.Contains("GSM.exe t_journal:Client:BORA", StandinLog("GSM.exe"));
+                f.Close();
+            }
+        }
+
+        [Fact]
+        public void Documents_New_Open_Describe_Delete()
+        {
+            Base();
+            File.WriteAllText(Path.Combine("MODELE", "Lettre_Relance.txt"), "Relance");
+            using (var closer = new DialogCloser())
+            {
+                FormContact f = Open(1);
+                Get<TabControl>(f, "tabControlFooter").SelectedIndex = 1;
+                DataGridView grid = Get<DataGridView>(f, "dataGridViewExchanges");
+                When<YODA.F_DocumentChoice>(closer, d => { d.CreateDoc("Lettre_Relance.txt"); d.Close(); });
+                Click(f, "buttonNew");
+                Pump(300);
+                Assert.Equal(2, grid.Rows.Count);
+                string made = (string)grid.Rows[0].Cells[1].Value;
+                Assert.EndsWith("0001_Lettre_Relance.txt", made);
+
+                grid.CurrentCell = grid.Rows[1].Cells[1];
+                Call(f, "dataGridViewExchanges_MouseDoubleClick", grid, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+                Assert.Contains("0000010001_Lettre_A.txt", StandinLog("0000010001_Lettre_A.txt"));
+
+                grid.CurrentCell = grid.Rows[1].Cells[3];
+                When<SoltiLib.SoltiMessageForm>(closer, m => { Get<TextBox>(m, "m_Text").Text = "Lettre relue"; m.DialogResult = DialogResult.OK; });
+                Call(f, "dataGridViewExchanges_MouseDoubleClick", grid, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+                Pump(200);
+                Assert.Equal("Lettre relue", Rows("select description from t_documents where id = 1").Rows[0][0]);
+
+                grid.CurrentCell = grid.Rows[1].Cells[1];
+                Call(f, "dataGridViewExchanges_KeyUp", grid, new KeyEventArgs(Keys.Delete));
+                Pump(200);
+                Assert.Equal(1, grid.Rows.Count);
+                f.Close();
+            }
+            Assert.Empty(Rows("select * from t_documents where id = 1").Rows);
+        }
+
+        [Fact]
+        public void Sales_NewAndModify_ThroughTheSaleEditor()
+        {
+            Base();
+            using (var closer = new DialogCloser())
+            {
+                FormContact f = Open(1);
+                Get<TabControl>(f, "tabControlFooter").SelectedIndex = 2;
+                DataGridView grid = Get<DataGridView>(f, "dataGridViewSales");
+                When<F_EditSale>(closer, d => { Get<Panel>(d, "panelFields").Controls["montant"].Text = "250"; Click(d, "buttonSave"); });
+                Click(f, "buttonNew");
+                Pump(300);
+                Assert.Equal(2, grid.Rows.Count);
+                grid.CurrentCell = grid.Rows[0].Cells[1];
+                When<F_EditSale>(closer, d => { Get<Panel>(d, "panelFields").Controls["montant"].Text = "300"; Click(d, "buttonSave"); });
+                Call(f, "dataGridViewSales_CellDoubleClick", grid, new DataGridViewCellEventArgs(1, 0));
+                Pump(300);
+                f.Close();
+            }
+            DataTable v = Rows("select montant from t_ventes where id_societe = 1 order by id");
+            Assert.Equal(new[] { 120.0, 300.0 }, v.Rows.Cast<DataRow>().Select(r => Convert.ToDouble(r[0])));
+        }
+
+        [Fact]
+        public void Cash_ImportsTheSaleOfTheCashProgram_AndProductsCallTheirProgram()
+        {
+            Base("CASH=1");
+            File.Copy(Path.Combine(RunFolder.Root, "stubs", "bin", "Cash.exe"), "Cash.exe");
+            File.Copy(RunFolder.Root + "/stubs/bin/PRODUITS.exe", "PRODUITS.exe");
+            new LibSQL_YODA().NonQuery("CREATE TABLE t_cash (id COUNTER, id_societe LONG, jour DATETIME, produit TEXT(128), quantite LONG, montant DOUBLE)");
+            var prod = new SoltiSQL.LibSQL();
+            prod.SetConnexionString("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=PRODUITS.mdb");
+            Assert.Equal(0, prod.NonQuery("CREATE TABLE t_parc (id COUNTER, client TEXT(64), modele TEXT(64))"));
+            Assert.Equal(0, prod.NonQuery("INSERT INTO t_parc (client, modele) VALUES ('ALPINE', 'MX-2')"));
+            Ini("PRODUITS", "BASE=PRODUITS.mdb", "TABLE=t_parc", "COLONNE=client", "APPLICATION=PRODUITS.exe");
+            using (var closer = new DialogCloser())
+            {
+                FormContact f = Open(1);
+                TabControl tabs = Get<TabControl>(f, "tabControlFooter");
+                tabs.SelectedTab = Get<TabPage>(f, "tabPageCash");
+                Click(f, "buttonNew");
+                DataGridView cash = Get<DataGridView>(f, "dataGridViewCash");
+                for (int i = 0; i < 60 && cash.Rows.Count == 0; i++) Pump(100);
+                Assert.Contains("Vente cash detectée", closer.Closed);
+                Assert.Equal("Vente cash", cash.Rows[0].Cells["produit"].Value);
+
+                tabs.SelectedTab = Get<TabPage>(f, "tabPageProducts");
+                DataGridView products = Get<DataGridView>(f, "dataGridViewProducts");
+                Assert.Equal("MX-2", products.Rows[0].Cells["modele"].Value);
+                Click(f, "buttonNew");
+                products.CurrentCell = products.Rows[0].Cells[1];
+                Call(f, "dataGridViewProducts_CellDoubleClick", products, new DataGridViewCellEventArgs(1, 0));
+                string log = StandinLog("MODIF");
+                Assert.Contains("PRODUITS.exe CREATE:ALPINE", log);
+                Assert.Contains("PRODUITS.exe MODIF:ALPINE", log);
+                f.Close();
+            }
+            Assert.Equal(10.5, Convert.ToDouble(Rows("select montant from t_cash where id_societe = 1").Rows[0][0]));
+        }
+
+        [Fact]
+        public void Print_SendsTheRecordToTheDefaultPrinter()
+        {
+            Base();
+            string pdf = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+            int before = Directory.Exists(pdf) ? Directory.GetFiles(pdf).Length : 0;
+            using (var closer = new DialogCloser())
+            {
+                FormContact f = Open(1);
+                Click(f, "buttonPrint");
+                f.Close();
+                Assert.Empty(closer.Closed);
+            }
+            for (int i = 0; i < 100 && (!Directory.Exists(pdf) || Directory.GetFiles(pdf).Length == before); i++) Thread.Sleep(100);
+            Assert.Equal(before + 1, Directory.GetFiles(pdf).Length);
+        }
+
+        [Fact]
+        public void SpecialButtons_GoogleSearch_AndPanelWebButtons()
+        {
+            Base();
+            Ini("CONTACTS", "BOUTON3=GOOGLE", "BOUTON3_TEXTE=Google");
+            using (var closer = new DialogCloser())
+            {
+                FormContact f = Open(1);
+                Assert.True(Get<Button>(f, "buttonSpecial3").Visible);
+                Assert.False(Get<Button>(f, "buttonSpecial2").Visible);
+                DataGridView grid = Get<DataGridView>(f, "dataGridViewContacts");
+                grid.ClearSelection();
+                grid.Rows[0].Selected = true;
+                Click(f, "buttonSpecial3");
+                Assert.Contains("https://google.fr/search?q=MARTIN+Paul", StandinLog("google.fr"));
+                f.Close();
             }
         }
     }

@@ -76,6 +76,8 @@ namespace Yoda.Tests
         readonly HashSet<Form> m_Keep = new HashSet<Form>();
         public readonly List<string> Closed = new List<string>();
         public DialogResult Answer = DialogResult.Yes;
+        /// <summary>Dialogs of these types are left to the test.</summary>
+        public readonly HashSet<Type> KeepTypes = new HashSet<Type>();
 
         public DialogCloser(params Form[] keep)
         {
@@ -84,7 +86,7 @@ namespace Yoda.Tests
             m_Timer.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                    if (!m_Keep.Contains(f) && f.Visible && f.Modal)
+                    if (!m_Keep.Contains(f) && !KeepTypes.Contains(f.GetType()) && f.Visible && f.Modal)
                     {
                         var text = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
                         Closed.Add(text != null ? (string)text.GetValue(f) : f.GetType().Name + ":" + f.Text);
