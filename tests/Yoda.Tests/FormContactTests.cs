@@ -512,5 +512,23 @@ namespace Yoda.Tests
                 f.Close();
             }
         }
+
+        [Fact]
+        public void Save_ReportsABadMailAndATooLongPhone_AndStartsTheMissingJournal()
+        {
+            Base();
+            new LibSQL_YODA().CreateContact(new CContact { nom = "LEROY", mail = "marc@@bora", tel1 = "06 12 34 56 78 90 12 34 56 78", id_societe = 2 });
+            using (var closer = new DialogCloser())
+            {
+                FormContact f = Open(2);
+                Assert.StartsWith(DateTime.Now.ToString("dd/MM/yyyy"), Get<TextBox>(f, "textBoxActions").Text);
+                Click(f, "buttonEnregistrer");
+                Assert.Contains("Mail incorrect: marc@@bora", closer.Closed);
+                Assert.Contains("Telephone trop long: 06 12 34 56 78 90 12 34 56 78", closer.Closed);
+                f.Close();
+            }
+            Assert.Equal("marc@@bora", Rows("select mail from t_contacts where nom = 'LEROY'").Rows[0][0]);
+            Assert.StartsWith(DateTime.Now.ToString("dd/MM/yyyy"), (string)Rows("select texte from t_actions where id_societe = 2").Rows[0][0]);
+        }
     }
 }
