@@ -27,6 +27,7 @@ namespace YODA
         }
 
         static readonly ConditionalWeakTable<DataGridView, object> s_Grids = new ConditionalWeakTable<DataGridView, object>();
+        static bool s_Rebinding;
         static readonly ConditionalWeakTable<DataGridView, object> s_DoubleClicks = new ConditionalWeakTable<DataGridView, object>();
         static readonly System.Reflection.MethodInfo s_OnCellContentDoubleClick = typeof(DataGridView).GetMethod("OnCellContentDoubleClick",
             System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
@@ -54,7 +55,12 @@ namespace YODA
             if (bs != null && !s_Grids.TryGetValue(grid, out hooked))
             {
                 s_Grids.Add(grid, bs);
-                EventHandler rebind = (s, a) => { grid.DataSource = null; grid.DataSource = bs; };
+                EventHandler rebind = (s, a) =>
+                {
+                    s_Rebinding = true;
+                    try { grid.DataSource = null; grid.DataSource = bs; }
+                    finally { s_Rebinding = false; }
+                };
                 bs.DataSourceChanged += rebind;
                 // Mono starts editing a cell clicked twice even when only the code may start it
                 // (EditProgrammatically, and no code here does); such an edit breaks the next reload.
@@ -81,11 +87,24 @@ namespace YODA
         /// drops the grid row, and the grid then shows the source's items shifted. The item is
         /// deleted here, without telling the grid, which has already dropped its row.
         /// </summary>
+        /// <summary>True when the grid itself drops its rows to follow its source (Mono's own binding).</summary>
+        static bool FromBinding()
+        {
+            foreach (System.Diagnostics.StackFrame frame in new System.Diagnostics.StackTrace().GetFrames())
+            {
+                System.Reflection.MethodBase m = frame.GetMethod();
+                if (m != null && (m.DeclaringType == typeof(DataGridView) || m.DeclaringType == typeof(BindingSource) || m.DeclaringType == typeof(CurrencyManager))
+                    && (m.Name.Contains("Bind") || m.Name.Contains("List") || m.Name.Contains("Reset")))
+                    return true;
+            }
+            return false;
+        }
+
         static void RemoveBoundItem(DataGridView grid, BindingSource bs, System.ComponentModel.CollectionChangeEventArgs a)
         {
             DataGridViewRow row = a.Element as DataGridViewRow;
             int rows = grid.Rows.Count - (grid.AllowUserToAddRows ? 1 : 0);
-            if (a.Action != System.ComponentModel.CollectionChangeAction.Remove || row == null || grid.DataSource != bs
+            if (s_Rebinding || a.Action != System.ComponentModel.CollectionChangeAction.Remove || row == null || grid.DataSource != bs || FromBinding()
                 || rows >= bs.Count || row.Index < 0 || row.Index >= bs.Count) return;
             bs.RaiseListChangedEvents = false;
             try { bs.RemoveAt(row.Index); }
