@@ -168,7 +168,7 @@ namespace YODA
 
 		private int BuildTxt(YodaLib.CDocParams Params)
 		{
-			return this.BuildTxt(Params.Model, Params.FileName);
+			return this.BuildTxt(Params.Model, Params.Path);
 		}
 
 		private int BuildExcel(string ModelFile, string FileName, string DocName)
@@ -469,7 +469,8 @@ namespace YODA
 			string selectedItem1 = (string)this.listBoxType.SelectedItem;
 			// Rebuilds the model file name from type and model, e.g. "Lettre" and "Relance.doc"
 			// give "Lettre_Relance.doc". This name's extension later picks the builder in
-			// CreateDoc.
+			// CreateDoc. The one entry of a type with no "type_*" file is that file itself.
+			if (selectedItem == selectedItem1) return selectedItem;
 			string str = string.Concat(selectedItem1, "_", selectedItem);
 			return str;
 		}
