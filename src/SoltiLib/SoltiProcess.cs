@@ -31,6 +31,8 @@ namespace SoltiLib
             if (!file.Contains("://")) file = SoltiFile.Native(file);
             try
             {
+                // Mono reads the arguments as a shell would: a Windows path given alone goes as one native, quoted path.
+                if (arguments != null && !IsWindows && File.Exists(SoltiFile.Native(arguments))) arguments = "\"" + SoltiFile.Native(arguments) + "\"";
                 if (arguments != null) Process.Start(file, arguments);
                 else if (IsWindows || m_Programs.Contains(Path.GetExtension(file).ToLowerInvariant())) Process.Start(file);
                 else Process.Start(file.Contains("://") ? "iexplore.exe" : "explorer.exe", "\"" + file + "\"");

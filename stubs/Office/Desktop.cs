@@ -36,7 +36,8 @@ namespace Stubs.Office
         {
             try
             {
-                Process.Start(new ProcessStartInfo(Program, "\"" + FileName + "\"") { UseShellExecute = false });
+                string file = Path.DirectorySeparatorChar == '/' ? FileName.Replace('\\', '/') : FileName;
+                Process.Start(new ProcessStartInfo(Program, "\"" + file + "\"") { UseShellExecute = false });
                 return 0;
             }
             catch (Exception e)

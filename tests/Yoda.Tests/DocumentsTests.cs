@@ -106,6 +106,14 @@ namespace Yoda.Tests
             return t.Rows.Cast<DataRow>().Select(r => new[] { (string)r[0], (string)r[1] }).ToList();
         }
 
+        /// <summary>Waits (2 s at most) for the line of a stand-in program in the stand-in log.</summary>
+        static void StandIn(string line)
+        {
+            string log = Path.Combine("TEMP", "standin.log");
+            for (int i = 0; i < 40 && !(File.Exists(log) && File.ReadAllText(log).Contains(line)); i++) System.Threading.Thread.Sleep(50);
+            Assert.Contains(line, File.ReadAllText(log));
+        }
+
         static string Cell(ISheet sheet, int row, int col) { return sheet.GetRow(row).GetCell(col).StringCellValue; }
 
         [Fact]
@@ -162,6 +170,7 @@ namespace Yoda.Tests
             Assert.Contains("A l'attention de Anne Durand\n3 rue Haute\n38000 Grenoble", doc);
             Assert.DoesNotContain("§", doc);
             Assert.Contains(made.Boxes, b => b.StartsWith("F_EditSale"));
+            StandIn("xdg-open " + Path.GetFullPath(made.File("0000000001_FactureVDI.doc")));
         }
 
         [Fact]
@@ -186,6 +195,124 @@ namespace Yoda.Tests
             Made made = NewDocument("image.pdf", "image.pdf", (dc, c) => ChooseFile(Get<OpenFileDialog>(dc, "openFileDialog1"), c, scan));
             Assert.Equal("%PDF-1.4 scan", File.ReadAllText(made.File("0000000001_image.pdf")));
             Assert.Equal("0000000001_image.pdf", DocumentRows().Single()[0]);
+        }
+
+        /// <summary>F_Alarms' automatic action (ActionAuto: InitForAction, Execute, then the new status).</summary>
+        static int ActionAuto(string action, List<string> boxes)
+        {
+            var gp = new LibSQL_YODA();
+            gp.SetYodaConnection(null);
+            var alarms = new F_Alarms();
+            alarms.Set(gp);
+            using (var closer = new DialogCloser { Answer = DialogResult.OK })
+            {
+                int ret = (int)typeof(F_Alarms).GetMethod("ActionAuto", All, null, new[] { typeof(string), typeof(int) }, null).Invoke(alarms, new object[] { action, 1 });
+                boxes.AddRange(closer.Closed);
+                return ret;
+            }
+        }
+
+        [Fact]
+        public void AutomaticReminderMail_GoesToTheContact_AndRecordsTheDocumentAndStatus()
+        {
+            NewCompany("anne@alpine.fr", "0");
+            var boxes = new List<string>();
+            Assert.Equal(0, ActionAuto("Mail Relance1cot VDI", boxes));
+            Assert.Empty(boxes);
+            string eml = File.ReadAllText(Path.Combine("TEMP", "Outbox", "0000000001_Relance1cot VDI.eml"));
+            Assert.Contains("To: anne@alpine.fr\r\nSubject: Relance - cotisation VDI - Alpine\r\n", eml);
+            Assert.Contains("Bonjour Anne Durand,", eml);
+            Assert.Equal(new[] { "0000000001_Relance1cot VDI.msg", "" }, DocumentRows().Single());
+            var gp = new LibSQL_YODA();
+            gp.SetYodaConnection(null);
+            gp.Open(null);
+            Assert.Equal("4.Relancé1", gp.GetCompany(1).status);
+            gp.Close();
+        }
+
+        [Fact]
+        public void AutomaticReminderMail_NoContactMail_OrNoContact_MakesNothing()
+        {
+            NewCompany("");
+            var boxes = new List<string>();
+            Assert.Equal(2, ActionAuto("Mail Relance1cot VDI", boxes));
+            Assert.Equal(new[] { "Pas de mail pour cette société!" }, boxes);
+            NewCompany(null);
+            boxes.Clear();
+            Assert.Equal(1, ActionAuto("Mail Relance1cot VDI", boxes));
+            Assert.Equal(new[] { "Aucun contact pour cette société!" }, boxes);
+            Assert.False(Directory.Exists(Path.Combine("TEMP", "Outbox")));
+            Assert.Empty(DocumentRows());
+        }
+
+        [Fact]
+        public void AutomaticInvoice_ModelFollowsTheSector_FilledAndPrinted()
+        {
+            NewCompany("anne@alpine.fr", "4");
+            var boxes = new List<string>();
+            var dc = new F_DocumentChoice();
+            dc.SetFileNameFormat(CConfig.Custom.formatdefaut);
+            dc.InitForAction(false, 1, "Print Facture");
+            dc.Execute();
+            Assert.Equal(0, dc.Error);
+            string doc = File.ReadAllText(Path.Combine("DOC", "0000000001_FactureBSM.doc"));
+            Assert.StartsWith("FACTURE 0000000001_FactureBSM.doc\n", doc);
+            Assert.Contains("A l'attention de Anne Durand\n", doc);
+            Assert.Contains("Word: print 0000000001_FactureBSM.doc", File.ReadAllText(Path.Combine("TEMP", "standin.log")));
+            Assert.Equal("0000000001_FactureBSM.doc", DocumentRows().Single()[0]);
+        }
+
+        [Fact]
+        public void DateFileNameFormat_SameModelTwiceADay_SecondIsRefused()
+        {
+            NewCompany("anne@alpine.fr");
+            try
+            {
+                new F_DocumentChoice().SetFileNameFormat(CConfig.Custom.enableCustomized);
+                string name = DateTime.Now.ToString("yyMMdd") + "0001_excel97.xls";
+                Assert.Empty(NewDocument("excel97.xls", "excel97.xls").Boxes);
+                Assert.True(File.Exists(Path.Combine("DOC", name)));
+                Made again = NewDocument("excel97.xls", "excel97.xls");
+                Assert.Equal("Erreur à la création du fichier " + name, again.Boxes.Last());
+                Assert.Equal(new[] { name }, again.Listed);
+            }
+            finally { CDocParams.m_Medicold = false; }
+        }
+
+        [Fact]
+        public void WordDocxModel_IsNotATypeTheWindowMakes()
+        {
+            NewCompany("anne@alpine.fr");
+            Made made = NewDocument("word2007.docx", "word2007.docx");
+            Assert.Equal(new[] { "Ce type de fichier n'est pas pris en compte", "Erreur à la création du fichier 0000000001_word2007.docx" }, made.Boxes);
+            Assert.Empty(Directory.GetFiles("DOC"));
+            Assert.Empty(DocumentRows());
+            Assert.False(File.Exists("NextDocument.txt"));
+        }
+
+        [Fact]
+        public void MissingModelFolder_IsMadeWithTheSixModels()
+        {
+            RunFolder.Make();
+            Directory.Delete("MODELE", true);
+            var dc = new F_DocumentChoice();
+            Assert.Equal(new[] { "excel2007.xlsx", "excel97.xls", "mail.msg", "texte.txt", "word2007.docx", "word97.doc" },
+                Get<ListBox>(dc, "listBoxType").Items.Cast<string>());
+            Assert.Equal(File.ReadAllBytes("excel97.xls"), File.ReadAllBytes(Path.Combine("MODELE", "excel97.xls")));
+        }
+
+        [Fact]
+        public void ViewAndModify_OpenTheModelInItsProgram()
+        {
+            NewCompany("anne@alpine.fr");
+            NewDocument("excel97.xls", "excel97.xls", (dc, c) =>
+            {
+                Get<RButton>(dc, "rButtonView").PerformClick();
+                Get<RButton>(dc, "buttonModifier").PerformClick();
+            });
+            string model = CDocParams.MyPath("MODELE").Replace('\\', '/') + "excel97.xls";
+            StandIn("excel.exe " + model);
+            StandIn("explorer.exe " + model);
         }
 
         /// <summary>Answers the file dialog with the file: types it and clicks Open in Mono's dialog.</summary>
