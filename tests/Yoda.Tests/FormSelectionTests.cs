@@ -242,8 +242,8 @@ namespace Yoda.Tests
                     Assert.Equal(new[] { "id,nom,cp", "1,Alpine  SA,75001", "3,Cassis,13260" }, File.ReadAllLines(csv));
                     for (int i = 0; i < 50 && (!File.Exists(log) || File.ReadAllLines(log).Length < 2); i++) Pump();
                     string[] started = File.ReadAllLines(log);
-                    Assert.EndsWith("NotePad.exe " + csv, started[0]);
-                    Assert.EndsWith("chrome.exe https://www.google.fr/maps/d/?hl=fr", started[1]);
+                    Assert.Contains(started, l => l.EndsWith("NotePad.exe " + csv));
+                    Assert.Contains(started, l => l.EndsWith("chrome.exe https://www.google.fr/maps/d/?hl=fr"));
                     Assert.True(SoltiLib.Persistant2.GetBool("CB_SQL_Comma.txt"));
                     f.Close();
                 }

@@ -21,9 +21,6 @@ namespace SoltiSQL
         public string ErrorMsg = "";
         protected string m_ConnexionString;
         DbConnection m_Connexion;
-        /// <summary>The YODA base's string: a plain LibSQL given no base (FormContact's products
-        /// connection when the ini names no products base) reads the YODA base.</summary>
-        static string s_YodaConnexion;
 
         /// <summary>A server string (Database=...;Data Source=...;User Id=...) has no OLE DB provider.</summary>
         bool Server
@@ -40,7 +37,7 @@ namespace SoltiSQL
         {
             Close();
             m_ConnexionString = conn;
-            if (GetType() != typeof(LibSQL)) { IsSQL = Server; s_YodaConnexion = conn; }
+            if (GetType() != typeof(LibSQL)) IsSQL = Server;
             return 0;
         }
 
@@ -51,7 +48,6 @@ namespace SoltiSQL
         {
             if (conn != null && conn != m_ConnexionString) SetConnexionString(conn);
             if (m_Connexion != null) return 0;
-            if (string.IsNullOrEmpty(m_ConnexionString) && GetType() == typeof(LibSQL)) m_ConnexionString = s_YodaConnexion;
             if (string.IsNullOrEmpty(m_ConnexionString))
             {
                 ErrorMsg = "Aucune base de données n'est définie";
