@@ -2304,7 +2304,7 @@ namespace ELMERIA
       }
       else
       {
-        try { System.Diagnostics.Process.Start(Fic); }
+        try { SoltiProcess.Start(Fic); }
         catch { }
       }
 
@@ -2405,7 +2405,7 @@ namespace ELMERIA
     // -----------------
     void CallMail(string mail)
     {
-      Process.Start("mailto:" + mail);
+      SoltiProcess.Start("mailto:" + mail);
     }
 
     // ------------
@@ -2442,7 +2442,7 @@ namespace ELMERIA
       // The configured value replaces the whole mailto link, including its body, so a configured
       // link does not carry the contact text.
       string mail1 =  CConfig.GetValue("CONTACTS", "MAIL", Default);
-       Process.Start(mail1);
+       SoltiProcess.Start(mail1);
     }
     
 
@@ -2469,7 +2469,7 @@ namespace ELMERIA
         Tel = "+33" + Tel;
       }
 
-      Process.Start(Call + Tel);
+      SoltiProcess.Start(Call + Tel);
     }
 
     // --------------

@@ -186,7 +186,7 @@ namespace YODA
                     strURL = "http://" + strURL;
                 Process process = new Process();
                 try
-                { Process.Start(strURL); }
+                { SoltiProcess.Start(strURL); }
                 catch { Solti.Local.MsgBox("Impossible de lancer", "Cannot start ", process.StartInfo.FileName); }
             }
             catch (Exception ex)
@@ -655,7 +655,7 @@ namespace YODA
                 try
                 {
 
-                    System.Diagnostics.Process.Start(Path);
+                    SoltiProcess.Start(Path);
                     // The path is written back only after the folder opens successfully.
                     textBoxDocuments.Text = Path;
                 }
