@@ -444,9 +444,7 @@ namespace Yoda.Tests
         public void Cash_ImportsTheSaleOfTheCashProgram_AndProductsCallTheirProgram()
         {
             Base("CASH=1");
-            // The cashier rings up a sale: the cash program writes its exchange file.
-            File.WriteAllText("Cash.exe", "#!/bin/sh\nprintf 'jour;produit;quantite;montant\\r\\n%s;Vente cash;1;10.50\\r\\n' \"$(date '+%Y-%m-%d')\" > Cash_Yoda.csv\n");
-            System.Diagnostics.Process.Start("chmod", "+x Cash.exe").WaitForExit();
+            File.Copy(Path.Combine(RunFolder.Root, "stubs", "bin", "Cash.exe"), "Cash.exe");
             File.Copy(RunFolder.Root + "/stubs/bin/PRODUITS.exe", "PRODUITS.exe");
             new LibSQL_YODA().NonQuery("CREATE TABLE t_cash (id COUNTER, id_societe LONG, jour DATETIME, produit TEXT(128), quantite LONG, montant DOUBLE)");
             var prod = new SoltiSQL.LibSQL();
