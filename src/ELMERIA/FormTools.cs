@@ -197,6 +197,12 @@ namespace ELMERIA
         }
         private void RefreshContacts()
         {
+            int err = m_GP.LoadTable1(m_RequestContacts, bindingSource2);
+            if (err > 0)
+            {
+                MessageBox.Show(m_GP.ErrorMsg);
+                return;
+            }
             m_GP.SetCustomized(CConfig.Customized != CConfig.Custom.Standard);
             if (CConfig.GetIntValue("Divers", "HTML", 0) != 0)
             {

@@ -177,6 +177,9 @@ namespace YodaLib
         /// </summary>
         public static void ChangeAppearance(Form form)
         {
+            // Every form passes here: its grids follow their binding sources under Mono, also in
+            // a form used without being shown (FormTools for the exports).
+            YODA.Program.Follow(form);
             if (!string.IsNullOrEmpty(GetValue("APPARENCE", "FENETRES")))
                 form.BackColor = GetColorValue("APPARENCE", "FENETRES", 0xFFFFFF);
             if (!string.IsNullOrEmpty(GetValue("APPARENCE", "BOUTONS")))
