@@ -435,6 +435,7 @@ namespace ELMERIA
             this.buttonExcel.TabIndex = 15;
             this.buttonExcel.Text = "Importer Excel";
             this.buttonExcel.UseVisualStyleBackColor = true;
+            this.buttonExcel.Click += new System.EventHandler(this.buttonImportExcel_Click);
             // 
             // buttonImportExcel
             // 

@@ -1046,8 +1046,7 @@ namespace ELMERIA
 
                 Request = "Select * from t_contacts";
                 m_GP.Open(null);
-                // The same DataTable is reused. Contact rows are loaded into the table that still
-                // holds the company columns and rows.
+                dataTable = new DataTable();
                 m_GP.LoadTable(Request, dataTable);
                 m_GP.Close();
 

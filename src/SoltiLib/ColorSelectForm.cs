@@ -40,7 +40,8 @@ namespace SoltiLib
         /// <summary>The current window and button colours.</summary>
         public void SetColor(Color back, Color buttons)
         {
-            m_Back = back;
+            // A colour taken from a control over a tab page can be transparent, which a form refuses.
+            if (back.A == 255) m_Back = back;
             m_Buttons = buttons;
         }
 

@@ -45,7 +45,8 @@ namespace YODA
 
         public void SetColors(Color back, Color buttons)
         {
-            BackColor = back;
+            // A colour taken from a control over a tab page can be transparent, which a form refuses.
+            if (back.A == 255) BackColor = back;
             buttonArchive.BackColor = buttonRestore.BackColor = buttonClose.BackColor = buttons;
         }
 

@@ -42,11 +42,17 @@ namespace SoltiDoc
                 catch (OleDbException) { }
                 cmd.CommandText = CreateTable;
                 cmd.ExecuteNonQuery();
+                // A query "t.*, x.col" gives its joined column last: when the table has more
+                // columns than the sheet, the sheet's last column takes the table's last one.
+                int last = Table.Columns.Count > Mask.Length ? Table.Columns.Count - 1 : Mask.Length - 1;
                 foreach (DataRow row in Table.Rows)
                 {
                     StringBuilder sql = new StringBuilder(InsertTable);
                     for (int i = 0; i < Mask.Length; i++)
-                        sql.Append((i > 0 ? ", " : "") + Literal(i < Table.Columns.Count ? row[i] : DBNull.Value, Mask[i]));
+                    {
+                        int c = i == Mask.Length - 1 ? last : i;
+                        sql.Append((i > 0 ? ", " : "") + Literal(c < Table.Columns.Count ? row[c] : DBNull.Value, Mask[i]));
+                    }
                     cmd.CommandText = sql.Append(")").ToString();
                     cmd.ExecuteNonQuery();
                 }
