@@ -197,6 +197,12 @@ namespace ELMERIA
         }
         private void RefreshContacts()
         {
+            int err = m_GP.LoadTable1(m_RequestContacts, bindingSource2);
+            if (err > 0)
+            {
+                MessageBox.Show(m_GP.ErrorMsg);
+                return;
+            }
             m_GP.SetCustomized(CConfig.Customized != CConfig.Custom.Standard);
             if (CConfig.GetIntValue("Divers", "HTML", 0) != 0)
             {
@@ -1040,8 +1046,7 @@ namespace ELMERIA
 
                 Request = "Select * from t_contacts";
                 m_GP.Open(null);
-                // The same DataTable is reused. Contact rows are loaded into the table that still
-                // holds the company columns and rows.
+                dataTable = new DataTable();
                 m_GP.LoadTable(Request, dataTable);
                 m_GP.Close();
 
