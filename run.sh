@@ -12,11 +12,14 @@ cp -u "$BIN"/*.exe "$BIN"/*.dll "$RUN"/
 # The six models that YodaExcelClass.InitModel copies into DOC, and the models of MODELE.
 cp -u "$ROOT"/models/* "$RUN"/
 cp -u "$ROOT"/models/* "$RUN/MODELE"/
+cp -u "$ROOT/src/YODA/yoda.pdf" "$RUN"/
 cp -u "$ROOT"/stubs/bin/CASH.exe "$ROOT"/stubs/bin/Cash.exe "$RUN"/
 cd "$RUN"
 # The code spells some file names in several cases; Mono does not fold case.
 link() { [ -e "$2" ] || [ -L "$2" ] || ln -s "$1" "$2"; }
 link yoda.ini Yoda.ini; link yoda.ini YODA.ini; link YODA.mdb Yoda.mdb
-link TEMP temp; link TEMP Temp; link DOC Doc
+link TEMP temp; link TEMP Temp; link DOC Doc; link LastBackup.txt LastBackUp.txt
+# Image.FromFile hands its path to libgdiplus, which MONO_IOMAP does not reach: the logo's .\ spelling.
+link login.gif '.\login.gif'
 export PATH="$ROOT/stubs/bin:$PATH" MONO_IOMAP=all
 if [ -n "$DISPLAY" ]; then exec mono Yoda.exe "$@"; else exec xvfb-run -a mono Yoda.exe "$@"; fi

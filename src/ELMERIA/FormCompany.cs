@@ -2052,8 +2052,6 @@ namespace ELMERIA
                                         id_societe = num4,
                                         texte = (string) obj2
                                     };
-                                    // Quotes in the old text are doubled before InsertAction.
-                                    action.texte = action.texte.Replace("'", "''");
                                     num2 = this.m_GP.InsertAction(action);
                                     if (num2 != 0)
                                     {
