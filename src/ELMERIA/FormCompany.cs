@@ -917,7 +917,7 @@ namespace ELMERIA
         }
 
         /// <summary>
-        /// Cell 10 holds a path opened through the shell. A launch failure only shows a message.
+        /// The documents cell holds a path opened through the shell. A launch failure only shows a message.
         /// </summary>
         private void EditDocuments()
         {
@@ -925,7 +925,7 @@ namespace ELMERIA
             if (myRow != null)
             {
                 string text = "";
-                SafeCopy.String(ref text, myRow.Cells[10].Value);
+                SafeCopy.String(ref text, myRow.Cells["documents"].Value);
                 try
                 {
                     Process.Start(text);

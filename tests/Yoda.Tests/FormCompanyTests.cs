@@ -410,7 +410,8 @@ namespace Yoda.Tests
         [Fact]
         public void Print_TheSelectedCompanies_ToTheDefaultPrinter()
         {
-            Ui.Folder();
+            string dir = Ui.Folder();
+            DateTime start = DateTime.Now.AddSeconds(-1);
             Ui.Seed();
             List<string> boxes = Ui.Run((m, c) =>
             {
@@ -426,6 +427,19 @@ namespace Yoda.Tests
             string text = File.ReadAllText("societes.txt");
             Assert.Contains("Bretagne Bois", text);
             Assert.Contains("http://alpine.example", text);
+            // The PDF queue (CUPS, cups-pdf) writes the printed page into ~/PDF.
+            string pdf = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF"), found = "";
+            for (int i = 0; i < 40 && !found.Contains("Bretagne Bois"); i++)
+            {
+                Thread.Sleep(250);
+                foreach (string f in Directory.Exists(pdf) ? Directory.GetFiles(pdf, "*.pdf") : new string[0])
+                    if (File.GetLastWriteTime(f) >= start)
+                    {
+                        Ui.Sh("pdftotext '" + f + "' " + dir + "/page.txt");
+                        if (File.Exists("page.txt")) found += File.ReadAllText("page.txt");
+                    }
+            }
+            Assert.Contains("Bretagne Bois", found);
         }
 
         [Fact]
@@ -448,7 +462,8 @@ namespace Yoda.Tests
             Assert.Contains("iexplore.exe http://alpine.example", log);
             Assert.Contains("notepad.exe Alpine", log);
             Assert.Contains("MARTIN Paul\r\nTel1 : 04 72 11 22 33\r\nTel2 : \r\n \r\nDURAND Lise\r\nTel1 : \r\nTel2 : \r\n \r\n", boxes);
-            Assert.DoesNotContain(boxes, b => b.StartsWith("Impossible d'atteindre"));
+            // Mono hands no folder to a program: the documents job ends in its message, on the documents path.
+            Assert.Contains("Impossible d'atteindre le répertoire /tmp", boxes);
         }
 
         [Fact]
@@ -495,6 +510,7 @@ namespace Yoda.Tests
             Ui.Seed();
             var gp = new LibSQL_YODA();
             gp.Open(null);
+            gp.NonQuery("UPDATE t_societes SET prochainRV = #" + DateTime.Now.AddDays(-30).ToString("yyyy-MM-dd") + "#");
             gp.NonQuery("UPDATE t_societes SET prochainRV = #" + DateTime.Now.AddDays(2).ToString("yyyy-MM-dd") + "# WHERE id = 3");
             gp.Close();
             var seen = new List<string>();
@@ -520,7 +536,7 @@ namespace Yoda.Tests
             List<string> boxes = Ui.Run((m, c) =>
             {
                 Ui.Call(m, "CheckConnection");
-                CConfig.m_Session.Set("DIVERS", "PING", "192.0.2.1");
+                CConfig.m_Session.Set("DIVERS", "PING", "256.1.1.1");
                 Ui.Call(m, "CheckConnection");
             });
             Assert.Single(boxes, "Vous n'êtes pas connecté");
