@@ -17,7 +17,7 @@ cp -u "$ROOT"/stubs/bin/CASH.exe "$ROOT"/stubs/bin/Cash.exe "$RUN"/
 cd "$RUN"
 # The code spells some file names in several cases; Mono does not fold case.
 link() { [ -e "$2" ] || [ -L "$2" ] || ln -s "$1" "$2"; }
-link yoda.ini Yoda.ini; link yoda.ini YODA.ini; link YODA.mdb Yoda.mdb
+link yoda.ini Yoda.ini; link yoda.ini YODA.ini; link YODA.mdb Yoda.mdb; link YODA.mdb yoda.mdb
 link TEMP temp; link TEMP Temp; link DOC Doc; link LastBackup.txt LastBackUp.txt
 # Image.FromFile hands its path to libgdiplus, which MONO_IOMAP does not reach: the logo's .\ spelling.
 link login.gif '.\login.gif'

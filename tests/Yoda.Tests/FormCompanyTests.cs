@@ -25,7 +25,7 @@ namespace Yoda.Tests
             string dir = RunFolder.Make(ini.Take(n).ToArray());
             File.AppendAllLines("yoda.ini", ini.Skip(n));
             CConfig.Open(@".\yoda.ini");
-            foreach (var l in new[] { "LastBackUp.txt:LastBackup.txt", "Yoda.ini:yoda.ini", "YODA.ini:yoda.ini", @".\login.gif:login.gif" })
+            foreach (var l in new[] { "LastBackUp.txt:LastBackup.txt", "Yoda.ini:yoda.ini", "YODA.ini:yoda.ini", "yoda.mdb:YODA.mdb", @".\login.gif:login.gif" })
                 Sh("ln -sf " + l.Split(':')[1] + " '" + l.Split(':')[0] + "'");
             Environment.SetEnvironmentVariable("YODA_STANDIN_LOG", Path.Combine(dir, "standin.log"));
             string bin = Path.Combine(RunFolder.Root, "stubs", "bin");
@@ -152,7 +152,7 @@ namespace Yoda.Tests
 
     /// <summary>Answers the message boxes (Answer) and closes the other modal windows that open
     /// while the program runs, recording their texts; a window of a type given to On is handed
-    /// once to its action instead.</summary>
+    /// once to its action instead (run from the window's queue, so that its own boxes are answered).</summary>
     public sealed class Boxes : IDisposable
     {
         readonly System.Windows.Forms.Timer m_Timer = new System.Windows.Forms.Timer { Interval = 100 };
@@ -168,7 +168,7 @@ namespace Yoda.Tests
                 {
                     if (!f.Visible || !f.Modal) continue;
                     int i = m_On.FindIndex(p => p.Key.IsInstanceOfType(f));
-                    if (i >= 0) { Action<Form> act = m_On[i].Value; m_On.RemoveAt(i); act(f); continue; }
+                    if (i >= 0) { Action<Form> act = m_On[i].Value; m_On.RemoveAt(i); f.BeginInvoke(act, f); continue; }
                     FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                     Closed.Add(text != null ? (string)text.GetValue(f) : f.GetType().Name + ":" + f.Text);
                     f.DialogResult = text != null ? Answer : DialogResult.Cancel;
