@@ -928,7 +928,7 @@ namespace ELMERIA
                 SafeCopy.String(ref text, myRow.Cells["documents"].Value);
                 try
                 {
-                    Process.Start(text);
+                    SoltiProcess.Start(text);
                 }
                 catch
                 {

@@ -145,8 +145,16 @@ namespace Yoda.Tests
         public static string Log(string dir)
         {
             string f = Path.Combine(dir, "standin.log");
-            for (int i = 0; i < 20 && !File.Exists(f); i++) Thread.Sleep(100);
-            return File.Exists(f) ? File.ReadAllText(f) : "";
+            // The stand-ins start apart: the log is read once it stops growing.
+            string text = null, last;
+            for (int i = 0; i < 40; i++)
+            {
+                Thread.Sleep(150);
+                last = text;
+                text = File.Exists(f) ? File.ReadAllText(f) : "";
+                if (text.Length > 0 && text == last) break;
+            }
+            return text;
         }
     }
 
@@ -462,8 +470,7 @@ namespace Yoda.Tests
             Assert.Contains("iexplore.exe http://alpine.example", log);
             Assert.Contains("notepad.exe Alpine", log);
             Assert.Contains("MARTIN Paul\r\nTel1 : 04 72 11 22 33\r\nTel2 : \r\n \r\nDURAND Lise\r\nTel1 : \r\nTel2 : \r\n \r\n", boxes);
-            // Mono hands no folder to a program: the documents job ends in its message, on the documents path.
-            Assert.Contains("Impossible d'atteindre le répertoire /tmp", boxes);
+            Assert.Contains("explorer.exe /tmp", log);
         }
 
         [Fact]

@@ -239,10 +239,18 @@ namespace Yoda.Tests
             return tools;
         }
 
-        static string StandinLog()
+        /// <summary>The stand-in programs' log, once it holds the expected text (they start apart).</summary>
+        static string StandinLog(string expected = "")
         {
             string log = Path.GetFullPath(Path.Combine("TEMP", "standin.log"));
-            return File.Exists(log) ? File.ReadAllText(log) : "";
+            string text = "";
+            for (int i = 0; i < 50; i++)
+            {
+                text = File.Exists(log) ? File.ReadAllText(log) : "";
+                if (text.Contains(expected)) break;
+                System.Threading.Thread.Sleep(100);
+            }
+            return text;
         }
 
         /// <summary>As the start command does for the other spellings of a file name.</summary>
@@ -455,7 +463,7 @@ namespace Yoda.Tests
             Assert.Equal(File.ReadAllText("google.php"), php);
             Assert.Contains("\"45.8992,6.1294,Alpha,divers,1 rue Alpha,74000,Annecy\"", php);
             Assert.DoesNotContain("Beta", php);
-            Assert.Contains("chrome.exe http://127.0.0.1:", StandinLog());
+            Assert.Contains("chrome.exe http://127.0.0.1:", StandinLog("chrome.exe http://127.0.0.1:"));
         }
 
         [Fact]
@@ -465,7 +473,7 @@ namespace Yoda.Tests
             Export(null, "#radioButtonBatchGeo", Path.GetFullPath("geo.csv"));
             Assert.Equal(new[] { "adresse,cp,ville,pays,nom,activite,id,statut", "1 rue Beta,01000,Bourg,,Beta,,2,,", "1 rue Alpha,74000,Annecy,,Alpha,,1,," },
                 File.ReadAllLines("geo.csv").Select(l => l.TrimStart('\uFEFF')).ToArray());
-            Assert.Contains("chrome.exe https://www.google.fr/maps/d/?hl=fr", StandinLog());
+            Assert.Contains("chrome.exe https://www.google.fr/maps/d/?hl=fr", StandinLog("chrome.exe https://www.google.fr/maps/d/?hl=fr"));
         }
 
         [Fact]
