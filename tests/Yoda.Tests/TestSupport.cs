@@ -27,6 +27,11 @@ namespace Yoda.Tests
         /// <summary>Makes a new run folder and enters it; extra ini lines replace the shipped ones.</summary>
         public static string Make(params string[] iniLines)
         {
+            // As the start command: the stand-in programs on PATH, logging in the run folder.
+            Environment.SetEnvironmentVariable("YODA_STANDIN_LOG", null);
+            string bin = Path.Combine(Root, "stubs", "bin");
+            if (!Environment.GetEnvironmentVariable("PATH").StartsWith(bin))
+                Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
             string dir = Path.Combine(Path.GetTempPath(), "yodatest-" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(Path.Combine(dir, "TEMP"));
             foreach (string f in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
