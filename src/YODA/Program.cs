@@ -37,7 +37,7 @@ namespace YODA
             foreach (Form f in Application.OpenForms) Follow(f);
         }
 
-        static void Follow(Control c)
+        internal static void Follow(Control c)
         {
             DataGridView grid = c as DataGridView;
             BindingSource bs = grid == null ? null : grid.DataSource as BindingSource;

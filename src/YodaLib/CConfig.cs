@@ -177,6 +177,9 @@ namespace YodaLib
         /// </summary>
         public static void ChangeAppearance(Form form)
         {
+            // Every form calls this from its constructor: its grids follow their binding sources
+            // from here on, since a form may load its list (Load) before the first Idle.
+            YODA.Program.Follow(form);
             if (!string.IsNullOrEmpty(GetValue("APPARENCE", "FENETRES")))
                 form.BackColor = GetColorValue("APPARENCE", "FENETRES", 0xFFFFFF);
             if (!string.IsNullOrEmpty(GetValue("APPARENCE", "BOUTONS")))
