@@ -26,7 +26,7 @@ namespace YODA
             Application.Run(main);
         }
 
-        static readonly ConditionalWeakTable<DataGridView, object> s_Grids = new ConditionalWeakTable<DataGridView, object>();
+        static readonly ConditionalWeakTable<Control, object> s_Grids = new ConditionalWeakTable<Control, object>();
 
         /// <summary>
         /// Under Mono a grid bound to a BindingSource does not follow a new DataSource of that
@@ -48,6 +48,20 @@ namespace YODA
                 EventHandler rebind = (s, a) => { grid.DataSource = null; grid.DataSource = bs; };
                 bs.DataSourceChanged += rebind;
                 if (grid.Columns.Count == 0 && bs.DataSource != null) rebind(bs, EventArgs.Empty);
+            }
+            // Under Mono, removing the selected page of a tab control shows none of the others,
+            // where Windows shows the page that takes its place: that page is selected again.
+            TabControl tabs = c as TabControl;
+            if (tabs != null && !s_Grids.TryGetValue(tabs, out hooked))
+            {
+                s_Grids.Add(tabs, tabs);
+                tabs.ControlRemoved += (s, a) =>
+                {
+                    int page = tabs.SelectedIndex;
+                    if (page < 0 || tabs.SelectedTab.Visible) return;
+                    tabs.SelectedIndex = -1;
+                    tabs.SelectedIndex = page;
+                };
             }
             foreach (Control child in c.Controls) Follow(child);
         }

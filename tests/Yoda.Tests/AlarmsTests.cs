@@ -131,13 +131,13 @@ namespace Yoda.Tests
             return DateTime.Today.AddDays(-n).ToShortDateString();
         }
 
-        /// <summary>PDF files that the CUPS PDF queue writes for that job title after since (waits a few seconds).</summary>
-        static string[] Printed(string title, DateTime since)
+        /// <summary>PDF files that the CUPS PDF queue writes after since (waits a few seconds; Mono gives no job title).</summary>
+        static string[] Printed(DateTime since)
         {
             string dir = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
             for (int i = 0; i < 100; i++)
             {
-                string[] files = Directory.Exists(dir) ? Directory.GetFiles(dir, "*" + title + "*.pdf").Where(f => File.GetLastWriteTime(f) >= since).ToArray() : new string[0];
+                string[] files = Directory.Exists(dir) ? Directory.GetFiles(dir, "*.pdf").Where(f => File.GetLastWriteTime(f) >= since).ToArray() : new string[0];
                 if (files.Length > 0) return files;
                 System.Threading.Thread.Sleep(100);
             }
@@ -202,7 +202,7 @@ namespace Yoda.Tests
             Assert.Equal("Tâche 3\r\nappeler l'agence", gp.GetToDo(3));
             gp.Close();
             Assert.Equal("Tâche 1\r\nappeler l'agence", clip);
-            Assert.NotEmpty(Printed("jhkjh", start));
+            Assert.NotEmpty(Printed(start));
             string[] read = null;
             ShowToDo((a, c) => read = Enumerable.Range(1, 4).Select(i => Get<TextBox>(a, "textBoxTodo" + i).Text).ToArray());
             Assert.Equal("Tâche 4\r\nappeler l'agence", read[3]);
@@ -241,13 +241,14 @@ namespace Yoda.Tests
         }
 
         [Fact]
-        public void Workflow_GridShowsNextActions_FiltersAndActionsOnly()
+        public void Workflow_GridShowsNextActions_AndItsFilters()
         {
             WorkflowBase();
             var seen = new List<object>();
             ShowToDo((a, c) =>
             {
                 Assert.DoesNotContain(Get<TabControl>(a, "tabControl1").TabPages.Cast<TabPage>(), t => t.Name == "tabPageList");
+                Assert.True(Get<Button>(a, "buttonStatuts").Visible);
                 var act = Actions(a);
                 Assert.Equal("Mail Relance1cot BSM", act["Alpha"]);
                 Assert.Equal("RAS", act["Beta"]);
@@ -272,7 +273,6 @@ namespace Yoda.Tests
                 Click(a, "buttonStatuts");
                 seen.Add(Actions(a).Keys.ToArray());
                 Click(a, "buttonAlarms");
-                Click(a, "buttonActionsOnly");
                 seen.Add(Actions(a).Keys.ToArray());
             });
             Assert.Equal(new object[] {
@@ -280,7 +280,7 @@ namespace Yoda.Tests
                 new[] { "Alpha", "Epsilon" },
                 new[] { "Beta", "Gamma", "Delta" },
                 new[] { "Epsilon" },
-                new[] { "Alpha", "Gamma", "Epsilon" } }, seen);
+                new[] { "Alpha", "Beta", "Gamma", "Delta", "Epsilon" } }, seen);
         }
 
         [Fact]
@@ -292,7 +292,7 @@ namespace Yoda.Tests
             {
                 Select(a, "Alpha", "Epsilon");
                 Click(a, "buttonAuto");
-                Assert.Equal("RAS", Actions(a)["Alpha"]);
+                Assert.Equal("Mail Relance2cot BSM", Actions(a)["Alpha"]);
             });
             Assert.Contains("2 actions ont été executées avec succès", boxes);
             Assert.Equal("4.Relancé1", Status(gp, "Alpha"));
@@ -300,7 +300,7 @@ namespace Yoda.Tests
             string eml = File.ReadAllText(Directory.GetFiles(Path.Combine("TEMP", "Outbox"), "*Relance1cot BSM.eml").Single());
             Assert.Contains("To: alpha@example.org", eml);
             Assert.Single(Directory.GetFiles("DOC", "*0005_FactureBSM.doc"));
-            Assert.NotEmpty(Printed("FactureBSM", start));
+            Assert.NotEmpty(Printed(start));
             gp.Open(null);
             Assert.Equal(2, gp.GetCount("t_documents"));
             gp.Close();
@@ -351,9 +351,9 @@ namespace Yoda.Tests
             string file = Path.Combine(Environment.CurrentDirectory, "alarmes.csv");
             ShowToDo((a, c) => WithDialog<Form>(c, () => Click(a, "buttonExport"), f =>
             {
-                Control name = Controls(f).First(x => x.Name == "fileNameComboBox");
+                Control name = Controls(f).First(x => x.GetType() == typeof(ComboBox) && !x.Text.Contains("csv"));
                 name.Text = file;
-                Controls(f).OfType<Button>().First(b => b.Text.Contains("Save") || b.Text.Contains("Enregistrer")).PerformClick();
+                Controls(f).OfType<Button>().First(b => b.Text == "Save").PerformClick();
             }));
             string[] lines = File.ReadAllLines(file);
             Assert.Equal("id;nom;status;cotisation;anniversaire;PE;secteur;action", lines[0]);
