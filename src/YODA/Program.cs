@@ -26,7 +26,7 @@ namespace YODA
             Application.Run(main);
         }
 
-        static readonly ConditionalWeakTable<DataGridView, object> s_Grids = new ConditionalWeakTable<DataGridView, object>();
+        static readonly ConditionalWeakTable<Control, object> s_Grids = new ConditionalWeakTable<Control, object>();
         static bool s_Rebinding;
         static readonly ConditionalWeakTable<DataGridView, object> s_DoubleClicks = new ConditionalWeakTable<DataGridView, object>();
         static readonly System.Reflection.MethodInfo s_OnCellContentDoubleClick = typeof(DataGridView).GetMethod("OnCellContentDoubleClick",
@@ -67,6 +67,20 @@ namespace YODA
                 if (grid.EditMode == DataGridViewEditMode.EditProgrammatically) grid.CellBeginEdit += (s, a) => a.Cancel = true;
                 grid.Rows.CollectionChanged += (s, a) => RemoveBoundItem(grid, bs, a);
                 if (grid.Columns.Count == 0 && bs.DataSource != null) rebind(bs, EventArgs.Empty);
+            }
+            // Under Mono, removing the selected page of a tab control shows none of the others,
+            // where Windows shows the page that takes its place: that page is selected again.
+            TabControl tabs = c as TabControl;
+            if (tabs != null && !s_Grids.TryGetValue(tabs, out hooked))
+            {
+                s_Grids.Add(tabs, tabs);
+                tabs.ControlRemoved += (s, a) =>
+                {
+                    int page = tabs.SelectedIndex;
+                    if (page < 0 || tabs.SelectedTab.Visible) return;
+                    tabs.SelectedIndex = -1;
+                    tabs.SelectedIndex = page;
+                };
             }
             foreach (Control child in c.Controls) Follow(child);
         }

@@ -177,8 +177,9 @@ namespace YodaLib
         /// </summary>
         public static void ChangeAppearance(Form form)
         {
-            // Every form passes here: its grids follow their binding sources under Mono, also in
-            // a form used without being shown (FormTools for the exports).
+            // Every form calls this from its constructor: its grids follow their binding sources
+            // under Mono from here on, also in a form used without being shown (FormTools for the
+            // exports) or that loads its list before the first Idle.
             YODA.Program.Follow(form);
             if (!string.IsNullOrEmpty(GetValue("APPARENCE", "FENETRES")))
                 form.BackColor = GetColorValue("APPARENCE", "FENETRES", 0xFFFFFF);
