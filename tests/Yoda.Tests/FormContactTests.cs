@@ -514,6 +514,26 @@ namespace Yoda.Tests
         }
 
         [Fact]
+        public void MailAndTelephone_ReachTheMailProgramAndThePhone()
+        {
+            Base();
+            Ini("CONTACTS", "TELEPHONE_CALL=tel:");
+            using (var closer = new DialogCloser())
+            {
+                FormContact f = Open(1);
+                DataGridView grid = Get<DataGridView>(f, "dataGridViewContacts");
+                grid.ClearSelection();
+                grid.Rows[0].Selected = true;
+                grid.CurrentCell = grid.Rows[0].Cells[1];
+                Click(f, "buttonMail");
+                Assert.Contains("explorer.exe mailto:martin@alpine.fr;", StandinLog("mailto"));
+                Click(f, "buttonTelephone");
+                Assert.Contains("explorer.exe tel:+33612345678", StandinLog("tel:"));
+                f.Close();
+            }
+        }
+
+        [Fact]
         public void Save_ReportsABadMailAndATooLongPhone_AndStartsTheMissingJournal()
         {
             Base();
