@@ -274,13 +274,16 @@ namespace Yoda.Tests
                 seen.Add(Actions(a).Keys.ToArray());
                 Click(a, "buttonAlarms");
                 seen.Add(Actions(a).Keys.ToArray());
+                Click(a, "buttonActionsOnly");
+                seen.Add(Actions(a).Keys.ToArray());
             });
             Assert.Equal(new object[] {
                 new[] { "Alpha" },
                 new[] { "Alpha", "Epsilon" },
                 new[] { "Beta", "Gamma", "Delta" },
                 new[] { "Epsilon" },
-                new[] { "Alpha", "Beta", "Gamma", "Delta", "Epsilon" } }, seen);
+                new[] { "Alpha", "Beta", "Gamma", "Delta", "Epsilon" },
+                new[] { "Alpha", "Gamma", "Epsilon" } }, seen);
         }
 
         [Fact]
