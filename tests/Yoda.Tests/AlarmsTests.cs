@@ -32,10 +32,7 @@ namespace Yoda.Tests
             return gp;
         }
 
-        static T Get<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
-        }
+        static T Get<T>(object o, string name) { return StartTests.Field<T>(o, name); }
 
         static void Call(object o, string name, params object[] args)
         {

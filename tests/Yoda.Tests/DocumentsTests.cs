@@ -26,7 +26,7 @@ namespace Yoda.Tests
 
         const BindingFlags All = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
 
-        static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, All).GetValue(o); }
+        static T Get<T>(object o, string name) { return StartTests.Field<T>(o, name); }
 
         static void Pump(int ms)
         {

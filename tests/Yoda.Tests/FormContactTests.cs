@@ -56,15 +56,6 @@ namespace Yoda.Tests
             t.Start();
         }
 
-        /// <summary>Holds or releases the Ctrl key as Mono's X11 keyboard state sees it (Control.ModifierKeys).</summary>
-        static void Ctrl(bool down)
-        {
-            Assembly swf = typeof(Control).Assembly;
-            FieldInfo kbf = swf.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance);
-            object kb = kbf.GetValue(kbf.IsStatic ? null : swf.GetType("System.Windows.Forms.XplatUI").GetField("driver", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
-            ((byte[])kb.GetType().GetField("key_state_table", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(kb))[0x11] = (byte)(down ? 0x80 : 0);
-        }
-
         static DataTable Rows(string sql)
         {
             var t = new DataTable();
@@ -115,15 +106,9 @@ namespace Yoda.Tests
             return f;
         }
 
-        static T Get<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
-        }
+        static T Get<T>(object o, string name) { return StartTests.Field<T>(o, name); }
 
-        static object Call(object o, string name, params object[] args)
-        {
-            return o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args);
-        }
+        static object Call(object o, string name, params object[] args) { return Ui.Call(o, name, args); }
 
         static void Click(object form, string button)
         {
@@ -365,7 +350,7 @@ namespace Yoda.Tests
                 Assert.StartsWith(DateTime.Now.ToString("dd/MM/yyyy"), box.Text);
                 box.Text += "\r\nDe : Jean Dupont [jean.dupont@voilerie.fr]";
                 When<SoltiLib.SoltiMessageForm>(closer, m => { Get<TextBox>(m, "m_Text").Text = "Dupont"; m.DialogResult = DialogResult.OK; });
-                Ctrl(true);
+                Ui.Ctrl(true);
                 try
                 {
                     Call(f, "textBoxActions_KeyUp", box, new KeyEventArgs(Keys.F | Keys.Control));
@@ -373,7 +358,7 @@ namespace Yoda.Tests
                     box.Select(box.Text.IndexOf("De :"), box.Text.Length - box.Text.IndexOf("De :"));
                     Click(f, "buttonSpecial1");
                 }
-                finally { Ctrl(false); }
+                finally { Ui.Ctrl(false); }
                 Assert.Contains("Prénom: jean\r\nNom: DUPONT\r\nMail: jean.DUPONT@voilerie.fr", closer.Closed);
                 Assert.Equal("voilerie.fr", Get<YODA.UC_Control>(f, "companyControl1").textBoxWeb.Text);
                 Assert.Contains("GSM.exe t_journal:Client:BORA", StandinLog("GSM.exe"));
