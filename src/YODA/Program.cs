@@ -16,7 +16,7 @@ namespace YODA
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Idle += GridsFollowBindingSources;
+            if (s_Mono) Application.Idle += GridsFollowBindingSources;
             CConfig.Open(@".\yoda.ini");
             LibSQL_YODA GP = new LibSQL_YODA();
             if (GP.Open(null) == 0 && GP.GetCount("t_societes") < 0) GP.CreateTables();
@@ -26,6 +26,7 @@ namespace YODA
             Application.Run(main);
         }
 
+        static readonly bool s_Mono = Type.GetType("Mono.Runtime") != null;
         static readonly ConditionalWeakTable<Control, object> s_Grids = new ConditionalWeakTable<Control, object>();
         static bool s_Rebinding;
         static readonly ConditionalWeakTable<DataGridView, object> s_DoubleClicks = new ConditionalWeakTable<DataGridView, object>();
@@ -44,9 +45,24 @@ namespace YODA
 
         public static void Follow(Control c)
         {
+            if (!s_Mono) return;
+            // Under Mono a maximized window opens smaller than the screen while its controls are laid
+            // out for the whole screen: it opens as a normal window over the screen's working area.
+            Form form = c as Form;
+            object hooked;
+            if (form != null && !s_Grids.TryGetValue(form, out hooked))
+            {
+                s_Grids.Add(form, form);
+                if (form.WindowState == FormWindowState.Maximized)
+                {
+                    form.WindowState = FormWindowState.Normal;
+                    form.StartPosition = FormStartPosition.Manual;
+                    form.Bounds = Screen.PrimaryScreen.WorkingArea;
+                }
+                form.Load += (s, a) => HoldControls(form);
+            }
             DataGridView grid = c as DataGridView;
             BindingSource bs = grid == null ? null : grid.DataSource as BindingSource;
-            object hooked;
             if (grid != null && !s_DoubleClicks.TryGetValue(grid, out hooked))
             {
                 s_DoubleClicks.Add(grid, grid);
@@ -86,21 +102,37 @@ namespace YODA
         }
 
         /// <summary>
+        /// Mono lays a form's controls out for its larger default font, while a form that sets its
+        /// own size when it loads (FormSelection) keeps that size: the window grows to hold its
+        /// controls, with their left margin on the right, within the screen.
+        /// </summary>
+        static void HoldControls(Form form)
+        {
+            int right = 0, bottom = 0, margin = int.MaxValue;
+            foreach (Control child in form.Controls)
+            {
+                right = Math.Max(right, child.Right);
+                bottom = Math.Max(bottom, child.Bottom);
+                margin = Math.Min(margin, child.Left);
+            }
+            if (margin == int.MaxValue) return;
+            System.Drawing.Rectangle area = Screen.PrimaryScreen.WorkingArea;
+            int width = Math.Min(area.Width, Math.Max(form.ClientSize.Width, right + margin) + form.Width - form.ClientSize.Width);
+            int height = Math.Min(area.Height, Math.Max(form.ClientSize.Height, bottom + margin) + form.Height - form.ClientSize.Height);
+            form.Size = new System.Drawing.Size(width, height);
+        }
+
+        /// <summary>
         /// Mono never raises CellContentDoubleClick for a text cell; Windows does when its text is
         /// double-clicked: it is raised here from the cell's double click.
         /// </summary>
         static void RaiseCellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
             DataGridView grid = (DataGridView)sender;
-            if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && grid[e.ColumnIndex, e.RowIndex] is DataGridViewTextBoxCell)
+            if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && e.RowIndex < grid.RowCount && e.ColumnIndex < grid.ColumnCount && grid[e.ColumnIndex, e.RowIndex] is DataGridViewTextBoxCell)
                 s_OnCellContentDoubleClick.Invoke(grid, new object[] { e });
         }
 
-        /// <summary>
-        /// On Windows, Rows.Remove on a bound grid deletes the row's item from its source; Mono only
-        /// drops the grid row, and the grid then shows the source's items shifted. The item is
-        /// deleted here, without telling the grid, which has already dropped its row.
-        /// </summary>
         /// <summary>True when the grid itself drops its rows to follow its source (Mono's own binding).</summary>
         static bool FromBinding()
         {
@@ -114,6 +146,11 @@ namespace YODA
             return false;
         }
 
+        /// <summary>
+        /// On Windows, Rows.Remove on a bound grid deletes the row's item from its source; Mono only
+        /// drops the grid row, and the grid then shows the source's items shifted. The item is
+        /// deleted here, without telling the grid, which has already dropped its row.
+        /// </summary>
         static void RemoveBoundItem(DataGridView grid, BindingSource bs, System.ComponentModel.CollectionChangeEventArgs a)
         {
             DataGridViewRow row = a.Element as DataGridViewRow;

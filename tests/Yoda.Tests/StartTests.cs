@@ -58,5 +58,43 @@ namespace Yoda.Tests
             Assert.Equal(1, rows);
             Assert.Equal("Alpine", nom);
         }
+
+        /// <summary>
+        /// Under Mono the maximized main window and the requests window open with their right-hand
+        /// buttons inside them, and a double-click past a grid's last row leaves them open.
+        /// </summary>
+        [Fact]
+        public void Windows_HoldTheirButtons_AndADoubleClickPastTheLastRowIsHarmless()
+        {
+            RunFolder.Make();
+            RunFolder.NewBase();
+            bool mainWhole = false, selectionWhole = false;
+            Exception error = null;
+            RunMain(main =>
+            {
+                mainWhole = Inside(main, "buttonQuit");
+                Field<Button>(main, "buttonRequest").PerformClick();
+                FormSelection selection = Application.OpenForms.OfType<FormSelection>().Single();
+                Application.DoEvents();
+                selectionWhole = Inside(selection, "buttonQuit");
+                DataGridView grid = Field<DataGridView>(selection, "dataGridView1");
+                // The grid's CellDoubleClick as raised for a row that is gone by the time it is handled.
+                var events = (System.ComponentModel.EventHandlerList)typeof(System.ComponentModel.Component)
+                    .GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(grid);
+                var doubleClick = (DataGridViewCellEventHandler)events[typeof(DataGridView).GetField("CellDoubleClickEvent", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)];
+                try { doubleClick(grid, new DataGridViewCellEventArgs(0, grid.RowCount)); }
+                catch (Exception e) { error = e; }
+                selection.Close();
+            });
+            Assert.True(mainWhole);
+            Assert.True(selectionWhole);
+            Assert.Null(error);
+        }
+
+        static bool Inside(Form f, string button)
+        {
+            Button b = Field<Button>(f, button);
+            return f.ClientRectangle.Contains(f.RectangleToClient(b.RectangleToScreen(b.ClientRectangle)));
+        }
     }
 }
