@@ -702,8 +702,8 @@ namespace ELMERIA
         }
 
         /// <summary>
-        /// Inserts a blank company first, then takes the highest id as the new id. This relies on
-        /// no other insert happening between the two calls.
+        /// Inserts a company with only the given name first, then takes the highest id as the new
+        /// id. This relies on no other insert happening between the two calls.
         /// </summary>
         private void CreateCompany(string Name)
         {
@@ -715,6 +715,7 @@ namespace ELMERIA
                 if (Name == null)
                     Name = "";
                 CCompany myCompany = new CCompany();
+                myCompany.Nom = Name;
                 int num = this.m_GP.Open(null);
                 num += this.m_GP.CreateCompany(myCompany);
                 myCompany.id = this.m_GP.GetMaxID("t_societes");

@@ -1561,7 +1561,7 @@ namespace ELMERIA
       CAction Action = m_GP.GetAction(m_Company.id);
       m_GP.Close();
       if (Action != null) textBoxActions.Text = Action.texte;
-      else NewAction();
+      else { textBoxActions.Text = ""; NewAction(); }
 
       // Only a valid company name is written to the trace.
       if (Tools.IsValidString(m_Company.Nom)) CLog.Trace(m_Company.Nom);

@@ -505,6 +505,7 @@ namespace ELMERIA
 			this.checkBoxRequeteAuto.TabIndex = 56;
 			this.checkBoxRequeteAuto.Text = "Auto";
 			this.checkBoxRequeteAuto.UseVisualStyleBackColor = true;
+			this.checkBoxRequeteAuto.CheckedChanged += new System.EventHandler(this.checkBoxUserText_CheckedChanged);
 			// 
 			// rButtonCustom
 			// 

@@ -140,9 +140,7 @@ namespace YODA {
                     return;
                 string status = val.ToString();
 
-                // Column 4 is champ5 because of the column order in m_CmdAll: id, nom, status,
-                // champ5, and so on.
-                string champ5 = row.Cells[4].Value.ToString();
+                string champ5 = row.Cells["champ5"].Value.ToString();
                 string action = "";
                 val = row.Cells["pays"].Value;
                 string pays = "";

@@ -401,6 +401,7 @@ namespace YODA
             {
                 dateTimePickerLast.Value = Company.dernierRV;
                 dateTimePickerNext.Value = Company.prochainRV;
+                dateTimePickerTime.Value = Company.prochainRV;
                 m_dateTimePicker2_InitialValue = Company.prochainRV;
             }
             catch
@@ -437,7 +438,7 @@ namespace YODA
 
             SafeCopy.Int(ref Company.id, textBoxID.Text);
             Company.dernierRV = dateTimePickerLast.Value;
-            Company.prochainRV = dateTimePickerNext.Value;
+            Company.prochainRV = dateTimePickerNext.Value.Date;
             Company.prochainRV += new TimeSpan(dateTimePickerTime.Value.Hour, dateTimePickerTime.Value.Minute, 0);
             Company.Nom = textBoxName.Text;
             SafeCopy.String(ref Company.Groupe, comboBoxGroup.Text);

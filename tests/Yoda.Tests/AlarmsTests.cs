@@ -15,7 +15,7 @@ namespace Yoda.Tests
     /// <summary>The to-do list and the dunning workflow (F_Alarms, UC_Calendar, CWorkFlow), opened as FormCompany opens them.</summary>
     public class AlarmsTests
     {
-        /// <summary>A base with one company per line: name, status, sector, invoice date (champ15), next meeting, contact mail (null: no contact).</summary>
+        /// <summary>A base with one company per line: name, status, sector, subscription date (champ5), next meeting, contact mail (null: no contact).</summary>
         static LibSQL_YODA Base(params object[][] companies)
         {
             LibSQL_YODA gp = RunFolder.NewBase();
@@ -25,7 +25,7 @@ namespace Yoda.Tests
                 object[] c = companies[i];
                 CCompany comp = new CCompany { Nom = (string)c[0], status = (string)c[1], pays = (string)c[2], prochainRV = (DateTime)c[4] };
                 Assert.Equal(0, gp.CreateCompany(comp));
-                if (CConfig.WorkFlow) Assert.Equal(0, gp.InsertCustom(new CCustom { id = i + 1, champ15 = (string)c[3] }));
+                if (CConfig.WorkFlow) Assert.Equal(0, gp.InsertCustom(new CCustom { id = i + 1, champ5 = (string)c[3] }));
                 if (c[5] != null) Assert.Equal(0, gp.CreateContact(new CContact { nom = "Martin", prenom = "Paul", mail = (string)c[5], id_societe = i + 1 }));
             }
             gp.Close();
@@ -357,7 +357,7 @@ namespace Yoda.Tests
             }));
             string[] lines = File.ReadAllLines(file);
             Assert.Equal("id;nom;status;cotisation;anniversaire;PE;secteur;action", lines[0]);
-            Assert.Equal("1;Alpha;3.Facturé;;" + Days(100) + ";;4;Mail Relance1cot BSM", lines[1]);
+            Assert.Equal("1;Alpha;3.Facturé;" + Days(100) + ";;;4;Mail Relance1cot BSM", lines[1]);
         }
 
         static IEnumerable<Control> Controls(Control c)

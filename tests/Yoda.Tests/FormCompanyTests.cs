@@ -331,6 +331,7 @@ namespace Yoda.Tests
         {
             Ui.Folder();
             Ui.Seed();
+            string opened = null;
             List<string> boxes = Ui.Run((m, c) =>
             {
                 Ui.Click(m, "buttonContact");
@@ -345,13 +346,23 @@ namespace Yoda.Tests
                 Ui.Click(m, "buttonOther");
                 Ui.F<ComboBox>(m, "comboBoxOther").Text = "9999";
                 Ui.Click(m, "buttonOther");
+                c.Answer = DialogResult.Yes;
+                c.On<FormContact>(f =>
+                {
+                    for (int i = 0; i < 20; i++) { Thread.Sleep(50); Application.DoEvents(); }
+                    opened = f.FormToCompany().Nom;
+                    f.Close();
+                });
+                Ui.F<ComboBox>(m, "comboBoxSociete").Text = "Zeta";
+                Ui.Click(m, "buttonSociete");
             });
+            Assert.Equal("Zeta", opened);
             Assert.Contains(boxes, b => b.StartsWith("Saisssez le texte cherché"));
             Assert.Contains("La fiche Zèbre n'existe pas, voulez-vous la créer ? ", boxes);
             Assert.Contains(boxes, b => b.StartsWith("Rentrez 4 chiffres"));
             Assert.Contains("Aucun numéro de téléphone ne correspond", boxes);
             Assert.DoesNotContain(boxes, b => b.StartsWith("Erreur"));
-            Assert.Equal(3, Convert.ToInt32(Ui.Value("SELECT COUNT(*) FROM t_societes")));
+            Assert.Equal(4, Convert.ToInt32(Ui.Value("SELECT COUNT(*) FROM t_societes")));
         }
 
         [Fact]

@@ -157,6 +157,7 @@ namespace Yoda.Tests
         {
             Base();
             Ini("CONTACTS", "TELEPHONE_FORMAT=1");
+            new LibSQL_YODA().NonQuery("UPDATE t_societes SET prochainRV = #2031-05-06 17:40:00# where id = 1");
             using (var closer = new DialogCloser())
             {
                 FormContact f = Open(1);
@@ -166,8 +167,12 @@ namespace Yoda.Tests
                 Get<TextBox>(f, "textBoxActions").Text = "Devis envoyé";
                 Click(f, "buttonEnregistrer");
                 f.Close();
+                f = Open(1);
+                Click(f, "buttonEnregistrer");
+                f.Close();
                 Assert.Empty(closer.Closed);
             }
+            Assert.Equal(new DateTime(2031, 5, 6, 17, 40, 0), Rows("select prochainRV from t_societes where id = 1").Rows[0][0]);
             Assert.Equal("3 place Centrale", Rows("select adresse from t_societes where id = 1").Rows[0][0]);
             DataTable c = Rows("select tel1, tel2 from t_contacts where id = 1");
             Assert.Equal("06 12 34 56 78", c.Rows[0][0]);
@@ -328,6 +333,7 @@ namespace Yoda.Tests
                 Click(f, "buttonNext");
                 Assert.Equal("BORA", panel.textBoxName.Text);
                 Assert.Equal(1, Get<DataGridView>(f, "dataGridViewContacts").Rows.Count);
+                Assert.DoesNotContain("Premier contact", Get<TextBox>(f, "textBoxActions").Text);
                 Click(f, "buttonNext");
                 Assert.Equal("BORA", panel.textBoxName.Text);
                 Click(f, "buttonPrevious");

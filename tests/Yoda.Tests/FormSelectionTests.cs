@@ -186,7 +186,7 @@ namespace Yoda.Tests
         }
 
         [Fact]
-        public void SavedRequest_IsReadBack_AsWritten()
+        public void SavedRequest_IsReadBack_AsWritten_AndAutoBringsTheFiltersBack()
         {
             RunFolder.Make();
             SmallBase();
@@ -200,6 +200,8 @@ namespace Yoda.Tests
                 Assert.True(File.Exists(@"REQUETES/payes.req"));
                 Click(f, "buttonNouvelle");
                 Assert.Equal("", Get<TextBox>(f, "textBoxRequest").Text);
+                Get<CheckBox>(f, "checkBoxRequeteAuto").Checked = true;
+                Assert.True(Get<GroupBox>(f, "groupBox1").Visible);
                 closer.Next("payes.req");
                 Click(f, "buttonOuvrir");
                 Assert.Equal(sql, Get<TextBox>(f, "textBoxRequest").Text);
