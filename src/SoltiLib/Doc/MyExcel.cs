@@ -20,8 +20,9 @@ namespace SoltiDoc
 
         /// <summary>
         /// Replaces the sheet: DropTable (a missing sheet is no error), CreateTable, then for each
-        /// row InsertTable (which ends with "values (") completed with the row's values and ")".
-        /// Mask gives the kind of each value by position: 'i' number, 'S' text, 'd' date.
+        /// row InsertTable (which ends with "values (") completed with one '?' a value and ")", the
+        /// row's values passed as parameters. Mask gives the kind of each value by position:
+        /// 'i' number, 'S' text, 'd' date.
         /// 0 = done, 1 = workbook not opened, 2 = sheet not written (the message is shown).
         /// </summary>
         public int UpdateExcel(OleDbConnection Connexion, string DropTable, string CreateTable, string InsertTable, string Mask, DataTable Table)
@@ -45,15 +46,18 @@ namespace SoltiDoc
                 // A query "t.*, x.col" gives its joined column last: when the table has more
                 // columns than the sheet, the sheet's last column takes the table's last one.
                 int last = Table.Columns.Count > Mask.Length ? Table.Columns.Count - 1 : Mask.Length - 1;
+                StringBuilder sql = new StringBuilder(InsertTable);
+                for (int i = 0; i < Mask.Length; i++)
+                    sql.Append(i > 0 ? ", ?" : "?");
+                cmd.CommandText = sql.Append(")").ToString();
                 foreach (DataRow row in Table.Rows)
                 {
-                    StringBuilder sql = new StringBuilder(InsertTable);
+                    cmd.Parameters.Clear();
                     for (int i = 0; i < Mask.Length; i++)
                     {
                         int c = i == Mask.Length - 1 ? last : i;
-                        sql.Append((i > 0 ? ", " : "") + Literal(c < Table.Columns.Count ? row[c] : DBNull.Value, Mask[i]));
+                        cmd.Parameters.AddWithValue("p" + i, Value(c < Table.Columns.Count ? row[c] : DBNull.Value, Mask[i]));
                     }
-                    cmd.CommandText = sql.Append(")").ToString();
                     cmd.ExecuteNonQuery();
                 }
                 return 0;
@@ -69,24 +73,24 @@ namespace SoltiDoc
             }
         }
 
-        static string Literal(object v, char kind)
+        /// <summary>The value as the kind of its column: a number, a date, a text (DBNull when it reads as none).</summary>
+        static object Value(object v, char kind)
         {
-            if (v == null || v is DBNull) return "NULL";
+            if (v == null || v is DBNull) return DBNull.Value;
             double n;
             DateTime d;
             switch (kind)
             {
                 case 'i':
                     if (v is IConvertible && !(v is string) && !(v is DateTime) && !(v is bool))
-                        return Convert.ToString(v, CultureInfo.InvariantCulture);
+                        return Convert.ToDouble(v, CultureInfo.InvariantCulture);
                     return double.TryParse(v.ToString(), NumberStyles.Float, CultureInfo.CurrentCulture, out n)
-                        ? n.ToString(CultureInfo.InvariantCulture) : "NULL";
+                        ? (object)n : DBNull.Value;
                 case 'd':
-                    if (v is DateTime) d = (DateTime)v;
-                    else if (!DateTime.TryParse(v.ToString(), out d)) return "NULL";
-                    return "#" + d.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "#";
+                    if (v is DateTime) return v;
+                    return DateTime.TryParse(v.ToString(), out d) ? (object)d : DBNull.Value;
                 default:
-                    return "'" + Convert.ToString(v).Replace("'", "''") + "'";
+                    return Convert.ToString(v);
             }
         }
     }
