@@ -14,7 +14,8 @@ namespace YodaLib
     /// The YODA base: companies (t_societes), contacts, actions journal, custom fields, sales,
     /// documents, to-do list, code zones and bank lines, and the creation of its tables.
     /// A new object is already pointed at the YODA base ([DIVERS] Connection of yoda.ini, or the
-    /// local YODA.mdb). Methods work on an opened base (Open/Close are the caller's).
+    /// local YODA.mdb). A method opens the base for its work and closes it again, unless the caller
+    /// has opened it (it then stays open).
     /// Return convention: 0 = done, above 0 = error (ErrorMsg); getters give null when missing.
     /// </summary>
     public class LibSQL_YODA : LibSQL
@@ -358,23 +359,6 @@ namespace YodaLib
             object[] r = rows[0];
             return new CVente { id = Int(r[0]), societe = Int(r[1]), type = Str(r[2]), date = Date(r[3]), montant = Dbl(r[4]),
                 reel = Dbl(r[5]), quantite = Int(r[6]), commentaire = Str(r[7]), facture = Str(r[8]) };
-        }
-
-        static object[] VenteValues(CVente v)
-        {
-            return new object[] { v.societe, v.type ?? "", v.date, v.montant, v.reel, v.quantite, v.commentaire ?? "", v.facture ?? "" };
-        }
-
-        /// <summary>Adds the sale under a new id given by the base.</summary>
-        public int InsertVente(CVente v)
-        {
-            return NonQueryParams("INSERT INTO t_ventes (" + VENTE + ") VALUES (" + Marks(8) + ")", VenteValues(v));
-        }
-
-        public int UpdateVente(CVente v)
-        {
-            List<object> values = new List<object>(VenteValues(v)) { v.id };
-            return NonQueryParams("UPDATE t_ventes SET " + VENTE.Replace(",", " = ?,") + " = ? WHERE id = ?", values.ToArray());
         }
 
         public int UpdateVenteComment(int id, string commentaire)

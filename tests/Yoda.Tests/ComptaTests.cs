@@ -38,7 +38,7 @@ namespace Yoda.Tests
             }
             Assert.Equal(0, gp.CreateContact(new CContact { nom = "Martin", mail = "alpine@ex.fr", id_societe = 1 }));
             foreach (double[] v in new[] { new double[] { 1, 120, 0 }, new double[] { 1, 1, 0 }, new double[] { 3, 50, 50 }, new double[] { 3, 80, 0 } })
-                Assert.Equal(0, gp.InsertVente(new CVente { societe = (int)v[0], type = "Cotisation", montant = v[1], reel = v[2] }));
+                RunFolder.NewSale(gp, (int)v[0], "type=Cotisation", "montant=" + v[1], "reel=" + v[2]);
             Assert.Equal(0, gp.InsertSaleBank(new CSale { date = DateTime.Now.ToString("yyyy/MM/dd"), company = "VIR ALPINE", montant = 120M }));
             Assert.Equal(0, gp.InsertSaleBank(new CSale { date = "2020/01/15", company = "VIR CHARLIE", montant = 50M, vente = "3", upflow = "non", payzen = "oui" }));
             gp.Close();

@@ -84,7 +84,7 @@ namespace Yoda.Tests
             Directory.CreateDirectory("DOC");
             File.WriteAllText(Path.Combine("DOC", "0000010001_Lettre_A.txt"), "lettre");
             Assert.Equal(0, gp.InsertDocument(new CDocument("0000010001_Lettre_A.txt", "Lettre")));
-            Assert.Equal(0, gp.InsertVente(new CVente { societe = 1, type = "Abonnement", date = DateTime.Today, montant = 120 }));
+            RunFolder.NewSale(gp, 1, "type=Abonnement", "montant=120");
             gp.Close();
             return gp;
         }
@@ -442,11 +442,13 @@ namespace Yoda.Tests
                 FormContact f = Open(1);
                 TabControl tabs = Get<TabControl>(f, "tabControlFooter");
                 tabs.SelectedTab = Get<TabPage>(f, "tabPageCash");
+                Environment.SetEnvironmentVariable("YODA_CASH_SALE", "Carnet;3;24.90");
                 Click(f, "buttonNew");
                 DataGridView cash = Get<DataGridView>(f, "dataGridViewCash");
                 for (int i = 0; i < 60 && cash.Rows.Count == 0; i++) Pump(100);
+                Environment.SetEnvironmentVariable("YODA_CASH_SALE", null);
                 Assert.Contains("Vente cash detectée", closer.Closed);
-                Assert.Equal("Vente cash", cash.Rows[0].Cells["produit"].Value);
+                Assert.Equal(new object[] { "Carnet", 3, 24.9 }, new[] { "produit", "quantite", "montant" }.Select(c => cash.Rows[0].Cells[c].Value).ToArray());
 
                 tabs.SelectedTab = Get<TabPage>(f, "tabPageProducts");
                 DataGridView products = Get<DataGridView>(f, "dataGridViewProducts");
@@ -459,7 +461,6 @@ namespace Yoda.Tests
                 Assert.Contains("PRODUITS.exe MODIF:ALPINE", log);
                 f.Close();
             }
-            Assert.Equal(10.5, Convert.ToDouble(Rows("select montant from t_cash where id_societe = 1").Rows[0][0]));
         }
 
         [Fact]

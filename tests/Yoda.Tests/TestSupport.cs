@@ -69,6 +69,18 @@ namespace Yoda.Tests
             gp.Close();
             return gp;
         }
+
+        /// <summary>A sale of the company as the record's New button makes it: the sale editor, its fields ("montant=120") filled in, saved.</summary>
+        public static void NewSale(YodaLib.LibSQL_YODA gp, int company, params string[] fields)
+        {
+            var f = new ELMERIA.F_EditSale();
+            f.Set(new ELMERIA.CCompany { id = company }, gp);
+            f.ModeModif(-1);
+            f.Show();
+            foreach (string field in fields) f.Controls["panelFields"].Controls[field.Split('=')[0]].Text = field.Split('=')[1];
+            ((Button)f.Controls["buttonSave"]).PerformClick();
+            Assert.Equal(DialogResult.OK, f.DialogResult);
+        }
     }
 
     /// <summary>
