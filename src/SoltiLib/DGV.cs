@@ -63,7 +63,7 @@ namespace SoltiLib
 
         // The title line (if Header) then one line per row (the selected ones if SelectedOnly), in
         // the grid's order, visible columns in display order. A field holding the separator, a
-        // quote or a line break is quoted.
+        // quote or a '\n' is quoted (a lone '\r' is not).
         static IEnumerable<string> Lines(DataGridView grid, bool Header, string separator, bool SelectedOnly)
         {
             List<DataGridViewColumn> cols = grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible)

@@ -172,7 +172,8 @@ namespace YodaLib
         }
 
         /// <summary>
-        /// Applies the colours of section APPARENCE: FENETRES to the window (the keys ColorSelectForm writes), BOUTONS to its RButtons.
+        /// Makes the window's grids follow their binding sources under Mono (YODA.Program.Follow), then
+        /// applies the colours of section APPARENCE: FENETRES to the window (the keys ColorSelectForm writes), BOUTONS to its RButtons.
         /// Without these keys the window keeps its own colours.
         /// </summary>
         public static void ChangeAppearance(Form form)
