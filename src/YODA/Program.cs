@@ -19,7 +19,7 @@ namespace YODA
             Application.Idle += GridsFollowBindingSources;
             CConfig.Open(@".\yoda.ini");
             LibSQL_YODA GP = new LibSQL_YODA();
-            if (GP.Open(null) == 0 && GP.GetCount("t_societes") < 0) GP.CreateTables();
+            if (GP.Open(null) == 0) GP.CreateTables();
             GP.Close();
             ELMERIA.FormCompany main = new ELMERIA.FormCompany();
             Follow(main);

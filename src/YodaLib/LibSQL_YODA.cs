@@ -58,38 +58,49 @@ namespace YodaLib
         // ---------------------------------------------------------------- tables
 
         /// <summary>
-        /// Creates the tables of an empty base. The five main tables count in the result; the
-        /// others (to-do, bank, custom and the variants' tables) are made when missing.
+        /// Creates the tables that the settings in force need and the base lacks (all of them in an
+        /// empty base; the program calls it at each start). The five main tables count in the result.
         /// </summary>
         public int CreateTables()
         {
-            int err = CreateTable("t_societes", "id COUNTER, " + (CConfig.Groupe ? "groupe TEXT(32), " : "")
+            int err = CreateMissing("t_societes", "id COUNTER, " + (CConfig.Groupe ? "groupe TEXT(32), " : "")
                 + "nom TEXT(64), website TEXT(64), activite TEXT(128), ca TEXT(32), effectif TEXT(32), status TEXT(16), "
                 + "dernierRV DATETIME, prochainRV DATETIME, adresse TEXT(128), cp TEXT(8), ville TEXT(64), pays TEXT(64), "
                 + "documents TEXT(255), opened TEXT(1), Latitude DOUBLE, Longitude DOUBLE");
-            err += CreateTable("t_contacts", "id COUNTER, nom TEXT(64), prenom TEXT(64), poste TEXT(48), mail TEXT(64), "
+            err += CreateMissing("t_contacts", "id COUNTER, nom TEXT(64), prenom TEXT(64), poste TEXT(48), mail TEXT(64), "
                 + "tel1 TEXT(24), tel2 TEXT(24), listes TEXT(24), id_societe LONG");
-            err += CreateTableAction();
-            err += CreateTable("t_ventes", "id COUNTER, id_societe LONG, type TEXT(64), jour DATETIME, montant DOUBLE, "
+            err += Has("t_actions") ? 0 : CreateTableAction();
+            err += CreateMissing("t_ventes", "id COUNTER, id_societe LONG, type TEXT(64), jour DATETIME, montant DOUBLE, "
                 + "reel DOUBLE, quantite LONG, commentaire TEXT(255), facture TEXT(128)");
-            err += CreateTableDocuments();
+            err += Has("t_documents") ? 0 : CreateTableDocuments();
 
-            if (m_Customized ?? (CConfig.Customized != CConfig.Custom.NONE || CConfig.WorkFlow)) CreateTableCustom();
-            CreateTableToDo();
-            CreateTable("t_bank", "ID COUNTER, jour DATETIME, vente TEXT(255), societe TEXT(200), montant DOUBLE, upflow TEXT(8), payzen TEXT(8)");
-            CreateTable("t_expenses", "ID COUNTER, jour DATETIME, vente TEXT(255), societe TEXT(200), montant DOUBLE, upflow TEXT(8), payzen TEXT(8)");
+            if ((m_Customized ?? (CConfig.Customized != CConfig.Custom.NONE || CConfig.WorkFlow)) && !Has("t_custom")) CreateTableCustom();
+            if (!Has("t_todo")) CreateTableToDo();
+            CreateMissing("t_bank", "ID COUNTER, jour DATETIME, vente TEXT(255), societe TEXT(200), montant DOUBLE, upflow TEXT(8), payzen TEXT(8)");
+            CreateMissing("t_expenses", "ID COUNTER, jour DATETIME, vente TEXT(255), societe TEXT(200), montant DOUBLE, upflow TEXT(8), payzen TEXT(8)");
             if (CConfig.Cash)
-                CreateTable("t_cash", "id COUNTER, id_societe LONG, jour DATETIME, produit TEXT(128), quantite LONG, montant DOUBLE");
+                CreateMissing("t_cash", "id COUNTER, id_societe LONG, jour DATETIME, produit TEXT(128), quantite LONG, montant DOUBLE");
             CConfig.Custom custom = CConfig.Customized;
-            if (custom == CConfig.Custom.MOIS || custom == CConfig.Custom.BELVERA) CreateTableCodeZone();
+            if ((custom == CConfig.Custom.MOIS || custom == CConfig.Custom.BELVERA) && !Has("t_codezone")) CreateTableCodeZone();
             if (custom == CConfig.Custom.BELVERA || custom == CConfig.Custom.PRIRORIO
                 || custom == CConfig.Custom.BraveLix || custom == CConfig.Custom.BraveLix2)
             {
-                CreateTable("t_produits", "id COUNTER, id_societe LONG, produit TEXT(128)");
-                CreateTable("t_utilises", "id COUNTER, id_societe LONG, utilise TEXT(128)");
-                CreateTable("t_achats", "id COUNTER, id_societe LONG, achat TEXT(128)");
+                CreateMissing("t_produits", "id COUNTER, id_societe LONG, produit TEXT(128)");
+                CreateMissing("t_utilises", "id COUNTER, id_societe LONG, utilise TEXT(128)");
+                CreateMissing("t_achats", "id COUNTER, id_societe LONG, achat TEXT(128)");
             }
             return err;
+        }
+
+        /// <summary>Whether the base has the table.</summary>
+        bool Has(string table)
+        {
+            return GetCount(table) >= 0;
+        }
+
+        int CreateMissing(string table, string columns)
+        {
+            return Has(table) ? 0 : CreateTable(table, columns);
         }
 
         public int CreateTableAction()

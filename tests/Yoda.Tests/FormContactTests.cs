@@ -466,8 +466,7 @@ namespace Yoda.Tests
         public void Print_SendsTheRecordToTheDefaultPrinter()
         {
             Base();
-            string pdf = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
-            int before = Directory.Exists(pdf) ? Directory.GetFiles(pdf).Length : 0;
+            DateTime start = DateTime.Now.AddSeconds(-1);
             using (var closer = new DialogCloser())
             {
                 FormContact f = Open(1);
@@ -475,8 +474,21 @@ namespace Yoda.Tests
                 f.Close();
                 Assert.Empty(closer.Closed);
             }
-            for (int i = 0; i < 100 && (!Directory.Exists(pdf) || Directory.GetFiles(pdf).Length == before); i++) Thread.Sleep(100);
-            Assert.Equal(before + 1, Directory.GetFiles(pdf).Length);
+            // The PDF queue (CUPS, cups-pdf) writes the printed page into ~/PDF.
+            string pdf = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF"), found = "";
+            for (int i = 0; i < 40 && !found.Contains("MARTIN"); i++)
+            {
+                Thread.Sleep(250);
+                foreach (string p in Directory.Exists(pdf) ? Directory.GetFiles(pdf, "*.pdf") : new string[0])
+                    if (File.GetLastWriteTime(p) >= start)
+                    {
+                        Ui.Sh("pdftotext '" + p + "' page.txt");
+                        if (File.Exists("page.txt")) found += File.ReadAllText("page.txt");
+                    }
+            }
+            Assert.Contains("ALPINE", found);
+            Assert.Contains("1 rue du Lac", found);
+            Assert.Contains("MARTIN", found);
         }
 
         [Fact]

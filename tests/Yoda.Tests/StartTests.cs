@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -35,13 +36,14 @@ namespace Yoda.Tests
         }
 
         [Fact]
-        public void Main_MakesTheBaseOnFirstStart_AndTheListLoads()
+        public void Main_MakesTheBaseOnFirstStart_AndTheTablesOfSettingsTurnedOnLater_AndTheListLoads()
         {
             RunFolder.Make();
             int rows = -1;
             string nom = null;
             RunMain(main => rows = Field<DataGridView>(main, "dataGridView1").Rows.Count);
             Assert.Equal(0, rows);
+            File.WriteAllText("yoda.ini", File.ReadAllText("yoda.ini").Replace("CASH=0", "CASH=1").Replace("CUSTOM=Standard", "CUSTOM=SELTARIX"));
             var gp = new LibSQL_YODA();
             gp.Open(null);
             var c = new ELMERIA.CCompany();
@@ -57,6 +59,10 @@ namespace Yoda.Tests
             });
             Assert.Equal(1, rows);
             Assert.Equal("Alpine", nom);
+            gp.Open(null);
+            Assert.Equal(0, gp.GetCount("t_cash"));
+            Assert.Equal(0, gp.GetCount("t_custom"));
+            gp.Close();
         }
     }
 }
