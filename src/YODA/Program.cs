@@ -8,8 +8,8 @@ namespace YODA
     public static class Program
     {
         /// <summary>
-        /// The program's start: the main window is the companies list. On first start the YODA
-        /// base has no tables yet: they are made here.
+        /// The program's start: the main window is the companies list. The tables that the settings
+        /// in force need and the base lacks (all of them on first start) are made here.
         /// </summary>
         [STAThread]
         static void Main()
