@@ -305,7 +305,7 @@ namespace YODA
             {
                 // Adds the hour and minute of the time picker to the date. For example, a time of
                 // 14:30 adds 14 h 30 min.
-                DateTime EventDate = dateTimePickerNext.Value + new TimeSpan(dateTimePickerTime.Value.Hour, dateTimePickerTime.Value.Minute, 0);
+                DateTime EventDate = dateTimePickerNext.Value.Date + new TimeSpan(dateTimePickerTime.Value.Hour, dateTimePickerTime.Value.Minute, 0);
                 int ret = SoltiApointmentClasss.CreateOutlook("Yoda: " + textBoxName.Text, DateTime.Now.ToShortDateString(), EventDate);
                 if (ret != 0)
                 {

@@ -260,7 +260,8 @@ namespace Yoda.Tests
                     Thread.Sleep(1000);
                     FormContact f = Open(1);
                     YODA.UC_Control panel = Get<YODA.UC_Control>(f, "companyControl1");
-                    Get<DateTimePicker>(panel, "dateTimePickerNext").Value = new DateTime(2031, 5, 6);
+                    Get<DateTimePicker>(panel, "dateTimePickerNext").Value = new DateTime(2031, 5, 6, 17, 40, 0);
+                    Get<DateTimePicker>(panel, "dateTimePickerTime").Value = new DateTime(2031, 5, 6, 14, 30, 0);
                     Click(f, "buttonEnregistrer");
                     f.Close();
                     Assert.Empty(closer.Closed);
@@ -268,7 +269,7 @@ namespace Yoda.Tests
                 finally { server.Kill(); Environment.SetEnvironmentVariable("YODA_GOOGLE_CALENDAR", null); }
             }
             Assert.Contains("2031-05-06", File.ReadAllText(log));
-            Assert.Single(Directory.GetFiles(Path.Combine("TEMP", "Calendar"), "20310506-*.ics"));
+            Assert.Single(Directory.GetFiles(Path.Combine("TEMP", "Calendar"), "20310506-1430-*.ics"));
         }
 
         [Fact]
