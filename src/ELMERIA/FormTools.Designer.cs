@@ -139,6 +139,7 @@ namespace ELMERIA
             this.buttonRefresh.TabIndex = 53;
             this.buttonRefresh.Text = "Rafraichir";
             this.buttonRefresh.UseVisualStyleBackColor = true;
+            this.buttonRefresh.Click += new System.EventHandler(this.button1_Click);
             // 
             // groupBoxCustom
             // 
@@ -173,6 +174,7 @@ namespace ELMERIA
             this.comboBoxTable.Size = new System.Drawing.Size(190, 37);
             this.comboBoxTable.TabIndex = 49;
             this.comboBoxTable.SelectedIndexChanged += new System.EventHandler(this.comboBoxTable_SelectedIndexChanged_1);
+            this.comboBoxTable.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.comboBoxTable_KeyPress);
             // 
             // groupBox3
             // 
@@ -197,6 +199,7 @@ namespace ELMERIA
             this.buttonMail.TabIndex = 36;
             this.buttonMail.Text = "Filtrer Mails";
             this.buttonMail.UseVisualStyleBackColor = true;
+            this.buttonMail.Click += new System.EventHandler(this.buttonMail_Click_1);
             // 
             // buttonSupprimerContact
             // 
@@ -207,6 +210,7 @@ namespace ELMERIA
             this.buttonSupprimerContact.TabIndex = 8;
             this.buttonSupprimerContact.Text = "Supprimer";
             this.buttonSupprimerContact.UseVisualStyleBackColor = true;
+            this.buttonSupprimerContact.Click += new System.EventHandler(this.button7_Click);
             // 
             // buttonSaveModif2
             // 
@@ -251,6 +255,7 @@ namespace ELMERIA
             this.buttonSupprimerSociete.TabIndex = 5;
             this.buttonSupprimerSociete.Text = "Supprimer";
             this.buttonSupprimerSociete.UseVisualStyleBackColor = true;
+            this.buttonSupprimerSociete.Click += new System.EventHandler(this.button4_Click);
             // 
             // buttonSaveModif1
             // 
@@ -261,6 +266,7 @@ namespace ELMERIA
             this.buttonSaveModif1.TabIndex = 17;
             this.buttonSaveModif1.Text = "Sauver modifs";
             this.buttonSaveModif1.UseVisualStyleBackColor = true;
+            this.buttonSaveModif1.Click += new System.EventHandler(this.buttonSaveModifCompany_Click);
             // 
             // dataGridViewCompany
             // 
@@ -285,6 +291,7 @@ namespace ELMERIA
             this.dataGridViewContacts.RowHeadersWidth = 62;
             this.dataGridViewContacts.Size = new System.Drawing.Size(890, 305);
             this.dataGridViewContacts.TabIndex = 44;
+            this.dataGridViewContacts.KeyDown += new System.Windows.Forms.KeyEventHandler(this.dataGridView2_KeyDown);
             // 
             // dataGridViewCustom
             // 
@@ -446,6 +453,7 @@ namespace ELMERIA
             this.buttonImportExcel.TabIndex = 6;
             this.buttonImportExcel.Text = "Valider import Excel";
             this.buttonImportExcel.UseVisualStyleBackColor = true;
+            this.buttonImportExcel.Click += new System.EventHandler(this.buttonValiderImportExcel_Click);
             // 
             // buttonImportContacts
             // 

@@ -820,6 +820,17 @@ namespace ELMERIA
             buttonImportExcel.Visible = true;
         }
 
+        private void buttonValiderImportExcel_Click(object sender, EventArgs e)
+        {
+            m_GP.Open(null);
+            int err = m_GP.UpdateTable1(m_RequestCompany, (DataTable)bindingSource1.DataSource);
+            if (err == 0) err = m_GP.UpdateTable1(m_RequestContacts, (DataTable)bindingSource2.DataSource);
+            m_GP.Close();
+            if (err > 0) MessageBox.Show(m_GP.ErrorMsg);
+            buttonImportExcel.Visible = false;
+            RefreshAll();
+        }
+
         private void buttonImport_Click(object sender, EventArgs e)
         {
             FormExportImport MyImport = new FormExportImport();

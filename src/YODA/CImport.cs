@@ -12,7 +12,7 @@ namespace YODA
 {
     /// <summary>
     /// Excel import of the Tools window: a workbook in the format of FormTools' Excel export (sheets
-    /// t_societes and t_contacts) is shown in the two grids, to be checked before it is saved.
+    /// t_societes and t_contacts) is shown in the two grids, to be checked before "Valider import Excel" saves it.
     /// </summary>
     public static class CImport
     {
@@ -26,13 +26,19 @@ namespace YODA
 
             MyExcel MyExcel = new MyExcel();
             OleDbConnection Connexion = new OleDbConnection(MyExcel.ConnectExcel(Dialog.FileName));
+            // The two tables take the base's columns first, so that saving them (LibSQL.UpdateTable1)
+            // finds every column of t_societes and t_contacts; the sheets' other columns are added.
+            LibSQL_YODA GP = new LibSQL_YODA();
             DataTable Companies = new DataTable();
             DataTable Contacts = new DataTable();
+            GP.LoadTable("select * from t_societes where id = 0", Companies);
+            GP.LoadTable("select * from t_contacts where id = 0", Contacts);
             try
             {
                 Connexion.Open();
-                new OleDbDataAdapter("select * from t_societes", Connexion).Fill(Companies);
-                new OleDbDataAdapter("select * from t_contacts", Connexion).Fill(Contacts);
+                // The rows stay new (Added), so that saving the two tables inserts them into the base.
+                new OleDbDataAdapter("select * from t_societes", Connexion) { AcceptChangesDuringFill = false }.Fill(Companies);
+                new OleDbDataAdapter("select * from t_contacts", Connexion) { AcceptChangesDuringFill = false }.Fill(Contacts);
             }
             catch (Exception Exp)
             {

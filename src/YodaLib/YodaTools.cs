@@ -11,12 +11,14 @@ namespace YodaLib
         /// <summary>
         /// Remote backup: copies YODA.mdb to the folder of [DIVERS] Sauvegarde (a network or
         /// synchronised drive) as YODA_&lt;year&gt;_&lt;month&gt;_&lt;day&gt;.mdb, replacing that day's copy.
-        /// Nothing to do (0) without that folder or for a server base. 0 = done, 2 = copy failed.
+        /// Nothing to do (0) without that folder, for a server base, or when that folder is the
+        /// start's own backup folder Sauvegarde, which already holds a copy. 0 = done, 2 = copy failed.
         /// </summary>
         public static int SauvegardeDistante(Form owner)
         {
             string folder = CConfig.GetValue("DIVERS", "Sauvegarde");
             if (LibSQL.IsSQL || string.IsNullOrEmpty(folder)) return 0;
+            if (Path.GetFullPath(folder.Replace('\\', Path.DirectorySeparatorChar).TrimEnd(Path.DirectorySeparatorChar)) == Path.GetFullPath("Sauvegarde")) return 0;
             DateTime now = DateTime.Now;
             string name = folder + "\\YODA_" + now.Year + "_" + now.Month + "_" + now.Day + ".mdb";
             try

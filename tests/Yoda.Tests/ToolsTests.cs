@@ -278,7 +278,44 @@ namespace Yoda.Tests
             Get<ComboBox>(tools, "comboBoxTable").SelectedItem = "actions";
             Application.DoEvents();
             Assert.Equal("Appel\r\nRV", Get<DataGridView>(tools, "dataGridViewCustom").Rows[0].Cells["texte"].Value);
+            Get<ComboBox>(tools, "comboBoxTable").Text = "bank";
+            Ui.Call(Get<ComboBox>(tools, "comboBoxTable"), "OnKeyPress", new KeyPressEventArgs('\r'));
+            Application.DoEvents();
+            Assert.True(Get<DataGridView>(tools, "dataGridViewCustom").Columns.Contains("upflow"));
             tools.Close();
+        }
+
+        [Fact]
+        public void Tables_ButtonsRefreshSaveFilterMailsAndDelete()
+        {
+            SmallBase();
+            FormTools tools = Tools();
+            DataGridView companies = Get<DataGridView>(tools, "dataGridViewCompany");
+            DataGridView contacts = Get<DataGridView>(tools, "dataGridViewContacts");
+            Exec("INSERT INTO t_societes (nom) VALUES ('Gamma')");
+            Exec("UPDATE t_contacts SET mail = 'anne @martin.fr' WHERE id = 1");
+            Click(tools, "buttonRefresh");
+            Assert.Equal("Gamma", companies.Rows[2].Cells["nom"].Value);
+            companies.Rows[0].Cells["ville"].Value = "Lyon";
+            Click(tools, "buttonSaveModif1");
+            using (var a = new Answers())
+            {
+                Click(tools, "buttonMail");
+                Assert.Contains("1 caractères espace supprimés", a.Texts);
+                companies.ClearSelection();
+                companies.Rows[2].Selected = true;
+                Click(tools, "buttonSupprimerSociete");
+                contacts.ClearSelection();
+                contacts.Rows[2].Selected = true;
+                Click(tools, "buttonSupprimerContact");
+                contacts.ClearSelection();
+                contacts.Rows[1].Selected = true;
+                Ui.Call(contacts, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+                Assert.Equal(new[] { "Voulez-vous supprimer Gamma ?", "Voulez-vous supprimer Petit ?", "Voulez-vous supprimer Durand ?" }, a.Texts.Skip(1));
+            }
+            tools.Close();
+            Assert.Equal(new object[] { "Alpha", "Lyon", "Beta", "Bourg" }, Read("SELECT nom, ville FROM t_societes ORDER BY id").ToArray());
+            Assert.Equal(new object[] { "Martin", "anne@martin.fr" }, Read("SELECT nom, mail FROM t_contacts").ToArray());
         }
 
         [Fact]
@@ -384,24 +421,30 @@ namespace Yoda.Tests
         }
 
         [Fact]
-        public void ExportExcel_WritesBothSheets_AndTheExcelImportShowsThemBack()
+        public void ExportExcel_WritesBothSheets_AndTheExcelImportShowsThemBack_AndSavesThemInTheEmptiedBase()
         {
             SmallBase();
+            Exec("DELETE FROM t_contacts WHERE nom = 'Durand'");
+            Exec("INSERT INTO t_actions (id_societe, texte) VALUES (2, 'Mail')");
             string book = Path.GetFullPath("base.xls");
             List<string> texts = Export(null, "#checkBoxExcel", book);
             Assert.Contains(book + " enregistré", texts);
             Assert.Contains("Action 00001", File.ReadAllText("Actions.txt"));
             FormTools tools = Tools();
+            using (new Answers()) Click(tools, "buttonClear");
             using (new Answers(book)) Click(tools, "buttonExcel");
             Application.DoEvents();
             DataGridView companies = Get<DataGridView>(tools, "dataGridViewCompany");
             DataGridView contacts = Get<DataGridView>(tools, "dataGridViewContacts");
             Assert.Equal("Alpha", companies.Rows[0].Cells["nom"].Value);
             Assert.Equal("Appel\r\nRV", companies.Rows[0].Cells["actions"].Value);
-            Assert.Equal(new object[] { "Martin", "Durand", "Petit" }, contacts.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells["nom"].Value).ToArray());
-            Assert.Equal("2", Convert.ToString(contacts.Rows[2].Cells["id_societe"].Value));
+            Assert.Equal(new object[] { "Martin", "Petit" }, contacts.Rows.Cast<DataGridViewRow>().Take(2).Select(r => r.Cells["nom"].Value).ToArray());
+            Assert.Equal("2", Convert.ToString(contacts.Rows[1].Cells["id_societe"].Value));
             Assert.True(Get<Button>(tools, "buttonImportExcel").Visible);
+            Click(tools, "buttonImportExcel");
             tools.Close();
+            Assert.Equal(new object[] { 1, "Alpha", "Annecy", 2, "Beta", "Bourg" }, Read("SELECT id, nom, ville FROM t_societes ORDER BY id").ToArray());
+            Assert.Equal(new object[] { "Martin", "anne@martin.fr", 1, "Petit", "zoe@petit.fr", 2 }, Read("SELECT nom, mail, id_societe FROM t_contacts ORDER BY id").ToArray());
         }
 
         [Fact]
@@ -638,15 +681,16 @@ namespace Yoda.Tests
         [Fact]
         public void General_ArchivesAndBackup_CopyTheIniAndTheBase()
         {
-            SmallBase("Sauvegarde=.");
+            SmallBase();
             SymLink("YODA.mdb", "Yoda.mdb");
+            Main().Close();
             General("buttonArchives", (Action<Form>)(f => { Click(f, "buttonArchive"); f.Close(); }));
             string archive = Directory.GetDirectories("ARCHIVES").Single();
             Assert.Equal(File.ReadAllText("yoda.ini"), File.ReadAllText(Path.Combine(archive, "yoda.ini")));
             DateTime d = DateTime.Now;
             string backup = "YODA_" + d.Year + "_" + d.Month + "_" + d.Day + ".mdb";
-            Assert.Contains("Sauvegarde .\\" + backup + " OK", General("buttonBackUp"));
-            Assert.Equal(File.ReadAllBytes("YODA.mdb"), File.ReadAllBytes(backup));
+            Assert.Contains("Sauvegarde Sauvegarde\\" + backup + " OK", General("buttonBackUp"));
+            Assert.Equal(File.ReadAllBytes("YODA.mdb"), File.ReadAllBytes(Path.Combine("Sauvegarde", backup)));
         }
 
         [Fact]
