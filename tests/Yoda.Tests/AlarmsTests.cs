@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using ELMERIA;
 using YODA;
 using YodaLib;
 using Xunit;
+using static Yoda.Tests.Reflect;
 
 namespace Yoda.Tests
 {
@@ -30,14 +30,6 @@ namespace Yoda.Tests
             }
             gp.Close();
             return gp;
-        }
-
-        static T Get<T>(object o, string name) { return StartTests.Field<T>(o, name); }
-
-        static void Call(object o, string name, params object[] args)
-        {
-            o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance, null,
-                args.Select(a => a.GetType()).ToArray(), null).Invoke(o, args);
         }
 
         static void Click(object form, string button)
@@ -79,26 +71,6 @@ namespace Yoda.Tests
                 m.Close();
             }
             return closer.Closed;
-        }
-
-        /// <summary>Runs answer on the first visible form of type T that shows while act runs (the box answerer waits).</summary>
-        static void WithDialog<T>(DialogCloser closer, Action act, Action<Form> answer) where T : Form
-        {
-            Timer pause = (Timer)typeof(DialogCloser).GetField("m_Timer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(closer);
-            pause.Stop();
-            var t = new Timer { Interval = 30 };
-            t.Tick += (s, e) =>
-            {
-                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x is T && !(x is F_Alarms) && x.Visible && x.Modal);
-                if (f == null) return;
-                t.Stop();
-                answer(f);
-                pause.Start();
-            };
-            t.Start();
-            act();
-            t.Dispose();
-            pause.Start();
         }
 
         static Dictionary<string, string> Actions(F_Alarms a)
@@ -333,12 +305,12 @@ namespace Yoda.Tests
             var seen = new List<object>();
             var boxes = ShowToDo((a, c) =>
             {
-                WithDialog<F_RequeteBeldatia>(c, () => Click(a, "buttonRequête"), f => Click(f, "buttonSecteur4"));
-                seen.Add(Actions(a).Keys.ToArray());
-                WithDialog<F_RequeteBeldatia>(c, () => Click(a, "buttonRequête"), f => Click(f, "buttonHorsSecteur4"));
-                seen.Add(Actions(a).Keys.ToArray());
-                WithDialog<F_RequeteBeldatia>(c, () => Click(a, "buttonRequête"), f => Click(f, "buttonCancel"));
-                seen.Add(Actions(a).Keys.ToArray());
+                foreach (string b in new[] { "buttonSecteur4", "buttonHorsSecteur4", "buttonCancel" })
+                {
+                    c.On<F_RequeteBeldatia>(f => Click(f, b));
+                    Click(a, "buttonRequête");
+                    seen.Add(Actions(a).Keys.ToArray());
+                }
             });
             Assert.Equal(new object[] { new[] { "Alpha" }, new[] { "Delta" }, new[] { "Alpha", "Delta" } }, seen);
             Assert.Equal(new[] { "Choix incorrect : 0" }, boxes);
@@ -349,24 +321,14 @@ namespace Yoda.Tests
         {
             WorkflowBase();
             string file = Path.Combine(Environment.CurrentDirectory, "alarmes.csv");
-            ShowToDo((a, c) => WithDialog<Form>(c, () => Click(a, "buttonExport"), f =>
+            ShowToDo((a, c) =>
             {
-                Control name = Controls(f).First(x => x.GetType() == typeof(ComboBox) && !x.Text.Contains("csv"));
-                name.Text = file;
-                Controls(f).OfType<Button>().First(b => b.Text == "Save").PerformClick();
-            }));
+                c.Next(file);
+                Click(a, "buttonExport");
+            });
             string[] lines = File.ReadAllLines(file);
             Assert.Equal("id;nom;status;cotisation;anniversaire;PE;secteur;action", lines[0]);
             Assert.Equal("1;Alpha;3.Facturé;" + Days(100) + ";;;4;Mail Relance1cot BSM", lines[1]);
-        }
-
-        static IEnumerable<Control> Controls(Control c)
-        {
-            foreach (Control x in c.Controls)
-            {
-                yield return x;
-                foreach (Control y in Controls(x)) yield return y;
-            }
         }
 
         [Theory]

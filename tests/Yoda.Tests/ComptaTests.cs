@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using ELMERIA;
 using YodaLib;
 using Xunit;
+using static Yoda.Tests.Reflect;
 
 namespace Yoda.Tests
 {
@@ -47,10 +47,6 @@ namespace Yoda.Tests
 
         static F_Compta Show()
         {
-            // The start command puts the stand-in programs (browser, explorer) on PATH.
-            string bin = Path.Combine(RunFolder.Root, "stubs", "bin");
-            if (!Environment.GetEnvironmentVariable("PATH").StartsWith(bin))
-                Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
             Application.Idle -= YODA.Program.GridsFollowBindingSources;
             Application.Idle += YODA.Program.GridsFollowBindingSources;
             var f = new F_Compta();
@@ -65,13 +61,11 @@ namespace Yoda.Tests
             for (int i = 0; i < 5; i++) { Application.DoEvents(); YODA.Program.GridsFollowBindingSources(null, EventArgs.Empty); }
         }
 
-        static T Get<T>(Form f, string name) { return StartTests.Field<T>(f, name); }
-
         static void Click(Form f, string button) { Get<Button>(f, button).PerformClick(); Pump(); }
 
         static void Call(Form f, string handler, EventArgs e)
         {
-            f.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { f, e });
+            Reflect.Call(f, handler, f, e);
             Pump();
         }
 
@@ -80,14 +74,6 @@ namespace Yoda.Tests
             var table = new System.Data.DataTable();
             Assert.Equal(0, new LibSQL_YODA().LoadTable1(sql, table));
             return table.Rows.Cast<System.Data.DataRow>().Select(r => string.Join("|", r.ItemArray.Select(o => Convert.ToString(o, System.Globalization.CultureInfo.InvariantCulture)))).ToList();
-        }
-
-        /// <summary>The stand-in programs write their log line a moment after they start.</summary>
-        static void Launched(string line)
-        {
-            string log = Path.Combine("TEMP", "standin.log");
-            for (int i = 0; i < 50 && !(File.Exists(log) && File.ReadAllText(log).Contains(line)); i++) System.Threading.Thread.Sleep(100);
-            Assert.Contains(line, File.ReadAllText(log));
         }
 
         static List<string> Column(DataGridView grid, string col)
@@ -116,7 +102,7 @@ namespace Yoda.Tests
             F_Compta f = Show();
             DataGridView sales = Get<DataGridView>(f, "dataGridViewSales");
             List<string> texts;
-            using (var answers = new Answers(f))
+            using (var answers = new DialogCloser())
             {
                 Click(f, "rButtonClosedSales");
                 Assert.Equal(new[] { "120", "1", "50", "80" }, Column(sales, "montant"));
@@ -133,12 +119,12 @@ namespace Yoda.Tests
                 sales.SelectAll();
                 Click(f, "rButtonTotalDettes");
                 Click(f, "rButtonExportVentes");
-                texts = answers.Texts;
+                texts = answers.Closed;
             }
             f.Close();
             Assert.Equal(new[] { "2 ventes\r\nTotal: 121", "Ouvrir le fichier" }, texts);
             Assert.Equal(new[] { "id;nom;type;montant;commentaire", "1;Alpine;Cotisation;120;", "2;Alpine;Cotisation;1;" }, File.ReadAllLines("ExportVentes.csv"));
-            Launched("explorer.exe ExportVentes.csv");
+            RunFolder.StandinLog("explorer.exe ExportVentes.csv");
         }
 
         [Fact]
@@ -147,7 +133,7 @@ namespace Yoda.Tests
             MakeBase();
             F_Compta f = Show();
             DataGridView sales = Get<DataGridView>(f, "dataGridViewSales");
-            using (var answers = new Answers(f) { Typed = "paiera lundi" })
+            using (var answers = new DialogCloser("paiera lundi"))
             {
                 sales.Rows[2].Selected = true;
                 Call(f, "dataGridViewSales_CellDoubleClick", new DataGridViewCellEventArgs(4, 2));
@@ -169,12 +155,12 @@ namespace Yoda.Tests
             MakeBase();
             F_Compta f = Show();
             List<string> texts;
-            using (var answers = new Answers(f))
+            using (var answers = new DialogCloser())
             {
                 Click(f, "rButtonVerifYoda1");
                 Click(f, "rButtonVerifYoda2");
                 Click(f, "rButtonVerifYoda3");
-                texts = answers.Texts;
+                texts = answers.Closed;
             }
             f.Close();
             Assert.Equal(new[] { "Aucune dette pour Bravo\r\nmise à jour", "1 suppression(s) du statut DETTE\r\nConsultez les logs",
@@ -191,13 +177,13 @@ namespace Yoda.Tests
             string dir = MakeBase();
             File.WriteAllText(Path.Combine(dir, "DOC", "0000120001_GSM_Facture_2024.xlsx"), "");
             F_Compta f = Show();
-            using (new Answers(f))
+            using (new DialogCloser())
             {
                 Get<DataGridView>(f, "dataGridViewSales").Rows[0].Selected = true;
                 Click(f, "rButtonRelance");
             }
             f.Close();
-            Launched("explorer.exe " + dir + "/Doc/0000120001_GSM_Facture_2024.xlsx");
+            RunFolder.StandinLog("explorer.exe " + dir + "/Doc/0000120001_GSM_Facture_2024.xlsx");
             string mail = File.ReadAllText(Path.Combine(dir, "TEMP", "Outbox", "0000000001_Mail_Relance-Comptable.eml"));
             Assert.Contains("To: alpine@ex.fr\r\nSubject: Facture impayée - Alpine", mail);
             Assert.True(File.Exists(Path.Combine(dir, "DOC", "0000000001_Mail_Relance-Comptable.msg")));
@@ -211,13 +197,13 @@ namespace Yoda.Tests
             foreach (string year in new[] { "2023", "2024" })
                 File.WriteAllText(Path.Combine(dir, "DOC", "0000120001_GSM_Facture_" + year + ".xlsx"), "");
             F_Compta f = Show();
-            using (new Answers(f))
+            using (new DialogCloser("0000120001_GSM_Facture_2024.xlsx"))
             {
                 Get<DataGridView>(f, "dataGridViewSales").Rows[0].Selected = true;
                 Click(f, "rButtonRelance");
             }
             f.Close();
-            Launched("explorer.exe " + dir + "/Doc/0000120001_GSM_Facture_2024.xlsx");
+            RunFolder.StandinLog("explorer.exe " + dir + "/Doc/0000120001_GSM_Facture_2024.xlsx");
         }
 
         [Fact]
@@ -229,7 +215,7 @@ namespace Yoda.Tests
             F_Compta f = Show();
             DataGridView payzen = Get<DataGridView>(f, "dataGridViewPayzen");
             TextBox box = Get<TextBox>(f, "textBoxPayzen");
-            using (new Answers(f) { File = csv })
+            using (new DialogCloser(csv))
             {
                 Click(f, "rButtonPayzen");
                 Assert.Equal(new[] { "Mail", "a@ex.fr", "alpine@ex.fr", "b@ex.fr", "c@ex.fr" }, Column(payzen, "Libelle"));
@@ -260,7 +246,7 @@ namespace Yoda.Tests
             F_Compta f = Show();
             DataGridView bank = Get<DataGridView>(f, "dataGridViewBank");
             List<string> texts;
-            using (var answers = new Answers(f) { File = csv })
+            using (var answers = new DialogCloser(csv))
             {
                 Click(f, "rButtonBank");
                 // The header and the short line are skipped, VIR ALPINE of the same day is there already.
@@ -276,7 +262,7 @@ namespace Yoda.Tests
                 Click(f, "rButton1");
                 Click(f, "rButtonCreateBank");
                 Assert.Empty(Column(bank, "societe"));
-                texts = answers.Texts;
+                texts = answers.Closed;
             }
             f.Close();
             // Totals are written in the current culture.
@@ -298,7 +284,7 @@ namespace Yoda.Tests
             DataGridView bank = Get<DataGridView>(f, "dataGridViewBank");
             DataGridView sales = Get<DataGridView>(f, "dataGridViewSales");
             List<string> texts;
-            using (var answers = new Answers(f) { Typed = "1,2" })
+            using (var answers = new DialogCloser("1,2"))
             {
                 // Mono begins an edit on a double click; the reload that follows must still work.
                 bank.CurrentCell = bank.Rows[0].Cells[4];
@@ -318,7 +304,7 @@ namespace Yoda.Tests
                 bank.ClearSelection();
                 bank.Rows[1].Selected = true;
                 Call(f, "dataGridViewSales_MouseClick", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
-                texts = answers.Texts;
+                texts = answers.Closed;
             }
             f.Close();
             Assert.Equal(new[] { "Vente 1 terminée", "Vente 2 terminée", "Cliquez sur les colonnes Montant, Upflow ou Payzen",
@@ -342,56 +328,12 @@ namespace Yoda.Tests
             }
             finally { Xdotool("keyup ctrl"); }
             f.Close();
-            Launched("iexplore.exe https://secure.payzen.eu/vads-merchant/");
-            Launched("iexplore.exe https://www.banquepopulaire.fr");
+            RunFolder.StandinLog("iexplore.exe https://secure.payzen.eu/vads-merchant/", "iexplore.exe https://www.banquepopulaire.fr");
         }
 
         static void Xdotool(string args)
         {
             System.Diagnostics.Process.Start("xdotool", args).WaitForExit();
-        }
-
-        /// <summary>
-        /// Answers what the screen opens: a message box Yes (its text recorded), a text prompt with
-        /// Typed (OK), a list its second item, a file dialog with File (Open), any other dialog Cancel.
-        /// </summary>
-        sealed class Answers : IDisposable
-        {
-            readonly Timer m_Timer = new Timer { Interval = 100 };
-            public readonly List<string> Texts = new List<string>();
-            public string Typed, File;
-
-            public Answers(F_Compta f)
-            {
-                OpenFileDialog fd = Get<OpenFileDialog>(f, "openFileDialog1");
-                m_Timer.Tick += (s, e) =>
-                {
-                    foreach (Form d in Application.OpenForms.Cast<Form>().Where(d => d.Modal && d.Visible).ToList())
-                    {
-                        var text = d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                        if (text != null) { Texts.Add((string)text.GetValue(d)); d.DialogResult = DialogResult.Yes; }
-                        else if (d is SoltiLib.SoltiSelectForm)
-                        {
-                            d.Controls.OfType<ListBox>().Single().SelectedIndex = 1;
-                            d.DialogResult = DialogResult.OK;
-                        }
-                        else if (d is SoltiLib.SoltiMessageForm && Typed != null)
-                        {
-                            d.Controls.OfType<TextBox>().Single().Text = Typed;
-                            d.DialogResult = DialogResult.OK;
-                        }
-                        else if (d.GetType().DeclaringType == typeof(CommonDialog) && File != null)
-                        {
-                            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fd)).Text = File;
-                            ((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fd)).PerformClick();
-                        }
-                        else d.DialogResult = DialogResult.Cancel;
-                    }
-                };
-                m_Timer.Start();
-            }
-
-            public void Dispose() { m_Timer.Stop(); m_Timer.Dispose(); }
         }
     }
 }

@@ -10,6 +10,7 @@ using NPOI.SS.UserModel;
 using YODA;
 using YodaLib;
 using Xunit;
+using static Yoda.Tests.Reflect;
 
 namespace Yoda.Tests
 {
@@ -17,16 +18,7 @@ namespace Yoda.Tests
     /// tab, and run without its window for the reminders of F_Alarms.</summary>
     public class DocumentsTests
     {
-        public DocumentsTests()
-        {
-            string bin = Path.Combine(RunFolder.Root, "stubs", "bin");
-            string path = Environment.GetEnvironmentVariable("PATH");
-            if (!path.StartsWith(bin)) Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
-        }
-
         const BindingFlags All = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
-
-        static T Get<T>(object o, string name) { return StartTests.Field<T>(o, name); }
 
         static void Pump(int ms)
         {
@@ -75,10 +67,10 @@ namespace Yoda.Tests
                 F_DocumentChoice dc = Application.OpenForms.OfType<F_DocumentChoice>().FirstOrDefault(f => f.Visible);
                 if (dc == null) return;
                 timer.Stop();
-                closer = new DialogCloser(dc);
+                closer = new DialogCloser();
                 var types = Get<ListBox>(dc, "listBoxType");
                 types.SelectedItem = type;
-                dc.GetType().GetMethod("listBoxType_Click", All).Invoke(dc, new object[] { types, EventArgs.Empty });
+                Call(dc, "listBoxType_Click", types, EventArgs.Empty);
                 Get<ListBox>(dc, "listBoxModele").SelectedItem = model;
                 Get<TextBox>(dc, "textBoxComment").Text = "Essai " + model;
                 before?.Invoke(dc, closer);
@@ -104,14 +96,6 @@ namespace Yoda.Tests
             var t = new DataTable();
             Assert.Equal(0, gp.LoadTable("SELECT nom, description FROM t_documents ORDER BY id", t));
             return t.Rows.Cast<DataRow>().Select(r => new[] { (string)r[0], (string)r[1] }).ToList();
-        }
-
-        /// <summary>Waits (2 s at most) for the line of a stand-in program in the stand-in log.</summary>
-        static void StandIn(string line)
-        {
-            string log = Path.Combine("TEMP", "standin.log");
-            for (int i = 0; i < 40 && !(File.Exists(log) && File.ReadAllText(log).Contains(line)); i++) System.Threading.Thread.Sleep(50);
-            Assert.Contains(line, File.ReadAllText(log));
         }
 
         static string Cell(ISheet sheet, int row, int col) { return sheet.GetRow(row).GetCell(col).StringCellValue; }
@@ -170,7 +154,7 @@ namespace Yoda.Tests
             Assert.Contains("A l'attention de Anne Durand\n3 rue Haute\n38000 Grenoble", doc);
             Assert.DoesNotContain("§", doc);
             Assert.Contains(made.Boxes, b => b.StartsWith("F_EditSale"));
-            StandIn("xdg-open " + Path.GetFullPath(made.File("0000000001_FactureVDI.doc")));
+            RunFolder.StandinLog("xdg-open " + Path.GetFullPath(made.File("0000000001_FactureVDI.doc")));
         }
 
         [Fact]
@@ -192,7 +176,7 @@ namespace Yoda.Tests
             NewCompany("anne@alpine.fr");
             string scan = Path.GetFullPath("scan.pdf");
             File.WriteAllText(scan, "%PDF-1.4 scan");
-            Made made = NewDocument("image.pdf", "image.pdf", (dc, c) => ChooseFile(Get<OpenFileDialog>(dc, "openFileDialog1"), c, scan));
+            Made made = NewDocument("image.pdf", "image.pdf", (dc, c) => c.Next(scan));
             Assert.Equal("%PDF-1.4 scan", File.ReadAllText(made.File("0000000001_image.pdf")));
             Assert.Equal("0000000001_image.pdf", DocumentRows().Single()[0]);
         }
@@ -258,7 +242,7 @@ namespace Yoda.Tests
             string doc = File.ReadAllText(Path.Combine("DOC", "0000000001_FactureBSM.doc"));
             Assert.StartsWith("FACTURE 0000000001_FactureBSM.doc\n", doc);
             Assert.Contains("A l'attention de Anne Durand\n", doc);
-            Assert.Contains("Word: print 0000000001_FactureBSM.doc", File.ReadAllText(Path.Combine("TEMP", "standin.log")));
+            RunFolder.StandinLog("Word: print 0000000001_FactureBSM.doc");
             Assert.Equal("0000000001_FactureBSM.doc", DocumentRows().Single()[0]);
         }
 
@@ -311,24 +295,7 @@ namespace Yoda.Tests
                 Get<RButton>(dc, "buttonModifier").PerformClick();
             });
             string model = CDocParams.MyPath("MODELE").Replace('\\', '/') + "excel97.xls";
-            StandIn("excel.exe " + model);
-            StandIn("explorer.exe " + model);
-        }
-
-        /// <summary>Answers the file dialog with the file: types it and clicks Open in Mono's dialog.</summary>
-        static void ChooseFile(OpenFileDialog dialog, DialogCloser closer, string file)
-        {
-            var form = (Form)typeof(CommonDialog).GetField("form", All).GetValue(dialog);
-            closer.Keep(form);
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                if (!form.Visible) return;
-                timer.Dispose();
-                typeof(FileDialog).GetField("fileNameComboBox", All).GetValue(dialog).GetType().GetProperty("Text").SetValue(typeof(FileDialog).GetField("fileNameComboBox", All).GetValue(dialog), file);
-                ((Button)typeof(FileDialog).GetField("openSaveButton", All).GetValue(dialog)).PerformClick();
-            };
-            timer.Start();
+            RunFolder.StandinLog("excel.exe " + model, "explorer.exe " + model);
         }
     }
 }

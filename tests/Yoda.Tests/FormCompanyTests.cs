@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using ELMERIA;
 using YodaLib;
 using Xunit;
+using static Yoda.Tests.Reflect;
 
 namespace Yoda.Tests
 {
@@ -28,9 +29,6 @@ namespace Yoda.Tests
             foreach (var l in new[] { "LastBackUp.txt:LastBackup.txt", "Yoda.ini:yoda.ini", "YODA.ini:yoda.ini", "yoda.mdb:YODA.mdb", @".\login.gif:login.gif" })
                 Sh("ln -sf " + l.Split(':')[1] + " '" + l.Split(':')[0] + "'");
             Environment.SetEnvironmentVariable("YODA_STANDIN_LOG", Path.Combine(dir, "standin.log"));
-            string bin = Path.Combine(RunFolder.Root, "stubs", "bin");
-            string path = Environment.GetEnvironmentVariable("PATH");
-            if (!path.StartsWith(bin)) Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
             File.WriteAllText("LastBackup.txt", Stamp().ToString());
             return dir;
         }
@@ -74,14 +72,14 @@ namespace Yoda.Tests
 
         /// <summary>Runs Main; once the list shows, runs the job with the window and a closer that
         /// answers the boxes (Yes unless changed); the window is closed afterwards if still open.</summary>
-        public static List<string> Run(Action<FormCompany, Boxes> job, DialogResult atStart = DialogResult.No)
+        public static List<string> Run(Action<FormCompany, DialogCloser> job, DialogResult atStart = DialogResult.No)
         {
-            Boxes closer = null;
+            DialogCloser closer = null;
             var timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
                 FormCompany main = Application.OpenForms.OfType<FormCompany>().FirstOrDefault();
-                if (main == null || !main.Visible || StartTests.Field<bool>(main, "m_Loading") || Application.OpenForms.Cast<Form>().Any(f => f.Modal)) return;
+                if (main == null || !main.Visible || Get<bool>(main, "m_Loading") || Application.OpenForms.Cast<Form>().Any(f => f.Modal)) return;
                 timer.Stop();
                 closer.Answer = DialogResult.Yes;
                 job(main, closer);
@@ -90,7 +88,7 @@ namespace Yoda.Tests
                 if (!main.IsDisposed) main.Close();
             };
             timer.Start();
-            using (closer = new Boxes { Answer = atStart })
+            using (closer = new DialogCloser { Answer = atStart })
                 typeof(YODA.CWorkFlow).Assembly.EntryPoint.Invoke(null, null);
             timer.Dispose();
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
@@ -107,16 +105,9 @@ namespace Yoda.Tests
             table[0x11] = (byte)(down ? 0x80 : 0);
         }
 
-        public static T F<T>(object o, string name) { return StartTests.Field<T>(o, name); }
+        public static DataGridView Grid(FormCompany m) { return Get<DataGridView>(m, "dataGridView1"); }
 
-        public static DataGridView Grid(FormCompany m) { return F<DataGridView>(m, "dataGridView1"); }
-
-        public static void Click(object form, string button) { F<Button>(form, button).PerformClick(); }
-
-        public static object Call(object o, string method, params object[] args)
-        {
-            return o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args);
-        }
+        public static void Click(object form, string button) { Get<Button>(form, button).PerformClick(); }
 
         public static List<string> Names(FormCompany m)
         {
@@ -141,54 +132,6 @@ namespace Yoda.Tests
             gp.Close();
             return v;
         }
-
-        public static string Log(string dir)
-        {
-            string f = Path.Combine(dir, "standin.log");
-            // The stand-ins start apart: the log is read once it stops growing.
-            string text = null, last;
-            for (int i = 0; i < 40; i++)
-            {
-                Thread.Sleep(150);
-                last = text;
-                text = File.Exists(f) ? File.ReadAllText(f) : "";
-                if (text.Length > 0 && text == last) break;
-            }
-            return text;
-        }
-    }
-
-    /// <summary>Answers the message boxes (Answer) and closes the other modal windows that open
-    /// while the program runs, recording their texts; a window of a type given to On is handed
-    /// once to its action instead (run from the window's queue, so that its own boxes are answered).</summary>
-    public sealed class Boxes : IDisposable
-    {
-        readonly System.Windows.Forms.Timer m_Timer = new System.Windows.Forms.Timer { Interval = 100 };
-        readonly List<KeyValuePair<Type, Action<Form>>> m_On = new List<KeyValuePair<Type, Action<Form>>>();
-        public readonly List<string> Closed = new List<string>();
-        public DialogResult Answer = DialogResult.Yes;
-
-        public Boxes()
-        {
-            m_Timer.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (!f.Visible || !f.Modal) continue;
-                    int i = m_On.FindIndex(p => p.Key.IsInstanceOfType(f));
-                    if (i >= 0) { Action<Form> act = m_On[i].Value; m_On.RemoveAt(i); f.BeginInvoke(act, f); continue; }
-                    FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    Closed.Add(text != null ? (string)text.GetValue(f) : f.GetType().Name + ":" + f.Text);
-                    f.DialogResult = text != null ? Answer : DialogResult.Cancel;
-                    f.Close();
-                }
-            };
-            m_Timer.Start();
-        }
-
-        public void On<T>(Action<T> act) where T : Form { m_On.Add(new KeyValuePair<Type, Action<Form>>(typeof(T), f => act((T)f))); }
-
-        public void Dispose() { m_Timer.Stop(); m_Timer.Dispose(); }
     }
 
     public class FormCompanyTests
@@ -196,20 +139,20 @@ namespace Yoda.Tests
         [Fact]
         public void Start_FirstRunBacksUp_ThenSettingsHistoriesWidthsAndLogoComeBack()
         {
-            string dir = Ui.Folder("Sauvegarde=" + Path.Combine(Path.GetTempPath(), "yoda-remote-i6"), "[Societes]", "COL_SOCIETE=Entreprise",
+            Ui.Folder("Sauvegarde=" + Path.Combine(Path.GetTempPath(), "yoda-remote-i6"), "[Societes]", "COL_SOCIETE=Entreprise",
                 "COLONNE7=Interlocuteur");
             Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "yoda-remote-i6"));
             Ui.Seed();
             File.Delete("LastBackup.txt");
             List<string> boxes = Ui.Run((m, c) =>
             {
-                Ui.F<ComboBox>(m, "comboBoxSociete").Text = "Alp";
+                Get<ComboBox>(m, "comboBoxSociete").Text = "Alp";
                 Ui.Click(m, "buttonSociete");
                 Ui.Grid(m).Columns[1].Width = 222;
                 Ui.Click(m, "buttonQuit");
             });
             Assert.Contains(boxes, b => b.StartsWith("Au premier lancement"));
-            Assert.Contains("yoda.pdf", Ui.Log(dir));
+            RunFolder.StandinLog("yoda.pdf");
             Assert.Equal(Ui.Stamp().ToString(), File.ReadAllText("LastBackup.txt"));
             Assert.Single(Directory.GetFiles("Sauvegarde", "YODA_*.mdb"));
             DateTime d = DateTime.Now;
@@ -220,13 +163,13 @@ namespace Yoda.Tests
             Ui.Run((m, c) =>
             {
                 Assert.Equal(" YODA (C) Vendco 2020 - v " + CConfig.VERSION, m.Text);
-                Assert.Equal("Entreprise", Ui.F<Button>(m, "buttonSociete").Text);
+                Assert.Equal("Entreprise", Get<Button>(m, "buttonSociete").Text);
                 Assert.Equal("Entreprise", Ui.Grid(m).Columns["nom"].HeaderText);
-                Assert.Equal("Interlocuteur", Ui.F<Button>(m, "buttonContact").Text);
-                Assert.Equal("Alp", Ui.F<ComboBox>(m, "comboBoxSociete").Items[0]);
+                Assert.Equal("Interlocuteur", Get<Button>(m, "buttonContact").Text);
+                Assert.Equal("Alp", Get<ComboBox>(m, "comboBoxSociete").Items[0]);
                 Assert.Equal(222, Ui.Grid(m).Columns[1].Width);
-                Assert.True(Ui.F<PictureBox>(m, "pictureBoxLogo").Visible);
-                Assert.Equal("3", Ui.F<Label>(m, "labelCount").Text);
+                Assert.True(Get<PictureBox>(m, "pictureBoxLogo").Visible);
+                Assert.Equal("3", Get<Label>(m, "labelCount").Text);
             });
             Assert.Single(Directory.GetFiles("Sauvegarde", "YODA_*.mdb"));
         }
@@ -260,7 +203,7 @@ namespace Yoda.Tests
                 Ui.Company(gp, "Dauphin", "", "", "", "", "", "", "", "", "");
                 gp.Close();
                 Ui.Click(m, "buttonRefresh");
-                Assert.Equal("4", Ui.F<Label>(m, "labelCount").Text);
+                Assert.Equal("4", Get<Label>(m, "labelCount").Text);
                 Assert.Equal("Dauphin", Ui.Grid(m).Rows[0].Cells["nom"].Value);
                 int alpine = 3;
                 Assert.Equal(Color.FromArgb(0x12, 0x34, 0x56), Paint(m, 6, alpine));
@@ -277,7 +220,7 @@ namespace Yoda.Tests
             var style = new DataGridViewCellStyle();
             var e = new DataGridViewCellPaintingEventArgs(g, null, Rectangle.Empty, Rectangle.Empty, row, col, DataGridViewElementStates.None,
                 g.Rows[row].Cells[col].Value, null, "", style, null, DataGridViewPaintParts.All);
-            Ui.Call(m, "dataGridView1_CellPainting", g, e);
+            Call(m, "dataGridView1_CellPainting", g, e);
             return style.BackColor.IsEmpty ? Color.Empty : Color.FromArgb(style.BackColor.ToArgb());
         }
 
@@ -293,16 +236,16 @@ namespace Yoda.Tests
                     "Activity:Menuis", "Status:Payé", "Group:Mer", "Country:Irl", "CA:Gros", "Effectif:PME", "Details:massif" })
                 {
                     string n = s.Split(':')[0];
-                    ComboBox cb = Ui.F<ComboBox>(m, n == "Société" ? "comboBoxSociete" : "comboBox" + n);
+                    ComboBox cb = Get<ComboBox>(m, n == "Société" ? "comboBoxSociete" : "comboBox" + n);
                     cb.Text = s.Split(':')[1];
                     Ui.Click(m, n == "Société" ? "buttonSociete" : n == "Details" ? "ButtonDetails" : "button" + n);
                     found[n] = string.Join(",", Ui.Names(m));
                     Assert.Contains(cb.Text, cb.Items.Cast<string>());
                 }
-                Ui.F<TextBox>(m, "textBoxPostal").Text = "29";
+                Get<TextBox>(m, "textBoxPostal").Text = "29";
                 Ui.Click(m, "buttonPostal");
                 found["CP"] = string.Join(",", Ui.Names(m));
-                Ui.F<ComboBox>(m, "comboBoxOther").Text = "2233";
+                Get<ComboBox>(m, "comboBoxOther").Text = "2233";
                 Ui.Click(m, "buttonOther");
                 found["Tel"] = string.Join(",", Ui.Grid(m).Rows.Cast<DataGridViewRow>().Select(r => r.Cells["prenom"].Value));
                 Ui.Click(m, "buttonQuit");
@@ -336,15 +279,15 @@ namespace Yoda.Tests
             {
                 Ui.Click(m, "buttonContact");
                 Assert.Equal(3, Ui.Grid(m).Rows.Count);
-                Ui.F<ComboBox>(m, "comboBoxSociete").Text = "O'N";
+                Get<ComboBox>(m, "comboBoxSociete").Text = "O'N";
                 Ui.Click(m, "buttonSociete");
                 Assert.Equal(new[] { "O'Neil" }, Ui.Names(m));
                 c.Answer = DialogResult.No;
-                Ui.F<ComboBox>(m, "comboBoxSociete").Text = "Zèbre";
+                Get<ComboBox>(m, "comboBoxSociete").Text = "Zèbre";
                 Ui.Click(m, "buttonSociete");
-                Ui.F<ComboBox>(m, "comboBoxOther").Text = "22";
+                Get<ComboBox>(m, "comboBoxOther").Text = "22";
                 Ui.Click(m, "buttonOther");
-                Ui.F<ComboBox>(m, "comboBoxOther").Text = "9999";
+                Get<ComboBox>(m, "comboBoxOther").Text = "9999";
                 Ui.Click(m, "buttonOther");
                 c.Answer = DialogResult.Yes;
                 c.On<FormContact>(f =>
@@ -353,7 +296,7 @@ namespace Yoda.Tests
                     opened = f.FormToCompany().Nom;
                     f.Close();
                 });
-                Ui.F<ComboBox>(m, "comboBoxSociete").Text = "Zeta";
+                Get<ComboBox>(m, "comboBoxSociete").Text = "Zeta";
                 Ui.Click(m, "buttonSociete");
             });
             Assert.Equal("Zeta", opened);
@@ -378,10 +321,10 @@ namespace Yoda.Tests
                 Assert.Equal(4, Ui.Grid(m).Rows.Count);
                 Ui.Select(m, "Bretagne Bois");
                 c.On<FormContact>(f => { seen.Add("open " + Ui.Value("select opened from t_societes where id = 2")); f.Close(); });
-                Ui.Call(m, "dataGridView1_CellClick", Ui.Grid(m), new DataGridViewCellEventArgs(1, Ui.Grid(m).CurrentRow.Index));
+                Call(m, "dataGridView1_CellClick", Ui.Grid(m), new DataGridViewCellEventArgs(1, Ui.Grid(m).CurrentRow.Index));
                 Ui.Select(m, "Bretagne Bois");
                 c.Answer = DialogResult.No;
-                Ui.Call(m, "dataGridView1_CellClick", Ui.Grid(m), new DataGridViewCellEventArgs(1, Ui.Grid(m).CurrentRow.Index));
+                Call(m, "dataGridView1_CellClick", Ui.Grid(m), new DataGridViewCellEventArgs(1, Ui.Grid(m).CurrentRow.Index));
                 c.Answer = DialogResult.Yes;
                 Ui.Select(m, "Alpine");
                 Ui.Grid(m).Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells["nom"].Value == "O'Neil").Selected = true;
@@ -412,7 +355,7 @@ namespace Yoda.Tests
             {
                 boxes = Ui.Run((m, c) =>
                 {
-                    c.On<InputCodeForm>(f => { Ui.F<TextBox>(f, "textBoxCode").Text = "4711"; Ui.Click(f, "buttonOK"); });
+                    c.On<InputCodeForm>(f => { Get<TextBox>(f, "textBoxCode").Text = "4711"; Ui.Click(f, "buttonOK"); });
                     Ui.Click(m, "buttonNew");
                 });
             }
@@ -422,8 +365,7 @@ namespace Yoda.Tests
             CConfig.Open(@".\yoda.ini");
             Assert.Equal("4711", CConfig.GetValue("Divers", "Licence1"));
             Assert.Equal(50, Convert.ToInt32(Ui.Value("SELECT COUNT(*) FROM t_societes")));
-            Thread.Sleep(2500);
-            Assert.Contains("mono", Ui.Log(dir));
+            RunFolder.StandinLog("mono");
         }
 
         [Fact]
@@ -464,24 +406,21 @@ namespace Yoda.Tests
         [Fact]
         public void WebsiteDocumentsApplicationAndTelephones_OfTheSelectedCompany()
         {
-            string dir = Ui.Folder("APPLICATION=notepad.exe");
+            Ui.Folder("APPLICATION=notepad.exe");
             Ui.Seed();
             List<string> boxes = Ui.Run((m, c) =>
             {
                 DataGridView g = Ui.Grid(m);
                 Ui.Select(m, "Alpine");
                 int row = g.CurrentRow.Index;
-                Ui.Call(m, "dataGridView1_CellClick", g, new DataGridViewCellEventArgs(2, row));
-                Ui.Call(m, "dataGridView1_CellClick", g, new DataGridViewCellEventArgs(13, row));
-                Ui.Call(m, "dataGridView1_CellMouseClick", g, new DataGridViewCellMouseEventArgs(1, row, 0, 0,
+                Call(m, "dataGridView1_CellClick", g, new DataGridViewCellEventArgs(2, row));
+                Call(m, "dataGridView1_CellClick", g, new DataGridViewCellEventArgs(13, row));
+                Call(m, "dataGridView1_CellMouseClick", g, new DataGridViewCellMouseEventArgs(1, row, 0, 0,
                     new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0)));
-                Ui.Call(m, "dataGridView1_KeyPress", g, new KeyPressEventArgs('t'));
+                Call(m, "dataGridView1_KeyPress", g, new KeyPressEventArgs('t'));
             });
-            string log = Ui.Log(dir);
-            Assert.Contains("iexplore.exe http://alpine.example", log);
-            Assert.Contains("notepad.exe Alpine", log);
+            RunFolder.StandinLog("iexplore.exe http://alpine.example", "notepad.exe Alpine", "explorer.exe /tmp");
             Assert.Contains("MARTIN Paul\r\nTel1 : 04 72 11 22 33\r\nTel2 : \r\n \r\nDURAND Lise\r\nTel1 : \r\nTel2 : \r\n \r\n", boxes);
-            Assert.Contains("explorer.exe /tmp", log);
         }
 
         [Fact]
@@ -537,7 +476,7 @@ namespace Yoda.Tests
                 c.On<YODA.F_Alarms>(f =>
                 {
                     seen.Add(string.Join(",", Ui.Names(m)));
-                    Ui.F<YODA.UC_Calendar>(f, "calendarControl1").m_CompanyName = "O'Neil (Dublin)";
+                    Get<YODA.UC_Calendar>(f, "calendarControl1").m_CompanyName = "O'Neil (Dublin)";
                     f.Close();
                 });
                 c.On<FormContact>(f => { seen.Add("open " + Ui.Value("select opened from t_societes where id = 3")); f.Close(); });
@@ -553,9 +492,9 @@ namespace Yoda.Tests
             Ui.Seed();
             List<string> boxes = Ui.Run((m, c) =>
             {
-                Ui.Call(m, "CheckConnection");
+                Call(m, "CheckConnection");
                 CConfig.m_Session.Set("DIVERS", "PING", "256.1.1.1");
-                Ui.Call(m, "CheckConnection");
+                Call(m, "CheckConnection");
             });
             Assert.Single(boxes, "Vous n'êtes pas connecté");
             Assert.True(FormCompany.PingSynchrone("127.0.0.1"));

@@ -2,12 +2,12 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using ELMERIA;
 using YodaLib;
 using Xunit;
+using static Yoda.Tests.Reflect;
 
 namespace Yoda.Tests
 {
@@ -17,9 +17,6 @@ namespace Yoda.Tests
         static FormContactTests()
         {
             Application.Idle += YODA.Program.GridsFollowBindingSources;
-            string bin = Path.Combine(RunFolder.Root, "stubs", "bin");
-            if (!Environment.GetEnvironmentVariable("PATH").StartsWith(bin))
-                Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
         }
 
         /// <summary>Adds a section to the run folder's yoda.ini and reads it again.</summary>
@@ -27,33 +24,6 @@ namespace Yoda.Tests
         {
             File.AppendAllText("yoda.ini", "\r\n[" + section + "]\r\n" + string.Join("\r\n", lines) + "\r\n");
             CConfig.Open(@".\yoda.ini");
-        }
-
-        /// <summary>The stand-in programs' log of the run folder, once it holds text (programs run apart).</summary>
-        static string StandinLog(string expected)
-        {
-            string log = "";
-            for (int i = 0; i < 50 && !log.Contains(expected); i++)
-            {
-                Pump(100);
-                if (File.Exists(Path.Combine("TEMP", "standin.log"))) log = File.ReadAllText(Path.Combine("TEMP", "standin.log"));
-            }
-            return log;
-        }
-
-        /// <summary>Runs act on the first dialog of type T that shows (the closer leaves it alone).</summary>
-        static void When<T>(DialogCloser closer, Action<T> act) where T : Form
-        {
-            var t = new System.Windows.Forms.Timer { Interval = 20 };
-            t.Tick += (s, e) =>
-            {
-                T f = Application.OpenForms.OfType<T>().FirstOrDefault();
-                if (f == null || !f.Visible) return;
-                t.Stop();
-                act(f);
-            };
-            closer.KeepTypes.Add(typeof(T));
-            t.Start();
         }
 
         static DataTable Rows(string sql)
@@ -105,10 +75,6 @@ namespace Yoda.Tests
             Pump(500);
             return f;
         }
-
-        static T Get<T>(object o, string name) { return StartTests.Field<T>(o, name); }
-
-        static object Call(object o, string name, params object[] args) { return Ui.Call(o, name, args); }
 
         static void Click(object form, string button)
         {
@@ -356,7 +322,7 @@ namespace Yoda.Tests
                 Click(f, "buttonNew");
                 Assert.StartsWith(DateTime.Now.ToString("dd/MM/yyyy"), box.Text);
                 box.Text += "\r\nDe : Jean Dupont [jean.dupont@voilerie.fr]";
-                When<SoltiLib.SoltiMessageForm>(closer, m => { Get<TextBox>(m, "m_Text").Text = "Dupont"; m.DialogResult = DialogResult.OK; });
+                closer.Next("Dupont");
                 Ui.Ctrl(true);
                 try
                 {
@@ -368,7 +334,7 @@ namespace Yoda.Tests
                 finally { Ui.Ctrl(false); }
                 Assert.Contains("Prénom: jean\r\nNom: DUPONT\r\nMail: jean.DUPONT@voilerie.fr", closer.Closed);
                 Assert.Equal("voilerie.fr", Get<YODA.UC_Control>(f, "companyControl1").textBoxWeb.Text);
-                Assert.Contains("GSM.exe t_journal:Client:BORA", StandinLog("GSM.exe"));
+                RunFolder.StandinLog("GSM.exe t_journal:Client:BORA");
                 f.Close();
             }
         }
@@ -383,7 +349,7 @@ namespace Yoda.Tests
                 FormContact f = Open(1);
                 Get<TabControl>(f, "tabControlFooter").SelectedIndex = 1;
                 DataGridView grid = Get<DataGridView>(f, "dataGridViewExchanges");
-                When<YODA.F_DocumentChoice>(closer, d => { d.CreateDoc("Lettre_Relance.txt"); d.Close(); });
+                closer.On<YODA.F_DocumentChoice>(d => { d.CreateDoc("Lettre_Relance.txt"); d.Close(); });
                 Click(f, "buttonNew");
                 Pump(300);
                 Assert.Equal(2, grid.Rows.Count);
@@ -392,10 +358,10 @@ namespace Yoda.Tests
 
                 grid.CurrentCell = grid.Rows[1].Cells[1];
                 Call(f, "dataGridViewExchanges_MouseDoubleClick", grid, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
-                Assert.Contains("0000010001_Lettre_A.txt", StandinLog("0000010001_Lettre_A.txt"));
+                RunFolder.StandinLog("0000010001_Lettre_A.txt");
 
                 grid.CurrentCell = grid.Rows[1].Cells[3];
-                When<SoltiLib.SoltiMessageForm>(closer, m => { Get<TextBox>(m, "m_Text").Text = "Lettre relue"; m.DialogResult = DialogResult.OK; });
+                closer.Next("Lettre relue");
                 Call(f, "dataGridViewExchanges_MouseDoubleClick", grid, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
                 Pump(200);
                 Assert.Equal("Lettre relue", Rows("select description from t_documents where id = 1").Rows[0][0]);
@@ -418,12 +384,12 @@ namespace Yoda.Tests
                 FormContact f = Open(1);
                 Get<TabControl>(f, "tabControlFooter").SelectedIndex = 2;
                 DataGridView grid = Get<DataGridView>(f, "dataGridViewSales");
-                When<F_EditSale>(closer, d => { Get<Panel>(d, "panelFields").Controls["montant"].Text = "250"; Click(d, "buttonSave"); });
+                closer.On<F_EditSale>(d => { Get<Panel>(d, "panelFields").Controls["montant"].Text = "250"; Click(d, "buttonSave"); });
                 Click(f, "buttonNew");
                 Pump(300);
                 Assert.Equal(2, grid.Rows.Count);
                 grid.CurrentCell = grid.Rows[0].Cells[1];
-                When<F_EditSale>(closer, d => { Get<Panel>(d, "panelFields").Controls["montant"].Text = "300"; Click(d, "buttonSave"); });
+                closer.On<F_EditSale>(d => { Get<Panel>(d, "panelFields").Controls["montant"].Text = "300"; Click(d, "buttonSave"); });
                 Call(f, "dataGridViewSales_CellDoubleClick", grid, new DataGridViewCellEventArgs(1, 0));
                 Pump(300);
                 f.Close();
@@ -463,9 +429,7 @@ namespace Yoda.Tests
                 Click(f, "buttonNew");
                 products.CurrentCell = products.Rows[0].Cells[1];
                 Call(f, "dataGridViewProducts_CellDoubleClick", products, new DataGridViewCellEventArgs(1, 0));
-                string log = StandinLog("MODIF");
-                Assert.Contains("PRODUITS.exe CREATE:ALPINE", log);
-                Assert.Contains("PRODUITS.exe MODIF:ALPINE", log);
+                RunFolder.StandinLog("PRODUITS.exe CREATE:ALPINE", "PRODUITS.exe MODIF:ALPINE");
                 f.Close();
             }
         }
@@ -513,7 +477,7 @@ namespace Yoda.Tests
                 grid.ClearSelection();
                 grid.Rows[0].Selected = true;
                 Click(f, "buttonSpecial3");
-                Assert.Contains("https://google.fr/search?q=MARTIN+Paul", StandinLog("google.fr"));
+                RunFolder.StandinLog("https://google.fr/search?q=MARTIN+Paul");
                 f.Close();
             }
         }
@@ -531,9 +495,9 @@ namespace Yoda.Tests
                 grid.Rows[0].Selected = true;
                 grid.CurrentCell = grid.Rows[0].Cells[1];
                 Click(f, "buttonMail");
-                Assert.Contains("explorer.exe mailto:martin@alpine.fr;", StandinLog("mailto"));
+                RunFolder.StandinLog("explorer.exe mailto:martin@alpine.fr;");
                 Click(f, "buttonTelephone");
-                Assert.Contains("explorer.exe tel:+33612345678", StandinLog("tel:"));
+                RunFolder.StandinLog("explorer.exe tel:+33612345678");
                 f.Close();
             }
         }

@@ -2,26 +2,22 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using ELMERIA;
 using YodaLib;
 using Xunit;
+using static Yoda.Tests.Reflect;
 
 namespace Yoda.Tests
 {
     /// <summary>The requests window (FormSelection) and the paid-members count (F_Beldatia).</summary>
     public class FormSelectionTests
     {
-        const BindingFlags ANY = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
-
-        static T Get<T>(object o, string name) { return StartTests.Field<T>(o, name); }
-
         static void Click(object form, string button) { Get<Button>(form, button).PerformClick(); Pump(); }
 
         static void Call(object form, string handler, EventArgs e = null)
         {
-            form.GetType().GetMethod(handler, ANY).Invoke(form, new object[] { null, e ?? EventArgs.Empty });
+            Reflect.Call(form, handler, null, e ?? EventArgs.Empty);
             Pump();
         }
 
@@ -38,52 +34,6 @@ namespace Yoda.Tests
         static List<string> Ids(DataGridView grid)
         {
             return grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value.ToString()).ToList();
-        }
-
-        /// <summary>
-        /// Answers, in turn, the file dialogs and text prompts with the given texts (then Save/Open/OK),
-        /// and the message boxes with Yes/OK, recording their texts in Closed.
-        /// </summary>
-        sealed class Answers : IDisposable
-        {
-            readonly Timer m_Timer = new Timer { Interval = 50 };
-            readonly Queue<string> m_Texts = new Queue<string>();
-            public readonly List<string> Closed = new List<string>();
-
-            public Answers()
-            {
-                m_Timer.Tick += (s, e) =>
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.Modal && x.Visible).ToList())
-                    {
-                        var text = f.GetType().GetField("msgbox_text", ANY);
-                        if (text != null)
-                        {
-                            Closed.Add((string)text.GetValue(f));
-                            f.DialogResult = DialogResult.Yes;
-                            f.Close();
-                        }
-                        else if (m_Texts.Count > 0 && (f is SoltiLib.SoltiMessageForm || f.GetType().FullName.Contains("CommonDialog")))
-                            Fill(f, m_Texts.Dequeue());
-                    }
-                };
-                m_Timer.Start();
-            }
-
-            public void Next(string text) { m_Texts.Enqueue(text); }
-
-            static void Fill(Form f, string text)
-            {
-                List<Control> all = new List<Control>();
-                Action<Control> walk = null;
-                walk = c => { foreach (Control k in c.Controls) { all.Add(k); walk(k); } };
-                walk(f);
-                if (f is SoltiLib.SoltiMessageForm) all.OfType<TextBox>().First().Text = text;
-                else all.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && !c.Text.Contains("(*.")).Text = text;
-                all.OfType<Button>().First(b => b.Text == "OK" || b.Text == "Save" || b.Text == "Open").PerformClick();
-            }
-
-            public void Dispose() { m_Timer.Stop(); m_Timer.Dispose(); }
         }
 
         static LibSQL_YODA SmallBase()
@@ -130,7 +80,7 @@ namespace Yoda.Tests
             RunFolder.Make();
             SmallBase();
             FormSelection f = Open();
-            using (var closer = new DialogCloser(f))
+            using (var closer = new DialogCloser())
             {
                 Get<CheckBox>(f, "checkBoxRequeteAuto").Checked = true;
                 Get<CheckBox>(f, "checkBoxCode").Checked = true;
@@ -167,7 +117,7 @@ namespace Yoda.Tests
             RunFolder.Make();
             SmallBase();
             FormSelection f = Open();
-            using (var closer = new DialogCloser(f))
+            using (var closer = new DialogCloser())
             {
                 Get<TextBox>(f, "textBoxRequest").Text = "SELECT id, nom FROM t_societes WHERE";
                 Click(f, "buttonSearch");
@@ -191,7 +141,7 @@ namespace Yoda.Tests
             RunFolder.Make();
             SmallBase();
             FormSelection f = Open();
-            using (var closer = new Answers())
+            using (var closer = new DialogCloser())
             {
                 string sql = "SELECT id, nom FROM t_societes WHERE status = '7.Payé' AND nom <> 'L''Eure'";
                 Get<TextBox>(f, "textBoxRequest").Text = sql;
@@ -217,43 +167,28 @@ namespace Yoda.Tests
         {
             RunFolder.Make();
             SmallBase();
-            string log = Path.GetFullPath("TEMP/standin.log");
-            Environment.SetEnvironmentVariable("YODA_STANDIN_LOG", log);
-            string path = Environment.GetEnvironmentVariable("PATH");
-            Environment.SetEnvironmentVariable("PATH", Path.Combine(RunFolder.Root, "stubs", "bin") + ":" + path);
-            try
+            FormSelection f = Open();
+            using (var closer = new DialogCloser())
             {
-                FormSelection f = Open();
-                using (var closer = new Answers())
-                {
-                    Get<TextBox>(f, "textBoxRequest").Text = "SELECT id, nom, cp FROM t_societes ORDER BY id";
-                    Click(f, "buttonSearch");
-                    DataGridView grid = Get<DataGridView>(f, "dataGridView1");
-                    grid.ClearSelection();
-                    grid.Rows[1].Selected = true;
-                    grid.Rows[3].Selected = true;
-                    Click(f, "buttonDelete");
-                    Assert.Equal(new[] { "1", "3" }, Ids(grid));
-                    Assert.Contains("Adresses supprimées : 2", closer.Closed);
+                Get<TextBox>(f, "textBoxRequest").Text = "SELECT id, nom, cp FROM t_societes ORDER BY id";
+                Click(f, "buttonSearch");
+                DataGridView grid = Get<DataGridView>(f, "dataGridView1");
+                grid.ClearSelection();
+                grid.Rows[1].Selected = true;
+                grid.Rows[3].Selected = true;
+                Click(f, "buttonDelete");
+                Assert.Equal(new[] { "1", "3" }, Ids(grid));
+                Assert.Contains("Adresses supprimées : 2", closer.Closed);
 
-                    Get<CheckBox>(f, "checkBoxComma").Checked = true;
-                    Get<CheckBox>(f, "checkBoxOpen").Checked = true;
-                    string csv = Path.GetFullPath("carte.csv");
-                    closer.Next(csv);
-                    Click(f, "buttonEnregistrer");
-                    Assert.Equal(new[] { "id,nom,cp", "1,Alpine  SA,75001", "3,Cassis,13260" }, File.ReadAllLines(csv));
-                    for (int i = 0; i < 50 && (!File.Exists(log) || File.ReadAllLines(log).Length < 2); i++) Pump();
-                    string[] started = File.ReadAllLines(log);
-                    Assert.Contains(started, l => l.EndsWith("NotePad.exe " + csv));
-                    Assert.Contains(started, l => l.EndsWith("chrome.exe https://www.google.fr/maps/d/?hl=fr"));
-                    Assert.True(SoltiLib.Persistant2.GetBool("CB_SQL_Comma.txt"));
-                    f.Close();
-                }
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("PATH", path);
-                Environment.SetEnvironmentVariable("YODA_STANDIN_LOG", null);
+                Get<CheckBox>(f, "checkBoxComma").Checked = true;
+                Get<CheckBox>(f, "checkBoxOpen").Checked = true;
+                string csv = Path.GetFullPath("carte.csv");
+                closer.Next(csv);
+                Click(f, "buttonEnregistrer");
+                Assert.Equal(new[] { "id,nom,cp", "1,Alpine  SA,75001", "3,Cassis,13260" }, File.ReadAllLines(csv));
+                RunFolder.StandinLog("NotePad.exe " + csv, "chrome.exe https://www.google.fr/maps/d/?hl=fr");
+                Assert.True(SoltiLib.Persistant2.GetBool("CB_SQL_Comma.txt"));
+                f.Close();
             }
         }
 
@@ -266,29 +201,18 @@ namespace Yoda.Tests
             DataGridView grid = Get<DataGridView>(f, "dataGridView1");
             grid.CurrentCell = grid.Rows[1].Cells[1];
             string company = null;
-            var boxes = new List<string>();
-            int ticks = 0;
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
+            using (var closer = new DialogCloser())
             {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(x => x.Modal && x.Visible && x.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    boxes.Add(box.Text);
-                    box.DialogResult = DialogResult.OK;
-                    box.Close();
-                }
-                FormContact fc = Application.OpenForms.OfType<FormContact>().FirstOrDefault(x => x.Visible);
-                if (fc == null || Application.OpenForms.Cast<Form>().Any(x => x.Modal && x != fc && x.Visible)) return;
                 // the record is filled once its Load is through
-                company = fc.FormToCompany().Nom;
-                if (company == "" && ++ticks < 40) return;
-                timer.Dispose();
-                fc.Close();
-            };
-            timer.Start();
-            // the user's double click on the name of the second row (a text cell)
-            typeof(DataGridView).GetMethod("OnCellDoubleClick", ANY).Invoke(grid, new object[] { new DataGridViewCellEventArgs(1, 1) });
-            Pump();
+                closer.On<FormContact>(fc =>
+                {
+                    for (int i = 0; i < 40 && fc.FormToCompany().Nom == ""; i++) Pump();
+                    company = fc.FormToCompany().Nom;
+                    fc.Close();
+                });
+                // the user's double click on the name of the second row (a text cell)
+                Reflect.Call(grid, "OnCellDoubleClick", new DataGridViewCellEventArgs(1, 1));
+            }
             Assert.Equal("Cassis", company);
             f.Close();
         }
@@ -303,7 +227,7 @@ namespace Yoda.Tests
             Assert.Equal(0, other.CreateTables());
             Assert.Equal(0, other.NonQuery("INSERT INTO t_societes (nom) VALUES ('Autre')"));
             FormSelection f = Open();
-            using (var closer = new Answers())
+            using (var closer = new DialogCloser())
             {
                 closer.Next("autre.mdb");
                 Click(f, "buttonBase");
@@ -334,7 +258,7 @@ namespace Yoda.Tests
             Assert.Equal(0, gp.CreateTableCustom());
             Assert.Equal(0, gp.NonQuery("INSERT INTO t_custom (id, champ1) VALUES (1, 'x')"));
             FormSelection f = Open();
-            using (var closer = new DialogCloser(f))
+            using (var closer = new DialogCloser())
             {
                 Click(f, "rButtonCustom");
                 Assert.Equal("Reset table custom", closer.Closed.Single());
@@ -351,7 +275,7 @@ namespace Yoda.Tests
             LibSQL_YODA gp = SmallBase();
             var f = new YODA.F_Beldatia();
             f.Set(gp);
-            using (var closer = new DialogCloser(f))
+            using (var closer = new DialogCloser())
             {
                 f.Show();
                 Pump();

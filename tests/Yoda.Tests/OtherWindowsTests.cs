@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using ELMERIA;
 using YodaLib;
 using Xunit;
+using static Yoda.Tests.Reflect;
 
 namespace Yoda.Tests
 {
@@ -25,9 +26,9 @@ namespace Yoda.Tests
                 Ui.Click(m, "buttonMailing");
                 F_Mailing f = Shown<F_Mailing>();
                 Ui.Click(f, "buttonSelect");
-                Ui.F<CheckBox[]>(f, "m_Lists")[0].Checked = true;
+                Get<CheckBox[]>(f, "m_Lists")[0].Checked = true;
                 Ui.Click(f, "buttonSelect");
-                count = Ui.F<Label>(f, "labelCount").Text;
+                count = Get<Label>(f, "labelCount").Text;
                 f.Close();
             });
             Assert.Contains("Choisissez au moins une liste", boxes);
@@ -42,14 +43,14 @@ namespace Yoda.Tests
             Ui.Seed();
             List<string> boxes = Ui.Run((m, c) =>
             {
-                Assert.True(Ui.F<Button>(m, "rButtonProspect").Visible);
+                Assert.True(Get<Button>(m, "rButtonProspect").Visible);
                 c.On<YODA.F_Prospect>(f =>
                 {
-                    Ui.F<TextBox>(f, "textBoxSociete").Text = "Dauphin";
-                    Ui.F<TextBox>(f, "textBoxNom").Text = "ROUX";
-                    Ui.F<TextBox>(f, "textBoxMail").Text = "roux@dauphin.example";
+                    Get<TextBox>(f, "textBoxSociete").Text = "Dauphin";
+                    Get<TextBox>(f, "textBoxNom").Text = "ROUX";
+                    Get<TextBox>(f, "textBoxMail").Text = "roux@dauphin.example";
                     Ui.Click(f, "buttonSave");
-                    Ui.F<TextBox>(f, "textBoxSociete").Text = "Alpine";
+                    Get<TextBox>(f, "textBoxSociete").Text = "Alpine";
                     Ui.Click(f, "buttonSave");
                     f.Close();
                 });
@@ -69,7 +70,7 @@ namespace Yoda.Tests
             string url = null, button = null;
             Ui.Run((m, c) =>
             {
-                button = Ui.F<Button>(m, "rButtonProspect").Text;
+                button = Get<Button>(m, "rButtonProspect").Text;
                 c.On<YODA.F_WebBrowser>(f => { url = f.Text; f.Close(); });
                 Ui.Click(m, "rButtonProspect");
             });
@@ -80,7 +81,7 @@ namespace Yoda.Tests
         [Fact]
         public void Help_ShowsTheManualAndSavesTheBase()
         {
-            string dir = Ui.Folder();
+            Ui.Folder();
             Ui.Seed();
             var buttons = new List<string>();
             List<string> boxes = Ui.Run((m, c) =>
@@ -94,7 +95,7 @@ namespace Yoda.Tests
                 help.Close();
             });
             Assert.Equal(new[] { "Manuel (PDF)", "Site Internet", "Sauvegarder la base", "Paramètres yoda.ini", "Mise à jour", "Fermer" }, buttons);
-            Assert.Contains("explorer.exe yoda.pdf", Ui.Log(dir));
+            RunFolder.StandinLog("explorer.exe yoda.pdf");
             Assert.Contains("Base sauvegardée", boxes);
             Assert.Single(Directory.GetFiles("Sauvegarde", "yoda_*.mdb"));
         }
@@ -111,7 +112,7 @@ namespace Yoda.Tests
             {
                 c.On<InputCodeForm>(f =>
                 {
-                    Ui.F<TextBox>(f, "textBoxCode").Text = "abc";
+                    Get<TextBox>(f, "textBoxCode").Text = "abc";
                     Ui.Click(f, "buttonOK");
                     Ui.Click(f, "buttonCancel");
                 });

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using ELMERIA;
 using YodaLib;
 using Xunit;
+using static Yoda.Tests.Reflect;
 
 namespace Yoda.Tests
 {
@@ -19,20 +20,15 @@ namespace Yoda.Tests
             timer.Tick += (s, e) =>
             {
                 FormCompany main = Application.OpenForms.OfType<FormCompany>().FirstOrDefault();
-                if (main == null || !main.Visible || Field<bool>(main, "m_Loading") || Application.OpenForms.Cast<Form>().Any(f => f.Modal)) return;
+                if (main == null || !main.Visible || Get<bool>(main, "m_Loading") || Application.OpenForms.Cast<Form>().Any(f => f.Modal)) return;
                 timer.Stop();
                 whenShown(main);
                 main.Close();
             };
             timer.Start();
-            using (var closer = new DialogCloser { Answer = DialogResult.No })
+            using (new DialogCloser { Answer = DialogResult.No })
                 typeof(YODA.CWorkFlow).Assembly.EntryPoint.Invoke(null, null);
             timer.Dispose();
-        }
-
-        public static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
         }
 
         [Fact]
@@ -41,7 +37,7 @@ namespace Yoda.Tests
             RunFolder.Make();
             int rows = -1;
             string nom = null;
-            RunMain(main => rows = Field<DataGridView>(main, "dataGridView1").Rows.Count);
+            RunMain(main => rows = Get<DataGridView>(main, "dataGridView1").Rows.Count);
             Assert.Equal(0, rows);
             File.WriteAllText("yoda.ini", File.ReadAllText("yoda.ini").Replace("CASH=0", "CASH=1").Replace("CUSTOM=Standard", "CUSTOM=SELTARIX"));
             var gp = new LibSQL_YODA();
@@ -53,7 +49,7 @@ namespace Yoda.Tests
             gp.Close();
             RunMain(main =>
             {
-                DataGridView grid = Field<DataGridView>(main, "dataGridView1");
+                DataGridView grid = Get<DataGridView>(main, "dataGridView1");
                 rows = grid.Rows.Count;
                 nom = (string)grid.Rows[0].Cells["nom"].Value;
             });
@@ -79,11 +75,11 @@ namespace Yoda.Tests
             RunMain(main =>
             {
                 mainWhole = Inside(main, "buttonQuit");
-                Field<Button>(main, "buttonRequest").PerformClick();
+                Get<Button>(main, "buttonRequest").PerformClick();
                 FormSelection selection = Application.OpenForms.OfType<FormSelection>().Single();
                 Application.DoEvents();
                 selectionWhole = Inside(selection, "buttonQuit");
-                DataGridView grid = Field<DataGridView>(selection, "dataGridView1");
+                DataGridView grid = Get<DataGridView>(selection, "dataGridView1");
                 // The grid's CellDoubleClick as raised for a row that is gone by the time it is handled.
                 var events = (System.ComponentModel.EventHandlerList)typeof(System.ComponentModel.Component)
                     .GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(grid);
@@ -99,7 +95,7 @@ namespace Yoda.Tests
 
         static bool Inside(Form f, string button)
         {
-            Button b = Field<Button>(f, button);
+            Button b = Get<Button>(f, button);
             return f.ClientRectangle.Contains(f.RectangleToClient(b.RectangleToScreen(b.ClientRectangle)));
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -70,6 +71,21 @@ namespace Yoda.Tests
             return gp;
         }
 
+        /// <summary>The stand-in programs' log ($YODA_STANDIN_LOG, else TEMP/standin.log) once it holds
+        /// every line given (the programs start apart; 10 s at most), checked.</summary>
+        public static string StandinLog(params string[] lines)
+        {
+            string log = Environment.GetEnvironmentVariable("YODA_STANDIN_LOG") ?? Path.Combine("TEMP", "standin.log"), text = "";
+            for (int i = 0; i < 100 && !lines.All(text.Contains); i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(100);
+                text = File.Exists(log) ? File.ReadAllText(log) : "";
+            }
+            foreach (string l in lines) Assert.Contains(l, text);
+            return text;
+        }
+
         /// <summary>A sale of the company as the record's New button makes it: the sale editor, its fields ("montant=120") filled in, saved.</summary>
         public static void NewSale(YodaLib.LibSQL_YODA gp, int company, params string[] fields)
         {
@@ -83,38 +99,109 @@ namespace Yoda.Tests
         }
     }
 
+    /// <summary>The fields and methods of any visibility that the tests read and call.</summary>
+    public static class Reflect
+    {
+        /// <summary>The field, declared on the object's type or on a base type (Mono's dialog internals).</summary>
+        public static T Get<T>(object o, string name)
+        {
+            for (Type t = o.GetType(); ; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+                if (f != null) return (T)f.GetValue(o);
+            }
+        }
+
+        public static object Call(object o, string method, params object[] args)
+        {
+            return o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args);
+        }
+    }
+
     /// <summary>
-    /// Answers the message boxes and dialogs that a screen opens while a test drives it: every form
-    /// that is not in the kept list is closed (Yes/OK) a moment after it shows.
+    /// Answers the modal windows that a screen opens while a test drives it, each once (those open
+    /// at the start are left alone): a message box gets Answer and its text goes to Closed; a window
+    /// of a type given to On is handed to its action; any other takes the next step: an Action works
+    /// the window, a text fills a file or folder dialog, a text prompt or picks that item of a list
+    /// (then OK), "#name" ticks that box and clicks buttonExport; with no step (or null) the window
+    /// is cancelled and "Type:Title" goes to Closed. A window left open by its action is cancelled.
     /// </summary>
     public sealed class DialogCloser : IDisposable
     {
-        readonly Timer m_Timer = new Timer { Interval = 150 };
-        readonly HashSet<Form> m_Keep = new HashSet<Form>();
+        readonly Timer m_Timer = new Timer { Interval = 100 };
+        readonly HashSet<Form> m_Seen = new HashSet<Form>();
+        readonly Queue<object> m_Steps = new Queue<object>();
+        readonly List<KeyValuePair<Type, Action<Form>>> m_On = new List<KeyValuePair<Type, Action<Form>>>();
         public readonly List<string> Closed = new List<string>();
         public DialogResult Answer = DialogResult.Yes;
-        /// <summary>Dialogs of these types are left to the test.</summary>
-        public readonly HashSet<Type> KeepTypes = new HashSet<Type>();
 
-        public DialogCloser(params Form[] keep)
+        public DialogCloser(params object[] steps)
         {
-            foreach (Form f in Application.OpenForms) m_Keep.Add(f);
-            foreach (Form f in keep) m_Keep.Add(f);
+            Next(steps);
+            foreach (Form f in Application.OpenForms) m_Seen.Add(f);
             m_Timer.Tick += (s, e) =>
             {
+                m_Seen.RemoveWhere(f => !f.Visible);
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                    if (!m_Keep.Contains(f) && !KeepTypes.Contains(f.GetType()) && f.Visible && f.Modal)
-                    {
-                        var text = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-                        Closed.Add(text != null ? (string)text.GetValue(f) : f.GetType().Name + ":" + f.Text);
-                        f.DialogResult = f.GetType().Name == "MessageBoxForm" ? Answer : DialogResult.Cancel;
-                        f.Close();
-                    }
+                    if (f.Visible && f.Modal && m_Seen.Add(f)) Take(f);
             };
             m_Timer.Start();
         }
 
-        public void Keep(Form f) { m_Keep.Add(f); }
+        public void Next(params object[] steps) { foreach (object s in steps) m_Steps.Enqueue(s); }
+
+        public void On<T>(Action<T> act) where T : Form { m_On.Add(new KeyValuePair<Type, Action<Form>>(typeof(T), f => act((T)f))); }
+
+        void Take(Form f)
+        {
+            if (f.GetType().Name == "MessageBoxForm")
+            {
+                Closed.Add(Reflect.Get<string>(f, "msgbox_text"));
+                Close(f, Answer);
+                return;
+            }
+            int i = m_On.FindIndex(p => p.Key.IsInstanceOfType(f));
+            object step = i >= 0 ? m_On[i].Value : m_Steps.Count > 0 ? m_Steps.Dequeue() : null;
+            if (i >= 0) m_On.RemoveAt(i);
+            object owner = f.GetType().Name == "DialogForm" ? Reflect.Get<object>(f, "owner") : null;
+            string text = step as string;
+            if (step is Action<Form> act)
+                // Run from the window's own loop, so that the boxes it opens are answered.
+                f.BeginInvoke(new Action(() => { act(f); if (f.Visible) Close(f, DialogResult.Cancel); }));
+            else if (text == null)
+            {
+                Closed.Add(f.GetType().Name + ":" + f.Text);
+                Close(f, DialogResult.Cancel);
+            }
+            else if (owner is FileDialog)
+            {
+                Reflect.Get<ComboBox>(owner, "fileNameComboBox").Text = text;
+                Reflect.Get<Button>(owner, "openSaveButton").PerformClick();
+            }
+            else if (owner is FolderBrowserDialog)
+            {
+                ((FolderBrowserDialog)owner).SelectedPath = text;
+                f.DialogResult = DialogResult.OK;
+            }
+            else if (text.StartsWith("#"))
+            {
+                Control box = f.Controls.Find(text.Substring(1), true)[0];
+                if (box is RadioButton) ((RadioButton)box).Checked = true; else ((CheckBox)box).Checked = true;
+                ((Button)f.Controls.Find("buttonExport", true)[0]).PerformClick();
+            }
+            else
+            {
+                foreach (Control c in f.Controls)
+                    if (c is ListBox) ((ListBox)c).SelectedItem = text; else if (c is TextBox) c.Text = text;
+                f.DialogResult = DialogResult.OK;
+            }
+        }
+
+        static void Close(Form f, DialogResult answer)
+        {
+            f.DialogResult = answer;
+            f.Close();
+        }
 
         public void Dispose() { m_Timer.Stop(); m_Timer.Dispose(); }
     }

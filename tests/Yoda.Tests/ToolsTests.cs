@@ -3,100 +3,15 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using ELMERIA;
 using YODA;
 using YodaLib;
 using Xunit;
+using static Yoda.Tests.Reflect;
 
 namespace Yoda.Tests
 {
-    /// <summary>
-    /// Answers the modal forms a tools job opens, in order: message boxes get Answer (their texts
-    /// are kept in Texts); every other modal form takes the next step: a path chooses that file
-    /// or folder in a file dialog, "#name" ticks that button of the form and clicks its
-    /// buttonExport, an Action works the form itself, null cancels (closes) the form.
-    /// </summary>
-    sealed class Answers : IDisposable
-    {
-        readonly Timer m_Timer = new Timer { Interval = 100 };
-        Queue<object> m_Steps;
-        readonly HashSet<Form> m_Seen = new HashSet<Form>();
-        public readonly List<string> Texts = new List<string>();
-        public DialogResult Answer = DialogResult.Yes;
-
-        public Answers(params object[] steps)
-        {
-            m_Steps = new Queue<object>(steps);
-            foreach (Form f in Application.OpenForms) m_Seen.Add(f);
-            m_Timer.Tick += (s, e) =>
-            {
-                m_Seen.RemoveWhere(f => !f.Visible);
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                    if (f.Visible && f.Modal && m_Seen.Add(f)) Take(f);
-            };
-            m_Timer.Start();
-        }
-
-        public static object Field(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo fi = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-                if (fi != null) return fi.GetValue(o);
-            }
-            return null;
-        }
-
-        void Take(Form f)
-        {
-            if (f.GetType().Name == "MessageBoxForm")
-            {
-                Texts.Add((string)Field(f, "msgbox_text"));
-                f.DialogResult = Answer;
-                f.Close();
-                return;
-            }
-            object step = m_Steps.Count > 0 ? m_Steps.Dequeue() : null;
-            Texts.Add(f.GetType().Name + ":" + f.Text);
-            object owner = f.GetType().Name == "DialogForm" ? Field(f, "owner") : null;
-            string path = step as string;
-            if (step is Action<Form>)
-            {
-                // The forms it opens meanwhile are answered by a second answerer, with the next steps.
-                using (var inner = new Answers { Answer = Answer, m_Steps = m_Steps })
-                {
-                    ((Action<Form>)step)(f);
-                    Texts.AddRange(inner.Texts);
-                }
-            }
-            else if (path != null && owner is FileDialog)
-            {
-                ((ComboBox)Field(owner, "fileNameComboBox")).Text = path;
-                typeof(FileDialog).GetMethod("OnClickOpenSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { null, EventArgs.Empty });
-            }
-            else if (path != null && owner is FolderBrowserDialog)
-            {
-                ((FolderBrowserDialog)owner).SelectedPath = path;
-                f.DialogResult = DialogResult.OK;
-            }
-            else if (path != null && path.StartsWith("#"))
-            {
-                Control box = f.Controls.Find(path.Substring(1), true)[0];
-                if (box is RadioButton) ((RadioButton)box).Checked = true; else ((CheckBox)box).Checked = true;
-                ((Button)f.Controls.Find("buttonExport", true)[0]).PerformClick();
-            }
-            else
-            {
-                f.DialogResult = DialogResult.Cancel;
-                f.Close();
-            }
-        }
-
-        public void Dispose() { m_Timer.Stop(); m_Timer.Dispose(); }
-    }
-
     /// <summary>A server program of this machine on a free port of 127.0.0.1, stopped on Dispose.</summary>
     sealed class Server : IDisposable
     {
@@ -126,11 +41,6 @@ namespace Yoda.Tests
     /// <summary>The tools window, its imports and the exports (FormTools, UserControlToolsGen, FormExportImport, CExport).</summary>
     public class ToolsTests
     {
-        static T Get<T>(object o, string name)
-        {
-            return (T)Answers.Field(o, name);
-        }
-
         /// <summary>Clicks the button as a user does, on its tab page.</summary>
         static void Click(object form, string button)
         {
@@ -139,17 +49,6 @@ namespace Yoda.Tests
                 if (c is TabPage) ((TabControl)c.Parent).SelectedTab = (TabPage)c;
             Application.DoEvents();
             b.PerformClick();
-        }
-
-        static ToolsTests()
-        {
-            // As the start command does: the stand-in programs of stubs/bin are found on PATH.
-            Environment.SetEnvironmentVariable("PATH", Path.Combine(RunFolder.Root, "stubs", "bin") + ":" + Environment.GetEnvironmentVariable("PATH"));
-        }
-
-        static void Call(object o, string method, params object[] args)
-        {
-            o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
         }
 
         static List<object> Read(string sql)
@@ -205,7 +104,7 @@ namespace Yoda.Tests
             using (new DialogCloser { Answer = DialogResult.No })
             {
                 main.Show();
-                for (int i = 0; i < 100 && (StartTests.Field<bool>(main, "m_Loading") || Get<DataGridView>(main, "dataGridView1").Rows.Count == 0); i++)
+                for (int i = 0; i < 100 && (Get<bool>(main, "m_Loading") || Get<DataGridView>(main, "dataGridView1").Rows.Count == 0); i++)
                 {
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(20);
@@ -219,11 +118,11 @@ namespace Yoda.Tests
         {
             FormCompany main = Main();
             if (select != null) select(Get<DataGridView>(main, "dataGridView1"));
-            using (var a = new Answers(steps))
+            using (var a = new DialogCloser(steps))
             {
                 Click(main, "buttonExport");
                 main.Close();
-                return a.Texts;
+                return a.Closed;
             }
         }
 
@@ -237,20 +136,6 @@ namespace Yoda.Tests
             tools.Show();
             Application.DoEvents();
             return tools;
-        }
-
-        /// <summary>The stand-in programs' log, once it holds the expected text (they start apart).</summary>
-        static string StandinLog(string expected = "")
-        {
-            string log = Path.GetFullPath(Path.Combine("TEMP", "standin.log"));
-            string text = "";
-            for (int i = 0; i < 50; i++)
-            {
-                text = File.Exists(log) ? File.ReadAllText(log) : "";
-                if (text.Contains(expected)) break;
-                System.Threading.Thread.Sleep(100);
-            }
-            return text;
         }
 
         /// <summary>As the start command does for the other spellings of a file name.</summary>
@@ -279,7 +164,7 @@ namespace Yoda.Tests
             Application.DoEvents();
             Assert.Equal("Appel\r\nRV", Get<DataGridView>(tools, "dataGridViewCustom").Rows[0].Cells["texte"].Value);
             Get<ComboBox>(tools, "comboBoxTable").Text = "bank";
-            Ui.Call(Get<ComboBox>(tools, "comboBoxTable"), "OnKeyPress", new KeyPressEventArgs('\r'));
+            Call(Get<ComboBox>(tools, "comboBoxTable"), "OnKeyPress", new KeyPressEventArgs('\r'));
             Application.DoEvents();
             Assert.True(Get<DataGridView>(tools, "dataGridViewCustom").Columns.Contains("upflow"));
             tools.Close();
@@ -298,10 +183,10 @@ namespace Yoda.Tests
             Assert.Equal("Gamma", companies.Rows[2].Cells["nom"].Value);
             companies.Rows[0].Cells["ville"].Value = "Lyon";
             Click(tools, "buttonSaveModif1");
-            using (var a = new Answers())
+            using (var a = new DialogCloser())
             {
                 Click(tools, "buttonMail");
-                Assert.Contains("1 caractères espace supprimés", a.Texts);
+                Assert.Contains("1 caractères espace supprimés", a.Closed);
                 companies.ClearSelection();
                 companies.Rows[2].Selected = true;
                 Click(tools, "buttonSupprimerSociete");
@@ -310,8 +195,8 @@ namespace Yoda.Tests
                 Click(tools, "buttonSupprimerContact");
                 contacts.ClearSelection();
                 contacts.Rows[1].Selected = true;
-                Ui.Call(contacts, "OnKeyDown", new KeyEventArgs(Keys.Delete));
-                Assert.Equal(new[] { "Voulez-vous supprimer Gamma ?", "Voulez-vous supprimer Petit ?", "Voulez-vous supprimer Durand ?" }, a.Texts.Skip(1));
+                Call(contacts, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+                Assert.Equal(new[] { "Voulez-vous supprimer Gamma ?", "Voulez-vous supprimer Petit ?", "Voulez-vous supprimer Durand ?" }, a.Closed.Skip(1));
             }
             tools.Close();
             Assert.Equal(new object[] { "Alpha", "Lyon", "Beta", "Bourg" }, Read("SELECT nom, ville FROM t_societes ORDER BY id").ToArray());
@@ -325,10 +210,10 @@ namespace Yoda.Tests
             Exec("DELETE FROM t_societes WHERE id = 1");
             Exec("DELETE FROM t_contacts WHERE id_societe = 1");
             FormTools tools = Tools();
-            using (var a = new Answers())
+            using (var a = new DialogCloser())
             {
                 Click(tools, "buttonClean");
-                Assert.Contains("Changement ID société 2 devient 1", a.Texts);
+                Assert.Contains("Changement ID société 2 devient 1", a.Closed);
             }
             tools.Close();
             Assert.Equal(new object[] { 1, "Beta" }, Read("SELECT id, nom FROM t_societes").ToArray());
@@ -341,12 +226,12 @@ namespace Yoda.Tests
         {
             SmallBase();
             FormTools tools = Tools();
-            using (var a = new Answers { Answer = DialogResult.No }) Click(tools, "buttonClear");
+            using (var a = new DialogCloser { Answer = DialogResult.No }) Click(tools, "buttonClear");
             Assert.Equal(2, new LibSQL_YODA().GetCount("t_societes"));
-            using (var a = new Answers())
+            using (var a = new DialogCloser())
             {
                 Click(tools, "buttonClear");
-                Assert.Equal(new[] { "Voulez-vous supprimer toutes les données ?" }, a.Texts);
+                Assert.Equal(new[] { "Voulez-vous supprimer toutes les données ?" }, a.Closed);
             }
             tools.Close();
             foreach (string t in new[] { "t_societes", "t_contacts", "t_actions", "t_ventes", "t_documents" })
@@ -359,10 +244,10 @@ namespace Yoda.Tests
             SmallBase();
             Exec("DELETE FROM t_societes WHERE id = 1");
             FormTools tools = Tools();
-            using (var a = new Answers())
+            using (var a = new DialogCloser())
             {
                 Click(tools, "buttonOrphelin");
-                Assert.Contains("2 orphelins", a.Texts);
+                Assert.Contains("2 orphelins", a.Closed);
             }
             Assert.Equal(new object[] { "Petit" }, Read("SELECT nom FROM t_contacts").ToArray());
             DataGridView missing = Get<DataGridView>(tools, "dataGridViewCompany");
@@ -380,12 +265,12 @@ namespace Yoda.Tests
                 "8;Delta;;;;;;;;;;;;;" });
             File.WriteAllLines("contacts.csv", new[] { "1;Roux;Lea;Gérante;lea@gamma.fr;04 79 00 00 01;;AB;7", "2;Noir;Max;;;;;;8", "3;Blanc;Ida;;;;;;99" });
             FormTools tools = Tools();
-            using (var a = new Answers("#checkBoxCSV0", Path.GetFullPath("societes.csv"), "#radioButtonCSV1", Path.GetFullPath("contacts.csv")))
+            using (var a = new DialogCloser("#checkBoxCSV0", Path.GetFullPath("societes.csv"), "#radioButtonCSV1", Path.GetFullPath("contacts.csv")))
             {
                 Click(tools, "buttonImport");
                 Click(tools, "buttonImport");
-                Assert.Contains("2 lignes importées", a.Texts);
-                Assert.Contains("2 lignes importées\r\nLignes rejetées : 3", a.Texts);
+                Assert.Contains("2 lignes importées", a.Closed);
+                Assert.Contains("2 lignes importées\r\nLignes rejetées : 3", a.Closed);
             }
             tools.Close();
             Assert.Equal(new object[] { 1, "Gamma", "www.gamma.fr", "Chambery", 2, "Delta", "", "" },
@@ -402,7 +287,7 @@ namespace Yoda.Tests
             RunFolder.NewBase();
             File.WriteAllLines("liste.txt", new[] { "Ville,Entreprise,Contact", "Lyon,Epsilon,Vert" });
             FormTools tools = Tools();
-            using (var a = new Answers((Action<Form>)(f =>
+            using (var a = new DialogCloser((Action<Form>)(f =>
             {
                 Get<ComboBox>(f, "comboBoxSep").SelectedIndex = 1;
                 Get<CheckBox>(f, "checkBoxHeader").Checked = true;
@@ -431,8 +316,8 @@ namespace Yoda.Tests
             Assert.Contains(book + " enregistré", texts);
             Assert.Contains("Action 00001", File.ReadAllText("Actions.txt"));
             FormTools tools = Tools();
-            using (new Answers()) Click(tools, "buttonClear");
-            using (new Answers(book)) Click(tools, "buttonExcel");
+            using (new DialogCloser()) Click(tools, "buttonClear");
+            using (new DialogCloser(book)) Click(tools, "buttonExcel");
             Application.DoEvents();
             DataGridView companies = Get<DataGridView>(tools, "dataGridViewCompany");
             DataGridView contacts = Get<DataGridView>(tools, "dataGridViewContacts");
@@ -506,7 +391,7 @@ namespace Yoda.Tests
             Assert.Equal(File.ReadAllText("google.php"), php);
             Assert.Contains("\"45.8992,6.1294,Alpha,divers,1 rue Alpha,74000,Annecy\"", php);
             Assert.DoesNotContain("Beta", php);
-            Assert.Contains("chrome.exe http://127.0.0.1:", StandinLog("chrome.exe http://127.0.0.1:"));
+            RunFolder.StandinLog("chrome.exe http://127.0.0.1:");
         }
 
         [Fact]
@@ -516,7 +401,7 @@ namespace Yoda.Tests
             Export(null, "#radioButtonBatchGeo", Path.GetFullPath("geo.csv"));
             Assert.Equal(new[] { "adresse,cp,ville,pays,nom,activite,id,statut", "1 rue Beta,01000,Bourg,,Beta,,2,,", "1 rue Alpha,74000,Annecy,,Alpha,,1,," },
                 File.ReadAllLines("geo.csv").Select(l => l.TrimStart('\uFEFF')).ToArray());
-            Assert.Contains("chrome.exe https://www.google.fr/maps/d/?hl=fr", StandinLog("chrome.exe https://www.google.fr/maps/d/?hl=fr"));
+            RunFolder.StandinLog("chrome.exe https://www.google.fr/maps/d/?hl=fr");
         }
 
         [Fact]
@@ -558,7 +443,7 @@ namespace Yoda.Tests
         {
             SmallBase();
             List<string> texts = Export(null, (Action<Form>)(f => Click(f, "buttonCancel")));
-            Assert.Equal(new[] { "FormExportImport:Export" }, texts);
+            Assert.Empty(texts);
             texts = Export(null, "#checkBoxCSV0", null);
             Assert.Contains("Le fichier n'est pas accessible : .\\", texts);
             Export(g => g.ClearSelection(), "#radioButtonCSV1", Path.GetFullPath("noms.csv"));
@@ -572,12 +457,12 @@ namespace Yoda.Tests
             RunFolder.NewBase();
             File.WriteAllLines("full.csv", new[] { "Zeta;www.zeta.fr", ";;;;;;;;;;;;;Orphan" });
             FormTools tools = Tools();
-            using (var a = new Answers("#radioButtonCSV2", Path.GetFullPath("full.csv"), "#radioButtonCSV2", null))
+            using (var a = new DialogCloser("#radioButtonCSV2", Path.GetFullPath("full.csv"), "#radioButtonCSV2", null))
             {
                 Click(tools, "buttonImport");
-                Assert.Contains("1 lignes importées\r\nLignes rejetées : 2", a.Texts);
+                Assert.Contains("1 lignes importées\r\nLignes rejetées : 2", a.Closed);
                 Click(tools, "buttonImport");
-                Assert.DoesNotContain(a.Texts, t => t.StartsWith("Erreur"));
+                Assert.DoesNotContain(a.Closed, t => t.StartsWith("Erreur"));
             }
             tools.Close();
             Assert.Equal(new object[] { "Zeta", "www.zeta.fr", "" }, Read("SELECT nom, website, ville FROM t_societes").ToArray());
@@ -595,11 +480,11 @@ namespace Yoda.Tests
             DataGridView grid = Get<DataGridView>(main, "dataGridView1");
             Assert.Equal("Petit", grid.Rows[0].Cells["nom"].Value);
             Assert.Equal(1, grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
-            using (var a = new Answers())
+            using (var a = new DialogCloser())
             {
                 Get<ComboBox>(main, "comboBoxOther").Text = "9999";
                 Call(main, "comboBoxOther_KeyPress", null, new KeyPressEventArgs('\r'));
-                Assert.Contains("Aucun numéro de téléphone ne correspond", a.Texts);
+                Assert.Contains("Aucun numéro de téléphone ne correspond", a.Closed);
             }
             main.Close();
         }
@@ -619,10 +504,10 @@ namespace Yoda.Tests
                 gp.UpdateCompanyLatLong(1, 0, 0);
                 gp.Close();
                 FormTools tools = Tools();
-                using (var a = new Answers())
+                using (var a = new DialogCloser())
                 {
                     Click(tools.userControlToolsGen1, "buttonGeoCode");
-                    Assert.Contains("1 OK\r\n1 erreurs", a.Texts);
+                    Assert.Contains("1 OK\r\n1 erreurs", a.Closed);
                 }
                 tools.Close();
                 Assert.Equal(new PointF(45.8992f, 6.1294f), new LibSQL_YODA().GetCompanyCoordinates(1));
@@ -634,18 +519,12 @@ namespace Yoda.Tests
         static List<string> General(string button, params object[] steps)
         {
             FormTools tools = Tools();
-            using (var a = new Answers(steps))
+            using (var a = new DialogCloser(steps))
             {
                 Click(tools.userControlToolsGen1, button);
                 tools.Close();
-                return a.Texts;
+                return a.Closed;
             }
-        }
-
-        static string WaitForLog(string what)
-        {
-            for (int i = 0; i < 50 && !StandinLog().Contains(what); i++) System.Threading.Thread.Sleep(100);
-            return StandinLog();
         }
 
         [Fact]
@@ -657,7 +536,7 @@ namespace Yoda.Tests
             General("buttonConfig");
             General("buttonFiles");
             General("buttonLogs");
-            string log = WaitForLog("log.txt");
+            string log = RunFolder.StandinLog("log.txt");
             // Mono hands Process.Start's arguments through a shell-like split that drops the
             // backslashes of the Windows paths: only the programs and file names are checked.
             Assert.Matches("notepad.exe " + dir + ".*YODA.ini", log);
