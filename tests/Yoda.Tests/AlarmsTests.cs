@@ -116,15 +116,17 @@ namespace Yoda.Tests
         static readonly DateTime Soon = DateTime.Today.AddDays(1).AddHours(10);
 
         [Fact]
-        public void Calendar_PickedMeetingOpensThatCompany_NothingPickedOpensNone()
+        public void Calendar_ComingMeetingsListed_PickedMeetingOpensThatCompany_NothingPickedOpensNone()
         {
             RunFolder.Make();
             Base(new object[] { "Alpha", "1.Prospect", "0", "", Soon, null },
                  new object[] { "Beta", "1.Prospect", "0", "", DateTime.Today.AddDays(3).AddHours(14), null },
                  new object[] { "Gamma", "1.Prospect", "0", "", DateTime.Today.AddDays(40), null });
-            List<string> shown = null;
+            List<string> shown = null, listed = null;
             var boxes = ShowToDo((a, c) =>
             {
+                // the main list shows the companies met in the coming days (TODO2=7)
+                listed = Ui.Names(Application.OpenForms.OfType<FormCompany>().Single());
                 UC_Calendar cal = Get<UC_Calendar>(a, "calendarControl1");
                 ListBox list = Get<ListBox>(cal, "listBoxMeetings");
                 shown = list.Items.Cast<object>().Select(o => o.ToString()).ToList();
@@ -132,6 +134,7 @@ namespace Yoda.Tests
                 Call(cal, "listBoxMeetings_DoubleClick", list, EventArgs.Empty);
                 Assert.False(a.Visible);
             });
+            Assert.Equal(new[] { "Alpha", "Beta" }, listed);
             Assert.Equal(2, shown.Count);
             Assert.EndsWith("Alpha", shown[0]);
             Assert.EndsWith("Beta", shown[1]);

@@ -461,31 +461,6 @@ namespace Yoda.Tests
         }
 
         [Fact]
-        public void ToDo_ListsTheComingMeetings_AndOpensTheCompanyPickedInTheCalendar()
-        {
-            Ui.Folder("AGENDA=1", "TODO2=7");
-            Ui.Seed();
-            var gp = new LibSQL_YODA();
-            gp.Open(null);
-            gp.NonQuery("UPDATE t_societes SET prochainRV = #" + DateTime.Now.AddDays(-30).ToString("yyyy-MM-dd") + "#");
-            gp.NonQuery("UPDATE t_societes SET prochainRV = #" + DateTime.Now.AddDays(2).ToString("yyyy-MM-dd") + "# WHERE id = 3");
-            gp.Close();
-            var seen = new List<string>();
-            Ui.Run((m, c) =>
-            {
-                c.On<YODA.F_Alarms>(f =>
-                {
-                    seen.Add(string.Join(",", Ui.Names(m)));
-                    Get<YODA.UC_Calendar>(f, "calendarControl1").m_CompanyName = "O'Neil (Dublin)";
-                    f.Close();
-                });
-                c.On<FormContact>(f => { seen.Add("open " + Ui.Value("select opened from t_societes where id = 3")); f.Close(); });
-                Ui.Click(m, "buttonToDo");
-            });
-            Assert.Equal(new[] { "O'Neil", "open 1" }, seen);
-        }
-
-        [Fact]
         public void CheckConnection_PingsTheSetAddress_AndWarnsWhenItDoesNotAnswer()
         {
             Ui.Folder("CHECK_CONNECTION=300", "PING=127.0.0.1");

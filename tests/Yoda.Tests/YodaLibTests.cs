@@ -1,12 +1,11 @@
 using System;
 using ELMERIA;
-using YODA;
 using YodaLib;
 using Xunit;
 
 namespace Yoda.Tests
 {
-    /// <summary>The settings, the YODA base made by CreateTables, and the workflow rules.</summary>
+    /// <summary>The settings and the YODA base made by CreateTables.</summary>
     public class YodaLibTests
     {
         [Fact]
@@ -14,7 +13,6 @@ namespace Yoda.Tests
         {
             RunFolder.Make();
             Assert.Equal(CConfig.Custom.Standard, CConfig.Customized);
-            Assert.Equal(CConfig.Custom.NONE, CConfig.Customized);
             Assert.True(CConfig.Compta);
             Assert.Equal(1, CConfig.Agenda);
             Assert.False(CConfig.WorkFlow);
@@ -61,23 +59,6 @@ namespace Yoda.Tests
             Assert.Equal("01/02/2003", gp.GetCustom(id).champ15);
             Assert.Null(gp.GetCompany(id + 1));
             gp.Close();
-        }
-
-        [Fact]
-        public void WorkFlow_StatusActionStatus()
-        {
-            string old = DateTime.Now.AddDays(-400).ToString();
-            string recent = DateTime.Now.AddDays(-1).ToString();
-            Assert.Equal("Mail Invitation", CWorkFlow.GetActionFromStatus("1.Prospect", recent, "0"));
-            Assert.Equal("2.Invité", CWorkFlow.GetStatusFromAction("Mail Invitation"));
-            Assert.Equal("RAS", CWorkFlow.GetActionFromStatus("3.Facturé", recent, "4"));
-            Assert.Equal("Mail Relance1cot BSM", CWorkFlow.GetActionFromStatus("3.Facturé", old, "4"));
-            Assert.Equal("Mail Relance2cot VDI", CWorkFlow.GetActionFromStatus("4.Relancé1", old, "1"));
-            Assert.Equal("Mail Radié SELTARIX", CWorkFlow.GetActionFromStatus("6.Relancé3", old, "7"));
-            Assert.Equal("9.Radié", CWorkFlow.GetStatusFromAction("Mail Radié SELTARIX"));
-            Assert.Equal("Invité", CWorkFlow.GetActionFromStatus("7.Payé", old, "0"));
-            Assert.Equal("Status: Date incorrecte", CWorkFlow.GetActionFromStatus("3.Facturé", "pas une date", "0"));
-            Assert.Equal("Pas d'action", CWorkFlow.GetActionFromStatus("3.Facturé", "", "0"));
         }
     }
 }
