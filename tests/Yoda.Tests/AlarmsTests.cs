@@ -47,30 +47,14 @@ namespace Yoda.Tests
             FormCompany m = new FormCompany();
             using (new DialogCloser { Answer = DialogResult.No })
                 m.Show();
-            DialogCloser closer = null;
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
+            using (var closer = new DialogCloser())
             {
-                F_Alarms a = Application.OpenForms.OfType<F_Alarms>().FirstOrDefault();
-                if (a == null || !a.Visible) return;
-                timer.Stop();
-                closer = new DialogCloser();
-                drive(a, closer);
-                if (!a.IsDisposed && a.Visible) a.Close();
-            };
-            timer.Start();
-            try
-            {
+                closer.On<F_Alarms>(a => drive(a, closer));
                 Click(m, "buttonToDo");
-            }
-            finally
-            {
-                timer.Dispose();
-                if (closer != null) closer.Dispose();
                 Application.Idle -= YODA.Program.GridsFollowBindingSources;
                 m.Close();
+                return closer.Closed;
             }
-            return closer.Closed;
         }
 
         static Dictionary<string, string> Actions(F_Alarms a)

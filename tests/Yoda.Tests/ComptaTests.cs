@@ -88,7 +88,7 @@ namespace Yoda.Tests
         {
             MakeBase();
             List<string> open = null;
-            StartTests.RunMain(main =>
+            Ui.Run((main, c) =>
             {
                 Assert.True(Get<Button>(main, "rButtonCompta").Visible);
                 Get<Button>(main, "rButtonCompta").PerformClick();

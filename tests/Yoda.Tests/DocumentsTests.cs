@@ -60,29 +60,22 @@ namespace Yoda.Tests
             for (int i = 0; i < 100 && Get<BindingSource>(record, "bindingSourceExchanges").DataSource == null; i++) Pump(50);
             Get<TabControl>(record, "tabControlFooter").SelectedTab = Get<TabPage>(record, "tabPageExchanges");
             var made = new Made();
-            DialogCloser closer = null;
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
+            using (var closer = new DialogCloser())
             {
-                F_DocumentChoice dc = Application.OpenForms.OfType<F_DocumentChoice>().FirstOrDefault(f => f.Visible);
-                if (dc == null) return;
-                timer.Stop();
-                closer = new DialogCloser();
-                var types = Get<ListBox>(dc, "listBoxType");
-                types.SelectedItem = type;
-                Call(dc, "listBoxType_Click", types, EventArgs.Empty);
-                Get<ListBox>(dc, "listBoxModele").SelectedItem = model;
-                Get<TextBox>(dc, "textBoxComment").Text = "Essai " + model;
-                before?.Invoke(dc, closer);
-                Get<RButton>(dc, "buttonCreate").PerformClick();
-                if (!dc.IsDisposed && dc.Visible) dc.Close();
-            };
-            timer.Start();
-            Get<RButton>(record, "buttonNew").PerformClick();
-            Pump(200);
-            timer.Dispose();
-            closer.Dispose();
-            made.Boxes = closer.Closed;
+                closer.On<F_DocumentChoice>(dc =>
+                {
+                    var types = Get<ListBox>(dc, "listBoxType");
+                    types.SelectedItem = type;
+                    Call(dc, "listBoxType_Click", types, EventArgs.Empty);
+                    Get<ListBox>(dc, "listBoxModele").SelectedItem = model;
+                    Get<TextBox>(dc, "textBoxComment").Text = "Essai " + model;
+                    before?.Invoke(dc, closer);
+                    Get<RButton>(dc, "buttonCreate").PerformClick();
+                });
+                Get<RButton>(record, "buttonNew").PerformClick();
+                Pump(200);
+                made.Boxes = closer.Closed;
+            }
             made.Listed = Get<DataGridView>(record, "dataGridViewExchanges").Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["nom"].Value).ToList();
             record.Close();
             Application.Idle -= YODA.Program.GridsFollowBindingSources;

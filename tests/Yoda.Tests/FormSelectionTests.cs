@@ -64,7 +64,7 @@ namespace Yoda.Tests
         {
             RunFolder.Make();
             int rows = -1;
-            StartTests.RunMain(main =>
+            Ui.Run((main, c) =>
             {
                 Call(main, "buttonSqlRequest_Click");
                 FormSelection sel = Application.OpenForms.OfType<FormSelection>().Single();

@@ -13,31 +13,13 @@ namespace Yoda.Tests
     /// <summary>The program's start, as a user runs it.</summary>
     public class StartTests
     {
-        /// <summary>Runs Main; once the main window shows its list, reads it and closes the window.</summary>
-        public static void RunMain(Action<FormCompany> whenShown)
-        {
-            var timer = new Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
-            {
-                FormCompany main = Application.OpenForms.OfType<FormCompany>().FirstOrDefault();
-                if (main == null || !main.Visible || Get<bool>(main, "m_Loading") || Application.OpenForms.Cast<Form>().Any(f => f.Modal)) return;
-                timer.Stop();
-                whenShown(main);
-                main.Close();
-            };
-            timer.Start();
-            using (new DialogCloser { Answer = DialogResult.No })
-                typeof(YODA.CWorkFlow).Assembly.EntryPoint.Invoke(null, null);
-            timer.Dispose();
-        }
-
         [Fact]
         public void Main_MakesTheBaseOnFirstStart_AndTheTablesOfSettingsTurnedOnLater_AndTheListLoads()
         {
             RunFolder.Make();
             int rows = -1;
             string nom = null;
-            RunMain(main => rows = Get<DataGridView>(main, "dataGridView1").Rows.Count);
+            Ui.Run((main, c) => rows = Get<DataGridView>(main, "dataGridView1").Rows.Count);
             Assert.Equal(0, rows);
             File.WriteAllText("yoda.ini", File.ReadAllText("yoda.ini").Replace("CASH=0", "CASH=1").Replace("CUSTOM=Standard", "CUSTOM=SELTARIX"));
             var gp = new LibSQL_YODA();
@@ -47,7 +29,7 @@ namespace Yoda.Tests
             c.Nom = "Alpine";
             Assert.Equal(0, gp.CreateCompany(c));
             gp.Close();
-            RunMain(main =>
+            Ui.Run((main, c) =>
             {
                 DataGridView grid = Get<DataGridView>(main, "dataGridView1");
                 rows = grid.Rows.Count;
@@ -72,7 +54,7 @@ namespace Yoda.Tests
             RunFolder.NewBase();
             bool mainWhole = false, selectionWhole = false;
             Exception error = null;
-            RunMain(main =>
+            Ui.Run((main, c) =>
             {
                 mainWhole = Inside(main, "buttonQuit");
                 Get<Button>(main, "buttonRequest").PerformClick();

@@ -128,7 +128,7 @@ namespace Yoda.Tests
     /// </summary>
     public sealed class DialogCloser : IDisposable
     {
-        readonly Timer m_Timer = new Timer { Interval = 100 };
+        readonly Timer m_Timer;
         readonly HashSet<Form> m_Seen = new HashSet<Form>();
         readonly Queue<object> m_Steps = new Queue<object>();
         readonly List<KeyValuePair<Type, Action<Form>>> m_On = new List<KeyValuePair<Type, Action<Form>>>();
@@ -139,13 +139,20 @@ namespace Yoda.Tests
         {
             Next(steps);
             foreach (Form f in Application.OpenForms) m_Seen.Add(f);
-            m_Timer.Tick += (s, e) =>
+            m_Timer = Watch();
+        }
+
+        Timer Watch()
+        {
+            var t = new Timer { Interval = 100 };
+            t.Tick += (s, e) =>
             {
                 m_Seen.RemoveWhere(f => !f.Visible);
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                     if (f.Visible && f.Modal && m_Seen.Add(f)) Take(f);
             };
-            m_Timer.Start();
+            t.Start();
+            return t;
         }
 
         public void Next(params object[] steps) { foreach (object s in steps) m_Steps.Enqueue(s); }
@@ -166,8 +173,11 @@ namespace Yoda.Tests
             object owner = f.GetType().Name == "DialogForm" ? Reflect.Get<object>(f, "owner") : null;
             string text = step as string;
             if (step is Action<Form> act)
-                // Run from the window's own loop, so that the boxes it opens are answered.
-                f.BeginInvoke(new Action(() => { act(f); if (f.Visible) Close(f, DialogResult.Cancel); }));
+            {
+                // A timer does not tick again while it runs: a second one answers the windows the action opens.
+                using (Watch()) act(f);
+                if (f.Visible) Close(f, DialogResult.Cancel);
+            }
             else if (text == null)
             {
                 Closed.Add(f.GetType().Name + ":" + f.Text);
@@ -203,6 +213,6 @@ namespace Yoda.Tests
             f.Close();
         }
 
-        public void Dispose() { m_Timer.Stop(); m_Timer.Dispose(); }
+        public void Dispose() { m_Timer.Dispose(); }
     }
 }
