@@ -101,7 +101,7 @@ namespace Yoda.Tests
             Type xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
             object driver = xplat.GetField("driver", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             object keyboard = driver.GetType().GetField("Keyboard", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            byte[] table = (byte[])keyboard.GetType().GetField("key_state_table", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(keyboard);
+            byte[] table = Get<byte[]>(keyboard, "key_state_table");
             table[0x11] = (byte)(down ? 0x80 : 0);
         }
 
