@@ -27,7 +27,7 @@ namespace YODA
         }
 
         static readonly bool s_Mono = Type.GetType("Mono.Runtime") != null;
-        static readonly ConditionalWeakTable<Control, object> s_Grids = new ConditionalWeakTable<Control, object>();
+        static readonly ConditionalWeakTable<Control, object> s_Hooked = new ConditionalWeakTable<Control, object>();
         static bool s_Rebinding;
         static readonly ConditionalWeakTable<DataGridView, object> s_DoubleClicks = new ConditionalWeakTable<DataGridView, object>();
         static readonly System.Reflection.MethodInfo s_OnCellContentDoubleClick = typeof(DataGridView).GetMethod("OnCellContentDoubleClick",
@@ -50,9 +50,9 @@ namespace YODA
             // out for the whole screen: it opens as a normal window over the screen's working area.
             Form form = c as Form;
             object hooked;
-            if (form != null && !s_Grids.TryGetValue(form, out hooked))
+            if (form != null && !s_Hooked.TryGetValue(form, out hooked))
             {
-                s_Grids.Add(form, form);
+                s_Hooked.Add(form, form);
                 if (form.WindowState == FormWindowState.Maximized)
                 {
                     form.WindowState = FormWindowState.Normal;
@@ -68,9 +68,9 @@ namespace YODA
                 s_DoubleClicks.Add(grid, grid);
                 grid.CellDoubleClick += RaiseCellContentDoubleClick;
             }
-            if (bs != null && !s_Grids.TryGetValue(grid, out hooked))
+            if (bs != null && !s_Hooked.TryGetValue(grid, out hooked))
             {
-                s_Grids.Add(grid, bs);
+                s_Hooked.Add(grid, bs);
                 EventHandler rebind = (s, a) =>
                 {
                     s_Rebinding = true;
@@ -87,9 +87,9 @@ namespace YODA
             // Under Mono, removing the selected page of a tab control shows none of the others,
             // where Windows shows the page that takes its place: that page is selected again.
             TabControl tabs = c as TabControl;
-            if (tabs != null && !s_Grids.TryGetValue(tabs, out hooked))
+            if (tabs != null && !s_Hooked.TryGetValue(tabs, out hooked))
             {
-                s_Grids.Add(tabs, tabs);
+                s_Hooked.Add(tabs, tabs);
                 tabs.ControlRemoved += (s, a) =>
                 {
                     int page = tabs.SelectedIndex;

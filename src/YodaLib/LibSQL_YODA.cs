@@ -32,6 +32,8 @@ namespace YodaLib
         const string CONTACT = "nom, prenom, poste, mail, tel1, tel2, listes, id_societe";
         const string VENTE = "id_societe, type, jour, montant, reel, quantite, commentaire, facture";
         const string BANK = "jour, vente, societe, montant, upflow, payzen";
+        /// <summary>The columns of t_bank and t_expenses, as they are made.</summary>
+        const string BANK_TABLE = "ID COUNTER, jour DATETIME, vente TEXT(255), societe TEXT(200), montant DOUBLE, upflow TEXT(8), payzen TEXT(8)";
 
         public LibSQL_YODA()
         {
@@ -77,8 +79,8 @@ namespace YodaLib
 
             if ((m_Customized ?? (CConfig.Customized != CConfig.Custom.NONE || CConfig.WorkFlow)) && !Has("t_custom")) CreateTableCustom();
             if (!Has("t_todo")) CreateTableToDo();
-            CreateMissing("t_bank", "ID COUNTER, jour DATETIME, vente TEXT(255), societe TEXT(200), montant DOUBLE, upflow TEXT(8), payzen TEXT(8)");
-            CreateMissing("t_expenses", "ID COUNTER, jour DATETIME, vente TEXT(255), societe TEXT(200), montant DOUBLE, upflow TEXT(8), payzen TEXT(8)");
+            CreateMissing("t_bank", BANK_TABLE);
+            CreateMissing("t_expenses", BANK_TABLE);
             if (CConfig.Cash)
                 CreateMissing("t_cash", "id COUNTER, id_societe LONG, jour DATETIME, produit TEXT(128), quantite LONG, montant DOUBLE");
             CConfig.Custom custom = CConfig.Customized;
@@ -135,14 +137,14 @@ namespace YodaLib
         public int CreateBankCredit()
         {
             DropTable("t_bank");
-            return CreateTable("t_bank", "ID COUNTER, jour DATETIME, vente TEXT(255), societe TEXT(200), montant DOUBLE, upflow TEXT(8), payzen TEXT(8)");
+            return CreateTable("t_bank", BANK_TABLE);
         }
 
         /// <summary>Empties the bank expenses: t_expenses is dropped and made again.</summary>
         public int CreateBankExpenses()
         {
             DropTable("t_expenses");
-            return CreateTable("t_expenses", "ID COUNTER, jour DATETIME, vente TEXT(255), societe TEXT(200), montant DOUBLE, upflow TEXT(8), payzen TEXT(8)");
+            return CreateTable("t_expenses", BANK_TABLE);
         }
 
         /// <summary>CREATE TABLE in Jet types; on a server the types become MySQL's.</summary>
