@@ -21,7 +21,7 @@ namespace ELMERIA
     public class F_Compta : Form
     {
         private LibSQL_YODA m_GP = new LibSQL_YODA();
-        const string LOGFILE = "temp\\log.txt";
+        const string LOGFILE = ".\\temp\\log.txt";
         bool m_Msg99 = false;
         /// <summary>
         /// This query lists open sales only (reel = 0). Its fifth column, commentaire, is the one

@@ -1333,9 +1333,9 @@ namespace ELMERIA
             int NMail = 0;
 
             m_GP.Open(null);
-            int n = m_GP.GetCount("t_contacts");
-            // Contacts are fetched by index from 0 to count−1. Null results are skipped.
-            for (int i = 0; i < n; i++)
+            int n = m_GP.GetMaxID("t_contacts");
+            // Contacts are fetched by id from 0 to the highest id. Null results are skipped.
+            for (int i = 0; i <= n; i++)
             {
                 CContact MyContact = m_GP.GetContact(i);
                 if (MyContact != null)

@@ -338,11 +338,11 @@ namespace ELMERIA
 
 
 			m_GP.Open();
-			int maxcontact = m_GP.GetCount("t_contacts");
+			int maxcontact = m_GP.GetMaxID("t_contacts");
 
-			// Contacts are read by index from 0 to the row count minus one, which assumes their
-			// ids follow that range; ids that are missing come back as null and are skipped.
-			for (int i = 0; i < maxcontact; i++)
+			// Contacts are read by id from 0 to the highest id; ids that are missing come back
+			// as null and are skipped.
+			for (int i = 0; i <= maxcontact; i++)
 			{
 				CContact contact = m_GP.GetContact(i);
 				if (contact == null) continue;

@@ -306,7 +306,7 @@ namespace YODA
                     if (Cp == "0000") Cp = " ";
                     if (Cp == "00000") Cp = " ";
                     Line = Line + Cp + ";";
-                    Line = Line + row.Cells[11].Value.ToString() + ";" + row.Cells[12].Value.ToString() + ";" + row.Cells[1].Value.ToString() + ";" + row.Cells[3].Value.ToString() + ";" + row.Cells[0].Value.ToString() + ";" + row.Cells[4].Value.ToString();
+                    Line = Line + row.Cells[11].Value.ToString() + ";" + row.Cells[12].Value.ToString() + ";" + row.Cells[1].Value.ToString() + ";" + row.Cells[3].Value.ToString() + ";" + row.Cells[0].Value.ToString() + ";" + row.Cells[6].Value.ToString();
                 }
             }
             Line = Line.Replace(",", " ");
@@ -358,7 +358,7 @@ namespace YODA
                 Line = "nom;prenom;poste;mail;tel1;tel2;listes";
                 m_SW.Write(Line);
             }
-            if (m_Option == ExportMode.CSV_All_Action) Line+="actions;";
+            if (m_Option == ExportMode.CSV_All_Action) m_SW.Write(";actions");
             m_SW.WriteLine("");
 			if (m_Option == ExportMode.GeocodeurAuto) m_SW.Write("$myList=array(");
             return 0;

@@ -153,7 +153,9 @@ namespace Yoda.Tests
         public void Debts_RemovedSetAndOneEuro_WithTheirLogLines()
         {
             MakeBase();
+            File.WriteAllText(Path.Combine("TEMP", "log.txt"), "Start before\r\n");
             F_Compta f = Show();
+            Assert.False(File.Exists(Path.Combine("TEMP", "log.txt")));
             List<string> texts;
             using (var answers = new DialogCloser())
             {

@@ -178,7 +178,7 @@ namespace Yoda.Tests
             DataGridView companies = Get<DataGridView>(tools, "dataGridViewCompany");
             DataGridView contacts = Get<DataGridView>(tools, "dataGridViewContacts");
             Exec("INSERT INTO t_societes (nom) VALUES ('Gamma')");
-            Exec("UPDATE t_contacts SET mail = 'anne @martin.fr' WHERE id = 1");
+            Exec("UPDATE t_contacts SET mail = REPLACE(mail, '@', ' @')");
             Click(tools, "buttonRefresh");
             Assert.Equal("Gamma", companies.Rows[2].Cells["nom"].Value);
             companies.Rows[0].Cells["ville"].Value = "Lyon";
@@ -186,7 +186,7 @@ namespace Yoda.Tests
             using (var a = new DialogCloser())
             {
                 Click(tools, "buttonMail");
-                Assert.Contains("1 caractères espace supprimés", a.Closed);
+                Assert.Contains("3 caractères espace supprimés", a.Closed);
                 companies.ClearSelection();
                 companies.Rows[2].Selected = true;
                 Click(tools, "buttonSupprimerSociete");
@@ -339,7 +339,7 @@ namespace Yoda.Tests
             string dir = Path.GetFullPath(".") + "/";
             Export(null, "#checkBoxCSV0", dir + "full.csv");
             Assert.Equal(new[] {
-                "id;nom;website;activite;ca;effectif;status;dernierRV;prochainRV;adresse;cp;ville;pays;documents;nom;prenom;poste;mail;tel1;tel2;listes",
+                "id;nom;website;activite;ca;effectif;status;dernierRV;prochainRV;adresse;cp;ville;pays;documents;nom;prenom;poste;mail;tel1;tel2;listes;actions",
                 "2;Beta;;;;;;" + new DateTime(2024, 5, 6) + ";" + new DateTime(2024, 5, 6) + ";1 rue Beta;01000;Bourg;;;Petit;Zoe;;zoe@petit.fr;04 50 10 47 02;;A;",
                 "1;Alpha;;;;;;" + new DateTime(2024, 5, 6) + ";" + new DateTime(2024, 5, 6) + ";1 rue Alpha;74000;Annecy;;;Martin;Anne;;anne@martin.fr;04 50 10 47 01;;A;'Appel§§RV",
                 "1;Alpha;;;;;;" + new DateTime(2024, 5, 6) + ";" + new DateTime(2024, 5, 6) + ";1 rue Alpha;74000;Annecy;;;Durand;Paul;;paul@durand.fr;04 50 10 47 01;;A;;" },
@@ -398,8 +398,9 @@ namespace Yoda.Tests
         public void Export_Geocodeur_WritesTheMyMapsCsv_AndOpensMyMaps()
         {
             SmallBase();
+            Exec("UPDATE t_societes SET ca = '100', status = '2.Client' WHERE id = 1");
             Export(null, "#radioButtonBatchGeo", Path.GetFullPath("geo.csv"));
-            Assert.Equal(new[] { "adresse,cp,ville,pays,nom,activite,id,statut", "1 rue Beta,01000,Bourg,,Beta,,2,,", "1 rue Alpha,74000,Annecy,,Alpha,,1,," },
+            Assert.Equal(new[] { "adresse,cp,ville,pays,nom,activite,id,statut", "1 rue Beta,01000,Bourg,,Beta,,2,,", "1 rue Alpha,74000,Annecy,,Alpha,,1,2.Client," },
                 File.ReadAllLines("geo.csv").Select(l => l.TrimStart('\uFEFF')).ToArray());
             RunFolder.StandinLog("chrome.exe https://www.google.fr/maps/d/?hl=fr");
         }
@@ -568,7 +569,9 @@ namespace Yoda.Tests
             Assert.Equal(File.ReadAllText("yoda.ini"), File.ReadAllText(Path.Combine(archive, "yoda.ini")));
             DateTime d = DateTime.Now;
             string backup = "YODA_" + d.Year + "_" + d.Month + "_" + d.Day + ".mdb";
-            Assert.Contains("Sauvegarde Sauvegarde\\" + backup + " OK", General("buttonBackUp"));
+            Assert.Contains("Sauvegarde .\\Sauvegarde\\" + backup + " OK", General("buttonBackUp"));
+            Exec("INSERT INTO t_societes (nom) VALUES ('Gamma')");
+            Assert.Contains("Sauvegarde .\\Sauvegarde\\" + backup + " OK", General("buttonBackUp"));
             Assert.Equal(File.ReadAllBytes("YODA.mdb"), File.ReadAllBytes(Path.Combine("Sauvegarde", backup)));
         }
 
@@ -587,9 +590,9 @@ namespace Yoda.Tests
         {
             SmallBase();
             Exec("UPDATE t_contacts SET mail = 'anne @martin.fr' WHERE id = 1");
-            Exec("UPDATE t_contacts SET mail = 'paul-durand' WHERE id = 2");
+            Exec("UPDATE t_contacts SET mail = 'zoe-petit' WHERE id = 3");
             General("buttonMail");
-            Assert.Equal(new[] { "paul-durand", "1 caractères espace supprimés" }, File.ReadAllLines(Path.Combine("TEMP", "checkmails.txt")));
+            Assert.Equal(new[] { "zoe-petit", "1 caractères espace supprimés" }, File.ReadAllLines(Path.Combine("TEMP", "checkmails.txt")));
             Assert.Equal(new object[] { "anne@martin.fr" }, Read("SELECT mail FROM t_contacts WHERE id = 1").ToArray());
         }
 
