@@ -449,10 +449,11 @@ namespace ELMERIA
             int err = 0;
             int changes = 0;
 
-            // The database file is saved before any id is rewritten. The grid is then reloaded so
-            // that row order and ids reflect the current table.
+            // The database file is saved before any id is rewritten. The grid is then reloaded and
+            // put in id order, so that no target id is still held by a later row.
             Sauvegarde(Tools.m_DataSource);
             RefreshAll();
+            bindingSource1.Sort = "id";
             m_GP.Open(null);
             // The row count is read once. The loop relies on the grid not being reloaded while it
             // edits cells and the database.
@@ -496,9 +497,8 @@ namespace ELMERIA
 
                     // Modifie dans la table des sociétés
                     MyRow.Cells[0].Value = seq;
-                    // Rows are renumbered in grid order so that row i gets id i+1. If a target id
-                    // is still held by a later row that has not been processed yet, this UPDATE
-                    // can collide with it. Companies are moved one at a time and are not swapped.
+                    // Rows are renumbered in id order so that row i gets id i+1, which is below
+                    // the ids of the later rows. Companies are moved one at a time.
                     string nonquery = "UPDATE t_societes SET id = " + seq.ToString() +
                         " where id = " + id_new.ToString();
                     err = m_GP.NonQuery(nonquery);
@@ -1040,10 +1040,10 @@ namespace ELMERIA
 
             DataTable dataTable = new DataTable();
 
-            // This is an inner join, so companies without a t_actions row are left out of the
-            // company sheet.
+            // A left join, so companies without a t_actions row are written with an empty
+            // actions column.
             string Request =
-                "Select t_societes.*, t_actions.texte from t_societes, t_actions where t_societes.id = t_actions.Id_Societe";
+                "Select t_societes.*, t_actions.texte from t_societes left join t_actions on t_societes.id = t_actions.Id_Societe";
             m_GP.Open(null);
             m_GP.LoadTable(Request, dataTable);
             m_GP.Close();

@@ -310,7 +310,6 @@ namespace Yoda.Tests
         {
             SmallBase();
             Exec("DELETE FROM t_contacts WHERE nom = 'Durand'");
-            Exec("INSERT INTO t_actions (id_societe, texte) VALUES (2, 'Mail')");
             string book = Path.GetFullPath("base.xls");
             List<string> texts = Export(null, "#checkBoxExcel", book);
             Assert.Contains(book + " enregistré", texts);
