@@ -126,9 +126,8 @@ namespace ELMERIA
 		}
 
 		/// <summary>
-		/// Cancel clears the checked state of the main radio buttons so GetFormat returns 0 and the
-		/// caller can tell no format was picked. Buttons not listed here, such as GeoCode or
-		/// Adresses, are left as they were.
+		/// Cancel clears the checked state of every format button so GetFormat returns 0 and the
+		/// caller can tell no format was picked.
 		/// </summary>
 		private void buttonCancel_Click(object sender, System.EventArgs e)
 		{
@@ -139,6 +138,18 @@ namespace ELMERIA
 			radioButtonGmail.Checked = false;
 			radioButtonHTML.Checked = false;
 			radioButtonsynchro.Checked = false;
+			radioButtonSELTARIX1.Checked = false;
+			radioButtonSELTARIX2.Checked = false;
+			radioButtonSELTARIX3.Checked = false;
+			radioButtonSpecial.Checked = false;
+			radioButtonBelvera.Checked = false;
+			radioButtonCustom4.Checked = false;
+			radioButtonBatchGeo.Checked = false;
+			radioButtonCA.Checked = false;
+			radioButtonBatchGeoAuto.Checked = false;
+			radioButtonCSV_Noact.Checked = false;
+			radioButtonCSV_Companies.Checked = false;
+			radioButtonLandeRo.Checked = false;
 			m_OpenFile = radioButtonOpen.Checked;
 
             Close();
@@ -196,7 +207,6 @@ namespace ELMERIA
 		{
 			if( !m_Import ) return;
 			textBox1.Text = "Format du fichier CSV societes:\r\n";
-			textBox1.Text += "ID (nombre); Nom; Website; Activite; CA (nombre);";
 			textBox1.Text += "ID (nombre); Nom; Website; Activite; CA;";
 			textBox1.Text += "Effectif; Status; Dernier RV; Prochain RV;";
 			textBox1.Text += "Adresse; Code postal; Ville; Pays; Document, Action";

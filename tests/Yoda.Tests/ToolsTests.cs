@@ -265,6 +265,10 @@ namespace Yoda.Tests
                 "8;Delta;;;;;;;;;;;;;" });
             File.WriteAllLines("contacts.csv", new[] { "1;Roux;Lea;Gérante;lea@gamma.fr;04 79 00 00 01;;AB;7", "2;Noir;Max;;;;;;8", "3;Blanc;Ida;;;;;;99" });
             FormTools tools = Tools();
+            string help = null;
+            using (new DialogCloser((Action<Form>)(f => { Get<RadioButton>(f, "checkBoxCSV0").Checked = true; help = Get<TextBox>(f, "textBox1").Text; Click(f, "buttonCancel"); })))
+                Click(tools, "buttonImport");
+            Assert.Equal(help.IndexOf("ID (nombre); Nom; Website"), help.LastIndexOf("ID (nombre); Nom; Website"));
             using (var a = new DialogCloser("#checkBoxCSV0", Path.GetFullPath("societes.csv"), "#radioButtonCSV1", Path.GetFullPath("contacts.csv")))
             {
                 Click(tools, "buttonImport");
@@ -444,6 +448,8 @@ namespace Yoda.Tests
             SmallBase();
             List<string> texts = Export(null, (Action<Form>)(f => Click(f, "buttonCancel")));
             Assert.Empty(texts);
+            Export(null, (Action<Form>)(f => { Get<RadioButton>(f, "radioButtonCSV_Companies").Checked = true; Click(f, "buttonCancel"); }));
+            Assert.False(File.Exists("t_societes.csv"));
             texts = Export(null, "#checkBoxCSV0", null);
             Assert.Contains("Le fichier n'est pas accessible : .\\", texts);
             Export(g => g.ClearSelection(), "#radioButtonCSV1", Path.GetFullPath("noms.csv"));
