@@ -1292,7 +1292,7 @@ namespace ELMERIA
                         // placed inside SQL string literals.
                         rs = rs.Replace("'", "''");
                         ca = ca.Replace("'", "''");
-                        string request = "UPDATE Données.t_societes SET CA='" + ca + "' WHERE = '" + rs + "';";
+                        string request = "UPDATE t_societes SET CA='" + ca + "' WHERE nom = '" + rs + "';";
                         err = m_GP.NonQuery(request);
                         if (err != 0)
                         {

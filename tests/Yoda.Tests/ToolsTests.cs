@@ -304,8 +304,10 @@ namespace Yoda.Tests
                 f.Close();
             }), Path.GetFullPath("liste.txt")))
                 Click(tools, "buttonSpecialImport");
+            File.WriteAllLines("ca.csv", new[] { "RAISON;CA", "Epsilon;500" });
+            using (new DialogCloser()) Call(tools, "LoadSpecial", Path.GetFullPath("ca.csv"));
             tools.Close();
-            Assert.Equal(new object[] { "Epsilon", "Lyon" }, Read("SELECT nom, ville FROM t_societes").ToArray());
+            Assert.Equal(new object[] { "Epsilon", "Lyon", "500" }, Read("SELECT nom, ville, ca FROM t_societes").ToArray());
             Assert.Equal(new object[] { "Vert", 1 }, Read("SELECT nom, id_societe FROM t_contacts").ToArray());
         }
 
