@@ -231,7 +231,7 @@ namespace ELMERIA
 
                     m_id_societe = m_Session.GetValue("Contacts", "COLONNE7");
                     if (!Tools.IsValidString(m_id_societe)) m_id_societe = "id_societe";
-                    dataGridViewContacts.Columns[7].HeaderText = m_id_societe;
+                    dataGridViewContacts.Columns[8].HeaderText = m_id_societe;
                 }
                 else
                 {

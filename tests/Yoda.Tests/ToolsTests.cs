@@ -159,6 +159,7 @@ namespace Yoda.Tests
             Assert.Equal(2, Get<BindingSource>(tools, "bindingSource1").Count);
             Assert.Equal(3, Get<DataGridView>(tools, "dataGridViewContacts").Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
             Assert.Equal("Petit", Get<DataGridView>(tools, "dataGridViewContacts").Rows[2].Cells["nom"].Value);
+            Assert.Equal("listes", Get<DataGridView>(tools, "dataGridViewContacts").Columns[7].HeaderText);
             Get<ComboBox>(tools, "comboBoxTable").Text = "actions";
             Get<ComboBox>(tools, "comboBoxTable").SelectedItem = "actions";
             Application.DoEvents();
