@@ -691,11 +691,10 @@ namespace ELMERIA
             {
                 if (id_societes[i] == null) break;
                 idsoc = Tools.ConvToInt(id_societes[i]);
-                // This detects a gap in the ordered id list and records only the first missing id
-                // of each gap. For example, ids 1, 2, 5 give seq 2 then idsoc 5, so only 3 is
-                // recorded and 4 is not.
-                if (seq != idsoc - 1)
-                    manquants.Add((uint)(seq + 1));
+                // This detects a gap in the ordered id list and records every missing id of it.
+                // For example, ids 1, 2, 5 give seq 2 then idsoc 5, so 3 and 4 are recorded.
+                for (int m = seq + 1; m < idsoc; m++)
+                    manquants.Add((uint)m);
                 seq = idsoc;
             }
             // The company and contact grids are unbound and given ad-hoc columns to show the gap
@@ -790,7 +789,7 @@ namespace ELMERIA
             string FourNumbers = MyForm.GetString2(
                 "Entrez les 4 derniers chiffres du No de téléphone cherché",
                 "");
-            TelephoneSearch(dataGridViewCompany, bindingSource1, FourNumbers);
+            TelephoneSearch(dataGridViewContacts, bindingSource2, FourNumbers);
         }
 
         private void buttonImportSociete_Click_1(object sender, EventArgs e)
@@ -1174,12 +1173,14 @@ namespace ELMERIA
                     writer.WriteLine(mail);
                 writer.Close();
             }
-            catch
+            catch (Exception Exp)
             {
-
+                Local.MsgBox("Erreur ", "Error ", Exp.Message);
+                m_MailsFile = "";
+                return 0;
             }
 
-            // The count returned is the number of addresses read, even if writing the file failed.
+            // The count returned is the number of addresses written to the file.
             return results.Count;
         }
         int TableToCsv(string TableName, string FileName)
