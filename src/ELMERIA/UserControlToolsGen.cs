@@ -176,7 +176,7 @@ namespace ELMERIA
 				foreach (object oid in L)
 				{
 					// On cherche ls IDs des contacts
-					List<object> L2 = m_GP.ExecuteReader("SELECT ID from t_contacts WHERE id_societe =" + ((int)oid).ToString());
+					List<object> L2 = m_GP.ExecuteReader("SELECT ID from t_contacts WHERE id_societe =" + ((int)oid).ToString() + " ORDER BY mail, ID");
 
 					// This seed is not an e-mail that is expected to occur, so the first contact
 					// of each company is never deleted.
@@ -186,10 +186,10 @@ namespace ELMERIA
 					foreach(object o in L2)
 					{
 						CContact contact = m_GP.GetContact((int)o);
-						// Only two consecutive rows returned for the same company are compared, so
-						// duplicates are caught only when the reader returns them next to each
-						// other; a contact with the same mail further down the list is kept.
-						if(contact.mail == mailpre)
+						// The contacts come sorted by mail, so equal mails are consecutive and only
+						// neighbours are compared; the oldest of them is kept. A contact without mail
+						// is no duplicate.
+						if(Tools.IsValidString2(contact.mail) && contact.mail == mailpre)
 							m_GP.Delete("t_contacts", (uint)contact.id);
 						
 						// This is also updated after a delete, so a run of three identical mails
@@ -395,11 +395,11 @@ namespace ELMERIA
 			while (i<Lst.Count)
 			{
 				// Each result row takes three list entries in a row (id, nom, montant), so the
-				// list length must be a multiple of three and the casts must match the column
-				// types of the query.
+				// list length must be a multiple of three and the first two casts must match the
+				// column types of the query; the amount may be any number.
 				line += ((int)Lst[i++]).ToString() + ";";
 				line += (string)Lst[i++] + ";";
-				line += ((double)Lst[i++]).ToString() + ";";
+				line += Convert.ToDouble(Lst[i++]).ToString() + ";";
 				sw.WriteLine(line);
 				line = "";
 			}
@@ -438,12 +438,12 @@ namespace ELMERIA
 			int err = m_GP.Open();
 			if (err != 0) m_GP.Error();
 
-			string request = "select t_societes.id, t_societes.nom, t_ventes.montant";
-			request += " from t_ventes, t_societes";
-			request += " where (id_societe = t_societes.id)";
+			// Companies whose status contains DET and that have no sale not yet paid (reel = 0),
+			// including those with no sale at all; they have no amount in progress: 0.
+			string request = "select t_societes.id, t_societes.nom, 0";
+			request += " from t_societes";
+			request += " where (NOT EXISTS (select id from t_ventes where (id_societe = t_societes.id) AND (reel = 0)))";
 			request += " AND (status LIKE '%DET%')";
-			// Sales already fully paid (reel equal to montant) whose status still contains DET.
-			request += " AND  (reel = montant)";
 
 			List<object> Lst = m_GP.ExecuteReader(request);
 			m_GP.Close();

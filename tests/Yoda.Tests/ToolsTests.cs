@@ -611,12 +611,24 @@ namespace Yoda.Tests
         {
             SmallBase();
             Exec("INSERT INTO t_contacts (nom, mail, id_societe) VALUES ('Martin2', 'paul@durand.fr', 1)");
+            // two contacts without mail, then a duplicate of the first contact further down
+            Exec("INSERT INTO t_contacts (nom, mail, id_societe) VALUES ('Sans1', '', 1)");
+            Exec("INSERT INTO t_contacts (nom, id_societe) VALUES ('Sans2', 1)");
+            Exec("INSERT INTO t_contacts (nom, mail, id_societe) VALUES ('Martin3', 'anne@martin.fr', 1)");
             Exec("INSERT INTO t_ventes (id_societe, montant, reel) VALUES (2, 50, 0)");
+            // Alpha in debt with a paid sale and one in progress: no error
+            Exec("UPDATE t_societes SET status = 'DETTE' WHERE id = 1");
+            Exec("INSERT INTO t_ventes (id_societe, montant, reel) VALUES (1, 30, 30)");
+            Exec("INSERT INTO t_ventes (id_societe, montant, reel) VALUES (1, 20, 0)");
             General("buttonDoublons");
-            Assert.Equal(new object[] { "Martin", "Durand", "Petit" }, Read("SELECT nom FROM t_contacts ORDER BY id").ToArray());
+            Assert.Equal(new object[] { "Martin", "Durand", "Petit", "Sans1", "Sans2" }, Read("SELECT nom FROM t_contacts ORDER BY id").ToArray());
             List<string> texts = General("rButtonSales");
             Assert.Equal(new[] { "2;Beta;50;" }, File.ReadAllLines("Erreur_PasStatutDette.csv"));
             Assert.Contains("Aucune erreur", texts);
+            // a company in debt without any sale is listed
+            Exec("INSERT INTO t_societes (nom, status) VALUES ('Gamma', 'DETTE')");
+            General("rButtonSales");
+            Assert.Equal(new[] { "3;Gamma;0;" }, File.ReadAllLines("Erreur_StatutPasVente.csv"));
         }
 
         [Fact]
