@@ -899,10 +899,14 @@ namespace ELMERIA
                 SoltiMessageForm MessageForm = new SoltiMessageForm();
                 string s = dgvRow.Cells[col].Value.ToString();
 
-                string[] tmp = s.Split(':');
-                // Only the third colon-separated part is offered for editing. Text after a further
-                // colon in the comment is not shown.
-                if (tmp.Length > 2)
+                string[] tmp = s.Split(new char[] { ':' }, 3);
+                // The grid copy starts with date and machine joined by colons, the stored comment
+                // with date and machine separated by spaces. Neither prefix is offered for editing,
+                // so that saving adds no second one; the comment's own colons are kept.
+                if (tmp.Length > 2 && DateTime.TryParseExact(tmp[0], "d", null, System.Globalization.DateTimeStyles.None, out DateTime d))
+                    s = tmp[2];
+                tmp = s.Split(new char[] { ' ' }, 3);
+                if (tmp.Length > 2 && DateTime.TryParseExact(tmp[0], "d", null, System.Globalization.DateTimeStyles.None, out d))
                     s = tmp[2];
                 MessageForm.m_Cancel = true;
                 s = MessageForm.GetString("Commentaire", s);
@@ -1017,7 +1021,10 @@ namespace ELMERIA
             // has no open sale (reel = 0) and the user confirms.
             List<int> Solti = m_GP.GetMyIntList("SELECT id from t_societes WHERE ca like '%ET%'");
             if (Solti == null)
+            {
+                m_GP.Close();
                 return;
+            }
 
             foreach (int iCompany in Solti)
             {
@@ -1052,13 +1059,13 @@ namespace ELMERIA
             int error = 0;
 
             m_GP.Open();
-            string cmd = "SELECT t_societes.id from t_societes, t_ventes ";
+            string cmd = "SELECT DISTINCT t_societes.id from t_societes, t_ventes ";
             cmd += " WHERE reel = 0 ";
             cmd += " AND t_societes.id = t_ventes.id_societe";
             cmd += " AND t_societes.ca NOT like '%DET%'";
 
-            // The join returns one id per open sale, so a company with three open sales comes back
-            // three times. The count below rises for every returned row.
+            // Each company with open sales comes back once, however many open sales it has. The
+            // count below rises for every returned row.
             List<int> optionList = m_GP.GetMyIntList(cmd);
             if (optionList != null)
             {
@@ -1066,8 +1073,7 @@ namespace ELMERIA
                 {
                     CCompany Comp = m_GP.GetCompany(iCompany);
                     CLog.Trace("Mise en DETTE " + Comp.Nom);
-                    // The update is skipped when the loaded record already carries "DET". Repeats
-                    // of a company already handled in this loop therefore leave it unchanged.
+                    // The update is skipped when the loaded record already carries "DET".
                     if (Comp.ca.Contains("DET") == false)
                     {
                         Comp.status = "1.A faire";
@@ -1192,6 +1198,7 @@ namespace ELMERIA
             }
             int error = m_GP.UpdateSaleBank(Bank);
             m_GP.Close();
+            m_GP.Error(error);
         }
 
         private void dataGridViewBank_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
@@ -1249,6 +1256,7 @@ namespace ELMERIA
 
             m_GP.Open();
             List<int> list = m_GP.GetMyIntList(cmd);
+            m_GP.Close();
             if (list == null)
                 return;
             if (list.Count == 0)
@@ -1633,7 +1641,10 @@ namespace ELMERIA
             CVente Vente = m_GP.GetVente((int)row.Cells[0].Value);
 
             if (Vente == null)
+            {
+                m_GP.Close();
                 return;
+            }
             int companyID = Vente.societe;
             string sCompanyID = companyID.ToString();
             SearchDocuments(sCompanyID);

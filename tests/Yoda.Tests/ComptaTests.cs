@@ -133,14 +133,18 @@ namespace Yoda.Tests
             MakeBase();
             F_Compta f = Show();
             DataGridView sales = Get<DataGridView>(f, "dataGridViewSales");
-            using (var answers = new DialogCloser("paiera lundi"))
+            // the comment edited, then offered again as it was typed
+            string offered = null;
+            using (var answers = new DialogCloser("paiera: lundi, 10h", (Action<Form>)(p => offered = p.Controls.OfType<TextBox>().Single().Text)))
             {
                 sales.Rows[2].Selected = true;
                 Call(f, "dataGridViewSales_CellDoubleClick", new DataGridViewCellEventArgs(4, 2));
+                Call(f, "dataGridViewSales_CellDoubleClick", new DataGridViewCellEventArgs(4, 2));
                 Call(f, "dataGridViewSales_CellDoubleClick", new DataGridViewCellEventArgs(1, 2));
             }
-            string comment = DateTime.Now.ToShortDateString() + " " + Environment.MachineName + " paiera lundi";
+            string comment = DateTime.Now.ToShortDateString() + " " + Environment.MachineName + " paiera: lundi, 10h";
             Assert.Equal(new[] { comment }, Rows("SELECT commentaire FROM t_ventes WHERE id = 4"));
+            Assert.Equal("paiera: lundi, 10h", offered);
             // The grid copy joins date, machine and the stored comment with colons.
             Assert.Equal(DateTime.Now.ToShortDateString() + ":" + Environment.MachineName + ":" + comment, sales.Rows[2].Cells[4].Value);
             FormContact contact = Application.OpenForms.OfType<FormContact>().Single();
@@ -166,7 +170,7 @@ namespace Yoda.Tests
             }
             f.Close();
             Assert.Equal(new[] { "Aucune dette pour Bravo\r\nmise à jour", "1 suppression(s) du statut DETTE\r\nConsultez les logs",
-                "3 sociétés ont été passées en  DETTE.\r\nConsultez les logs", "1 sociétés ont une DETTE de 1€\r\nConsultez les logs" }, texts);
+                "2 sociétés ont été passées en  DETTE.\r\nConsultez les logs", "1 sociétés ont une DETTE de 1€\r\nConsultez les logs" }, texts);
             Assert.Equal(new[] { "Alpine|_DET|1.A faire", "Bravo|X|", "Charlie|_DET|1.A faire" }, Rows("SELECT nom, ca, status FROM t_societes ORDER BY id"));
             string log = File.ReadAllText(Path.Combine("TEMP", "log.txt"));
             foreach (string line in new[] { "Fin DETTE pour la société Bravo", "Mise en DETTE Alpine", "Mise en DETTE Charlie", "Il reste une DETTE à 1€ pour la société Alpine" })
