@@ -117,6 +117,7 @@ namespace ELMERIA
             if (ret > 0)
             {
                 MessageBox.Show(m_GP.ErrorMsg);
+                m_GP.Close();
                 return;
             }
             for (int i = 0; i < myrs.Length; i++)
@@ -186,12 +187,14 @@ namespace ELMERIA
             return value == null ? null : value.Replace("'", "''");
         }
         /// <summary>
-        /// The first box is always used, even when empty. An empty CP1 gives like '%', which
-        /// matches every non-null cp. For example, CP1 "75" and CP2 "92" give (cp like '75%') OR
-        /// (cp like '92%').
+        /// The first box is used even when empty, unless another box is filled. All boxes empty
+        /// give like '%', which matches every non-null cp. For example, CP1 "75" and CP2 "92" give
+        /// (cp like '75%') OR (cp like '92%'), CP1 empty and CP2 "92" give (FALSE) OR (cp like '92%').
         /// </summary>
         private string GetSelectionStringCP() {
             string str = " (t_societes.cp like '" + EscapeSql(textBoxCP1.Text) + "%') ";
+            if (!Tools.IsValidString(textBoxCP1.Text) && (Tools.IsValidString(textBoxCP2.Text) || Tools.IsValidString(textBoxCP3.Text) || Tools.IsValidString(textBoxCP4.Text)))
+                str = " (FALSE) ";
             if(Tools.IsValidString(textBoxCP2.Text)) 
                 str += " OR (t_societes.cp like '" + EscapeSql(textBoxCP2.Text) + "%') "; 
             if(Tools.IsValidString(textBoxCP3.Text)) 
@@ -442,8 +445,9 @@ namespace ELMERIA
                     }
                     sr.Close();
                     sw.Close();
-                    // The converted temp copy overwrites the exported file.
+                    // The converted temp copy overwrites the exported file and is then deleted.
                     File.Copy(TempName, FileName, true);
+                    File.Delete(TempName);
                 }
                 // ret reflects only the CSV export, not the comma conversion.
                 if (ret == 0)
@@ -474,6 +478,7 @@ namespace ELMERIA
             EditForm.SetID((Int32)dr.Cells[0].Value);
             RunEditWindow(EditForm);
             CCompany oComp = EditForm.FormToCompany();
+            EditForm.Dispose();
         }
         private void dataGridView1_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e) {
             EditCompany();
