@@ -87,7 +87,7 @@ namespace ELMERIA
 			}
 			catch (Exception ex1)
 			{
-				MessageBox.Show("Impossible d'ouvrir le fichier ", ex1.Message);
+				MessageBox.Show("Impossible d'ouvrir le fichier\r\n" + ex1.Message);
 			}
 		}
 
@@ -224,10 +224,11 @@ namespace ELMERIA
 			string Name = Repertoire + "\\YODA_" + now + ".mdb";
 			try
 			{
-				// The existing file for the day is deleted first so that the copy below does not
-				// fail because the target already exists.
+				// The base is copied beside the day's earlier backup first; that one is deleted
+				// only once the copy is through, so that a failed copy leaves it in place.
+				File.Copy(".\\Yoda.mdb", Name + ".tmp", true);
 				File.Delete(Name);
-				File.Copy(".\\Yoda.mdb", Name);
+				File.Move(Name + ".tmp", Name);
 				err = 0;
 			}
 			catch (Exception ex1)
@@ -254,7 +255,7 @@ namespace ELMERIA
 			}
 			catch (Exception ex1)
 			{
-				MessageBox.Show("Impossible d'ouvrir le fichier ", ex1.Message);
+				MessageBox.Show("Impossible d'ouvrir le fichier\r\n" + ex1.Message);
 			}
 		}
 
