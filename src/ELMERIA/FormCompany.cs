@@ -512,7 +512,7 @@ namespace ELMERIA
         }
 
         /// <summary>
-        /// With PROTECTION = 1, a normal quit renames the database file before closing. Ctrl+Quit
+        /// With PROTECTION = 1, a confirmed quit renames the database file before closing. Ctrl+Quit
         /// renames it back, reloads the list and keeps the application open.
         /// </summary>
         private void CloseYoda()
@@ -530,9 +530,8 @@ namespace ELMERIA
                         MessageBox.Show("Il n'y a pas de base protégée");
                     return;
                 }
-                File.Move(@".\YODA.mdb", @".\YODA.dll");
             }
-            if ((Control.ModifierKeys & Keys.Control) == Keys.Control)
+            if ((Control.ModifierKeys & Keys.Control) == Keys.Control && File.Exists(@"c:\Vendco\test.txt"))
             {
                 StreamReader reader = new StreamReader(@"c:\Vendco\test.txt", Encoding.UTF7, false);
                 while (true)
@@ -553,6 +552,8 @@ namespace ELMERIA
                 if (!Tools.MyQuestion(this, message, false))
                     return;
             }
+            if (CConfig.GetIntValue("DIVERS", "PROTECTION", 0) == 1)
+                File.Move(@".\YODA.mdb", @".\YODA.dll");
             // Search histories and column widths are saved before closing so the next launch
             // restores them.
             Tools.SaveComboBox3(this.comboBoxSociete, this.COMBO_FILE_COMPANY);

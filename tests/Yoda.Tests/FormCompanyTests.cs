@@ -489,8 +489,12 @@ namespace Yoda.Tests
                 c.Answer = DialogResult.No;
                 Ui.Click(m, "buttonQuit");
                 closedOnNo = m.IsDisposed;
-                Assert.True(File.Exists("YODA.dll") && !File.Exists("YODA.mdb"));
+                Assert.True(File.Exists("YODA.mdb") && !File.Exists("YODA.dll"));
+                CConfig.m_Session.Set("DIVERS", "PROTECTION", "0");
                 Ui.Ctrl(true);
+                Ui.Click(m, "buttonQuit");
+                CConfig.m_Session.Set("DIVERS", "PROTECTION", "1");
+                File.Move("YODA.mdb", "YODA.dll");
                 Ui.Click(m, "buttonQuit");
                 Ui.Ctrl(false);
                 Assert.True(File.Exists("YODA.mdb") && !File.Exists("YODA.dll"));
@@ -501,7 +505,7 @@ namespace Yoda.Tests
             });
             Assert.False(closedOnNo);
             Assert.Contains("Il n'y a pas de base protégée", boxes);
-            Assert.Equal(2, boxes.Count(b => b == "Voulez-vous quitter ? "));
+            Assert.Equal(3, boxes.Count(b => b == "Voulez-vous quitter ? "));
             Assert.True(File.Exists("YODA.dll") && !File.Exists("YODA.mdb"));
         }
     }
