@@ -281,7 +281,7 @@ namespace ELMERIA
 
       tabControlFooter.TabPages[0].Text = Local.Text(39);
       tabControlFooter.TabPages[1].Text = Local.Text(40);
-      tabControlFooter.TabPages[2].Text = Local.Text(41);
+      tabPageSales.Text = Local.Text(41);
 
       tabControlTop.TabPages[0].Text = "Company";
         // The second top tab is renamed only when one of the custom pages was kept.
@@ -471,8 +471,6 @@ namespace ELMERIA
 	            break;
 
 				default:
-            // The cash tab has no entry in the English switch below, so selecting it with English
-            // texts reaches the error branch.
             MessageBox.Show("Erreur 2333");
 					break;
 			}
@@ -500,6 +498,10 @@ namespace ELMERIA
           
           case "tabPageProducts":
 						MyToolTips("Create a new product", "Modify new product");
+						break;
+
+          case "tabPageCash":
+						MyToolTips("Create a new sale with Cash", "Modify selected Cash sale");
 						break;
 
 				default:

@@ -103,7 +103,7 @@ namespace Yoda.Tests
         [Fact]
         public void Open_RemembersFooterTabAndColumnWidths()
         {
-            Base();
+            Base("VENTES=0");
             using (var closer = new DialogCloser())
             {
                 FormContact f = Open(1);
@@ -111,7 +111,10 @@ namespace Yoda.Tests
                 Get<DataGridView>(f, "dataGridViewContacts").Columns[1].Width = 222;
                 Click(f, "buttonEnregistrer");
                 Click(f, "buttonFermer");
+                Solti.Local.SetLocal(1);
                 f = Open(1);
+                Solti.Local.SetLocal(0);
+                Assert.Empty(closer.Closed);
                 Assert.Equal(1, Get<TabControl>(f, "tabControlFooter").SelectedIndex);
                 Assert.Equal(222, Get<DataGridView>(f, "dataGridViewContacts").Columns[1].Width);
                 f.Close();
@@ -414,13 +417,16 @@ namespace Yoda.Tests
             {
                 FormContact f = Open(1);
                 TabControl tabs = Get<TabControl>(f, "tabControlFooter");
+                Solti.Local.SetLocal(1);
                 tabs.SelectedTab = Get<TabPage>(f, "tabPageCash");
+                Solti.Local.SetLocal(0);
                 Environment.SetEnvironmentVariable("YODA_CASH_SALE", "Carnet;3;24.90");
                 Click(f, "buttonNew");
                 DataGridView cash = Get<DataGridView>(f, "dataGridViewCash");
                 for (int i = 0; i < 60 && cash.Rows.Count == 0; i++) Pump(100);
                 Environment.SetEnvironmentVariable("YODA_CASH_SALE", null);
                 Assert.Contains("Vente cash detectée", closer.Closed);
+                Assert.DoesNotContain("Erreur 2334", closer.Closed);
                 Assert.Equal(new object[] { "Carnet", 3, 24.9 }, new[] { "produit", "quantite", "montant" }.Select(c => cash.Rows[0].Cells[c].Value).ToArray());
 
                 tabs.SelectedTab = Get<TabPage>(f, "tabPageProducts");
