@@ -2041,6 +2041,7 @@ namespace ELMERIA
                     else
                     {
                         num2 = this.m_GP.CreateTableAction();
+                        bool failed = false;
                         List<object> list = this.m_GP.ExecuteReader("SELECT id FROM t_societes");
                         if (list != null)
                         {
@@ -2058,6 +2059,7 @@ namespace ELMERIA
                                     if (num2 != 0)
                                     {
                                         this.m_GP.Error();
+                                        failed = true;
                                     }
                                     else
                                     {
@@ -2066,11 +2068,14 @@ namespace ELMERIA
                                 }
                             }
                         }
-                        // The column is dropped even when some inserts failed, and those failures
-                        // are reported through Error().
-                        num2 = this.m_GP.NonQuery("ALTER TABLE t_societes DROP COLUMN actions");
-                        if (num2 != 0)
-                            this.m_GP.Error();
+                        // The column is dropped only when every insert succeeded, so that no action
+                        // text is lost; failures are reported through Error().
+                        if (!failed)
+                        {
+                            num2 = this.m_GP.NonQuery("ALTER TABLE t_societes DROP COLUMN actions");
+                            if (num2 != 0)
+                                this.m_GP.Error();
+                        }
                         this.m_GP.Close();
                         MessageBox.Show(num + " sociétés converties");
                     }

@@ -118,6 +118,10 @@ namespace ELMERIA
         {
           tabControlTop.TabPages.Remove(tabPageCustom1);
           tabControlTop.TabPages.Remove(tabPageCustom2);
+          tabControlTop.TabPages.Remove(tabPageCustom3);
+          tabControlTop.TabPages.Remove(tabPageCustom4);
+          tabControlTop.TabPages.Remove(tabPageCustom5);
+          tabControlTop.TabPages.Remove(tabPageCustom6);
 
         }
       else

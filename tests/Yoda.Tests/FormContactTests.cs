@@ -152,13 +152,14 @@ namespace Yoda.Tests
         [Fact]
         public void Save_OfANewCompany_RefusesATakenName_AndCreatesAFreeOne()
         {
-            Base();
+            Base("CUSTOM=HOP");
             using (var closer = new DialogCloser())
             {
                 var f = new FormContact();
                 f.SetDefaultCompany(new CCompany { Nom = "ALPINE" });
                 f.Show();
                 Pump(500);
+                Assert.Equal(1, Get<TabControl>(f, "tabControlTop").TabPages.Count);
                 Click(f, "buttonEnregistrer");
                 Assert.Contains("Le nom de société ALPINE existe déja", closer.Closed);
                 Assert.Contains("Sauvegarde impossible", closer.Closed);
@@ -166,6 +167,7 @@ namespace Yoda.Tests
                 Get<TextBox>(f, "textBoxActions").Text = "Nouveau client";
                 Click(f, "buttonEnregistrer");
                 Assert.Equal("3", Get<YODA.UC_Control>(f, "companyControl1").textBoxID.Text);
+                Assert.Equal(2, Get<TabControl>(f, "tabControlTop").TabPages.Count);
                 f.Close();
             }
             Assert.Equal("CIME", Rows("select nom from t_societes where id = 3").Rows[0][0]);
