@@ -739,7 +739,7 @@ namespace ELMERIA
                     this.dataGridView1.ClearSelection();
                     int count = this.dataGridView1.Rows.Count;
                     if (count > 1)
-                        this.dataGridView1.Rows[count - 1].Cells[1].Selected = true;
+                        this.dataGridView1.Rows[this.m_Alpha ? count - 1 : 0].Cells[1].Selected = true;
                 }
             }
         }
@@ -1115,8 +1115,7 @@ namespace ELMERIA
             x = this.MoveXControl(this.buttonPostal, this.textBoxPostal, x);
             x = this.MoveXControl(this.buttonAction, this.comboBoxAction, x);
             x = this.MoveXControl(this.buttonOther, this.comboBoxOther, x);
-            // The details field is placed at the next free x using buttonOther's width.
-            x = this.MoveXControl(this.buttonOther, this.comboBoxDetails, x);
+            x = this.MoveXControl(this.ButtonDetails, this.comboBoxDetails, x);
             this.m_StatusColumn = new CColorColumn("STATUS", COLUMN_STATUS);
             this.m_EffectifColumn = new CColorColumn("EFFECTIF", COLUMN_EFFECTIF);
             this.m_CaColumn = new CColorColumn("CA", COLUMN_CA);
@@ -2298,7 +2297,10 @@ namespace ELMERIA
             while (company == null)
             {
                 if (!Tools.MyQuestion(this, "Voulez-vous créer " + str + " ?", false))
+                {
+                    this.m_GP.Close();
                     return null;
+                }
                 company = new CCompany();
                 company.Init();
                 company.Nom = str;
@@ -2315,6 +2317,7 @@ namespace ELMERIA
                 contact.mail = "";
                 this.m_GP.CreateContact(contact);
             }
+            this.m_GP.Close();
             return contact.mail;
         }
 
@@ -2680,7 +2683,7 @@ namespace ELMERIA
             else
             {
                 string text = this.dataGridView1.CurrentRow.Cells[0].Value.ToString();
-                int companyId = Convert.ToInt16(text);
+                int companyId = Convert.ToInt32(text);
                 int num = this.m_GP.Open(null);
                 object[] output = new object[100];
                 this.m_GP.ExecuteReader("SELECT id FROM t_contacts WHERE id_societe = " + companyId, output, 90);
@@ -2691,7 +2694,7 @@ namespace ELMERIA
                     if (output[i] == null)
                         break;
                     uint contactId = Convert.ToUInt32(output[i]);
-                    CContact contact = this.m_GP.GetContact(Convert.ToInt16(contactId));
+                    CContact contact = this.m_GP.GetContact(Convert.ToInt32(contactId));
                     string nom = contact.nom;
                     string prenom = contact.prenom;
                     string tel1 = contact.tel1;

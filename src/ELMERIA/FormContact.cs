@@ -248,8 +248,7 @@ namespace ELMERIA
     {
       int Ret = m_GP.Open(null);
 
-      // The failure is shown but the lookup still runs. On a missing company the connection is
-      // left open.
+      // The failure is shown but the lookup still runs.
       if (Ret != 0) MessageBox.Show("Erreur SetID");
 
       m_Company = m_GP.GetCompany(ID);
@@ -258,7 +257,7 @@ namespace ELMERIA
         MessageBox.Show("Societe " + ID.ToString() + " introuvable");
 
       }
-      else m_GP.Close();
+      m_GP.Close();
     }
 
     // ------------------
@@ -1930,8 +1929,7 @@ namespace ELMERIA
       // Company
       m_GP.Open();
       CCompany Comp = m_GP.GetCompany(ID);
-     // On a missing company the method returns before Close, so the connection stays open.
-     if (Comp == null) return 1;
+     if (Comp == null) { m_GP.Close(); return 1; }
      m_GP.Close();
 
 
@@ -2232,8 +2230,8 @@ namespace ELMERIA
 
       }
       // Step 1 polls for the file written by the cash program. Steps 2 and 3 are two idle ticks,
-      // about one second, before the import at step 4. Step 5 then falls to the default branch,
-      // which resets to -1. The timer itself is stopped only by case 0 or by the timeout.
+      // about one second, before the import at step 4. Step 0 then stops the timer, as the
+      // timeout does.
       switch (m_Step_Cash)
       {
 
@@ -2251,7 +2249,7 @@ namespace ELMERIA
         case 3: m_Step_Cash = 4; break;
 
         case 4:
-          m_Step_Cash = 5;
+          m_Step_Cash = 0;
           CashTools.ImportFile(m_GP, FILE_CASH, m_Company.id);
 
           RefreshCash();
@@ -2648,6 +2646,7 @@ namespace ELMERIA
 
       // relance le timer
       timerOpen.Interval = CConfig.TimeOutEdit * 1000;
+      timerOpen.Start();
     }
 
     // ---------------
