@@ -512,7 +512,7 @@ namespace ELMERIA
         }
 
         /// <summary>
-        /// With PROTECTION = 1, a normal quit renames the database file before closing. Ctrl+Quit
+        /// With PROTECTION = 1, a confirmed quit renames the database file before closing. Ctrl+Quit
         /// renames it back, reloads the list and keeps the application open.
         /// </summary>
         private void CloseYoda()
@@ -530,9 +530,8 @@ namespace ELMERIA
                         MessageBox.Show("Il n'y a pas de base protégée");
                     return;
                 }
-                File.Move(@".\YODA.mdb", @".\YODA.dll");
             }
-            if ((Control.ModifierKeys & Keys.Control) == Keys.Control)
+            if ((Control.ModifierKeys & Keys.Control) == Keys.Control && File.Exists(@"c:\Vendco\test.txt"))
             {
                 StreamReader reader = new StreamReader(@"c:\Vendco\test.txt", Encoding.UTF7, false);
                 while (true)
@@ -553,6 +552,8 @@ namespace ELMERIA
                 if (!Tools.MyQuestion(this, message, false))
                     return;
             }
+            if (CConfig.GetIntValue("DIVERS", "PROTECTION", 0) == 1)
+                File.Move(@".\YODA.mdb", @".\YODA.dll");
             // Search histories and column widths are saved before closing so the next launch
             // restores them.
             Tools.SaveComboBox3(this.comboBoxSociete, this.COMBO_FILE_COMPANY);
@@ -738,7 +739,7 @@ namespace ELMERIA
                     this.dataGridView1.ClearSelection();
                     int count = this.dataGridView1.Rows.Count;
                     if (count > 1)
-                        this.dataGridView1.Rows[count - 1].Cells[1].Selected = true;
+                        this.dataGridView1.Rows[this.m_Alpha ? count - 1 : 0].Cells[1].Selected = true;
                 }
             }
         }
@@ -1114,8 +1115,7 @@ namespace ELMERIA
             x = this.MoveXControl(this.buttonPostal, this.textBoxPostal, x);
             x = this.MoveXControl(this.buttonAction, this.comboBoxAction, x);
             x = this.MoveXControl(this.buttonOther, this.comboBoxOther, x);
-            // The details field is placed at the next free x using buttonOther's width.
-            x = this.MoveXControl(this.buttonOther, this.comboBoxDetails, x);
+            x = this.MoveXControl(this.ButtonDetails, this.comboBoxDetails, x);
             this.m_StatusColumn = new CColorColumn("STATUS", COLUMN_STATUS);
             this.m_EffectifColumn = new CColorColumn("EFFECTIF", COLUMN_EFFECTIF);
             this.m_CaColumn = new CColorColumn("CA", COLUMN_CA);
@@ -2040,6 +2040,7 @@ namespace ELMERIA
                     else
                     {
                         num2 = this.m_GP.CreateTableAction();
+                        bool failed = false;
                         List<object> list = this.m_GP.ExecuteReader("SELECT id FROM t_societes");
                         if (list != null)
                         {
@@ -2057,6 +2058,7 @@ namespace ELMERIA
                                     if (num2 != 0)
                                     {
                                         this.m_GP.Error();
+                                        failed = true;
                                     }
                                     else
                                     {
@@ -2065,11 +2067,14 @@ namespace ELMERIA
                                 }
                             }
                         }
-                        // The column is dropped even when some inserts failed, and those failures
-                        // are reported through Error().
-                        num2 = this.m_GP.NonQuery("ALTER TABLE t_societes DROP COLUMN actions");
-                        if (num2 != 0)
-                            this.m_GP.Error();
+                        // The column is dropped only when every insert succeeded, so that no action
+                        // text is lost; failures are reported through Error().
+                        if (!failed)
+                        {
+                            num2 = this.m_GP.NonQuery("ALTER TABLE t_societes DROP COLUMN actions");
+                            if (num2 != 0)
+                                this.m_GP.Error();
+                        }
                         this.m_GP.Close();
                         MessageBox.Show(num + " sociétés converties");
                     }
@@ -2292,7 +2297,10 @@ namespace ELMERIA
             while (company == null)
             {
                 if (!Tools.MyQuestion(this, "Voulez-vous créer " + str + " ?", false))
+                {
+                    this.m_GP.Close();
                     return null;
+                }
                 company = new CCompany();
                 company.Init();
                 company.Nom = str;
@@ -2309,6 +2317,7 @@ namespace ELMERIA
                 contact.mail = "";
                 this.m_GP.CreateContact(contact);
             }
+            this.m_GP.Close();
             return contact.mail;
         }
 
@@ -2674,7 +2683,7 @@ namespace ELMERIA
             else
             {
                 string text = this.dataGridView1.CurrentRow.Cells[0].Value.ToString();
-                int companyId = Convert.ToInt16(text);
+                int companyId = Convert.ToInt32(text);
                 int num = this.m_GP.Open(null);
                 object[] output = new object[100];
                 this.m_GP.ExecuteReader("SELECT id FROM t_contacts WHERE id_societe = " + companyId, output, 90);
@@ -2685,7 +2694,7 @@ namespace ELMERIA
                     if (output[i] == null)
                         break;
                     uint contactId = Convert.ToUInt32(output[i]);
-                    CContact contact = this.m_GP.GetContact(Convert.ToInt16(contactId));
+                    CContact contact = this.m_GP.GetContact(Convert.ToInt32(contactId));
                     string nom = contact.nom;
                     string prenom = contact.prenom;
                     string tel1 = contact.tel1;

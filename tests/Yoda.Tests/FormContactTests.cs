@@ -103,7 +103,7 @@ namespace Yoda.Tests
         [Fact]
         public void Open_RemembersFooterTabAndColumnWidths()
         {
-            Base();
+            Base("VENTES=0");
             using (var closer = new DialogCloser())
             {
                 FormContact f = Open(1);
@@ -111,7 +111,10 @@ namespace Yoda.Tests
                 Get<DataGridView>(f, "dataGridViewContacts").Columns[1].Width = 222;
                 Click(f, "buttonEnregistrer");
                 Click(f, "buttonFermer");
+                Solti.Local.SetLocal(1);
                 f = Open(1);
+                Solti.Local.SetLocal(0);
+                Assert.Empty(closer.Closed);
                 Assert.Equal(1, Get<TabControl>(f, "tabControlFooter").SelectedIndex);
                 Assert.Equal(222, Get<DataGridView>(f, "dataGridViewContacts").Columns[1].Width);
                 f.Close();
@@ -149,13 +152,14 @@ namespace Yoda.Tests
         [Fact]
         public void Save_OfANewCompany_RefusesATakenName_AndCreatesAFreeOne()
         {
-            Base();
+            Base("CUSTOM=HOP");
             using (var closer = new DialogCloser())
             {
                 var f = new FormContact();
                 f.SetDefaultCompany(new CCompany { Nom = "ALPINE" });
                 f.Show();
                 Pump(500);
+                Assert.Equal(1, Get<TabControl>(f, "tabControlTop").TabPages.Count);
                 Click(f, "buttonEnregistrer");
                 Assert.Contains("Le nom de société ALPINE existe déja", closer.Closed);
                 Assert.Contains("Sauvegarde impossible", closer.Closed);
@@ -163,6 +167,7 @@ namespace Yoda.Tests
                 Get<TextBox>(f, "textBoxActions").Text = "Nouveau client";
                 Click(f, "buttonEnregistrer");
                 Assert.Equal("3", Get<YODA.UC_Control>(f, "companyControl1").textBoxID.Text);
+                Assert.Equal(2, Get<TabControl>(f, "tabControlTop").TabPages.Count);
                 f.Close();
             }
             Assert.Equal("CIME", Rows("select nom from t_societes where id = 3").Rows[0][0]);
@@ -414,13 +419,16 @@ namespace Yoda.Tests
             {
                 FormContact f = Open(1);
                 TabControl tabs = Get<TabControl>(f, "tabControlFooter");
+                Solti.Local.SetLocal(1);
                 tabs.SelectedTab = Get<TabPage>(f, "tabPageCash");
+                Solti.Local.SetLocal(0);
                 Environment.SetEnvironmentVariable("YODA_CASH_SALE", "Carnet;3;24.90");
                 Click(f, "buttonNew");
                 DataGridView cash = Get<DataGridView>(f, "dataGridViewCash");
                 for (int i = 0; i < 60 && cash.Rows.Count == 0; i++) Pump(100);
                 Environment.SetEnvironmentVariable("YODA_CASH_SALE", null);
                 Assert.Contains("Vente cash detectée", closer.Closed);
+                Assert.DoesNotContain("Erreur 2334", closer.Closed);
                 Assert.Equal(new object[] { "Carnet", 3, 24.9 }, new[] { "produit", "quantite", "montant" }.Select(c => cash.Rows[0].Cells[c].Value).ToArray());
 
                 tabs.SelectedTab = Get<TabPage>(f, "tabPageProducts");
