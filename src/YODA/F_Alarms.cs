@@ -225,15 +225,15 @@ namespace YODA {
                 return iRet;
 
             string status = null;
-            // A null result means this action has no follow-up status, so the stored status is
-            // left as it is.
+            // A null or "ERRR" result (an action that is not one of the workflow's, such as "RAS")
+            // means this action has no follow-up status, so the stored status is left as it is.
             status = CWorkFlow.GetStatusFromAction(action);
-            if (status != null) {
+            if (status != null && status != "ERRR") {
                 iRet = m_GP.SetStatus(ID, status);
                 if (iRet != 0)
                     MessageBox.Show("Erreur à l'écriture du nouveau statut: " + m_GP.ErrorMsg);
-                m_GP.Close();
             }
+            m_GP.Close();
 
             return iRet;
         }
@@ -339,7 +339,7 @@ namespace YODA {
             string nom = (string)row.Cells["nom"].Value;
             int ID = (int)row.Cells["id"].Value;
 
-            string pays = (string)row.Cells["pays"].Value;
+            string pays = row.Cells["pays"].Value as string;
 
             if (Verbose) {
                 bool yes = Tools.MyQuestion(this, "Voulez-vous faire " + action + " pour " + nom + " ? ", false);
@@ -599,6 +599,8 @@ namespace YODA {
                 if( dataGridView1.Rows[istart] != null)
                     dataGridView1.Rows.RemoveAt(istart);
             }
+            // The rows are gone, so their indices must not be removed again by a second click.
+            m_AlarmsList.Clear();
         }
     }
 }

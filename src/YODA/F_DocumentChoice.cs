@@ -97,10 +97,10 @@ namespace YODA
 			for (int i = 0; i < fileList.Items.Count; i++)
 			{
 				string item = (string)fileList.Items[i];
-				// The type is the text before the first '_' or '-', so "Lettre_Relance.doc" and
-				// "Lettre-Suivi.doc" both fall under "Lettre". A file name with neither separator
-				// becomes a type on its own, extension included.
-				string[] strArrays = item.Split(new char[] { '_', '-' });
+				// The type is the text before the first '_', so "Lettre_Relance.doc" falls under
+				// "Lettre", as listBoxType_Click and GetSelected read it. A file name without '_'
+				// (such as "Lettre-Suivi.doc") becomes a type on its own, extension included.
+				string[] strArrays = item.Split(new char[] { '_' });
 				if (!this.listBoxType.Items.Contains(strArrays[0]))
 				{
 					this.listBoxType.Items.Add(strArrays[0]);
@@ -283,7 +283,7 @@ namespace YODA
 			System.Windows.Forms.DialogResult dialogResult = this.openFileDialog1.ShowDialog();
 			if (dialogResult != System.Windows.Forms.DialogResult.OK)
 			{
-				return 0;
+				return 1;
 			}
 			ModelFile = this.openFileDialog1.FileName;
 			int num = 1;

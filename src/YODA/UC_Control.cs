@@ -329,8 +329,9 @@ namespace YODA
                     return 1;
                 }
 
-                // Convert.ToInt32 throws on an empty or non-numeric postal code.
-                int postal = Convert.ToInt32(textBoxCP.Text);
+                // An empty or non-numeric postal code has no zone to store.
+                int postal;
+                if (!int.TryParse(textBoxCP.Text, out postal)) return 0;
                 int ret = m_GP.Open();
                 if (ret == 1) MessageBox.Show("Erreur InitCombos SaveCodeZone");
                 m_GP.InsertCodeZone(Zone, postal);
@@ -643,6 +644,7 @@ namespace YODA
                     if (CConfig.DocumentsFolder == "ROOT") folderBrowserDialog1.RootFolder = Environment.SpecialFolder.MyComputer;
                     else folderBrowserDialog1.RootFolder = Environment.SpecialFolder.Desktop;
                     DialogResult result = folderBrowserDialog1.ShowDialog();
+                    if (result != DialogResult.OK) return;
                     Path = folderBrowserDialog1.SelectedPath;
                     m_Modif++;
                 }

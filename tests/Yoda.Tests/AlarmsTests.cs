@@ -232,6 +232,8 @@ namespace Yoda.Tests
                 seen.Add(Actions(a).Keys.ToArray());
                 Click(a, "buttonActionsOnly");
                 seen.Add(Actions(a).Keys.ToArray());
+                Click(a, "buttonActionsOnly");
+                seen.Add(Actions(a).Keys.ToArray());
             });
             Assert.Equal(new object[] {
                 new[] { "Alpha" },
@@ -239,6 +241,7 @@ namespace Yoda.Tests
                 new[] { "Beta", "Gamma", "Delta" },
                 new[] { "Epsilon" },
                 new[] { "Alpha", "Beta", "Gamma", "Delta", "Epsilon" },
+                new[] { "Alpha", "Gamma", "Epsilon" },
                 new[] { "Alpha", "Gamma", "Epsilon" } }, seen);
         }
 
@@ -252,8 +255,12 @@ namespace Yoda.Tests
                 Select(a, "Alpha", "Epsilon");
                 Click(a, "buttonAuto");
                 Assert.Equal("Mail Relance2cot BSM", Actions(a)["Alpha"]);
+                Select(a, "Beta");
+                Click(a, "buttonAuto");
+                Assert.Null(Get<object>(Get<LibSQL_YODA>(a, "m_GP"), "m_Connexion"));
             });
             Assert.Contains("2 actions ont été executées avec succès", boxes);
+            Assert.Equal("8.STAGIAIRE", Status(gp, "Beta"));
             Assert.Equal("4.Relancé1", Status(gp, "Alpha"));
             Assert.Equal("3.Facturé", Status(gp, "Epsilon"));
             string eml = File.ReadAllText(Directory.GetFiles(Path.Combine("TEMP", "Outbox"), "*Relance1cot BSM.eml").Single());
@@ -271,6 +278,7 @@ namespace Yoda.Tests
             RunFolder.Make("WORKFLOW=1");
             LibSQL_YODA gp = Base(new object[] { "Alpha", "3.Facturé", "4", Days(100), Soon, "" },
                                   new object[] { "Beta", "1.Prospect", "1", Days(100), Soon, null });
+            gp.NonQuery("UPDATE t_societes SET pays = NULL WHERE nom = 'Beta'");
             var boxes = ShowToDo((a, c) =>
             {
                 Select(a, "Alpha");

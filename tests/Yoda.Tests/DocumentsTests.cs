@@ -105,6 +105,9 @@ namespace Yoda.Tests
             Assert.Equal("1", File.ReadAllText("NextDocument.txt"));
             NewDocument("texte.txt", "texte.txt");
             Assert.True(File.Exists(made.File("0000010001_texte.txt")));
+            File.Copy(Path.Combine("MODELE", "texte.txt"), Path.Combine("MODELE", "Note-Suivi.txt"));
+            Assert.Empty(NewDocument("Note-Suivi.txt", "Note-Suivi.txt").Boxes);
+            Assert.EndsWith("_Note-Suivi.txt", DocumentRows().Last()[0]);
         }
 
         [Fact]
@@ -169,6 +172,8 @@ namespace Yoda.Tests
             NewCompany("anne@alpine.fr");
             string scan = Path.GetFullPath("scan.pdf");
             File.WriteAllText(scan, "%PDF-1.4 scan");
+            Assert.Contains("Erreur à la création du fichier 0000000001_image.pdf", NewDocument("image.pdf", "image.pdf").Boxes);
+            Assert.Empty(DocumentRows());
             Made made = NewDocument("image.pdf", "image.pdf", (dc, c) => c.Next(scan));
             Assert.Equal("%PDF-1.4 scan", File.ReadAllText(made.File("0000000001_image.pdf")));
             Assert.Equal("0000000001_image.pdf", DocumentRows().Single()[0]);

@@ -246,6 +246,9 @@ namespace Yoda.Tests
             {
                 FormContact f = Open(1);
                 YODA.UC_Control panel = Get<YODA.UC_Control>(f, "companyControl1");
+                panel.textBoxCP.Text = "";
+                Get<ComboBox>(panel, "comboBoxCountry").Text = "5";
+                Click(f, "buttonEnregistrer");
                 panel.textBoxCP.Text = "74000";
                 Get<ComboBox>(panel, "comboBoxCountry").Text = "5";
                 Click(f, "buttonEnregistrer");
@@ -370,6 +373,8 @@ namespace Yoda.Tests
                 Call(f, "dataGridViewExchanges_KeyUp", grid, new KeyEventArgs(Keys.Delete));
                 Pump(200);
                 Assert.Equal(1, grid.Rows.Count);
+                Click(Get<YODA.UC_Control>(f, "companyControl1"), "buttonDocuments");
+                Assert.Equal("", Get<YODA.UC_Control>(f, "companyControl1").textBoxDocuments.Text);
                 f.Close();
             }
             Assert.Empty(Rows("select * from t_documents where id = 1").Rows);
