@@ -199,7 +199,9 @@ namespace YODA {
             FormAction.SetFileNameFormat(CConfig.Custom.formatdefaut);  // format du Nom du fichier par défaut
             FormAction.InitForAction(false, ID, action);        // societeID, document
             FormAction.ShowDialog();                            // on passe par la fenêtre FormAction
-            return FormAction.Error;
+            int iRet = FormAction.Error;
+            FormAction.Dispose();
+            return iRet;
         }
 
         /// <summary>
@@ -217,6 +219,7 @@ namespace YODA {
             FormAction.InitForAction(false, ID, action);        // societeID, document
             FormAction.Execute();
             int iRet = FormAction.Error;
+            FormAction.Dispose();
             if (iRet != 0)
                 return iRet;
 

@@ -515,13 +515,13 @@ namespace YODA
 
                 // These returns end the export for the whole family, not just this reference.
                 // Later references are not written, and Excel is not brought to the front.
-                if (list2 == null && list4 == null)
+                if (list2 == null || list4 == null)
                     return;
                 if (list2.Count == 0 && list4.Count == 0)
                     return;
 
                 // Vérification de l'existence du PUA de la ref
-                if (list3 == null | list3.Count == 0)
+                if (list3 == null || list3.Count == 0)
                     {
                     MessageBox.Show("Aucune valeur trouvée pour le PUA de la référence " + refer);
                     return;

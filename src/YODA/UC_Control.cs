@@ -187,7 +187,7 @@ namespace YODA
                 Process process = new Process();
                 try
                 { SoltiProcess.Start(strURL); }
-                catch { Solti.Local.MsgBox("Impossible de lancer", "Cannot start ", process.StartInfo.FileName); }
+                catch { Solti.Local.MsgBox("Impossible de lancer", "Cannot start ", strURL); }
             }
             catch (Exception ex)
             {
@@ -453,11 +453,11 @@ namespace YODA
             // restore missing 0 on left
             if (CConfig.Postal != 0)
             {
-                if (CP.Length < CConfig.Postal) CP = "0" + CP;
+                if (CP.Length > 0) CP = CP.PadLeft(CConfig.Postal, '0');
             }
             else
             {
-                if (CP.Length < 5) CP = "0" + CP;
+                if (CP.Length > 0) CP = CP.PadLeft(5, '0');
             }
             Company.cp = CP;
             Company.pays = comboBoxCountry.Text;
@@ -502,7 +502,7 @@ namespace YODA
             int ret = m_GP.Open();
             if (ret != 0) return 1;
             CCustom Custom = m_GP.GetCustom(Id);
-            if (Custom == null) return 2;
+            if (Custom == null) { m_GP.Close(); return 2; }
             DateTime DateAnniv = DateTime.Now;
             DateAnniv = DateAnniv.AddYears(1);
             Custom.champ15 = DateAnniv.ToShortDateString();
