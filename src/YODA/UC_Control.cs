@@ -187,7 +187,7 @@ namespace YODA
                 Process process = new Process();
                 try
                 { SoltiProcess.Start(strURL); }
-                catch { Solti.Local.MsgBox("Impossible de lancer", "Cannot start ", process.StartInfo.FileName); }
+                catch { Solti.Local.MsgBox("Impossible de lancer", "Cannot start ", strURL); }
             }
             catch (Exception ex)
             {
@@ -329,8 +329,9 @@ namespace YODA
                     return 1;
                 }
 
-                // Convert.ToInt32 throws on an empty or non-numeric postal code.
-                int postal = Convert.ToInt32(textBoxCP.Text);
+                // An empty or non-numeric postal code has no zone to store.
+                int postal;
+                if (!int.TryParse(textBoxCP.Text, out postal)) return 0;
                 int ret = m_GP.Open();
                 if (ret == 1) MessageBox.Show("Erreur InitCombos SaveCodeZone");
                 m_GP.InsertCodeZone(Zone, postal);
@@ -452,11 +453,11 @@ namespace YODA
             // restore missing 0 on left
             if (CConfig.Postal != 0)
             {
-                if (CP.Length < CConfig.Postal) CP = "0" + CP;
+                if (CP.Length > 0) CP = CP.PadLeft(CConfig.Postal, '0');
             }
             else
             {
-                if (CP.Length < 5) CP = "0" + CP;
+                if (CP.Length > 0) CP = CP.PadLeft(5, '0');
             }
             Company.cp = CP;
             Company.pays = comboBoxCountry.Text;
@@ -501,7 +502,7 @@ namespace YODA
             int ret = m_GP.Open();
             if (ret != 0) return 1;
             CCustom Custom = m_GP.GetCustom(Id);
-            if (Custom == null) return 2;
+            if (Custom == null) { m_GP.Close(); return 2; }
             DateTime DateAnniv = DateTime.Now;
             DateAnniv = DateAnniv.AddYears(1);
             Custom.champ15 = DateAnniv.ToShortDateString();
@@ -643,6 +644,7 @@ namespace YODA
                     if (CConfig.DocumentsFolder == "ROOT") folderBrowserDialog1.RootFolder = Environment.SpecialFolder.MyComputer;
                     else folderBrowserDialog1.RootFolder = Environment.SpecialFolder.Desktop;
                     DialogResult result = folderBrowserDialog1.ShowDialog();
+                    if (result != DialogResult.OK) return;
                     Path = folderBrowserDialog1.SelectedPath;
                     m_Modif++;
                 }
