@@ -314,6 +314,12 @@ namespace YODA
             return Line;
         }
 
+        /// <summary>The text escaped for a PHP double-quoted string, so that it reads back the same.</summary>
+        private static string PhpText(string s)
+        {
+            return s?.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("$", "\\$");
+        }
+
         private static string MakeLineGeoAuto(DataGridView DGV, int CompanyID)
         {
             string Line = "";
@@ -335,8 +341,8 @@ namespace YODA
                     object ville = row.Cells["Ville"].Value;
                     if (!SoltiLib.Tools.IsValidString2(Adresse)) Adresse = "";
 
-                    Line = Line + "\""+Lat.ToString() + ";" + Lon.ToString() + ";" + row.Cells[1].Value.ToString();
-                    Line=Line+";"+Act.ToString()+ ";" + Adresse.ToString() + ";" + cp.ToString() + ";" + ville?.ToString() + "\"";
+                    Line = Line + "\""+Lat.ToString() + ";" + Lon.ToString() + ";" + PhpText(row.Cells[1].Value.ToString());
+                    Line=Line+";"+PhpText(Act.ToString())+ ";" + PhpText(Adresse.ToString()) + ";" + PhpText(cp.ToString()) + ";" + PhpText(ville?.ToString()) + "\"";
                 }
             }
             Line = Line.Replace(",", ".");
@@ -555,8 +561,8 @@ namespace YODA
             int LenContacts = DGVContacts.Rows.Count-1;
             bool SelectedRowsContacts = DGVContacts.SelectedRows.Count != 0;
             if (SelectedRowsContacts) LenContacts = DGVContacts.SelectedRows.Count;
-            sw.Write("First Name;Last Name;E-mail Address;Primary Phone;Mobile Phone;");
-            sw.Write("Company;URL;Home Address;Home Address Po Box;Home City;\r\n");
+            sw.Write("First Name;Last Name;E-mail Address;Primary Phone;Mobile Phone;Group Membership;");
+            sw.Write("Company;URL;Home Address;Home Address Po Box;Home City;Home Country;\r\n");
 
             for (int i = 0; i < LenCompanies; i++)
             {
@@ -700,6 +706,7 @@ namespace YODA
                 {
                     MessageBox.Show(m_GP.ErrorMsg);
                     m_GP.Close();
+                    sw.Close();
                     return;
                 }
                 int cpt = 0;
@@ -756,6 +763,7 @@ namespace YODA
                 {
                     MessageBox.Show(m_GP.ErrorMsg);
                     m_GP.Close();
+                    sw.Close();
                     return 2;
                 }
                 int cpt = 0;
@@ -864,6 +872,8 @@ namespace YODA
 				if(Custom==null)
 				{
 					MessageBox.Show("Pas de custom pour "+id.ToString());
+					m_SW.Close();
+					m_GP.Close();
 					return;
 				}
 				CCompany Company=m_GP.GetCompany(id);
@@ -903,12 +913,10 @@ namespace YODA
           {
             case 0: mail = s; break;
             case 1: nom = s; break;
-            case 2: prenom = s + "\r\n"; break;
+            case 2: prenom = s; m_SW.WriteLine(mail + ";" + nom + ";" + prenom); nlines++; break;
           }
           i++;
         }
-        m_SW.WriteLine(mail + ";" + nom + ";" + prenom);
-        nlines++;
       }
       m_SW.Close();
       m_GP.Close();

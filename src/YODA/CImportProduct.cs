@@ -72,8 +72,8 @@ namespace YODA
         }
         static string MessageFilter(string Line)
         {
-            // "\0x0B" is a NUL character followed by "x0B", not a vertical tab.
-            Line = Line.Replace("\0x0B", " ");
+            // Vertical tabs (line breaks within a cell) become spaces.
+            Line = Line.Replace("\v", " ");
             // Quotes are replaced by spaces before the fields are split.
             Line = Line.Replace("'", " ");
             Line = Line.Replace("\"", " ");
@@ -193,9 +193,9 @@ namespace YODA
             n = m_GP.Open();
             if (n > 0) return n;
 
+            System.IO.StreamReader sr = null;
             try
             {
-                System.IO.StreamReader sr = null;
                 string Temp = "TEMP/import.txt";
                 // The source is copied to TEMP/import.txt first, so a file that another program
                 // has open can still be read. The TEMP folder must exist.
@@ -208,8 +208,8 @@ namespace YODA
                 {
                     Line = SoltiFile.MyReadLine(sr, 13000);
                     if (Line == null) break;
-                    // Line[0] throws on an empty line, and the catch below then ends the whole
-                    // import.
+                    // An empty line, such as a trailing blank row, holds no company.
+                    if (Line.Length == 0) continue;
                     if (Line[0] < '0' && Line[0] != Separator) MessageBox.Show("" + Line[0]);
 
                     if (m_LineCount == 1 && IsHeaderProduct(Line))
@@ -261,9 +261,9 @@ namespace YODA
                                 break;
                             }
 
-                            // Read back by name to get the database id; with duplicate names this
-                            // returns whichever company the lookup finds.
-                            Obj = m_GP.GetCompanyByName(Obj.Nom);
+                            // The database id: in merge mode the company found by name, else the
+                            // one just created, the highest id, even when the name is already used.
+                            Obj = CConfig.ImportSocietes == 0 ? m_GP.GetCompanyByName(Obj.Nom) : m_GP.GetCompany(m_GP.GetMaxID("t_societes"));
                             // insert action
                             Action.id_societe = Obj.id;
                             m_GP.InsertAction(Action);
@@ -281,7 +281,7 @@ namespace YODA
                             if (C != null)
                             {
                                 // 3 si contact à importer
-                                CCompany CompanyContact = m_GP.GetCompanyByName(Obj.Nom);
+                                CCompany CompanyContact = m_GP.GetCompany(Obj.id);
                                 C.id_societe = CompanyContact.id;
 
                                 n = m_GP.CreateContact(C);
@@ -302,6 +302,7 @@ namespace YODA
             }
             catch(Exception e)
             {
+                if (sr != null) sr.Close();
                 Solti.Local.MsgBox("Erreur ","Error ", e.Message);
                 MessageBox.Show(Line);
                 n = 1;

@@ -348,10 +348,11 @@ namespace Yoda.Tests
             Assert.Equal(new[] { "zoe@petit.fr", "anne@martin.fr", "paul@durand.fr" }, File.ReadAllLines(dir + "mails.csv").Skip(1).ToArray());
             Export(null, "#radioButtonGmail", dir + "gmail.csv");
             Assert.Equal("Petit;Zoe;zoe@petit.fr;04 50 10 47 02;;A;Beta;;1 rue Beta;01000;Bourg;;", File.ReadAllLines(dir + "gmail.csv")[1]);
+            Assert.Equal(6, Array.IndexOf(File.ReadAllLines(dir + "gmail.csv")[0].Split(';'), "Company"));
             Export(null, "#radioButtonCustom4", dir + "adresses.csv");
             Assert.Equal(3, File.ReadAllLines(dir + "adresses.csv").Length);
             Export(g => { g.Rows[0].Selected = true; g.Rows[1].Selected = true; }, "#radioButtonCSV1", dir + "noms.csv");
-            Assert.Equal(new[] { "Mail;Nom;Prenom", "paul@durand.fr;Durand;Paul", "", "zoe@petit.fr;Petit;Zoe", "" }, File.ReadAllLines(dir + "noms.csv").Select(l => l.TrimStart('\uFEFF')).ToArray());
+            Assert.Equal(new[] { "Mail;Nom;Prenom", "anne@martin.fr;Martin;Anne", "paul@durand.fr;Durand;Paul", "zoe@petit.fr;Petit;Zoe" }, File.ReadAllLines(dir + "noms.csv").Select(l => l.TrimStart('\uFEFF')).ToArray());
         }
 
         [Fact]
@@ -379,6 +380,7 @@ namespace Yoda.Tests
         {
             SmallBase();
             new LibSQL_YODA().UpdateCompanyLatLong(1, 45.8992, 6.1294);
+            Exec("INSERT INTO t_societes (nom, activite, Latitude, Longitude) VALUES ('Gamma', 'Bar \"Le Sud\" $', 46, 5)");
             string ftpRoot = Path.GetFullPath("ftp");
             using (Server ftp = Ftp(ftpRoot))
             {
@@ -391,6 +393,7 @@ namespace Yoda.Tests
             Assert.Equal(File.ReadAllText("google.php"), php);
             Assert.Contains("\"45.8992,6.1294,Alpha,divers,1 rue Alpha,74000,Annecy\"", php);
             Assert.DoesNotContain("Beta", php);
+            Assert.Contains("\"46,5,Gamma,Bar \\\"Le Sud\\\" \\$,", php);
             RunFolder.StandinLog("chrome.exe http://127.0.0.1:");
         }
 
@@ -468,6 +471,17 @@ namespace Yoda.Tests
             tools.Close();
             Assert.Equal(new object[] { "Zeta", "www.zeta.fr", "" }, Read("SELECT nom, website, ville FROM t_societes").ToArray());
             Assert.Equal(0, new LibSQL_YODA().GetCount("t_contacts"));
+        }
+
+        [Fact]
+        public void ImportProduct_CreateMode_LinksTheActionAndContactToTheNewCompany_PastABlankLine()
+        {
+            SmallBase("IMPORT_SOCIETES=1");
+            File.WriteAllText("p.csv", "Alpha;www.alpha2.fr" + new string(';', 12) + "Rappel;Neuf;Jean\r\n\r\n");
+            CImportProduct.Set(new LibSQL_YODA());
+            using (new DialogCloser())
+                Assert.Equal(0, CImportProduct.LoadFile(Path.GetFullPath("p.csv"), null, ';'));
+            Assert.Equal(new object[] { 3, 3 }, Read("SELECT id_societe FROM t_actions WHERE texte = 'Rappel' UNION ALL SELECT id_societe FROM t_contacts WHERE nom = 'Neuf'").ToArray());
         }
 
         [Fact]
