@@ -9,20 +9,20 @@ namespace YODA
     public  class CWorkFlow
     {
         /// <summary>
-        /// Captured once when the class is first used, so every delay in a long-running session is
-        /// measured against that start time, not the current clock.
+        /// Read at each use, so every delay in a long-running session is measured against the
+        /// current clock.
         /// </summary>
-        private static DateTime m_Now = DateTime.Now;
+        private static DateTime m_Now { get { return DateTime.Now; } }
         private const int DELAI_IMPAYE1 = 2;
-        private const int DELAI_IMPAYE2 = 90;
+        private const int DELAI_IMPAYE2 = 4;
         private const int DELAI_IMPAYE3 = 6;
         private const int DELAI_IMPAYE4 = 8;
         private const int DELAI_ANNUEL  = 350;
 
         /// <summary>
-        /// Whole days from sDate to the captured start time, truncated toward zero: 2.9 days gives
-        /// 2. An unparseable date gives -1, so a date up to a day ahead of that time also gives 0,
-        /// and one further ahead gives a negative result.
+        /// Whole days from sDate to now, truncated toward zero: 2.9 days gives 2. An unparseable
+        /// date gives int.MinValue, so a date up to a day ahead also gives 0, and one further
+        /// ahead gives a negative result.
         /// </summary>
         static private int GetDelay(string sDate)
         {
@@ -36,7 +36,7 @@ namespace YODA
             }
             catch
             {
-                nResult = -1;
+                nResult = int.MinValue;
             }
             return nResult;
         }
@@ -65,9 +65,8 @@ namespace YODA
             // Dates shorter than two characters count as absent; a null sDate throws here instead.
             if (sDate.Length < 2) return "Pas d'action";
             nDelay = GetDelay(sDate);// Delay between Date Facturé et now ()
-            // -1 is the parse-failure mark from GetDelay, so a date exactly one day ahead of the
-            // start time is reported as incorrect too.
-            if (nDelay == -1) return "Status: Date incorrecte";
+            // int.MinValue is the parse-failure mark from GetDelay.
+            if (nDelay == int.MinValue) return "Status: Date incorrecte";
             switch (str)
             {
                 case "0.Inconnu": str = ""; break;
@@ -96,7 +95,7 @@ namespace YODA
                                   else
                                       str = "RAS";
                                   break;
-                // The second reminder waits until more than 90 days after the invoice date.
+                // The second reminder waits until more than 4 days after the invoice date.
                 case "4.Relancé1" : if (nDelay > DELAI_IMPAYE2)  // Date relance 2 dépassée
                                   {// si La date de facturation est dépassée dû
                                         switch (secteur)
@@ -114,9 +113,6 @@ namespace YODA
                                   else
                                       str = "RAS";
                                   break;
-                // The thresholds are not in increasing order: 6 days here and 8 below are both
-                // below the 90 of the previous stage, so a member already past 90 days moves on at
-                // once whenever the next check runs.
                 case "5.Relancé2" : if (nDelay >DELAI_IMPAYE3)// Date relance 3 dépassée
                                   {// si La date de facturation est dépassée dû
                                         switch (secteur)

@@ -209,7 +209,7 @@ namespace Yoda.Tests
                 Assert.Equal("Mail Relance1cot BSM", act["Alpha"]);
                 Assert.Equal("RAS", act["Beta"]);
                 Assert.Equal("Mail Invitation", act["Gamma"]);
-                Assert.Equal("RAS", act["Delta"]);
+                Assert.Equal("Mail Relance2cot SELTARIX", act["Delta"]);
                 Assert.Equal("Print Facture", act["Epsilon"]);
                 Assert.Equal("anniversaire", Get<DataGridView>(a, "dataGridView1").Columns["champ15"].HeaderText);
                 Assert.Equal(new[] { "1.Prospect", "2.Invité", "3.Facturé", "4.Relancé1", "8.STAGIAIRE" }, Get<ComboBox>(a, "comboBoxStatuts").Items.Cast<string>());
@@ -239,7 +239,7 @@ namespace Yoda.Tests
                 new[] { "Beta", "Gamma", "Delta" },
                 new[] { "Epsilon" },
                 new[] { "Alpha", "Beta", "Gamma", "Delta", "Epsilon" },
-                new[] { "Alpha", "Gamma", "Epsilon" } }, seen);
+                new[] { "Alpha", "Gamma", "Delta", "Epsilon" } }, seen);
         }
 
         [Fact]
@@ -322,8 +322,8 @@ namespace Yoda.Tests
         [InlineData("3.Facturé", 2, "0", "RAS")]
         [InlineData("3.Facturé", 3, "1", "Mail Relance1cot VDI")]
         [InlineData("3.Facturé", 3, "7", "Mail Relance1cot SELTARIX")]
-        [InlineData("4.Relancé1", 90, "4", "RAS")]
-        [InlineData("4.Relancé1", 91, "4", "Mail Relance2cot BSM")]
+        [InlineData("4.Relancé1", 4, "4", "RAS")]
+        [InlineData("4.Relancé1", 5, "4", "Mail Relance2cot BSM")]
         [InlineData("5.Relancé2", 6, "0", "RAS")]
         [InlineData("5.Relancé2", 7, "0", "Mail Relance3cot VDI")]
         [InlineData("6.Relancé3", 8, "", "RAS")]
