@@ -554,8 +554,8 @@ namespace YODA
 
             int CptLines = 0;
 
-            int LenCompanies = DGVCompany.Rows.Count-1;
-            bool SelectedRows = DGVCompany.SelectedRows.Count != 0;
+            int LenCompanies = DGVCompany.NewRowIndex < 0 ? DGVCompany.Rows.Count : DGVCompany.Rows.Count-1;
+            bool SelectedRows = DGVCompany.SelectedRows.Count > 1;
             if (SelectedRows) LenCompanies = DGVCompany.SelectedRows.Count;
 
             int LenContacts = DGVContacts.Rows.Count-1;

@@ -349,6 +349,7 @@ namespace Yoda.Tests
             Export(null, "#radioButtonGmail", dir + "gmail.csv");
             Assert.Equal("Petit;Zoe;zoe@petit.fr;04 50 10 47 02;;A;Beta;;1 rue Beta;01000;Bourg;;", File.ReadAllLines(dir + "gmail.csv")[1]);
             Assert.Equal(6, Array.IndexOf(File.ReadAllLines(dir + "gmail.csv")[0].Split(';'), "Company"));
+            Assert.Equal(4, File.ReadAllLines(dir + "gmail.csv").Length);
             Export(null, "#radioButtonCustom4", dir + "adresses.csv");
             Assert.Equal(3, File.ReadAllLines(dir + "adresses.csv").Length);
             Export(g => { g.Rows[0].Selected = true; g.Rows[1].Selected = true; }, "#radioButtonCSV1", dir + "noms.csv");
