@@ -331,11 +331,11 @@ namespace YODA {
         }
 
         // fait une action +l'écriture du nouveau statut
-        private void ActionAuto(DataGridViewRow row, bool Verbose) {
+        private int ActionAuto(DataGridViewRow row, bool Verbose) {
 
             if (row == null) {
                 System.Windows.Forms.MessageBox.Show("Choisissez une ligne");
-                return;
+                return 1;
             }
 
             string action = (string)row.Cells["action"].Value;
@@ -347,15 +347,15 @@ namespace YODA {
             if (Verbose) {
                 bool yes = Tools.MyQuestion(this, "Voulez-vous faire " + action + " pour " + nom + " ? ", false);
                 if (!yes)
-                    return;
+                    return 1;
             }
 
-            ActionAuto(action, ID);         // execute,imprime , écrit nouveau statut
+            return ActionAuto(action, ID);         // execute,imprime , écrit nouveau statut
         }
 
         private void buttonAuto_Click(object sender, EventArgs e) {
             // One selected row asks for confirmation first. Several rows run without asking, and
-            // count grows for every row, whatever its outcome.
+            // count grows for every row whose action succeeded.
             if (dataGridView1.SelectedRows.Count == 1) {
 
                 DataGridViewRow row = DGV.DGV_GetSelectedRow(dataGridView1);
@@ -368,8 +368,8 @@ namespace YODA {
                 int count = 0;
                 for (int i = 0; i < dataGridView1.SelectedRows.Count; i++) {
                     DataGridViewRow row = dataGridView1.SelectedRows[i];
-                    ActionAuto(row, false);
-                    count++;
+                    if (ActionAuto(row, false) == 0)
+                        count++;
                 }
                 MessageBox.Show(count.ToString() + " actions ont été executées avec succès");
             }

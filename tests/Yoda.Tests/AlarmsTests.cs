@@ -285,9 +285,12 @@ namespace Yoda.Tests
                 Click(a, "buttonAuto");
                 Select(a, "Beta");
                 Click(a, "buttonAuto");
+                Select(a, "Alpha", "Beta");
+                Click(a, "buttonAuto");
             });
             Assert.Equal(new[] { "Voulez-vous faire Mail Relance1cot BSM pour Alpha ? ", "Pas de mail pour cette société!",
-                "Voulez-vous faire Mail Invitation pour Beta ? ", "Aucun contact pour cette société!" }, boxes);
+                "Voulez-vous faire Mail Invitation pour Beta ? ", "Aucun contact pour cette société!" }, boxes.Take(4));
+            Assert.Equal("0 actions ont été executées avec succès", boxes.Last());
             Assert.Equal("3.Facturé", Status(gp, "Alpha"));
             Assert.Equal("1.Prospect", Status(gp, "Beta"));
             Assert.False(Directory.Exists(Path.Combine("TEMP", "Outbox")));
