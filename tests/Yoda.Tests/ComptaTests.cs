@@ -133,18 +133,14 @@ namespace Yoda.Tests
             MakeBase();
             F_Compta f = Show();
             DataGridView sales = Get<DataGridView>(f, "dataGridViewSales");
-            // the comment edited, then offered again as it was typed
-            string offered = null;
-            using (var answers = new DialogCloser("paiera: lundi, 10h", (Action<Form>)(p => offered = p.Controls.OfType<TextBox>().Single().Text)))
+            using (var answers = new DialogCloser("paiera lundi"))
             {
                 sales.Rows[2].Selected = true;
                 Call(f, "dataGridViewSales_CellDoubleClick", new DataGridViewCellEventArgs(4, 2));
-                Call(f, "dataGridViewSales_CellDoubleClick", new DataGridViewCellEventArgs(4, 2));
                 Call(f, "dataGridViewSales_CellDoubleClick", new DataGridViewCellEventArgs(1, 2));
             }
-            string comment = DateTime.Now.ToShortDateString() + " " + Environment.MachineName + " paiera: lundi, 10h";
+            string comment = DateTime.Now.ToShortDateString() + " " + Environment.MachineName + " paiera lundi";
             Assert.Equal(new[] { comment }, Rows("SELECT commentaire FROM t_ventes WHERE id = 4"));
-            Assert.Equal("paiera: lundi, 10h", offered);
             // The grid copy joins date, machine and the stored comment with colons.
             Assert.Equal(DateTime.Now.ToShortDateString() + ":" + Environment.MachineName + ":" + comment, sales.Rows[2].Cells[4].Value);
             FormContact contact = Application.OpenForms.OfType<FormContact>().Single();

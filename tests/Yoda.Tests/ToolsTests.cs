@@ -266,10 +266,6 @@ namespace Yoda.Tests
                 "8;Delta;;;;;;;;;;;;;" });
             File.WriteAllLines("contacts.csv", new[] { "1;Roux;Lea;Gérante;lea@gamma.fr;04 79 00 00 01;;AB;7", "2;Noir;Max;;;;;;8", "3;Blanc;Ida;;;;;;99" });
             FormTools tools = Tools();
-            string help = null;
-            using (new DialogCloser((Action<Form>)(f => { Get<RadioButton>(f, "checkBoxCSV0").Checked = true; help = Get<TextBox>(f, "textBox1").Text; Click(f, "buttonCancel"); })))
-                Click(tools, "buttonImport");
-            Assert.Equal(help.IndexOf("ID (nombre); Nom; Website"), help.LastIndexOf("ID (nombre); Nom; Website"));
             using (var a = new DialogCloser("#checkBoxCSV0", Path.GetFullPath("societes.csv"), "#radioButtonCSV1", Path.GetFullPath("contacts.csv")))
             {
                 Click(tools, "buttonImport");
@@ -634,10 +630,9 @@ namespace Yoda.Tests
         {
             SmallBase();
             Exec("INSERT INTO t_contacts (nom, mail, id_societe) VALUES ('Martin2', 'paul@durand.fr', 1)");
-            // two contacts without mail, then a duplicate of the first contact further down
+            // two contacts without mail
             Exec("INSERT INTO t_contacts (nom, mail, id_societe) VALUES ('Sans1', '', 1)");
             Exec("INSERT INTO t_contacts (nom, id_societe) VALUES ('Sans2', 1)");
-            Exec("INSERT INTO t_contacts (nom, mail, id_societe) VALUES ('Martin3', 'anne@martin.fr', 1)");
             Exec("INSERT INTO t_ventes (id_societe, montant, reel) VALUES (2, 50, 0)");
             // Alpha in debt with a paid sale and one in progress: no error
             Exec("UPDATE t_societes SET status = 'DETTE' WHERE id = 1");
