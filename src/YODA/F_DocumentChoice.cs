@@ -148,22 +148,21 @@ namespace YODA
 		private int BuildTxt(string ModelFile, string FileName)
 		{
 			YodaExcelClass yodaExcelClass = new YodaExcelClass();
-			int num = 1;
+			int result = 1;
 			try
 			{
 				// File.Copy without overwrite throws if the target already exists. The message is
 				// shown and code 2 is returned.
 				File.Copy(ModelFile, FileName);
 				SoltiProcess.Start(FileName, null);
-				num = 0;
+				result = 0;
 			}
-			catch (System.Exception exception1)
+			catch (System.Exception exception)
 			{
-				System.Exception exception = exception1;
 				System.Windows.Forms.MessageBox.Show(exception.Message);
-				num = 2;
+				result = 2;
 			}
-			return num;
+			return result;
 		}
 
 		private int BuildTxt(YodaLib.CDocParams Params)
@@ -174,13 +173,13 @@ namespace YODA
 		private int BuildExcel(string ModelFile, string FileName, string DocName)
 		{
 			YodaExcelClass yodaExcelClass = new YodaExcelClass();
-			int num = 0;
+			int result = 0;
 			// With PDF checked the workbook is opened through the variant that can export later.
 			// Any nonzero code stops before the placeholders are touched.
-			num = (this.checkBoxPdf.Checked ? yodaExcelClass.StartExcelDocument2(ModelFile, FileName, ".xls", false) : yodaExcelClass.StartExcelDocument(ModelFile, FileName));
-			if (num != 0)
+			result = (this.checkBoxPdf.Checked ? yodaExcelClass.StartExcelDocument2(ModelFile, FileName, ".xls", false) : yodaExcelClass.StartExcelDocument(ModelFile, FileName));
+			if (result != 0)
 			{
-				Solti.Local.MsgBox(string.Concat(new object[] { "Erreur (3): ", num, " à la création de ", FileName, " à partir de ", ModelFile }));
+				Solti.Local.MsgBox(string.Concat(new object[] { "Erreur (3): ", result, " à la création de ", FileName, " à partir de ", ModelFile }));
 				System.Windows.Forms.MessageBox.Show(yodaExcelClass.m_Message);
 				return 1;
 			}
@@ -210,10 +209,10 @@ namespace YODA
 				FileName = FileName.Replace(".xlsx", ".pdf");
 				FileName = FileName.Replace(".xls", ".pdf");
 				yodaExcelClass.MakePdf(FileName);
-				num = yodaExcelClass.CloseExcelDocument(false);
+				result = yodaExcelClass.CloseExcelDocument(false);
 				Tools.Launcher(FileName, true);
 			}
-			return num;
+			return result;
 		}
 
 		private int BuildExcel(YodaLib.CDocParams Params)
@@ -226,21 +225,20 @@ namespace YODA
 		private int BuildWord(string ModelFile, string FileName, string DocName, bool Print = false)
 		{
 			SoltiLib.SoltiWord soltiWord = new SoltiLib.SoltiWord();
-			int num = 1;
+			int result = 1;
 			try
 			{
 				File.Copy(ModelFile, FileName);
-				num = 0;
+				result = 0;
 			}
-			catch (System.Exception exception1)
+			catch (System.Exception exception)
 			{
-				System.Exception exception = exception1;
 				System.Windows.Forms.MessageBox.Show(exception.Message);
-				num = 2;
+				result = 2;
 			}
-			if (num != 0)
+			if (result != 0)
 			{
-				return num;
+				return result;
 			}
 			if (!Print)
 			{
@@ -269,7 +267,7 @@ namespace YODA
 				soltiWord.Print();
 			}
 			SoltiProcess.BringToFront("WinWord");
-			return num;
+			return result;
 		}
 
 		public int BuildWord(YodaLib.CDocParams Params, bool Auto)
@@ -280,29 +278,27 @@ namespace YODA
 		private int BuildImage(string ModelFile, string FileName, string DocName)
 		{
 			this.openFileDialog1.Filter = "fichier pdf (*.pdf)|*.pdf";
-			System.Windows.Forms.DialogResult dialogResult = this.openFileDialog1.ShowDialog();
-			if (dialogResult != System.Windows.Forms.DialogResult.OK)
+			if (this.openFileDialog1.ShowDialog() != System.Windows.Forms.DialogResult.OK)
 			{
 				return 1;
 			}
 			ModelFile = this.openFileDialog1.FileName;
-			int num = 1;
+			int result = 1;
 			try
 			{
 				File.Copy(ModelFile, FileName);
-				num = 0;
+				result = 0;
 			}
-			catch (System.Exception exception1)
+			catch (System.Exception exception)
 			{
-				System.Exception exception = exception1;
 				System.Windows.Forms.MessageBox.Show(exception.Message);
-				num = 2;
+				result = 2;
 			}
-			if (num != 0)
+			if (result != 0)
 			{
-				return num;
+				return result;
 			}
-			return num;
+			return result;
 		}
 
 		public int BuildImage(YodaLib.CDocParams Params)
@@ -314,26 +310,25 @@ namespace YODA
 		{
 			Auto = false;
 			SoltiOutlook soltiOutlook = new SoltiOutlook();
-			int num = 1;
+			int result = 1;
 			try
 			{
 				File.Copy(ModelFile, FileName);
-				num = 0;
+				result = 0;
 			}
-			catch (System.Exception exception1)
+			catch (System.Exception exception)
 			{
-				System.Exception exception = exception1;
 				System.Windows.Forms.MessageBox.Show(exception.Message);
-				num = 2;
+				result = 2;
 			}
-			if (num != 0)
+			if (result != 0)
 			{
-				return num;
+				return result;
 			}
-			num = soltiOutlook.Open(FileName);
-			if (num != 0)
+			result = soltiOutlook.Open(FileName);
+			if (result != 0)
 			{
-				return num;
+				return result;
 			}
 			if (!Auto)
 			{
@@ -367,7 +362,7 @@ namespace YODA
 				Thread.Sleep(500);
 				SoltiProcess.BringToFront("Outlook");
 			}
-			return num;
+			return result;
 		}
 
 		public int BuildOutlook(string ModelFile, string FileName, string DocName, bool Auto)
@@ -377,8 +372,7 @@ namespace YODA
 
 		public int BuildOutlook(YodaLib.CDocParams Doc, bool Auto)
 		{
-			int num = this.BuildOutlook(Doc.Model, Doc.Path, Doc.FileName, Auto);
-			return num;
+			return this.BuildOutlook(Doc.Model, Doc.Path, Doc.FileName, Auto);
 		}
 
 		/// <summary>
