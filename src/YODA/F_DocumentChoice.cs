@@ -408,7 +408,7 @@ namespace YODA
 			}
 			// The contact's data and the company's figures are bundled here. Every later
 			// placeholder replacement reads from m_Data, so this must run before Execute.
-			this.m_Data = new ELMERIA.CDocData((object)firstContact.nom, (object)firstContact.prenom, (object)firstContact.tel1, (object)firstContact.tel2, (object)firstContact.mail, (object)firstContact.listes, (object)this.m_Company.ca.ToString(), null, (object)this.m_Company.pays);
+			this.m_Data = new ELMERIA.CDocData(firstContact.nom, firstContact.prenom, firstContact.tel1, firstContact.tel2, firstContact.mail, firstContact.listes, this.m_Company.ca.ToString(), null, this.m_Company.pays);
 			this.m_Action = Action;
 		}
 
@@ -420,19 +420,19 @@ namespace YODA
 				m_Description = this.textBoxComment.Text
 			};
 			libSQLYODA.SetYodaConnection(null);
-			int num = libSQLYODA.Open(null);
-			if (num == 0)
+			int result = libSQLYODA.Open(null);
+			if (result == 0)
 			{
-				num = libSQLYODA.InsertDocument(cDocument);
+				result = libSQLYODA.InsertDocument(cDocument);
 				libSQLYODA.Close();
 			}
-			if (num != 0)
+			if (result != 0)
 			{
 				System.Windows.Forms.MessageBox.Show(libSQLYODA.ErrorMsg);
 				System.Windows.Forms.MessageBox.Show(string.Concat("Impossible de créer le document ", MyFile));
 				// Only positive error codes offer to create the documents table. Negative codes
 				// are just reported.
-				if (num > 0)
+				if (result > 0)
 				{
 					System.Windows.Forms.MessageBox.Show(libSQLYODA.ErrorMsg);
 					if (Tools.MyQuestion(this, "Voulez-vous créer la table des documents ?", false))
@@ -449,7 +449,7 @@ namespace YODA
 				// succeeded.
 				Persistant.Add("NextDocument.txt", 1);
 			}
-			return num;
+			return result;
 		}
 
 		private string GetSelected()
@@ -460,13 +460,12 @@ namespace YODA
 				System.Windows.Forms.MessageBox.Show("Choisissez un modèle de document");
 				return null;
 			}
-			string selectedItem1 = (string)this.listBoxType.SelectedItem;
+			string selectedType = (string)this.listBoxType.SelectedItem;
 			// Rebuilds the model file name from type and model, e.g. "Lettre" and "Relance.doc"
 			// give "Lettre_Relance.doc". This name's extension later picks the builder in
 			// CreateDoc. The one entry of a type with no "type_*" file is that file itself.
-			if (selectedItem == selectedItem1) return selectedItem;
-			string str = string.Concat(selectedItem1, "_", selectedItem);
-			return str;
+			if (selectedItem == selectedType) return selectedItem;
+			return string.Concat(selectedType, "_", selectedItem);
 		}
 
 		public bool NewSale()
@@ -476,48 +475,47 @@ namespace YODA
 
 		public YodaLib.CDocParams CreateDoc(string Model)
 		{
-			int num = 1;
+			int result = 1;
 			YodaLib.CDocParams cDocParam = new YodaLib.CDocParams(this.m_Company, Model);
-			string str = Path.GetExtension(Model);
-			string str1 = str;
-			// The model's extension picks the builder. For any other extension num stays 1, so an
+			string extension = Path.GetExtension(Model);
+			// The model's extension picks the builder. For any other extension result stays 1, so an
 			// error is shown and nothing is recorded.
-			if (str1 == ".txt")
+			if (extension == ".txt")
 			{
-				num = this.BuildTxt(cDocParam);
+				result = this.BuildTxt(cDocParam);
 			}
-			else if (str1 == ".xls")
+			else if (extension == ".xls")
 			{
-				num = this.BuildExcel(cDocParam);
+				result = this.BuildExcel(cDocParam);
 			}
-			else if (str1 == ".xlsx")
+			else if (extension == ".xlsx")
 			{
-				num = this.BuildExcel(cDocParam);
+				result = this.BuildExcel(cDocParam);
 			}
-			else if (str1 == ".doc")
+			else if (extension == ".doc")
 			{
-				num = this.BuildWord(cDocParam, false);
+				result = this.BuildWord(cDocParam, false);
 			}
-			else if (str1 == ".msg")
+			else if (extension == ".msg")
 			{
-				num = this.BuildOutlook(cDocParam, false);
+				result = this.BuildOutlook(cDocParam, false);
 			}
-			else if (str1 == ".pdf")
+			else if (extension == ".pdf")
 			{
-				num = this.BuildImage(cDocParam);
+				result = this.BuildImage(cDocParam);
 			}
 			else
 			{
 				System.Windows.Forms.MessageBox.Show("Ce type de fichier n'est pas pris en compte");
 			}
-			if (num != 0)
+			if (result != 0)
 			{
 				Solti.Local.MsgBox(string.Concat("Erreur à la création du fichier ", cDocParam.FileName));
 				return null;
 			}
 			// A document is recorded in the database only after its file was built without error.
-			num = this.SaveDocument(cDocParam.FileName);
-			if (num != 0)
+			result = this.SaveDocument(cDocParam.FileName);
+			if (result != 0)
 			{
 				return null;
 			}
@@ -555,13 +553,13 @@ namespace YODA
 			}
 			// MyPath is joined to the name with no separator added, so it must already end with
 			// one.
-			string str = string.Concat(YodaLib.CDocParams.MyPath("MODELE"), selected);
-			if (!File.Exists(str))
+			string modelPath = string.Concat(YodaLib.CDocParams.MyPath("MODELE"), selected);
+			if (!File.Exists(modelPath))
 			{
-				System.Windows.Forms.MessageBox.Show(string.Concat("Le fichier ", str, " n'existe pas"));
+				System.Windows.Forms.MessageBox.Show(string.Concat("Le fichier ", modelPath, " n'existe pas"));
 				return;
 			}
-			SoltiProcess.Start(str, null);
+			SoltiProcess.Start(modelPath, null);
 		}
 
 		private void buttonClose_Click(object sender, System.EventArgs e)
@@ -571,16 +569,16 @@ namespace YODA
 
 		public void Execute()
 		{
-			int num = 1;
+			int result = 1;
 			YodaLib.CDocParams docParams = null;
 			if (this.m_Action.Contains("Mail"))
 			{
 				// An action such as "Mail Relance" uses the model "Relance.msg".
-				string str = this.m_Action.Replace("Mail ", "");
-				str = string.Concat(str, ".msg");
-				docParams = new YodaLib.CDocParams(this.m_Company, str);
-				num = this.BuildOutlook(docParams, true);
-				if (num != 0)
+				string model = this.m_Action.Replace("Mail ", "");
+				model = string.Concat(model, ".msg");
+				docParams = new YodaLib.CDocParams(this.m_Company, model);
+				result = this.BuildOutlook(docParams, true);
+				if (result != 0)
 				{
 					System.Windows.Forms.MessageBox.Show("Erreur à l'envoi du mail");
 					this.Error = 3;
@@ -590,34 +588,33 @@ namespace YODA
 			// docParams then holds the print document.
 			if (this.m_Action.Contains("Print"))
 			{
-				string str1 = this.m_Action.Replace("Print ", "");
+				string model = this.m_Action.Replace("Print ", "");
 				// The invoice model depends on the contact's sector: "0" and "1" give FactureVDI,
 				// "4" gives FactureBSM, and any other value, including null, gives FactureUMIH.
-				if (str1 == "Facture")
+				if (model == "Facture")
 				{
 					string secteur = this.m_Data.Secteur;
-					string str2 = secteur;
-					if (str2 == "0")
+					if (secteur == "0")
 					{
-						str1 = "FactureVDI";
+						model = "FactureVDI";
 					}
-					else if (str2 == "1")
+					else if (secteur == "1")
 					{
-						str1 = "FactureVDI";
+						model = "FactureVDI";
 					}
-					else if (str2 == "4")
+					else if (secteur == "4")
 					{
-						str1 = "FactureBSM";
+						model = "FactureBSM";
 					}
 					else
 					{
-						str1 = "FactureUMIH";
+						model = "FactureUMIH";
 					}
 				}
-				str1 = string.Concat(str1, ".doc");
-				docParams = new YodaLib.CDocParams(this.m_Company, str1);
-				num = this.BuildWord(docParams, true);
-				if (num != 0)
+				model = string.Concat(model, ".doc");
+				docParams = new YodaLib.CDocParams(this.m_Company, model);
+				result = this.BuildWord(docParams, true);
+				if (result != 0)
 				{
 					System.Windows.Forms.MessageBox.Show("Erreur à la création du document");
 					this.Error = 3;
@@ -625,9 +622,9 @@ namespace YODA
 			}
 			// Only one document is recorded, the last one built, and only if that last step
 			// succeeded.
-			if (num == 0 && docParams != null)
+			if (result == 0 && docParams != null)
 			{
-				num = this.SaveDocument(docParams.FileName);
+				result = this.SaveDocument(docParams.FileName);
 			}
 		}
 
@@ -656,15 +653,15 @@ namespace YODA
 			{
 				return;
 			}
-			string str = string.Concat(YodaLib.CDocParams.MyPath("MODELE"), selected);
+			string modelPath = string.Concat(YodaLib.CDocParams.MyPath("MODELE"), selected);
 			// Spreadsheet models open in the configured viewer. Anything else opens with the
 			// program associated with its file type.
-			if (str.Contains(".xls"))
+			if (modelPath.Contains(".xls"))
 			{
-				SoltiProcess.Start(YodaLib.CConfig.ExcelViewer, str);
+				SoltiProcess.Start(YodaLib.CConfig.ExcelViewer, modelPath);
 				return;
 			}
-			SoltiProcess.Start(str, null);
+			SoltiProcess.Start(modelPath, null);
 		}
 
 		private void checkBoxPdf_CheckedChanged(object sender, System.EventArgs e)
