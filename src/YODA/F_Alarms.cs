@@ -33,7 +33,7 @@ namespace YODA {
             m_GP.FillComboBox2(comboBoxStatuts, "select distinct status from t_societes order by status", true);
             m_GP.Close();
         }
-        SaveFileDialog openF = new SaveFileDialog();
+        SaveFileDialog saveCsvDialog = new SaveFileDialog();
 
         public F_Alarms() {
             InitializeComponent();
@@ -163,9 +163,8 @@ namespace YODA {
             }
 
             // analyse des lignes marquées RAS
-            int nALigner = length - m_AlarmsList.Count;
-            string strMessage = nALigner.ToString() + " actions";
-            this.labelMessage.Text = strMessage;
+            int nActions = length - m_AlarmsList.Count;
+            this.labelMessage.Text = nActions.ToString() + " actions";
         }
         public void MyRefreshWorkFlow(string Cmd) {
 
@@ -456,15 +455,14 @@ namespace YODA {
         }
         private void buttonPrint_Click(object sender, EventArgs e) {
 
-            openF.Filter = "fichier csv (*.csv)|*.csv|All Files|*.*";
+            saveCsvDialog.Filter = "fichier csv (*.csv)|*.csv|All Files|*.*";
 
-            DialogResult dr = openF.ShowDialog();
-            if (dr != DialogResult.OK)
+            if (saveCsvDialog.ShowDialog() != DialogResult.OK)
                 return;
 
             // The export writes the grid as displayed, including the computed action column, with
             // ';' as separator.
-            DGV.ExportCSV(openF.FileName, dataGridView1, false, ';');
+            DGV.ExportCSV(saveCsvDialog.FileName, dataGridView1, false, ';');
         }
 
         /// <summary>
@@ -598,9 +596,9 @@ namespace YODA {
             // each RemoveAt shifts the rows below it up by one. Going from the end keeps every
             // remaining stored index pointing at the same row.
             for( int i = nAlarms-1; i>= 0; i--) {
-                int istart = m_AlarmsList[i];
-                if( dataGridView1.Rows[istart] != null)
-                    dataGridView1.Rows.RemoveAt(istart);
+                int rowIndex = m_AlarmsList[i];
+                if( dataGridView1.Rows[rowIndex] != null)
+                    dataGridView1.Rows.RemoveAt(rowIndex);
             }
             // The rows are gone, so their indices must not be removed again by a second click.
             m_AlarmsList.Clear();
