@@ -200,12 +200,12 @@ namespace YODA
        /// <returns></returns>
         static public int ColoredCell(DataGridView DGV,int x,int y)
         {
-            DataGridViewCell obj = DGV.Rows[y].Cells[x];
-            if (obj != null)
+            DataGridViewCell cell = DGV.Rows[y].Cells[x];
+            if (cell != null)
             {
-                if (obj.Value is string)
+                if (cell.Value is string)
                 {
-                    string str = (string)obj.Value;
+                    string str = (string)cell.Value;
                     // An empty string has no first character to read, so it returns 0 first.
                     if (str.Length == 0) return 0;
                     switch (str[0])
@@ -223,9 +223,9 @@ namespace YODA
                         default : return 0;
                     }
                 }
-                else if (obj.Value is UInt32)
+                else if (cell.Value is UInt32)
                 {
-                    return (int)(UInt32)obj.Value;
+                    return (int)(UInt32)cell.Value;
                 }
             }
             return 0;
@@ -328,16 +328,16 @@ namespace YODA
         /// </summary>
         static public int GetCellColoredNum(DataGridView DGV, int x, int y)
         {
-            DataGridViewCell obj = DGV.Rows[y].Cells[x];
-            if (obj != null)
+            DataGridViewCell cell = DGV.Rows[y].Cells[x];
+            if (cell != null)
             {
-                if (obj.Value is string)
+                if (cell.Value is string)
                 {
-                    return GetColorNum((string)obj.Value);
+                    return GetColorNum((string)cell.Value);
                 }
-                else if (obj.Value is UInt32)
+                else if (cell.Value is UInt32)
                 {
-                    return (int)(UInt32)obj.Value;
+                    return (int)(UInt32)cell.Value;
                 }
             }
             return 0;
