@@ -189,13 +189,13 @@ namespace YODA
             List<Object> list=m_MK.ExecuteReader(strCmd);
             m_MK.Close();
 
-            string strCmd2;
-            strCmd2 = "SELECT Sum(Valeur_Stock)";
-            strCmd2 += " FROM t_copieurs";
-            strCmd2 += " WHERE (t_copieurs.Client = 'Societe Exemple')";
+            string strCmdTotal;
+            strCmdTotal = "SELECT Sum(Valeur_Stock)";
+            strCmdTotal += " FROM t_copieurs";
+            strCmdTotal += " WHERE (t_copieurs.Client = 'Societe Exemple')";
 
             m_MK.Open();
-            List<Object> list2 = m_MK.ExecuteReader(strCmd2);
+            List<Object> listTotal = m_MK.ExecuteReader(strCmdTotal);
             m_MK.Close();
 
 
@@ -210,10 +210,10 @@ namespace YODA
                 System.IO.Directory.CreateDirectory(strPath);
             string strFileName = strPath + "\\" + DocName + ".xlsx";
 
-            int iRet = WriteExcelCopierList(strModelFile, strFileName, DocName, list, list2);
+            int iRet = WriteExcelCopierList(strModelFile, strFileName, DocName, list, listTotal);
             }
 
-        public int WriteExcelCopierList(string ModelFile, string FileName, string DocName, List<Object> myList, List<Object> myList2)
+        public int WriteExcelCopierList(string ModelFile, string FileName, string DocName, List<Object> myList, List<Object> myListTotal)
             {
             // Création d'un objet Excel basé sur le modèle voulu
             CExcelDoc xls = m_PR.CreateDocument(ModelFile, FileName);
@@ -260,7 +260,7 @@ namespace YODA
             xls.Write2(line + 3, 5, "Total COPIEUR");
             // The sum query returns a single value. It goes three rows below the last copier row,
             // beside the label in column 5.
-            foreach (Object value in myList2)
+            foreach (Object value in myListTotal)
                 {
                 xls.Write2(line + 3, 6, value.ToString());
                 }
@@ -429,17 +429,17 @@ namespace YODA
                 trueMinDate = minDateAutres;
 
             // Préparatifs et création du fichier Excel
-            string strShortName3 = "DEVAL";
+            string strShortName = "DEVAL";
             // The counter is taken before the query, so a family with nothing to devalue still
             // uses up a number. Each family gets its own DEVAL file, so one click can give up to
             // five files.
-            int num3 = Persistant2.Add(strShortName3 + ".txt", 1);
-            string strModelFile3 = strShortName3 + ".xlsx";
-            string DocName3 = strShortName3 + num3.ToString("00000");
-            string strPath3 = System.Environment.CurrentDirectory + "\\DOC";
-            if (!System.IO.Directory.Exists(strPath3))
-                System.IO.Directory.CreateDirectory(strPath3);
-            string strFileName = strPath3 + "\\" + DocName3 + ".xlsx";
+            int num = Persistant2.Add(strShortName + ".txt", 1);
+            string strModelFile = strShortName + ".xlsx";
+            string DocName = strShortName + num.ToString("00000");
+            string strPath = System.Environment.CurrentDirectory + "\\DOC";
+            if (!System.IO.Directory.Exists(strPath))
+                System.IO.Directory.CreateDirectory(strPath);
+            string strFileName = strPath + "\\" + DocName + ".xlsx";
 
             // Reference rows start at row 6. Cell A4 holds the family name.
             int line = 6;
@@ -472,7 +472,7 @@ namespace YODA
                 }
 
             // Création d'un objet Excel basé sur le modèle voulu
-            CExcelDoc xls = m_PR.CreateDocument(strModelFile3, strFileName);
+            CExcelDoc xls = m_PR.CreateDocument(strModelFile, strFileName);
             if (xls == null)
                 return;
             // The family name is written only once at least one reference was found.
@@ -483,45 +483,45 @@ namespace YODA
                 refer = (string) value;
 
                 // Récupérer de combien le produit est entré en stock depuis trueMinDate
-                string strCmd2 = "SELECT sum(Mouvement)";
-                strCmd2 += " FROM t_journal ";
+                string strCmdEntries = "SELECT sum(Mouvement)";
+                strCmdEntries += " FROM t_journal ";
                 // Doubling apostrophes keeps a reference that contains one valid inside the quoted
                 // literal.
-                strCmd2 = strCmd2 + " WHERE (Reference = '" + refer.Replace("'", "''") + "')";
-                strCmd2 += " AND (Type = 'Entree')";
-                strCmd2 = strCmd2 + " AND (Famille = '" + Famille + "')";
-                strCmd2 = strCmd2 + " AND (Dates >= #" + trueMinDate + "#)";
+                strCmdEntries = strCmdEntries + " WHERE (Reference = '" + refer.Replace("'", "''") + "')";
+                strCmdEntries += " AND (Type = 'Entree')";
+                strCmdEntries = strCmdEntries + " AND (Famille = '" + Famille + "')";
+                strCmdEntries = strCmdEntries + " AND (Dates >= #" + trueMinDate + "#)";
 
                 // Récuperer le PUA de la ref pour le mettre dans la dev value
-                string strCmd3 = "Select PUA";
-                strCmd3 += " FROM t_produits";
-                strCmd3 = strCmd3 + " WHERE (Reference = '" + refer.Replace("'", "''") + "')";
+                string strCmdPua = "Select PUA";
+                strCmdPua += " FROM t_produits";
+                strCmdPua = strCmdPua + " WHERE (Reference = '" + refer.Replace("'", "''") + "')";
 
                 // Récupérer la quantité en stock de la ref
-                string strCmd4 = "Select Quantite";
-                strCmd4 += " FROM t_produits";
-                strCmd4 = strCmd4 + " WHERE (Reference = '" + refer.Replace("'", "''") + "')";
+                string strCmdQuantity = "Select Quantite";
+                strCmdQuantity += " FROM t_produits";
+                strCmdQuantity = strCmdQuantity + " WHERE (Reference = '" + refer.Replace("'", "''") + "')";
 
                 // Connection à la BDD
                 m_GSM.Open();
 
                 // Création de la liste envoyée par le SELECT dans la BDD
-                List<Object> list2 = m_GSM.ExecuteReader(strCmd2);
-                List<Object> list3 = m_GSM.ExecuteReader(strCmd3);
-                List<Object> list4 = m_GSM.ExecuteReader(strCmd4);
+                List<Object> listEntries = m_GSM.ExecuteReader(strCmdEntries);
+                List<Object> listPua = m_GSM.ExecuteReader(strCmdPua);
+                List<Object> listQuantity = m_GSM.ExecuteReader(strCmdQuantity);
 
                 // Fermeture de la connection à la BDD
                 m_GSM.Close();
 
                 // These returns end the export for the whole family, not just this reference.
                 // Later references are not written, and Excel is not brought to the front.
-                if (list2 == null || list4 == null)
+                if (listEntries == null || listQuantity == null)
                     return;
-                if (list2.Count == 0 && list4.Count == 0)
+                if (listEntries.Count == 0 && listQuantity.Count == 0)
                     return;
 
                 // Vérification de l'existence du PUA de la ref
-                if (list3 == null || list3.Count == 0)
+                if (listPua == null || listPua.Count == 0)
                     {
                     MessageBox.Show("Aucune valeur trouvée pour le PUA de la référence " + refer);
                     return;
@@ -531,17 +531,17 @@ namespace YODA
                 // than the cut-off. For example, 10 in stock with 4 entered since leaves 6 to
                 // devalue. A negative result means the whole stock is recent, so the reference is
                 // left out.
-                int totValue = Tools.ConvToInt(list4[0]) - Tools.ConvToInt(list2[0]);
+                int totValue = Tools.ConvToInt(listQuantity[0]) - Tools.ConvToInt(listEntries[0]);
 
                 if (totValue >= 0)
                 {
                     xls.Write2(line, col_min, refer);
                     // An aggregate without GROUP BY returns exactly one row, so this holds
                     // whenever the query ran.
-                    if (list2.Count == 1)
+                    if (listEntries.Count == 1)
                     xls.Write2(line, col_min + 1, totValue.ToString());
-                    if (list3.Count == 1)
-                    xls.Write2(line, col_min + 2, list3[0].ToString());
+                    if (listPua.Count == 1)
+                    xls.Write2(line, col_min + 2, listPua[0].ToString());
                     line++;
                 }
             }
