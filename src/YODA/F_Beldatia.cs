@@ -40,16 +40,15 @@ namespace YODA
             if(comboBox1.Text.Length>0)
                 m_Requete += " AND (activite = '"+comboBox1.Text.Replace("'", "''")+"')";
 
-            int n = m_GP.Open();
-            if (n != 0) m_GP.Error();
-            Object o = m_GP.GetValue(m_Requete, true);
+            if (m_GP.Open() != 0) m_GP.Error();
+            Object value = m_GP.GetValue(m_Requete, true);
             m_GP.Close();
-            if (o == null) label1.Text = "?";
+            if (value == null) label1.Text = "?";
             else
             {
                 // The cast assumes COUNT comes back as a boxed int; another numeric type throws
                 // here.
-                count = (int)o;
+                count = (int)value;
                 label1.Text = count.ToString()+" adhérents Payés";
             }
         }
