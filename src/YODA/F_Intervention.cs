@@ -321,7 +321,7 @@ namespace YODA
            
 
             m_GSM.Open();
-            List<Object> list2 = m_GSM.ExecuteReader(strCmd);
+            List<Object> list = m_GSM.ExecuteReader(strCmd);
             m_GSM.Close();
 
             string strShortName = "ST2";
@@ -333,7 +333,7 @@ namespace YODA
                 System.IO.Directory.CreateDirectory(strPath);
             string strFileName = strPath + "\\" + DocName + ".xlsx";
 
-            int iRet = WriteExcelValueStock(strModelFile, strFileName, DocName, list2);
+            int iRet = WriteExcelValueStock(strModelFile, strFileName, DocName, list);
             }
 
         private int WriteExcelStockList(string ModelFile, string FileName, string DocName, List<Object> myList)
@@ -379,7 +379,7 @@ namespace YODA
             return 0;
             }
 
-        private int WriteExcelValueStock(string ModelFile, string FileName, string DocName, List<Object> myList2)
+        private int WriteExcelValueStock(string ModelFile, string FileName, string DocName, List<Object> myList)
             {
             // Création d'un objet Excel basé sur le modèle voulu
             CExcelDoc xls = m_PR.CreateDocument(ModelFile, FileName);
@@ -393,7 +393,7 @@ namespace YODA
 
             // Parcourir la table et remplir excel
             int i = 1;
-            foreach (Object value in myList2)
+            foreach (Object value in myList)
                 {
                 if (i == col_max)
                     {
