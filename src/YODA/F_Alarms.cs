@@ -344,8 +344,7 @@ namespace YODA {
             string pays = row.Cells["pays"].Value as string;
 
             if (Verbose) {
-                bool yes = Tools.MyQuestion(this, "Voulez-vous faire " + action + " pour " + nom + " ? ", false);
-                if (!yes)
+                if (!Tools.MyQuestion(this, "Voulez-vous faire " + action + " pour " + nom + " ? ", false))
                     return 1;
             }
 
@@ -501,8 +500,7 @@ namespace YODA {
                 MessageBox.Show("Impossible de sauvegarde la liste\r\n" + m_GP.ErrorMsg);
 
                 // création de la table ToDo si elle n'existe pas
-                bool yes = Tools.MyQuestion(this, "Voulez-vous créer la table To Do ?", false);
-                if (yes) {
+                if (Tools.MyQuestion(this, "Voulez-vous créer la table To Do ?", false)) {
 
                     // The four rows are inserted with the current text, so nothing typed is lost
                     // when the table is first created.
