@@ -5,7 +5,7 @@ using SoltiSQL;
 
 namespace YodaLib
 {
-    /// <summary>Small jobs of the YODA screens.</summary>
+    /// <summary>Helpers of the YODA screens: the remote backup and a new journal entry.</summary>
     public static class YodaTools
     {
         /// <summary>

@@ -81,7 +81,7 @@ namespace Yoda.Tests
             return grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => Convert.ToString(r.Cells[col].Value)).ToList();
         }
 
-        // ---------------------------------------------------------------- jobs
+        // ---------------------------------------------------------------- sales, debts, reminders, Payzen, bank, matching
 
         [Fact]
         public void Sales_FromMainWindow_OpenClosedFiltersTotalExport()

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Yoda.Tests
 {
-    /// <summary>The general library's rules that the jobs rest on.</summary>
+    /// <summary>The general library: the ini file, Jet dates, telephone numbers and mail addresses.</summary>
     public class SoltiLibTests
     {
         [Fact]
