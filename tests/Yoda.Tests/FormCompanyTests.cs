@@ -70,9 +70,9 @@ namespace Yoda.Tests
             Assert.Equal(0, gp.CreateContact(new CContact { id_societe = soc, nom = nom, prenom = prenom, mail = mail, tel1 = tel, listes = listes }));
         }
 
-        /// <summary>Runs Main; once the list shows, runs the job with the window and a closer that
+        /// <summary>Runs Main; once the list shows, runs drive with the window and a closer that
         /// answers the boxes (Yes unless changed); the window is closed afterwards if still open.</summary>
-        public static List<string> Run(Action<FormCompany, DialogCloser> job, DialogResult atStart = DialogResult.No)
+        public static List<string> Run(Action<FormCompany, DialogCloser> drive, DialogResult atStart = DialogResult.No)
         {
             DialogCloser closer = null;
             var timer = new System.Windows.Forms.Timer { Interval = 200 };
@@ -82,7 +82,7 @@ namespace Yoda.Tests
                 if (main == null || !main.Visible || Get<bool>(main, "m_Loading") || Application.OpenForms.Cast<Form>().Any(f => f.Modal)) return;
                 timer.Stop();
                 closer.Answer = DialogResult.Yes;
-                job(main, closer);
+                drive(main, closer);
                 Ctrl(false);
                 closer.Answer = DialogResult.Yes;
                 if (!main.IsDisposed) main.Close();
@@ -139,9 +139,9 @@ namespace Yoda.Tests
         [Fact]
         public void Start_FirstRunBacksUp_ThenSettingsHistoriesWidthsAndLogoComeBack()
         {
-            Ui.Folder("Sauvegarde=" + Path.Combine(Path.GetTempPath(), "yoda-remote-i6"), "[Societes]", "COL_SOCIETE=Entreprise",
+            Ui.Folder("Sauvegarde=" + Path.Combine(Path.GetTempPath(), "yoda-remote"), "[Societes]", "COL_SOCIETE=Entreprise",
                 "COLONNE7=Interlocuteur");
-            Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "yoda-remote-i6"));
+            Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "yoda-remote"));
             Ui.Seed();
             File.Delete("LastBackup.txt");
             List<string> boxes = Ui.Run((m, c) =>
@@ -156,7 +156,7 @@ namespace Yoda.Tests
             Assert.Equal(Ui.Stamp().ToString(), File.ReadAllText("LastBackup.txt"));
             Assert.Single(Directory.GetFiles("Sauvegarde", "YODA_*.mdb"));
             DateTime d = DateTime.Now;
-            Assert.True(File.Exists(Path.Combine(Path.GetTempPath(), "yoda-remote-i6", "YODA_" + d.Year + "_" + d.Month + "_" + d.Day + ".mdb")));
+            Assert.True(File.Exists(Path.Combine(Path.GetTempPath(), "yoda-remote", "YODA_" + d.Year + "_" + d.Month + "_" + d.Day + ".mdb")));
             Assert.Equal("Alp", File.ReadAllLines("TEMP/Combo1.txt")[0]);
 
             new Bitmap(20, 10).Save("login.gif", System.Drawing.Imaging.ImageFormat.Gif);
