@@ -6,7 +6,7 @@ namespace ELMERIA
         public string Nom, Prenom, Tel1, Tel2, Mail, Listes, Nombre, Autre, Secteur;
 
         public CDocData(string nom, string prenom, string tel1, string tel2, string mail, string listes, string nombre)
-            : this((object)nom, prenom, tel1, tel2, mail, listes, nombre, null, null)
+            : this(nom, prenom, tel1, tel2, mail, listes, nombre, null, null)
         {
         }
 
