@@ -29,16 +29,14 @@ namespace SoltiLib
         /// <summary>The value of column col in the selected row; null when no row or no value.</summary>
         public static object DGV_GetSelectedObject(DataGridView grid, int col)
         {
-            DataGridViewRow row = DGV_GetSelectedRow(grid);
-            object o = row?.Cells[col].Value;
+            object o = DGV_GetSelectedRow(grid)?.Cells[col].Value;
             return o == DBNull.Value ? null : o;
         }
 
         /// <summary>Puts the header text then the grid (tab-separated, with its column titles) on the clipboard.</summary>
         public static int DGV_CopyToClip(string header, DataGridView grid)
         {
-            string text = header + string.Join("\r\n", Lines(grid, true, "\t", false)) + "\r\n";
-            Clipboard.SetText(text);
+            Clipboard.SetText(header + string.Join("\r\n", Lines(grid, true, "\t", false)) + "\r\n");
             return 0;
         }
 
