@@ -20,10 +20,10 @@ namespace Yoda.Tests
 
         public Server(string program, string arguments)
         {
-            var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            l.Start();
-            Port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            Port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
             m_Process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(program, string.Format(arguments, Port))
             { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true });
             m_Process.BeginErrorReadLine();
@@ -53,8 +53,7 @@ namespace Yoda.Tests
 
         static List<object> Read(string sql)
         {
-            var gp = new LibSQL_YODA();
-            return gp.ExecuteReader(sql);
+            return new LibSQL_YODA().ExecuteReader(sql);
         }
 
         static void Exec(string sql)
