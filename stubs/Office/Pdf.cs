@@ -22,12 +22,12 @@ namespace Stubs.Office
             obj("<< /Type /Font /Subtype /Type1 /BaseFont /Courier /Encoding /WinAnsiEncoding >>");
             for (int p = 0; p < pages; p++)
             {
-                StringBuilder c = new StringBuilder("BT /F1 9 Tf 40 800 Td 12 TL\n");
+                StringBuilder content = new StringBuilder("BT /F1 9 Tf 40 800 Td 12 TL\n");
                 for (int i = p * 60; i < Lines.Count && i < (p + 1) * 60; i++)
-                    c.Append("(" + (Lines[i] ?? "").Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)").Replace("\r", " ").Replace("\n", " ") + ") '\n");
-                c.Append("ET");
+                    content.Append("(" + (Lines[i] ?? "").Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)").Replace("\r", " ").Replace("\n", " ") + ") '\n");
+                content.Append("ET");
                 obj("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Resources << /Font << /F1 3 0 R >> >> /Contents " + (5 + 2 * p) + " 0 R >>");
-                obj("<< /Length " + c.Length + " >>\nstream\n" + c + "\nendstream");
+                obj("<< /Length " + content.Length + " >>\nstream\n" + content + "\nendstream");
             }
             int xref = sb.Length;
             sb.Append("xref\n0 " + (offsets.Count + 1) + "\n0000000000 65535 f \n");
