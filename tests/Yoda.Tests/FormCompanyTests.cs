@@ -26,8 +26,8 @@ namespace Yoda.Tests
             string dir = RunFolder.Make(ini.Take(n).ToArray());
             File.AppendAllLines("yoda.ini", ini.Skip(n));
             CConfig.Open(@".\yoda.ini");
-            foreach (var l in new[] { "LastBackUp.txt:LastBackup.txt", "Yoda.ini:yoda.ini", "YODA.ini:yoda.ini", "yoda.mdb:YODA.mdb", @".\login.gif:login.gif" })
-                Sh("ln -sf " + l.Split(':')[1] + " '" + l.Split(':')[0] + "'");
+            foreach (var link in new[] { "LastBackUp.txt:LastBackup.txt", "Yoda.ini:yoda.ini", "YODA.ini:yoda.ini", "yoda.mdb:YODA.mdb", @".\login.gif:login.gif" })
+                Sh("ln -sf " + link.Split(':')[1] + " '" + link.Split(':')[0] + "'");
             Environment.SetEnvironmentVariable("YODA_STANDIN_LOG", Path.Combine(dir, "standin.log"));
             File.WriteAllText("LastBackup.txt", Stamp().ToString());
             return dir;
