@@ -32,7 +32,7 @@ namespace ELMERIA
             // relative path to Yoda.ini.
             REQ_DIR = Environment.CurrentDirectory + "\\REQUETES";
             MySession.Open(".\\Yoda.ini");
-            // Lines 37 to 39 run in order and each can overwrite the last, so when several keys
+            // These three checks run in order and each can overwrite the last, so when several keys
             // are set the last non-zero one wins, giving a value from 0 to 3.
             if (MySession.GetIntValue("DIVERS", "SELTARIX", 0) != 0) m_Customized = 1;
             if (MySession.GetIntValue("DIVERS", "BELVERA", 0) != 0) m_Customized = 2;
@@ -89,8 +89,6 @@ namespace ELMERIA
                 MessageBox.Show(m_GP.ErrorMsg);
                 return 2;
             }
-
-            int count = dataGridView1.Columns.Count;
 
             dataGridView1.Update();
             dataGridView1.Refresh();
@@ -473,11 +471,10 @@ namespace ELMERIA
             FormContact EditForm = new FormContact();
             DataGridViewRow dr = DGV.DGV_GetSelectedRow(dataGridView1);
             if (dr == null) return;
-            int index = dr.Index;
             // The cast throws if column 0 is not a boxed Int32.
             EditForm.SetID((Int32)dr.Cells[0].Value);
             RunEditWindow(EditForm);
-            CCompany oComp = EditForm.FormToCompany();
+            EditForm.FormToCompany();
             EditForm.Dispose();
         }
         private void dataGridView1_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e) {
