@@ -110,19 +110,19 @@ namespace ELMERIA
         private void FillMyList(ListBox myList, string Req) {
             m_GP.Open(null);
             myList.Items.Clear();
-            object[] myrs = new object[1000];
-            int ret = m_GP.ExecuteReader(Req, myrs, 1000);
+            object[] values = new object[1000];
+            int ret = m_GP.ExecuteReader(Req, values, 1000);
             if (ret > 0)
             {
                 MessageBox.Show(m_GP.ErrorMsg);
                 m_GP.Close();
                 return;
             }
-            for (int i = 0; i < myrs.Length; i++)
+            for (int i = 0; i < values.Length; i++)
             {
-                if (myrs[i] == null) break;
-                if (myrs[i] is string) myList.Items.Add((string)myrs[i]);
-                if(myrs[i]is int) myList.Items.Add(myrs[i].ToString());
+                if (values[i] == null) break;
+                if (values[i] is string) myList.Items.Add(values[i]);
+                if(values[i]is int) myList.Items.Add(values[i].ToString());
             }
             m_GP.Close();
         }
