@@ -190,32 +190,31 @@ namespace ELMERIA
         /// (cp like '75%') OR (cp like '92%'), CP1 empty and CP2 "92" give (FALSE) OR (cp like '92%').
         /// </summary>
         private string GetSelectionStringCP() {
-            string str = " (t_societes.cp like '" + EscapeSql(textBoxCP1.Text) + "%') ";
+            string condition = " (t_societes.cp like '" + EscapeSql(textBoxCP1.Text) + "%') ";
             if (!Tools.IsValidString(textBoxCP1.Text) && (Tools.IsValidString(textBoxCP2.Text) || Tools.IsValidString(textBoxCP3.Text) || Tools.IsValidString(textBoxCP4.Text)))
-                str = " (FALSE) ";
+                condition = " (FALSE) ";
             if(Tools.IsValidString(textBoxCP2.Text)) 
-                str += " OR (t_societes.cp like '" + EscapeSql(textBoxCP2.Text) + "%') "; 
+                condition += " OR (t_societes.cp like '" + EscapeSql(textBoxCP2.Text) + "%') "; 
             if(Tools.IsValidString(textBoxCP3.Text)) 
-                str += " OR (t_societes.cp like '" + EscapeSql(textBoxCP3.Text) + "%') ";
+                condition += " OR (t_societes.cp like '" + EscapeSql(textBoxCP3.Text) + "%') ";
             if (Tools.IsValidString(textBoxCP4.Text))
-                str += " OR (t_societes.cp like '" + EscapeSql(textBoxCP4.Text) + "%') ";
-            return str;
+                condition += " OR (t_societes.cp like '" + EscapeSql(textBoxCP4.Text) + "%') ";
+            return condition;
         }
         /// <summary>
         /// Values are inserted without quotes or escaping, so this only fits numeric fields.
         /// </summary>
         private string GetSelection(ListBox lst, string Field)
         {
-            string str = " ";
+            string condition = " ";
             for (int i = 0; i < lst.SelectedIndices.Count; i++)
             {
-                int ind = lst.SelectedIndices[i];
-                String s = lst.Items[ind] as string;
-                str += Field + " = " + s;
+                String value = lst.Items[lst.SelectedIndices[i]] as string;
+                condition += Field + " = " + value;
                 if (i < lst.SelectedIndices.Count - 1)
-                    str += " OR ";
+                    condition += " OR ";
             }
-            return str;
+            return condition;
         }
         /// <summary>
         /// For example, selecting A and B gives " activite = 'A' OR activite = 'B'". With no
@@ -223,16 +222,15 @@ namespace ELMERIA
         /// </summary>
         private string GetSelectionString(ListBox lst, string Field)
         {
-            string str = " ";
+            string condition = " ";
             for (int i = 0; i < lst.SelectedIndices.Count; i++)
             {
-                int ind = lst.SelectedIndices[i];
-                String s = lst.Items[ind] as string;
-                str += Field + " = '" + EscapeSql(s) + "'";
+                String value = lst.Items[lst.SelectedIndices[i]] as string;
+                condition += Field + " = '" + EscapeSql(value) + "'";
                 if (i < lst.SelectedIndices.Count - 1)
-                    str += " OR ";
+                    condition += " OR ";
             }
-            return str;
+            return condition;
         }
         /// <summary>
         /// Builds the request from the filter boxes. Each filter group sits in its own parentheses
