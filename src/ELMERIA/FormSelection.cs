@@ -303,8 +303,7 @@ namespace ELMERIA
         private void buttonSearch_Click(object sender, EventArgs e) {
             // With Auto off, the text typed by the user is run unchanged.
             if (checkBoxRequeteAuto.Checked) BuildRequest();
-            int ret = RefreshFromDB(textBoxRequest.Text);
-            if (ret == 0) { 
+            if (RefreshFromDB(textBoxRequest.Text) == 0) { 
                 Solti.Local.Popup(this, "OK"); 
                 // Only successful requests go into the history, newest first, capped at 30 entries
                 // and saved to FILE_COMBO_REQ.
@@ -319,8 +318,7 @@ namespace ELMERIA
             this.saveFileDialog1.InitialDirectory = REQ_DIR;
             this.saveFileDialog1.Filter = "fichier requete (*.req)|*.req";
             this.saveFileDialog1.FilterIndex = 1;
-            DialogResult result = saveFileDialog1.ShowDialog();
-            if (result == DialogResult.OK) {
+            if (saveFileDialog1.ShowDialog() == DialogResult.OK) {
                 string FileName = saveFileDialog1.FileName;
                 try {
                     StreamWriter wr = new StreamWriter(FileName);
@@ -352,8 +350,7 @@ namespace ELMERIA
             openFileDialog1.InitialDirectory = REQ_DIR;
             openFileDialog1.Filter = "fichiers req (*.req)|*.req|tous (*.*)|*.*";
             openFileDialog1.FilterIndex = 1;
-            DialogResult resul = openFileDialog1.ShowDialog();
-            if (resul != DialogResult.OK) return;
+            if (openFileDialog1.ShowDialog() != DialogResult.OK) return;
 
             string FileName = openFileDialog1.FileName;
             try {
@@ -420,8 +417,7 @@ namespace ELMERIA
             this.saveFileDialog1.Filter = "fichier liste (*.csv)|*.csv";
             this.saveFileDialog1.FilterIndex = 1;
             
-            DialogResult result = saveFileDialog1.ShowDialog();
-            if (result == DialogResult.OK)
+            if (saveFileDialog1.ShowDialog() == DialogResult.OK)
             {
                 string FileName = saveFileDialog1.FileName;
                 // The export always uses ';' as separator.
@@ -525,10 +521,9 @@ namespace ELMERIA
 
         private void rButtonCustom_Click(object sender, EventArgs e)
         {
-            bool reset = SoltiLib.Tools.MyQuestion(this, "Reset table custom", false);
             // Drops and recreates t_custom, so all its rows are lost. This happens only after the
             // user confirms.
-            if (reset)
+            if (SoltiLib.Tools.MyQuestion(this, "Reset table custom", false))
             {
                 m_GP.Open(null);
                 m_GP.DropTable("t_custom");
