@@ -430,10 +430,10 @@ namespace ELMERIA
                     // becomes ','. For example, "Dupont, SA;75001" becomes "Dupont  SA,75001", so
                     // a comma only ever separates fields.
                     while (!sr.EndOfStream) {
-                        string str = sr.ReadLine();
-                        str = str.Replace(',', ' ');
-                        str = str.Replace(';', ',');
-                        sw.WriteLine(str);
+                        string line = sr.ReadLine();
+                        line = line.Replace(',', ' ');
+                        line = line.Replace(';', ',');
+                        sw.WriteLine(line);
                     }
                     sr.Close();
                     sw.Close();
