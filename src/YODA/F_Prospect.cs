@@ -101,12 +101,12 @@ namespace YODA
             Close();
         }
 
-        private TextBox AddField(string Label, int X, int Y)
+        private TextBox AddField(string Caption, int X, int Y)
         {
             Label L = new Label();
             L.Location = new Point(X, Y + 3);
             L.Size = new Size(90, 20);
-            L.Text = Label;
+            L.Text = Caption;
             TextBox Box = new TextBox();
             Box.Location = new Point(X + 95, Y);
             Box.Size = new Size(230, 22);
