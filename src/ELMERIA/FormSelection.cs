@@ -32,7 +32,7 @@ namespace ELMERIA
             // relative path to Yoda.ini.
             REQ_DIR = Environment.CurrentDirectory + "\\REQUETES";
             MySession.Open(".\\Yoda.ini");
-            // Lines 37 to 39 run in order and each can overwrite the last, so when several keys
+            // These three checks run in order and each can overwrite the last, so when several keys
             // are set the last non-zero one wins, giving a value from 0 to 3.
             if (MySession.GetIntValue("DIVERS", "SELTARIX", 0) != 0) m_Customized = 1;
             if (MySession.GetIntValue("DIVERS", "BELVERA", 0) != 0) m_Customized = 2;
@@ -90,8 +90,6 @@ namespace ELMERIA
                 return 2;
             }
 
-            int count = dataGridView1.Columns.Count;
-
             dataGridView1.Update();
             dataGridView1.Refresh();
             // Column 0 holds the company id in the default and built requests. EditCompany casts
@@ -112,19 +110,19 @@ namespace ELMERIA
         private void FillMyList(ListBox myList, string Req) {
             m_GP.Open(null);
             myList.Items.Clear();
-            object[] myrs = new object[1000];
-            int ret = m_GP.ExecuteReader(Req, myrs, 1000);
+            object[] values = new object[1000];
+            int ret = m_GP.ExecuteReader(Req, values, 1000);
             if (ret > 0)
             {
                 MessageBox.Show(m_GP.ErrorMsg);
                 m_GP.Close();
                 return;
             }
-            for (int i = 0; i < myrs.Length; i++)
+            for (int i = 0; i < values.Length; i++)
             {
-                if (myrs[i] == null) break;
-                if (myrs[i] is string) myList.Items.Add((string)myrs[i]);
-                if(myrs[i]is int) myList.Items.Add(myrs[i].ToString());
+                if (values[i] == null) break;
+                if (values[i] is string) myList.Items.Add(values[i]);
+                if(values[i]is int) myList.Items.Add(values[i].ToString());
             }
             m_GP.Close();
         }
@@ -192,32 +190,31 @@ namespace ELMERIA
         /// (cp like '75%') OR (cp like '92%'), CP1 empty and CP2 "92" give (FALSE) OR (cp like '92%').
         /// </summary>
         private string GetSelectionStringCP() {
-            string str = " (t_societes.cp like '" + EscapeSql(textBoxCP1.Text) + "%') ";
+            string condition = " (t_societes.cp like '" + EscapeSql(textBoxCP1.Text) + "%') ";
             if (!Tools.IsValidString(textBoxCP1.Text) && (Tools.IsValidString(textBoxCP2.Text) || Tools.IsValidString(textBoxCP3.Text) || Tools.IsValidString(textBoxCP4.Text)))
-                str = " (FALSE) ";
+                condition = " (FALSE) ";
             if(Tools.IsValidString(textBoxCP2.Text)) 
-                str += " OR (t_societes.cp like '" + EscapeSql(textBoxCP2.Text) + "%') "; 
+                condition += " OR (t_societes.cp like '" + EscapeSql(textBoxCP2.Text) + "%') "; 
             if(Tools.IsValidString(textBoxCP3.Text)) 
-                str += " OR (t_societes.cp like '" + EscapeSql(textBoxCP3.Text) + "%') ";
+                condition += " OR (t_societes.cp like '" + EscapeSql(textBoxCP3.Text) + "%') ";
             if (Tools.IsValidString(textBoxCP4.Text))
-                str += " OR (t_societes.cp like '" + EscapeSql(textBoxCP4.Text) + "%') ";
-            return str;
+                condition += " OR (t_societes.cp like '" + EscapeSql(textBoxCP4.Text) + "%') ";
+            return condition;
         }
         /// <summary>
         /// Values are inserted without quotes or escaping, so this only fits numeric fields.
         /// </summary>
         private string GetSelection(ListBox lst, string Field)
         {
-            string str = " ";
+            string condition = " ";
             for (int i = 0; i < lst.SelectedIndices.Count; i++)
             {
-                int ind = lst.SelectedIndices[i];
-                String s = lst.Items[ind] as string;
-                str += Field + " = " + s;
+                String value = lst.Items[lst.SelectedIndices[i]] as string;
+                condition += Field + " = " + value;
                 if (i < lst.SelectedIndices.Count - 1)
-                    str += " OR ";
+                    condition += " OR ";
             }
-            return str;
+            return condition;
         }
         /// <summary>
         /// For example, selecting A and B gives " activite = 'A' OR activite = 'B'". With no
@@ -225,16 +222,15 @@ namespace ELMERIA
         /// </summary>
         private string GetSelectionString(ListBox lst, string Field)
         {
-            string str = " ";
+            string condition = " ";
             for (int i = 0; i < lst.SelectedIndices.Count; i++)
             {
-                int ind = lst.SelectedIndices[i];
-                String s = lst.Items[ind] as string;
-                str += Field + " = '" + EscapeSql(s) + "'";
+                String value = lst.Items[lst.SelectedIndices[i]] as string;
+                condition += Field + " = '" + EscapeSql(value) + "'";
                 if (i < lst.SelectedIndices.Count - 1)
-                    str += " OR ";
+                    condition += " OR ";
             }
-            return str;
+            return condition;
         }
         /// <summary>
         /// Builds the request from the filter boxes. Each filter group sits in its own parentheses
@@ -307,8 +303,7 @@ namespace ELMERIA
         private void buttonSearch_Click(object sender, EventArgs e) {
             // With Auto off, the text typed by the user is run unchanged.
             if (checkBoxRequeteAuto.Checked) BuildRequest();
-            int ret = RefreshFromDB(textBoxRequest.Text);
-            if (ret == 0) { 
+            if (RefreshFromDB(textBoxRequest.Text) == 0) { 
                 Solti.Local.Popup(this, "OK"); 
                 // Only successful requests go into the history, newest first, capped at 30 entries
                 // and saved to FILE_COMBO_REQ.
@@ -323,8 +318,7 @@ namespace ELMERIA
             this.saveFileDialog1.InitialDirectory = REQ_DIR;
             this.saveFileDialog1.Filter = "fichier requete (*.req)|*.req";
             this.saveFileDialog1.FilterIndex = 1;
-            DialogResult result = saveFileDialog1.ShowDialog();
-            if (result == DialogResult.OK) {
+            if (saveFileDialog1.ShowDialog() == DialogResult.OK) {
                 string FileName = saveFileDialog1.FileName;
                 try {
                     StreamWriter wr = new StreamWriter(FileName);
@@ -356,8 +350,7 @@ namespace ELMERIA
             openFileDialog1.InitialDirectory = REQ_DIR;
             openFileDialog1.Filter = "fichiers req (*.req)|*.req|tous (*.*)|*.*";
             openFileDialog1.FilterIndex = 1;
-            DialogResult resul = openFileDialog1.ShowDialog();
-            if (resul != DialogResult.OK) return;
+            if (openFileDialog1.ShowDialog() != DialogResult.OK) return;
 
             string FileName = openFileDialog1.FileName;
             try {
@@ -424,8 +417,7 @@ namespace ELMERIA
             this.saveFileDialog1.Filter = "fichier liste (*.csv)|*.csv";
             this.saveFileDialog1.FilterIndex = 1;
             
-            DialogResult result = saveFileDialog1.ShowDialog();
-            if (result == DialogResult.OK)
+            if (saveFileDialog1.ShowDialog() == DialogResult.OK)
             {
                 string FileName = saveFileDialog1.FileName;
                 // The export always uses ';' as separator.
@@ -438,10 +430,10 @@ namespace ELMERIA
                     // becomes ','. For example, "Dupont, SA;75001" becomes "Dupont  SA,75001", so
                     // a comma only ever separates fields.
                     while (!sr.EndOfStream) {
-                        string str = sr.ReadLine();
-                        str = str.Replace(',', ' ');
-                        str = str.Replace(';', ',');
-                        sw.WriteLine(str);
+                        string line = sr.ReadLine();
+                        line = line.Replace(',', ' ');
+                        line = line.Replace(';', ',');
+                        sw.WriteLine(line);
                     }
                     sr.Close();
                     sw.Close();
@@ -473,11 +465,10 @@ namespace ELMERIA
             FormContact EditForm = new FormContact();
             DataGridViewRow dr = DGV.DGV_GetSelectedRow(dataGridView1);
             if (dr == null) return;
-            int index = dr.Index;
             // The cast throws if column 0 is not a boxed Int32.
             EditForm.SetID((Int32)dr.Cells[0].Value);
             RunEditWindow(EditForm);
-            CCompany oComp = EditForm.FormToCompany();
+            EditForm.FormToCompany();
             EditForm.Dispose();
         }
         private void dataGridView1_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e) {
@@ -530,10 +521,9 @@ namespace ELMERIA
 
         private void rButtonCustom_Click(object sender, EventArgs e)
         {
-            bool reset = SoltiLib.Tools.MyQuestion(this, "Reset table custom", false);
             // Drops and recreates t_custom, so all its rows are lost. This happens only after the
             // user confirms.
-            if (reset)
+            if (SoltiLib.Tools.MyQuestion(this, "Reset table custom", false))
             {
                 m_GP.Open(null);
                 m_GP.DropTable("t_custom");
