@@ -471,24 +471,24 @@ namespace ELMERIA
                     MsgLineEmpty(i);
                     continue;
                 }
-                int id_new = 0;
-                // A cell value that cannot be converted leaves id_new at 0. Since seq is at least
+                int id_old = 0;
+                // A cell value that cannot be converted leaves id_old at 0. Since seq is at least
                 // 1, such a row is still renumbered, using "where id = 0".
-                SafeCopy.Int(ref id_new, MyRow.Cells[0].Value);
+                SafeCopy.Int(ref id_old, MyRow.Cells[0].Value);
                 int seq = i + 1;
-                if (id_new != seq)
+                if (id_old != seq)
                 {
                     // Only the first ten changes are reported, so a large renumbering does not
                     // open one message box per row. The renumbering itself continues for all rows.
                     if (changes++ < 10)
                     {
-                        string FrenchInfo = "Changement ID société " + id_new.ToString() +
+                        string FrenchInfo = "Changement ID société " + id_old.ToString() +
                             " devient " + seq.ToString();
                         if (m_Collectivity)
-                            FrenchInfo = "Changement ID organisme " + id_new.ToString() +
+                            FrenchInfo = "Changement ID organisme " + id_old.ToString() +
                                 " devient " + seq.ToString();
 
-                        string EnglishInfo = "Changing company ID " + id_new.ToString() +
+                        string EnglishInfo = "Changing company ID " + id_old.ToString() +
                             " becomes " + seq.ToString();
                         Local.MsgBox(
                             FrenchInfo,
@@ -500,7 +500,7 @@ namespace ELMERIA
                     // Rows are renumbered in id order so that row i gets id i+1, which is below
                     // the ids of the later rows. Companies are moved one at a time.
                     string nonquery = "UPDATE t_societes SET id = " + seq.ToString() +
-                        " where id = " + id_new.ToString();
+                        " where id = " + id_old.ToString();
                     err = m_GP.NonQuery(nonquery);
                     if (err > 0)
                     {
@@ -510,7 +510,7 @@ namespace ELMERIA
 
                     // Modifie dans la table des contacts
                     nonquery = "UPDATE t_contacts SET id_societe = " + seq.ToString() +
-                        " where id_societe = " + id_new.ToString();
+                        " where id_societe = " + id_old.ToString();
                     err = m_GP.NonQuery(nonquery);
                     if (err > 0)
                     {
