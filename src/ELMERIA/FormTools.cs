@@ -315,7 +315,7 @@ namespace ELMERIA
             m_Thread.Start();
         }
         int m_ImportCount = 0;
-        public int BrowseCSV(OpenFileDialog MyOpenDialog, ref string InitialPath)
+        public int BrowseCSV(OpenFileDialog MyOpenDialog, ref string FilePath)
         {
             MyOpenDialog.RestoreDirectory = true;
             DialogResult result = MyOpenDialog.ShowDialog();
@@ -330,9 +330,9 @@ namespace ELMERIA
             // Check if file exist
             if (!File.Exists(file)) return 2;
 
-            // On success, the chosen full file path is returned through InitialPath. A return of 1
+            // On success, the chosen full file path is returned through FilePath. A return of 1
             // means cancel, and 2 means the file is missing.
-            InitialPath = file;
+            FilePath = file;
             return 0;
         }
         private DataGridViewRow GetSelectedRow(DataGridView DGV)
@@ -363,10 +363,10 @@ namespace ELMERIA
 
         void DeleteCompany(string Name, int ID)
         {
-            string From = Local.Msg("Voulez-vous supprimer ",
+            string question = Local.Msg("Voulez-vous supprimer ",
                 "Do you want to delete ");
             if (!Tools.MyQuestion(this,
-                From + Name + " ?", false)) return;
+                question + Name + " ?", false)) return;
             int err = m_GP.Delete("t_societes", (uint)ID);
             if (err != 0)
                 Local.MsgBox("Erreur",
@@ -405,18 +405,18 @@ namespace ELMERIA
 
             int idContact = Convert.ToInt32(MyRow.Cells[0].Value);
 
-            string From = "Voulez-vous supprimer ";
+            string question = "Voulez-vous supprimer ";
             if (MyRow.Cells[1].Value is string)
             {
                 string Name = (string)MyRow.Cells[1].Value;
-                From = From + Name + " ?";
+                question = question + Name + " ?";
             }
             else
             {
-                From = From + idContact.ToString() + " ?";
+                question = question + idContact.ToString() + " ?";
             }
             if (!Tools.MyQuestion(this,
-                From, false)) return;
+                question, false)) return;
 
             m_GP.Open(null);
             int err = m_GP.Delete("t_contacts", (uint)idContact);
@@ -661,9 +661,9 @@ namespace ELMERIA
                         return;
                     }
                     MessageBox.Show(result.Count + " orphelins");
-                    foreach (var x in result)
+                    foreach (var contactId in result)
                     {
-                        m_GP.Delete("t_contacts", (uint)Tools.ConvToInt(x));
+                        m_GP.Delete("t_contacts", (uint)Tools.ConvToInt(contactId));
 
                     }
                     m_GP.Close();
@@ -765,12 +765,12 @@ namespace ELMERIA
             // The pattern only begins with % and has no trailing %, so it matches numbers that end
             // with these digits.
             string FilterNum = fourLastNumbers.Insert(2, " ");
-            string Filter = "select * from t_contacts where ";
-            Filter += " (tel1 like '%" + FilterNum + "') ";
-            Filter += " OR (tel2 like '%" + FilterNum + "') ";
+            string Request = "select * from t_contacts where ";
+            Request += " (tel1 like '%" + FilterNum + "') ";
+            Request += " OR (tel2 like '%" + FilterNum + "') ";
 
 
-            int err = m_GP.LoadTable1(Filter, Source);
+            int err = m_GP.LoadTable1(Request, Source);
             if (err > 0)
             {
                 MessageBox.Show(m_GP.ErrorMsg);
@@ -1073,13 +1073,13 @@ namespace ELMERIA
             }
         }
 
-        public static int geocodage(LibSQL_YODA GP, CCompany Test)
+        public static int geocodage(LibSQL_YODA GP, CCompany Company)
         {
             int err = 0;
-            if (Tools.IsValidString(Test.adresse))
+            if (Tools.IsValidString(Company.adresse))
             {
                 // Calculate lat and long
-                string Address = Test.adresse + " " + Test.cp + " " + Test.ville;
+                string Address = Company.adresse + " " + Company.cp + " " + Company.ville;
                 GoogleGeocoder Geocoder = new GoogleGeocoder();
                 Coordinates coord = Geocoder.Geocode(Address);
                 if (coord == null)
@@ -1087,7 +1087,7 @@ namespace ELMERIA
                     return 1;
                 }
                 err = GP.UpdateCompanyLatLong(
-                    Test.id,
+                    Company.id,
                     Tools.ConvToDouble(coord.Latitude),
                     Tools.ConvToDouble(coord.Longitude));
                 if (err != 0) GP.Error();
@@ -1334,9 +1334,9 @@ namespace ELMERIA
             int NMail = 0;
 
             m_GP.Open(null);
-            int n = m_GP.GetMaxID("t_contacts");
+            int maxId = m_GP.GetMaxID("t_contacts");
             // Contacts are fetched by id from 0 to the highest id. Null results are skipped.
-            for (int i = 0; i <= n; i++)
+            for (int i = 0; i <= maxId; i++)
             {
                 CContact MyContact = m_GP.GetContact(i);
                 if (MyContact != null)
@@ -1447,8 +1447,8 @@ namespace ELMERIA
 
         private void rButton1_Click(object sender, EventArgs e)
         {
-            F_Compta F_Compta = new F_Compta();
-            F_Compta.Show();
+            F_Compta MyForm = new F_Compta();
+            MyForm.Show();
         }
     }
 }
