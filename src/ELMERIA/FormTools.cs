@@ -188,8 +188,7 @@ namespace ELMERIA
         }
         public void RefreshCompany()
         {
-            int err = m_GP.LoadTable1(m_RequestCompany, bindingSource1);
-            if (err > 0)
+            if (m_GP.LoadTable1(m_RequestCompany, bindingSource1) > 0)
             {
                 MessageBox.Show(m_GP.ErrorMsg);
                 return;
@@ -197,8 +196,7 @@ namespace ELMERIA
         }
         private void RefreshContacts()
         {
-            int err = m_GP.LoadTable1(m_RequestContacts, bindingSource2);
-            if (err > 0)
+            if (m_GP.LoadTable1(m_RequestContacts, bindingSource2) > 0)
             {
                 MessageBox.Show(m_GP.ErrorMsg);
                 return;
@@ -293,9 +291,7 @@ namespace ELMERIA
         void Sauvegarde(string MdbFile)
         {
 
-            int err = SoltiFile.Sauvegarde(MdbFile);
-
-            if (err != 0)
+            if (SoltiFile.Sauvegarde(MdbFile) != 0)
                 Local.MsgBox("Impossible de sauvegarder la base\n",
                     "Cannot save data base");
         }
@@ -340,8 +336,7 @@ namespace ELMERIA
             DataGridViewSelectedRowCollection MyRows = DGV.SelectedRows;
             if (MyRows == null) return null;
             if (MyRows.Count == 0) return null;
-            DataGridViewRow MyRow = MyRows[0];
-            return MyRow;
+            return MyRows[0];
         }
         private int GetSelectedID(DataGridView DGV)
         {
@@ -770,8 +765,7 @@ namespace ELMERIA
             Request += " OR (tel2 like '%" + FilterNum + "') ";
 
 
-            int err = m_GP.LoadTable1(Request, Source);
-            if (err > 0)
+            if (m_GP.LoadTable1(Request, Source) > 0)
             {
                 MessageBox.Show(m_GP.ErrorMsg);
                 return;
@@ -794,7 +788,7 @@ namespace ELMERIA
 
         private void buttonImportSociete_Click_1(object sender, EventArgs e)
         {
-            int result = CImportCsv.InputCsv(
+            CImportCsv.InputCsv(
                 openFileDialog1, true);
 
             RefreshAll();
@@ -802,7 +796,7 @@ namespace ELMERIA
 
         private void buttonImportContacts_Click_1(object sender, EventArgs e)
         {
-            int result = CImportCsv.InputCsv(
+            CImportCsv.InputCsv(
                 openFileDialog1, false);
 
             RefreshAll();
@@ -989,14 +983,13 @@ namespace ELMERIA
 
 
 
-            int err = MyExcel.UpdateExcel(
+            return MyExcel.UpdateExcel(
                 Connexion,
                 DropTable,
                 CreateTable,
                 InsertTable,
                 mask,
                 MyTable);
-            return err;
         }
         public int ExportActions(string FileName)
         {
@@ -1151,8 +1144,7 @@ namespace ELMERIA
                 Or = true;
             }
 
-            int err = m_GP.Open(null);
-            if (err != 0)
+            if (m_GP.Open(null) != 0)
             {
                 m_GP.Error();
                 return 0;
@@ -1224,8 +1216,7 @@ namespace ELMERIA
                     break;
                 case CExport.ExportMode.CSV_Companies:
                     MessageBox.Show("Copier table to CSV");
-                    int err = SoltiSqlDump.CopyTableToCsv(m_GP.GetConnexionString(), "t_societes", ";", ";");
-                    if (err != 0) MessageBox.Show("Erreur Dump");
+                    if (SoltiSqlDump.CopyTableToCsv(m_GP.GetConnexionString(), "t_societes", ";", ";") != 0) MessageBox.Show("Erreur Dump");
                     break;
                 case CExport.ExportMode.Geocodeur:
                     CExport.ExportYODA(dataGridViewContacts,
@@ -1242,8 +1233,7 @@ namespace ELMERIA
                     Tools.Launcher("chrome.exe", CartoURL);
                     break;
                 case CExport.ExportMode.Synchro:
-                    CExportMySQL Export = new CExportMySQL();
-                    Export.ExportDataBase(this);
+                    new CExportMySQL().ExportDataBase(this);
                     break;
                 case CExport.ExportMode.None:
                     break;
@@ -1427,8 +1417,7 @@ namespace ELMERIA
         {
             OpenFileDialog ofd = new OpenFileDialog();
             ofd.ShowDialog();
-            string filename = ofd.FileName;
-            string xml = Persistant.GetAll(filename);
+            string xml = Persistant.GetAll(ofd.FileName);
             CCompany importcompany = new CCompany();
             importcompany = (CCompany)importcompany.DeSerialiaze(xml);
             try
