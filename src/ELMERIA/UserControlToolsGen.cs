@@ -93,9 +93,7 @@ namespace ELMERIA
 
 		private void buttonReset_Click(object sender, EventArgs e)
 		{
-			bool rep = SoltiLib.Tools.MyQuestion(this, "Voulez-vous relancer l'application", "Do you want to restart application");
-
-			if (rep)
+			if (SoltiLib.Tools.MyQuestion(this, "Voulez-vous relancer l'application", "Do you want to restart application"))
 			{
 
 				// Any other running YODA process is ended before this instance exits, so that the
@@ -110,10 +108,7 @@ namespace ELMERIA
 			ColorSelectForm frm2 = new ColorSelectForm();
 			frm2.InitField("FENETRES", "BOUTONS", "SOCIETES", "CONTACTS");
 
-			Color clr1 = this.BackColor;
-			Color clr2 = this.buttonReset.BackColor;
-
-			frm2.SetColor(clr1, clr2);
+			frm2.SetColor(this.BackColor, this.buttonReset.BackColor);
 			frm2.Set(this.ParentForm, "YODA");
 			frm2.SetFormTexts("Couleur", "Choisir", "Quitter", "Enregistrer", "");
 
@@ -124,8 +119,7 @@ namespace ELMERIA
 		{
 
 
-			DialogResult r = openFileDialog1.ShowDialog();
-			if (r != DialogResult.OK) return;
+			if (openFileDialog1.ShowDialog() != DialogResult.OK) return;
 
 			int nb = SqlTools.ExecuteScript(m_GP, openFileDialog1.FileName);
 			MessageBox.Show("Execution de " + nb.ToString() + " lignes OK\r\n" + m_GP.ErrorMsg);
@@ -164,8 +158,7 @@ namespace ELMERIA
 
         private void buttonDoublons_Click(object sender, EventArgs e)
 		{
-			bool rep = SoltiLib.Tools.MyQuestion(this, "Supprimer les contacts en double ?", false);
-			if (!rep) return;
+			if (!SoltiLib.Tools.MyQuestion(this, "Supprimer les contacts en double ?", false)) return;
 
 			m_GP.Open();
 			// Charge liste des IDs
@@ -219,7 +212,7 @@ namespace ELMERIA
 
 			CSession session2 = new CSession();
 
-			int ret = session2.Open(".\\yoda.ini");
+			session2.Open(".\\yoda.ini");
 			string Repertoire = session2.GetValue("Divers", "Sauvegarde");
 			string Name = Repertoire + "\\YODA_" + now + ".mdb";
 			try
@@ -241,8 +234,7 @@ namespace ELMERIA
 
 		private void buttonFiles_Click(object sender, EventArgs e)
 		{
-			string sys = System.Environment.CurrentDirectory;
-			Tools.Launcher("Explorer.exe", sys);
+			Tools.Launcher("Explorer.exe", System.Environment.CurrentDirectory);
 		}
 
 		private void buttonLogs_Click(object sender, EventArgs e)
