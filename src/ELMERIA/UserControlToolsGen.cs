@@ -105,14 +105,14 @@ namespace ELMERIA
 
 		private void buttonColors_Click(object sender, EventArgs e)
 		{
-			ColorSelectForm frm2 = new ColorSelectForm();
-			frm2.InitField("FENETRES", "BOUTONS", "SOCIETES", "CONTACTS");
+			ColorSelectForm form = new ColorSelectForm();
+			form.InitField("FENETRES", "BOUTONS", "SOCIETES", "CONTACTS");
 
-			frm2.SetColor(this.BackColor, this.buttonReset.BackColor);
-			frm2.Set(this.ParentForm, "YODA");
-			frm2.SetFormTexts("Couleur", "Choisir", "Quitter", "Enregistrer", "");
+			form.SetColor(this.BackColor, this.buttonReset.BackColor);
+			form.Set(this.ParentForm, "YODA");
+			form.SetFormTexts("Couleur", "Choisir", "Quitter", "Enregistrer", "");
 
-			frm2.ShowDialog();
+			form.ShowDialog();
 		}
 
 		private void buttonSQL_Click(object sender, EventArgs e)
@@ -121,8 +121,8 @@ namespace ELMERIA
 
 			if (openFileDialog1.ShowDialog() != DialogResult.OK) return;
 
-			int nb = SqlTools.ExecuteScript(m_GP, openFileDialog1.FileName);
-			MessageBox.Show("Execution de " + nb.ToString() + " lignes OK\r\n" + m_GP.ErrorMsg);
+			int count = SqlTools.ExecuteScript(m_GP, openFileDialog1.FileName);
+			MessageBox.Show("Execution de " + count.ToString() + " lignes OK\r\n" + m_GP.ErrorMsg);
 
 			return;
 		}
@@ -162,23 +162,23 @@ namespace ELMERIA
 
 			m_GP.Open();
 			// Charge liste des IDs
-			List<object> L = m_GP.ExecuteReader("SELECT ID from t_societes");
-			if (L != null)
+			List<object> companyIds = m_GP.ExecuteReader("SELECT ID from t_societes");
+			if (companyIds != null)
 			{
 				// pour chaque societe
-				foreach (object oid in L)
+				foreach (object companyId in companyIds)
 				{
 					// On cherche ls IDs des contacts
-					List<object> L2 = m_GP.ExecuteReader("SELECT ID from t_contacts WHERE id_societe =" + ((int)oid).ToString() + " ORDER BY mail, ID");
+					List<object> contactIds = m_GP.ExecuteReader("SELECT ID from t_contacts WHERE id_societe =" + ((int)companyId).ToString() + " ORDER BY mail, ID");
 
 					// This seed is not an e-mail that is expected to occur, so the first contact
 					// of each company is never deleted.
 					string mailpre = "xxx";
 					// Charge liste des IDs des contacts 
 					// Comparer les contacts 
-					foreach(object o in L2)
+					foreach(object contactId in contactIds)
 					{
-						CContact contact = m_GP.GetContact((int)o);
+						CContact contact = m_GP.GetContact((int)contactId);
 						// The contacts come sorted by mail, so equal mails are consecutive and only
 						// neighbours are compared; the oldest of them is kept. A contact without mail
 						// is no duplicate.
@@ -210,10 +210,10 @@ namespace ELMERIA
 			// A second backup on the same day replaces the earlier file.
 			string now = dt.Year.ToString() + "_" + dt.Month.ToString() + "_" + dt.Day.ToString();
 
-			CSession session2 = new CSession();
+			CSession session = new CSession();
 
-			session2.Open(".\\yoda.ini");
-			string Repertoire = session2.GetValue("Divers", "Sauvegarde");
+			session.Open(".\\yoda.ini");
+			string Repertoire = session.GetValue("Divers", "Sauvegarde");
 			string Name = Repertoire + "\\YODA_" + now + ".mdb";
 			try
 			{
@@ -278,17 +278,17 @@ namespace ELMERIA
 
 		private void buttonGeoCode_Click(object sender, EventArgs e)
 		{
-			int OK = 0, ER = 0;
+			int okCount = 0, errorCount = 0;
 
-			List<object> L = new List<object>();
+			List<object> companyIds = new List<object>();
 			int ret = m_GP.Open();
 			if (ret != 0) m_GP.Error();
-			L = m_GP.ExecuteReader("SELECT id from t_societes WHERE ville <> ''");
+			companyIds = m_GP.ExecuteReader("SELECT id from t_societes WHERE ville <> ''");
 			Cursor.Current = Cursors.WaitCursor;
 
 			StreamWriter output = new StreamWriter(".\\Geocodage.txt");
 
-			foreach (object o in L)
+			foreach (object o in companyIds)
 			{
 				int id = (int)o;
 				PointF coord = m_GP.GetCompanyCoordinates(id);
@@ -302,14 +302,14 @@ namespace ELMERIA
 				CCompany company = m_GP.GetCompany(id);
 				ret = 0;
 				ret = FormTools.geocodage(m_GP, company);
-				if (ret == 0) OK++;
+				if (ret == 0) okCount++;
 				else
 				{
 					output.WriteLine(company.id.ToString() + " " + company.Nom);
 					// The counter is tested before it is increased, so the loop stops after the
 					// 102nd failure; the total shown afterwards therefore counts that last one
 					// too.
-					if (ER++ > 100) break;
+					if (errorCount++ > 100) break;
 				}
 			}
 
@@ -317,7 +317,7 @@ namespace ELMERIA
 			output.Close();
 			Cursor.Current = Cursors.Default;
 
-			MessageBox.Show(OK.ToString() + " OK\r\n" + ER.ToString() + " erreurs");
+			MessageBox.Show(okCount.ToString() + " OK\r\n" + errorCount.ToString() + " erreurs");
 			Tools.Launcher(".\\Geocodage.txt", true);
 		}
 
@@ -374,9 +374,9 @@ namespace ELMERIA
 			if ((cntsp+cnterr) != 0) Tools.Launcher(FileName, true);
 		}
 
-		private void DisplayResults(List<object> Lst, string FileName)
+		private void DisplayResults(List<object> results, string FileName)
         {
-			if(Lst.Count == 0)
+			if(results.Count == 0)
             {
 				Solti.Local.MsgBox("Aucune erreur", " No errors");
 				return;
@@ -385,14 +385,14 @@ namespace ELMERIA
 			string line = "";
 			int i = 0;
 			StreamWriter sw = new StreamWriter(FileName);
-			while (i<Lst.Count)
+			while (i<results.Count)
 			{
 				// Each result row takes three list entries in a row (id, nom, montant), so the
 				// list length must be a multiple of three and the first two casts must match the
 				// column types of the query; the amount may be any number.
-				line += ((int)Lst[i++]).ToString() + ";";
-				line += (string)Lst[i++] + ";";
-				line += Convert.ToDouble(Lst[i++]).ToString() + ";";
+				line += ((int)results[i++]).ToString() + ";";
+				line += (string)results[i++] + ";";
+				line += Convert.ToDouble(results[i++]).ToString() + ";";
 				sw.WriteLine(line);
 				line = "";
 			}
@@ -415,10 +415,10 @@ namespace ELMERIA
 			// Sales that are not yet paid (reel = 0) whose company status does not contain DET.
 			request += " AND ((reel=0) AND (status NOT LIKE '%DET%'))";
 
-			List<object> Lst = m_GP.ExecuteReader(request);
+			List<object> results = m_GP.ExecuteReader(request);
 			m_GP.Close();
 
-			DisplayResults(Lst, "Erreur_PasStatutDette.csv");
+			DisplayResults(results, "Erreur_PasStatutDette.csv");
 		}
 
 
@@ -438,10 +438,10 @@ namespace ELMERIA
 			request += " where (NOT EXISTS (select id from t_ventes where (id_societe = t_societes.id) AND (reel = 0)))";
 			request += " AND (status LIKE '%DET%')";
 
-			List<object> Lst = m_GP.ExecuteReader(request);
+			List<object> results = m_GP.ExecuteReader(request);
 			m_GP.Close();
 
-			DisplayResults(Lst, "Erreur_StatutPasVente.csv");
+			DisplayResults(results, "Erreur_StatutPasVente.csv");
 		}
 
 		private void ButtonSales_Click(object sender, EventArgs e)
