@@ -94,24 +94,24 @@ namespace ELMERIA
 		/// </summary>
 		public YODA.CExport.ExportMode GetExportFormat()
 		{
-			YODA.CExport.ExportMode nRes = YODA.CExport.ExportMode.None;
-			if( checkBoxExcel.Checked ) nRes = YODA.CExport.ExportMode.Excel;
-			if( checkBoxCSV0.Checked ) nRes = YODA.CExport.ExportMode.CSV_All_Action;
-			if( radioButtonCSV1.Checked ) nRes = YODA.CExport.ExportMode.CSV_Name;
-			if( radioButtonCSV2.Checked ) nRes = YODA.CExport.ExportMode.TXT_Mail;
-			if( radioButtonGmail.Checked ) nRes = YODA.CExport.ExportMode.CSV_GMail;
-			if( radioButtonHTML.Checked ) nRes = YODA.CExport.ExportMode.HTML;
-			if( radioButtonSELTARIX1.Checked ) nRes = YODA.CExport.ExportMode.None;
-			if( radioButtonSELTARIX2.Checked ) nRes = YODA.CExport.ExportMode.SELTARIX2;
-			if( radioButtonSELTARIX3.Checked ) nRes = YODA.CExport.ExportMode.SELTARIX3;
-			if( radioButtonCustom4.Checked ) nRes = YODA.CExport.ExportMode.Adresses;
-			if( radioButtonBatchGeo.Checked ) nRes = YODA.CExport.ExportMode.Geocodeur;
-			if( radioButtonBatchGeoAuto.Checked ) nRes = YODA.CExport.ExportMode.GeocodeurAuto;
-			if( radioButtonsynchro.Checked ) nRes = YODA.CExport.ExportMode.Synchro;
-			if( radioButtonCSV_Noact.Checked ) nRes = YODA.CExport.ExportMode.CSV_All_No_Action;
-			if( radioButtonCSV_Companies.Checked ) nRes = YODA.CExport.ExportMode.CSV_Companies;
-			if( radioButtonLandeRo.Checked ) nRes = YODA.CExport.ExportMode.BelnenorEco_20;
-			return nRes;
+			YODA.CExport.ExportMode mode = YODA.CExport.ExportMode.None;
+			if( checkBoxExcel.Checked ) mode = YODA.CExport.ExportMode.Excel;
+			if( checkBoxCSV0.Checked ) mode = YODA.CExport.ExportMode.CSV_All_Action;
+			if( radioButtonCSV1.Checked ) mode = YODA.CExport.ExportMode.CSV_Name;
+			if( radioButtonCSV2.Checked ) mode = YODA.CExport.ExportMode.TXT_Mail;
+			if( radioButtonGmail.Checked ) mode = YODA.CExport.ExportMode.CSV_GMail;
+			if( radioButtonHTML.Checked ) mode = YODA.CExport.ExportMode.HTML;
+			if( radioButtonSELTARIX1.Checked ) mode = YODA.CExport.ExportMode.None;
+			if( radioButtonSELTARIX2.Checked ) mode = YODA.CExport.ExportMode.SELTARIX2;
+			if( radioButtonSELTARIX3.Checked ) mode = YODA.CExport.ExportMode.SELTARIX3;
+			if( radioButtonCustom4.Checked ) mode = YODA.CExport.ExportMode.Adresses;
+			if( radioButtonBatchGeo.Checked ) mode = YODA.CExport.ExportMode.Geocodeur;
+			if( radioButtonBatchGeoAuto.Checked ) mode = YODA.CExport.ExportMode.GeocodeurAuto;
+			if( radioButtonsynchro.Checked ) mode = YODA.CExport.ExportMode.Synchro;
+			if( radioButtonCSV_Noact.Checked ) mode = YODA.CExport.ExportMode.CSV_All_No_Action;
+			if( radioButtonCSV_Companies.Checked ) mode = YODA.CExport.ExportMode.CSV_Companies;
+			if( radioButtonLandeRo.Checked ) mode = YODA.CExport.ExportMode.BelnenorEco_20;
+			return mode;
 		}
 
 		/// <summary>
