@@ -1097,15 +1097,15 @@ namespace ELMERIA
             m_MailsFile = CExport.m_FileName;
             return dataGridViewContacts.RowCount;
         }
-        public int SelectionMailing(bool L1, bool L2, bool L3, bool L4, bool L5)
+        public int SelectionMailing(bool listA, bool listB, bool listC, bool listD, bool listE)
         {
             // list collects the selected letters but is not used in the query.
             string list = "";
-            if (L1) list += "A";
-            if (L2) list += "B";
-            if (L3) list += "C";
-            if (L4) list += "D";
-            if (L5) list += "E";
+            if (listA) list += "A";
+            if (listB) list += "B";
+            if (listC) list += "C";
+            if (listD) list += "D";
+            if (listE) list += "E";
 
             bool Or = false;
             // The list filters are joined with OR. If no list is selected, the WHERE clause is
@@ -1114,30 +1114,30 @@ namespace ELMERIA
 
 
 
-            if (L1)
+            if (listA)
             {
                 request += " listes like '%A%' ";
                 Or = true;
             }
-            if (L2)
+            if (listB)
             {
                 if (Or) request += " OR ";
                 request += " listes like '%B%' ";
                 Or = true;
             }
-            if (L3)
+            if (listC)
             {
                 if (Or) request += " OR ";
                 request += " listes like '%C%' ";
                 Or = true;
             }
-            if (L4)
+            if (listD)
             {
                 if (Or) request += " OR ";
                 request += " listes like '%D%' ";
                 Or = true;
             }
-            if (L5)
+            if (listE)
             {
                 if (Or) request += " OR ";
                 request += " listes like '%E%' ";
