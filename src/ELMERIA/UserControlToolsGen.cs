@@ -85,9 +85,9 @@ namespace ELMERIA
 			{
 				System.Diagnostics.Process.Start("notepad.exe", Directory.GetCurrentDirectory() + "\\YODA.ini");
 			}
-			catch (Exception ex1)
+			catch (Exception ex)
 			{
-				MessageBox.Show("Impossible d'ouvrir le fichier\r\n" + ex1.Message);
+				MessageBox.Show("Impossible d'ouvrir le fichier\r\n" + ex.Message);
 			}
 		}
 
@@ -224,9 +224,9 @@ namespace ELMERIA
 				File.Move(Name + ".tmp", Name);
 				err = 0;
 			}
-			catch (Exception ex1)
+			catch (Exception ex)
 			{
-				MessageBox.Show("Sauvegarde " + Name + " impossible\r\n" + ex1.Message);
+				MessageBox.Show("Sauvegarde " + Name + " impossible\r\n" + ex.Message);
 				err = 2;
 			}
 			if (err == 0) MessageBox.Show("Sauvegarde " + Name + " OK");
@@ -245,19 +245,19 @@ namespace ELMERIA
 			{
 				System.Diagnostics.Process.Start("notepad.exe", ".\\Temp\\log.txt");
 			}
-			catch (Exception ex1)
+			catch (Exception ex)
 			{
-				MessageBox.Show("Impossible d'ouvrir le fichier\r\n" + ex1.Message);
+				MessageBox.Show("Impossible d'ouvrir le fichier\r\n" + ex.Message);
 			}
 		}
 
 		private void buttonFileFilter_Click(object sender, EventArgs e)
 		{
-			OpenFileDialog file = openFileDialog1;
+			OpenFileDialog dialog = openFileDialog1;
 
-			file.Filter = "Tous fichiers |*.*";
-			if (file.ShowDialog() != DialogResult.OK) return;
-			StreamReader input = new StreamReader(file.FileName);
+			dialog.Filter = "Tous fichiers |*.*";
+			if (dialog.ShowDialog() != DialogResult.OK) return;
+			StreamReader input = new StreamReader(dialog.FileName);
 			string Buffer = input.ReadToEnd();
 			input.Close();
 			// Collapsing each pair once can leave a pair behind, since three breaks in a row
@@ -268,10 +268,10 @@ namespace ELMERIA
 			Buffer = Buffer.Replace("\r\n\r\n", "\r\n");
 			Buffer = Buffer.Replace("\n\n", "\n");
 			Buffer = Buffer.Replace("\r\r", "\r");
-			File.Delete(file.FileName);
+			File.Delete(dialog.FileName);
 			// The file was deleted above, so opening in append mode starts it empty and writes
 			// only the filtered text.
-			StreamWriter output = new StreamWriter(file.FileName, true);
+			StreamWriter output = new StreamWriter(dialog.FileName, true);
 			output.Write(Buffer);
 			output.Close();
 		}
