@@ -674,18 +674,18 @@ namespace ELMERIA
             }
             // The buffer holds 1000 entries, and the loop stops at the first null. Only the first
             // 1000 companies that the reader places in it are scanned for gaps.
-            object[] id_societes = new object[1000];
+            object[] ids = new object[1000];
             List<uint> manquants = new List<uint>();
             string requete = "select * from t_societes order by id";
-            err = m_GP.ExecuteReader(requete, id_societes, 5000);
+            err = m_GP.ExecuteReader(requete, ids, 5000);
             if (err > 0)
                 MessageBox.Show(m_GP.ErrorMsg);
             int seq = 0;
             int idsoc = 0;
-            for (int i = 0; i < id_societes.Length; i++)
+            for (int i = 0; i < ids.Length; i++)
             {
-                if (id_societes[i] == null) break;
-                idsoc = Tools.ConvToInt(id_societes[i]);
+                if (ids[i] == null) break;
+                idsoc = Tools.ConvToInt(ids[i]);
                 // This detects a gap in the ordered id list and records every missing id of it.
                 // For example, ids 1, 2, 5 give seq 2 then idsoc 5, so 3 and 4 are recorded.
                 for (int m = seq + 1; m < idsoc; m++)
@@ -706,15 +706,15 @@ namespace ELMERIA
                 requete = "select id from t_contacts where id_societe = " + n.ToString();
                 // The shared buffer is cleared before each query. Otherwise, ids left over from
                 // the previous, longer result would be read as contacts of this company.
-                for (int i = 0; i < id_societes.Length; i++)
-                    id_societes[i] = null;
-                err = m_GP.ExecuteReader(requete, id_societes, 1000);
+                for (int i = 0; i < ids.Length; i++)
+                    ids[i] = null;
+                err = m_GP.ExecuteReader(requete, ids, 1000);
                 if (err > 0)
                     MessageBox.Show(m_GP.ErrorMsg);
-                for (int i = 0; i < id_societes.Length; i++)
+                for (int i = 0; i < ids.Length; i++)
                 {
-                    if (id_societes[i] == null) break;
-                    orphelins.Add((uint)Tools.ConvToInt(id_societes[i]));
+                    if (ids[i] == null) break;
+                    orphelins.Add((uint)Tools.ConvToInt(ids[i]));
                     parents.Add(n);
                 }
             }
