@@ -188,8 +188,7 @@ namespace ELMERIA
         }
         public void RefreshCompany()
         {
-            int err = m_GP.LoadTable1(m_RequestCompany, bindingSource1);
-            if (err > 0)
+            if (m_GP.LoadTable1(m_RequestCompany, bindingSource1) > 0)
             {
                 MessageBox.Show(m_GP.ErrorMsg);
                 return;
@@ -197,8 +196,7 @@ namespace ELMERIA
         }
         private void RefreshContacts()
         {
-            int err = m_GP.LoadTable1(m_RequestContacts, bindingSource2);
-            if (err > 0)
+            if (m_GP.LoadTable1(m_RequestContacts, bindingSource2) > 0)
             {
                 MessageBox.Show(m_GP.ErrorMsg);
                 return;
@@ -293,9 +291,7 @@ namespace ELMERIA
         void Sauvegarde(string MdbFile)
         {
 
-            int err = SoltiFile.Sauvegarde(MdbFile);
-
-            if (err != 0)
+            if (SoltiFile.Sauvegarde(MdbFile) != 0)
                 Local.MsgBox("Impossible de sauvegarder la base\n",
                     "Cannot save data base");
         }
@@ -315,7 +311,7 @@ namespace ELMERIA
             m_Thread.Start();
         }
         int m_ImportCount = 0;
-        public int BrowseCSV(OpenFileDialog MyOpenDialog, ref string InitialPath)
+        public int BrowseCSV(OpenFileDialog MyOpenDialog, ref string FilePath)
         {
             MyOpenDialog.RestoreDirectory = true;
             DialogResult result = MyOpenDialog.ShowDialog();
@@ -330,9 +326,9 @@ namespace ELMERIA
             // Check if file exist
             if (!File.Exists(file)) return 2;
 
-            // On success, the chosen full file path is returned through InitialPath. A return of 1
+            // On success, the chosen full file path is returned through FilePath. A return of 1
             // means cancel, and 2 means the file is missing.
-            InitialPath = file;
+            FilePath = file;
             return 0;
         }
         private DataGridViewRow GetSelectedRow(DataGridView DGV)
@@ -340,8 +336,7 @@ namespace ELMERIA
             DataGridViewSelectedRowCollection MyRows = DGV.SelectedRows;
             if (MyRows == null) return null;
             if (MyRows.Count == 0) return null;
-            DataGridViewRow MyRow = MyRows[0];
-            return MyRow;
+            return MyRows[0];
         }
         private int GetSelectedID(DataGridView DGV)
         {
@@ -363,10 +358,10 @@ namespace ELMERIA
 
         void DeleteCompany(string Name, int ID)
         {
-            string From = Local.Msg("Voulez-vous supprimer ",
+            string question = Local.Msg("Voulez-vous supprimer ",
                 "Do you want to delete ");
             if (!Tools.MyQuestion(this,
-                From + Name + " ?", false)) return;
+                question + Name + " ?", false)) return;
             int err = m_GP.Delete("t_societes", (uint)ID);
             if (err != 0)
                 Local.MsgBox("Erreur",
@@ -405,18 +400,18 @@ namespace ELMERIA
 
             int idContact = Convert.ToInt32(MyRow.Cells[0].Value);
 
-            string From = "Voulez-vous supprimer ";
+            string question = "Voulez-vous supprimer ";
             if (MyRow.Cells[1].Value is string)
             {
                 string Name = (string)MyRow.Cells[1].Value;
-                From = From + Name + " ?";
+                question = question + Name + " ?";
             }
             else
             {
-                From = From + idContact.ToString() + " ?";
+                question = question + idContact.ToString() + " ?";
             }
             if (!Tools.MyQuestion(this,
-                From, false)) return;
+                question, false)) return;
 
             m_GP.Open(null);
             int err = m_GP.Delete("t_contacts", (uint)idContact);
@@ -471,24 +466,24 @@ namespace ELMERIA
                     MsgLineEmpty(i);
                     continue;
                 }
-                int id_new = 0;
-                // A cell value that cannot be converted leaves id_new at 0. Since seq is at least
+                int id_old = 0;
+                // A cell value that cannot be converted leaves id_old at 0. Since seq is at least
                 // 1, such a row is still renumbered, using "where id = 0".
-                SafeCopy.Int(ref id_new, MyRow.Cells[0].Value);
+                SafeCopy.Int(ref id_old, MyRow.Cells[0].Value);
                 int seq = i + 1;
-                if (id_new != seq)
+                if (id_old != seq)
                 {
                     // Only the first ten changes are reported, so a large renumbering does not
                     // open one message box per row. The renumbering itself continues for all rows.
                     if (changes++ < 10)
                     {
-                        string FrenchInfo = "Changement ID société " + id_new.ToString() +
+                        string FrenchInfo = "Changement ID société " + id_old.ToString() +
                             " devient " + seq.ToString();
                         if (m_Collectivity)
-                            FrenchInfo = "Changement ID organisme " + id_new.ToString() +
+                            FrenchInfo = "Changement ID organisme " + id_old.ToString() +
                                 " devient " + seq.ToString();
 
-                        string EnglishInfo = "Changing company ID " + id_new.ToString() +
+                        string EnglishInfo = "Changing company ID " + id_old.ToString() +
                             " becomes " + seq.ToString();
                         Local.MsgBox(
                             FrenchInfo,
@@ -500,7 +495,7 @@ namespace ELMERIA
                     // Rows are renumbered in id order so that row i gets id i+1, which is below
                     // the ids of the later rows. Companies are moved one at a time.
                     string nonquery = "UPDATE t_societes SET id = " + seq.ToString() +
-                        " where id = " + id_new.ToString();
+                        " where id = " + id_old.ToString();
                     err = m_GP.NonQuery(nonquery);
                     if (err > 0)
                     {
@@ -510,7 +505,7 @@ namespace ELMERIA
 
                     // Modifie dans la table des contacts
                     nonquery = "UPDATE t_contacts SET id_societe = " + seq.ToString() +
-                        " where id_societe = " + id_new.ToString();
+                        " where id_societe = " + id_old.ToString();
                     err = m_GP.NonQuery(nonquery);
                     if (err > 0)
                     {
@@ -661,9 +656,9 @@ namespace ELMERIA
                         return;
                     }
                     MessageBox.Show(result.Count + " orphelins");
-                    foreach (var x in result)
+                    foreach (var contactId in result)
                     {
-                        m_GP.Delete("t_contacts", (uint)Tools.ConvToInt(x));
+                        m_GP.Delete("t_contacts", (uint)Tools.ConvToInt(contactId));
 
                     }
                     m_GP.Close();
@@ -679,18 +674,18 @@ namespace ELMERIA
             }
             // The buffer holds 1000 entries, and the loop stops at the first null. Only the first
             // 1000 companies that the reader places in it are scanned for gaps.
-            object[] id_societes = new object[1000];
+            object[] ids = new object[1000];
             List<uint> manquants = new List<uint>();
             string requete = "select * from t_societes order by id";
-            err = m_GP.ExecuteReader(requete, id_societes, 5000);
+            err = m_GP.ExecuteReader(requete, ids, 5000);
             if (err > 0)
                 MessageBox.Show(m_GP.ErrorMsg);
             int seq = 0;
             int idsoc = 0;
-            for (int i = 0; i < id_societes.Length; i++)
+            for (int i = 0; i < ids.Length; i++)
             {
-                if (id_societes[i] == null) break;
-                idsoc = Tools.ConvToInt(id_societes[i]);
+                if (ids[i] == null) break;
+                idsoc = Tools.ConvToInt(ids[i]);
                 // This detects a gap in the ordered id list and records every missing id of it.
                 // For example, ids 1, 2, 5 give seq 2 then idsoc 5, so 3 and 4 are recorded.
                 for (int m = seq + 1; m < idsoc; m++)
@@ -711,15 +706,15 @@ namespace ELMERIA
                 requete = "select id from t_contacts where id_societe = " + n.ToString();
                 // The shared buffer is cleared before each query. Otherwise, ids left over from
                 // the previous, longer result would be read as contacts of this company.
-                for (int i = 0; i < id_societes.Length; i++)
-                    id_societes[i] = null;
-                err = m_GP.ExecuteReader(requete, id_societes, 1000);
+                for (int i = 0; i < ids.Length; i++)
+                    ids[i] = null;
+                err = m_GP.ExecuteReader(requete, ids, 1000);
                 if (err > 0)
                     MessageBox.Show(m_GP.ErrorMsg);
-                for (int i = 0; i < id_societes.Length; i++)
+                for (int i = 0; i < ids.Length; i++)
                 {
-                    if (id_societes[i] == null) break;
-                    orphelins.Add((uint)Tools.ConvToInt(id_societes[i]));
+                    if (ids[i] == null) break;
+                    orphelins.Add((uint)Tools.ConvToInt(ids[i]));
                     parents.Add(n);
                 }
             }
@@ -765,13 +760,12 @@ namespace ELMERIA
             // The pattern only begins with % and has no trailing %, so it matches numbers that end
             // with these digits.
             string FilterNum = fourLastNumbers.Insert(2, " ");
-            string Filter = "select * from t_contacts where ";
-            Filter += " (tel1 like '%" + FilterNum + "') ";
-            Filter += " OR (tel2 like '%" + FilterNum + "') ";
+            string Request = "select * from t_contacts where ";
+            Request += " (tel1 like '%" + FilterNum + "') ";
+            Request += " OR (tel2 like '%" + FilterNum + "') ";
 
 
-            int err = m_GP.LoadTable1(Filter, Source);
-            if (err > 0)
+            if (m_GP.LoadTable1(Request, Source) > 0)
             {
                 MessageBox.Show(m_GP.ErrorMsg);
                 return;
@@ -794,7 +788,7 @@ namespace ELMERIA
 
         private void buttonImportSociete_Click_1(object sender, EventArgs e)
         {
-            int result = CImportCsv.InputCsv(
+            CImportCsv.InputCsv(
                 openFileDialog1, true);
 
             RefreshAll();
@@ -802,7 +796,7 @@ namespace ELMERIA
 
         private void buttonImportContacts_Click_1(object sender, EventArgs e)
         {
-            int result = CImportCsv.InputCsv(
+            CImportCsv.InputCsv(
                 openFileDialog1, false);
 
             RefreshAll();
@@ -989,14 +983,13 @@ namespace ELMERIA
 
 
 
-            int err = MyExcel.UpdateExcel(
+            return MyExcel.UpdateExcel(
                 Connexion,
                 DropTable,
                 CreateTable,
                 InsertTable,
                 mask,
                 MyTable);
-            return err;
         }
         public int ExportActions(string FileName)
         {
@@ -1073,13 +1066,13 @@ namespace ELMERIA
             }
         }
 
-        public static int geocodage(LibSQL_YODA GP, CCompany Test)
+        public static int geocodage(LibSQL_YODA GP, CCompany Company)
         {
             int err = 0;
-            if (Tools.IsValidString(Test.adresse))
+            if (Tools.IsValidString(Company.adresse))
             {
                 // Calculate lat and long
-                string Address = Test.adresse + " " + Test.cp + " " + Test.ville;
+                string Address = Company.adresse + " " + Company.cp + " " + Company.ville;
                 GoogleGeocoder Geocoder = new GoogleGeocoder();
                 Coordinates coord = Geocoder.Geocode(Address);
                 if (coord == null)
@@ -1087,7 +1080,7 @@ namespace ELMERIA
                     return 1;
                 }
                 err = GP.UpdateCompanyLatLong(
-                    Test.id,
+                    Company.id,
                     Tools.ConvToDouble(coord.Latitude),
                     Tools.ConvToDouble(coord.Longitude));
                 if (err != 0) GP.Error();
@@ -1104,15 +1097,15 @@ namespace ELMERIA
             m_MailsFile = CExport.m_FileName;
             return dataGridViewContacts.RowCount;
         }
-        public int SelectionMailing(bool L1, bool L2, bool L3, bool L4, bool L5)
+        public int SelectionMailing(bool listA, bool listB, bool listC, bool listD, bool listE)
         {
             // list collects the selected letters but is not used in the query.
             string list = "";
-            if (L1) list += "A";
-            if (L2) list += "B";
-            if (L3) list += "C";
-            if (L4) list += "D";
-            if (L5) list += "E";
+            if (listA) list += "A";
+            if (listB) list += "B";
+            if (listC) list += "C";
+            if (listD) list += "D";
+            if (listE) list += "E";
 
             bool Or = false;
             // The list filters are joined with OR. If no list is selected, the WHERE clause is
@@ -1121,38 +1114,37 @@ namespace ELMERIA
 
 
 
-            if (L1)
+            if (listA)
             {
                 request += " listes like '%A%' ";
                 Or = true;
             }
-            if (L2)
+            if (listB)
             {
                 if (Or) request += " OR ";
                 request += " listes like '%B%' ";
                 Or = true;
             }
-            if (L3)
+            if (listC)
             {
                 if (Or) request += " OR ";
                 request += " listes like '%C%' ";
                 Or = true;
             }
-            if (L4)
+            if (listD)
             {
                 if (Or) request += " OR ";
                 request += " listes like '%D%' ";
                 Or = true;
             }
-            if (L5)
+            if (listE)
             {
                 if (Or) request += " OR ";
                 request += " listes like '%E%' ";
                 Or = true;
             }
 
-            int err = m_GP.Open(null);
-            if (err != 0)
+            if (m_GP.Open(null) != 0)
             {
                 m_GP.Error();
                 return 0;
@@ -1224,8 +1216,7 @@ namespace ELMERIA
                     break;
                 case CExport.ExportMode.CSV_Companies:
                     MessageBox.Show("Copier table to CSV");
-                    int err = SoltiSqlDump.CopyTableToCsv(m_GP.GetConnexionString(), "t_societes", ";", ";");
-                    if (err != 0) MessageBox.Show("Erreur Dump");
+                    if (SoltiSqlDump.CopyTableToCsv(m_GP.GetConnexionString(), "t_societes", ";", ";") != 0) MessageBox.Show("Erreur Dump");
                     break;
                 case CExport.ExportMode.Geocodeur:
                     CExport.ExportYODA(dataGridViewContacts,
@@ -1242,8 +1233,7 @@ namespace ELMERIA
                     Tools.Launcher("chrome.exe", CartoURL);
                     break;
                 case CExport.ExportMode.Synchro:
-                    CExportMySQL Export = new CExportMySQL();
-                    Export.ExportDataBase(this);
+                    new CExportMySQL().ExportDataBase(this);
                     break;
                 case CExport.ExportMode.None:
                     break;
@@ -1334,9 +1324,9 @@ namespace ELMERIA
             int NMail = 0;
 
             m_GP.Open(null);
-            int n = m_GP.GetMaxID("t_contacts");
+            int maxId = m_GP.GetMaxID("t_contacts");
             // Contacts are fetched by id from 0 to the highest id. Null results are skipped.
-            for (int i = 0; i <= n; i++)
+            for (int i = 0; i <= maxId; i++)
             {
                 CContact MyContact = m_GP.GetContact(i);
                 if (MyContact != null)
@@ -1427,8 +1417,7 @@ namespace ELMERIA
         {
             OpenFileDialog ofd = new OpenFileDialog();
             ofd.ShowDialog();
-            string filename = ofd.FileName;
-            string xml = Persistant.GetAll(filename);
+            string xml = Persistant.GetAll(ofd.FileName);
             CCompany importcompany = new CCompany();
             importcompany = (CCompany)importcompany.DeSerialiaze(xml);
             try
@@ -1447,8 +1436,8 @@ namespace ELMERIA
 
         private void rButton1_Click(object sender, EventArgs e)
         {
-            F_Compta F_Compta = new F_Compta();
-            F_Compta.Show();
+            F_Compta MyForm = new F_Compta();
+            MyForm.Show();
         }
     }
 }
