@@ -50,26 +50,26 @@ namespace YODA
 			if (row == null) return ";;;;;;;";
 		string s = "";
 
-		object o1 = row.Cells[1].Value;
-		object o2 = row.Cells[2].Value;
-		object o3 = row.Cells[3].Value;
-		object o4 = row.Cells[4].Value;
-		object o5 = row.Cells[5].Value;
-		object o6 = row.Cells[6].Value;
-		object o7 = row.Cells[7].Value;
-			if (o1 != null) s += o1.ToString();
+		object nom = row.Cells[1].Value;
+		object prenom = row.Cells[2].Value;
+		object poste = row.Cells[3].Value;
+		object mail = row.Cells[4].Value;
+		object tel1 = row.Cells[5].Value;
+		object tel2 = row.Cells[6].Value;
+		object listes = row.Cells[7].Value;
+			if (nom != null) s += nom.ToString();
 			s += ";";
-			if (o2 != null) s += o2.ToString();
+			if (prenom != null) s += prenom.ToString();
 			s += ";";
-			if (o3 != null) s += o3.ToString();
+			if (poste != null) s += poste.ToString();
 			s += ";";
-			if (o4 != null) s += o4.ToString();
+			if (mail != null) s += mail.ToString();
 			s += ";";
-			if (o5 != null) s += o5.ToString();
+			if (tel1 != null) s += tel1.ToString();
 			s += ";";
-			if (o6 != null) s += o6.ToString();
+			if (tel2 != null) s += tel2.ToString();
 			s += ";";
-			if (o7 != null) s += o7.ToString();
+			if (listes != null) s += listes.ToString();
 			s += ";";
 			return s;
 		}
@@ -82,14 +82,14 @@ namespace YODA
 		string s = "";
             try
             {
-	object o = row.Cells[4].Value;
-                if (o != null) s += o.ToString();
-                object o1 = row.Cells[1].Value;
-                object o2 = row.Cells[2].Value;
+	object mail = row.Cells[4].Value;
+                if (mail != null) s += mail.ToString();
+                object nom = row.Cells[1].Value;
+                object prenom = row.Cells[2].Value;
                 s += ";";
 			
-                if (o1 != null) s = s + o1.ToString() + ";";
-                if (o2 != null) s += o2.ToString();
+                if (nom != null) s = s + nom.ToString() + ";";
+                if (prenom != null) s += prenom.ToString();
             }
             catch
             {
@@ -103,8 +103,8 @@ namespace YODA
             if (row == null) return "";
 		string s = "";
 
-		object o4 = row.Cells[4].Value;
-			if (o4 != null) s = s + o4.ToString() + "\r\n";
+		object mail = row.Cells[4].Value;
+			if (mail != null) s = s + mail.ToString() + "\r\n";
             return s;
         }
 
