@@ -644,12 +644,10 @@ namespace YODA
         {
             CCompany c = m_GP.GetCompanyByName(CompanyName);
             if (c == null) return;
-            int il = c.id;
 
-            object[] o1 = new object[1000];
-            string req = "SELECT id FROM t_contacts WHERE id_societe=  " + il.ToString() + " ORDER BY nom";
-            int n = m_GP.ExecuteReader(req, o1, 1000);
-            if (n > 0)
+            object[] ids = new object[1000];
+            string req = "SELECT id FROM t_contacts WHERE id_societe=  " + c.id.ToString() + " ORDER BY nom";
+            if (m_GP.ExecuteReader(req, ids, 1000) > 0)
             {
                 MessageBox.Show(m_GP.ErrorMsg);
                 return;
@@ -660,13 +658,13 @@ namespace YODA
             sw.Write("<div class=\"soc\">"+CompanyName+"<br/>\r\n");
             sw.Write("<div class=\"contact\">");
             int cpt = 0;
-            for (int i = 0; i < o1.Length; i++)
+            for (int i = 0; i < ids.Length; i++)
             {
-                if (o1[i]==null) break;
-                int id=(int)o1[i];
-                CContact c1 = m_GP.GetContact(id);
-                if (c1 == null) break;
-                MakeItemHTML(sw, c1.nom, c1.prenom, c1.tel1, c1.mail);
+                if (ids[i]==null) break;
+                int id=(int)ids[i];
+                CContact contact = m_GP.GetContact(id);
+                if (contact == null) break;
+                MakeItemHTML(sw, contact.nom, contact.prenom, contact.tel1, contact.mail);
                 cpt++;
             }
             if (cpt == 0) sw.Write("Aucun contacts pour la société " + CompanyName + "!");
@@ -696,12 +694,12 @@ namespace YODA
                 if (sw == null) return;
                 string txt = Path.GetFileName(HtmlFile);
                 sw.WriteLine(MyHeader3(c));
-                object[] o1 = new object[1000];
+                object[] names = new object[1000];
                 
                 err=m_GP.Open(null);
                 if (err != 0) MessageBox.Show("Erreur GridsToHTML");
                 string req = "SELECT nom FROM t_societes WHERE nom LIKE '" + c.ToString() + "%' ORDER BY nom";
-                err = m_GP.ExecuteReader(req, o1, 1000);
+                err = m_GP.ExecuteReader(req, names, 1000);
                 if (err > 0)
                 {
                     MessageBox.Show(m_GP.ErrorMsg);
@@ -710,10 +708,10 @@ namespace YODA
                     return;
                 }
                 int cpt = 0;
-                for (int i = 0; i < o1.Length; i++)
+                for (int i = 0; i < names.Length; i++)
                 {
-                    if (o1[i]==null) break;
-                    string s = (string)o1[i];
+                    if (names[i]==null) break;
+                    string s = (string)names[i];
                     if (s.Length == 0) s = "SansNom";
                     CompanyToHTML(DGVContacts, sw, s);
                     cpt++;
@@ -753,12 +751,12 @@ namespace YODA
                 if (sw == null) return 2;
                 string txt = Path.GetFileName(HtmlFile);
                 sw.WriteLine(MyHeader3(c));
-                object[] o1 = new object[1000];
+                object[] names = new object[1000];
                 
                 err=m_GP.Open(null);
                 if (err == 1) MessageBox.Show("Erreur GridsToHTML2");
                 string req = "SELECT nom FROM t_societes WHERE nom LIKE '" + c.ToString() + "%' ORDER BY nom";
-                err = m_GP.ExecuteReader(req, o1, 1000);
+                err = m_GP.ExecuteReader(req, names, 1000);
                 if (err > 0)
                 {
                     MessageBox.Show(m_GP.ErrorMsg);
@@ -767,10 +765,10 @@ namespace YODA
                     return 2;
                 }
                 int cpt = 0;
-                for (int i = 0; i < o1.Length; i++)
+                for (int i = 0; i < names.Length; i++)
                 {
-                    if (o1[i]==null) break;
-                    string s = (string)o1[i];
+                    if (names[i]==null) break;
+                    string s = (string)names[i];
                     if (s.Length == 0) s = "SansNom";
                     CompanyToHTML(DGVContacts, sw, s);
                     cpt++;
