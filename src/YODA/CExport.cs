@@ -274,14 +274,12 @@ namespace YODA
 
         private static string MakeHeaderGeo()
         {
-            string Line = "adresse,cp,ville,pays,nom,activite,id,statut";
-            return Line;
+            return "adresse,cp,ville,pays,nom,activite,id,statut";
         }
 
         private static string MakeHeaderGeoAuto()
         {
-            string Line = "<?php //lattitude,longitude,nom";
-            return Line;
+            return "<?php //lattitude,longitude,nom";
         }
 
         private static string MakeLineGeo(DataGridView DGV, int CompanyID)
@@ -784,18 +782,16 @@ namespace YODA
             return 0;
         }
 
-        public static string ExportHTML(DataGridView DGVContacts,FolderBrowserDialog saveFileDialog1,DataGridView DGVCompany)
+        public static string ExportHTML(DataGridView DGVContacts,FolderBrowserDialog FolderDialog,DataGridView DGVCompany)
         {
-            DialogResult dlgresult = saveFileDialog1.ShowDialog();
-            if (dlgresult != DialogResult.OK) return null;
-            GridsToHTML(DGVContacts, saveFileDialog1.SelectedPath, DGVCompany);
-            return saveFileDialog1.SelectedPath;
+            if (FolderDialog.ShowDialog() != DialogResult.OK) return null;
+            GridsToHTML(DGVContacts, FolderDialog.SelectedPath, DGVCompany);
+            return FolderDialog.SelectedPath;
         }
 
         public static int ExportHTML2(DataGridView DGVContacts, string DirPath, DataGridView DGVCompany)
         {
-            int err = GridsToHTML2(DGVContacts, DirPath, DGVCompany);
-            return err;
+            return GridsToHTML2(DGVContacts, DirPath, DGVCompany);
         }
 
         public static void ExportYODA(DataGridView DGVContacts, SaveFileDialog saveFileDialog1, ExportMode Mode, DataGridView DGVCompany, DataGridView DGVCustom = null)
@@ -927,8 +923,7 @@ namespace YODA
     public static string SaveFileDialogCSV(SaveFileDialog FD)
         {
             string Dir = @".\";
-            int ret = Browse.CSVWrite(FD, Dir);
-            if (ret != 0)
+            if (Browse.CSVWrite(FD, Dir) != 0)
             {
                 Local.MsgBox("Le fichier n'est pas accessible : ", "File cannot be accessed", Dir);
                 return null;
@@ -939,8 +934,7 @@ namespace YODA
         public static string SaveFileHTML(SaveFileDialog FD)
         {
             string Dir = @".\";
-            int ret = Browse.HTMLWrite(FD, Dir);
-            if (ret != 0)
+            if (Browse.HTMLWrite(FD, Dir) != 0)
             {
                 Local.MsgBox("Le fichier n'est pas accessible : ", "File cannot be accessed", Dir);
                 return null;
