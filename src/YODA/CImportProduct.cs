@@ -22,9 +22,9 @@ namespace YODA
         static string[] m_Token = null;
         static string m_ErrorMsg = "";
       
-        static public void Set(LibSQL_YODA GSM)
+        static public void Set(LibSQL_YODA GP)
         {
-            m_GP = GSM;
+            m_GP = GP;
         }
 
 
@@ -56,12 +56,12 @@ namespace YODA
         }
       
 
-        static int  InsertCompany(ELMERIA.CCompany Obj,string  Line)
+        static int  InsertCompany(ELMERIA.CCompany Company,string  Line)
         {
             int n = 0;
 
             // 1 Try to create company
-            n = m_GP.CreateCompany(Obj);
+            n = m_GP.CreateCompany(Company);
             if (n > 0)
             {   // 1.1 create failed
                 Solti.Local.MsgBox("Erreur sur la ligne " +m_LineCount.ToString()+"\r\n","Error line\r\n", Line);
@@ -100,7 +100,7 @@ namespace YODA
         static public CCompany CompanyFromText(string Line, int Num, List<int> Columns, char Sep, ref CAction Action)
         {
             m_Columns = Columns;
-            CCompany obj = new CCompany();
+            CCompany Company = new CCompany();
             m_Token = Line.Split(Sep);
             if (m_Token.Length == 0) return null;
             int n = 0; 
@@ -108,21 +108,21 @@ namespace YODA
 
             try
             {
-                if (CConfig.Groupe)         obj.Groupe =     GetNext(n++);
-                obj.Nom   =          GetNext(n++);
-                obj.Website =             GetNext(n++);
-                obj.activite = GetNext(n++);
-                obj.ca =       GetNext(n++);
-                obj.effectif = GetNext(n++);
-                obj.status =   GetNext(n++);
+                if (CConfig.Groupe)         Company.Groupe =     GetNext(n++);
+                Company.Nom   =          GetNext(n++);
+                Company.Website =             GetNext(n++);
+                Company.activite = GetNext(n++);
+                Company.ca =       GetNext(n++);
+                Company.effectif = GetNext(n++);
+                Company.status =   GetNext(n++);
                 // Two fields are skipped, so the address field sits two places after status.
                 n++;// lien
                 n++;// groupesociete
-                obj.adresse = GetNext(n++);
-                obj.cp =      GetNext(n++);
-                obj.ville =   GetNext(n++);
-                obj.pays =    GetNext(n++);
-                obj.documents = GetNext(n++);
+                Company.adresse = GetNext(n++);
+                Company.cp =      GetNext(n++);
+                Company.ville =   GetNext(n++);
+                Company.pays =    GetNext(n++);
+                Company.documents = GetNext(n++);
                 Action.texte    = GetNext(n++);
 
             }
@@ -133,14 +133,14 @@ namespace YODA
                 if(nCol>n)      m_ErrorMsg = "Champ " + m_Token[n].ToString() + " incorrect\r\n";
                 else             m_ErrorMsg = "Colonne " + n.ToString() + " manquante\r\n";
                 m_ErrorMsg  += Line+"\r\n";
-                obj = null;
+                Company = null;
             }
-            return obj;
+            return Company;
         }
         static public CContact ContactFromText(string Line, int Num, List<int> Columns, char Sep)
         {
             m_Columns = Columns;
-            CContact obj = new CContact();
+            CContact Contact = new CContact();
             m_Token = Line.Split(Sep);
             if (m_Token.Length == 0) return null;
             // The contact fields follow the 14 company fields (15 with Groupe), reading the same
@@ -150,17 +150,17 @@ namespace YODA
             int nCol = m_Token.Length;
             try
             {
-                obj.nom     = GetNext(n++);
-                obj.prenom  =  GetNext(n++);
-                obj.poste   =  GetNext(n++);
-                obj.poste = SoltiLib.Tools.CutString(obj.poste, 48);
-                obj.mail    =  GetNext(n++);
-                obj.tel1    =  GetNext(n++);
-                obj.tel1 = SoltiLib.Tools.CutString(obj.tel1, 24);
-                obj.tel2    =  GetNext(n++);
-                obj.tel2 = SoltiLib.Tools.CutString(obj.tel2, 24);
-                obj.listes  =  GetNext(n++);
-                obj.listes = SoltiLib.Tools.CutString(obj.listes, 24);
+                Contact.nom     = GetNext(n++);
+                Contact.prenom  =  GetNext(n++);
+                Contact.poste   =  GetNext(n++);
+                Contact.poste = SoltiLib.Tools.CutString(Contact.poste, 48);
+                Contact.mail    =  GetNext(n++);
+                Contact.tel1    =  GetNext(n++);
+                Contact.tel1 = SoltiLib.Tools.CutString(Contact.tel1, 24);
+                Contact.tel2    =  GetNext(n++);
+                Contact.tel2 = SoltiLib.Tools.CutString(Contact.tel2, 24);
+                Contact.listes  =  GetNext(n++);
+                Contact.listes = SoltiLib.Tools.CutString(Contact.listes, 24);
             }
             catch
             {
@@ -168,9 +168,9 @@ namespace YODA
                 if (nCol > n) m_ErrorMsg = "Champ " + m_Token[n].ToString() + " incorrect\r\n";
                 else m_ErrorMsg = "Colonne " + n.ToString() + " manquante\r\n";
                 m_ErrorMsg += Line + "\r\n";
-                obj = null;
+                Contact = null;
             }
-            return obj;
+            return Contact;
         }
         /// <summary>
         /// Imports each CSV line as a company, an action and a contact. Returns 0 when it succeeds
@@ -224,8 +224,8 @@ namespace YODA
                     {
                         Line = MessageFilter(Line);
                         CAction Action = new CAction(); 
-                        CCompany Obj = CompanyFromText(Line, m_LineCount, Format, Separator, ref Action);
-                        if (Obj == null)
+                        CCompany Company = CompanyFromText(Line, m_LineCount, Format, Separator, ref Action);
+                        if (Company == null)
                         {
                             Solti.Local.MsgBox("Impossible d'analyser la société");
                             // Post-increment: the loop stops at the fifth line that cannot be
@@ -235,23 +235,23 @@ namespace YODA
                                 break;
                             }
                         }
-                        if (Obj != null)
+                        if (Company != null)
                         {
                             // Merge mode: a company whose name already exists is not created
                             // again, and the new action and contact are attached to the existing
                             // one.
                             if (CConfig.ImportSocietes == 0)// MERGE
                             {
-                                 CCompany CompanyPointed = m_GP.GetCompanyByName(Obj.Nom);
+                                 CCompany CompanyPointed = m_GP.GetCompanyByName(Company.Nom);
                                 if (CompanyPointed == null)
-                                   n = m_GP.CreateCompany(Obj);
+                                   n = m_GP.CreateCompany(Company);
                                 else
 								{
                                 	nDouble++;
 								}
                             }
                             else
-                                n = m_GP.CreateCompany(Obj);
+                                n = m_GP.CreateCompany(Company);
                             // In merge mode a duplicate leaves n at its earlier value, 0 after a
                             // successful create or open.
                             if (n != 0)
@@ -263,9 +263,9 @@ namespace YODA
 
                             // The database id: in merge mode the company found by name, else the
                             // one just created, the highest id, even when the name is already used.
-                            Obj = CConfig.ImportSocietes == 0 ? m_GP.GetCompanyByName(Obj.Nom) : m_GP.GetCompany(m_GP.GetMaxID("t_societes"));
+                            Company = CConfig.ImportSocietes == 0 ? m_GP.GetCompanyByName(Company.Nom) : m_GP.GetCompany(m_GP.GetMaxID("t_societes"));
                             // insert action
-                            Action.id_societe = Obj.id;
+                            Action.id_societe = Company.id;
                             m_GP.InsertAction(Action);
 
 
@@ -277,14 +277,14 @@ namespace YODA
 
                             // m_LineCount has already been advanced, so error messages for the
                             // contact show the next line number.
-                            CContact C = ContactFromText(Line, m_LineCount, Format, Separator);
-                            if (C != null)
+                            CContact Contact = ContactFromText(Line, m_LineCount, Format, Separator);
+                            if (Contact != null)
                             {
                                 // 3 si contact à importer
-                                CCompany CompanyContact = m_GP.GetCompany(Obj.id);
-                                C.id_societe = CompanyContact.id;
+                                CCompany CompanyContact = m_GP.GetCompany(Company.id);
+                                Contact.id_societe = CompanyContact.id;
 
-                                n = m_GP.CreateContact(C);
+                                n = m_GP.CreateContact(Contact);
                                 if (n != 0)
                                 {
                                     m_GP.Error();
