@@ -261,8 +261,7 @@ namespace YODA
                         if (Anniv && j == 16)
                         {
                             string s = (string)row.Cells[j].Value;
-                            DateTime ad = SoltiDate.AddOneYearToStringDate(s);
-                            Line = Line + ad.ToShortDateString() + ";";
+                            Line = Line + SoltiDate.AddOneYearToStringDate(s).ToShortDateString() + ";";
                             continue;
                         }
                         Line = Line + row.Cells[j].Value.ToString() + ";";
@@ -914,8 +913,7 @@ namespace YODA
       }
       m_SW.Close();
       m_GP.Close();
-      string s1 = "Enregistré " + nlines.ToString() + " lignes dans le fichier " + PathName;
-      MessageBox.Show(s1);
+      MessageBox.Show("Enregistré " + nlines.ToString() + " lignes dans le fichier " + PathName);
     }
 
 
