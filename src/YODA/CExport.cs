@@ -35,7 +35,7 @@ namespace YODA
             BelnenorEco_20 = 15,
         }
 
-        private static char[] Letters2 = new char[36] { '0','1','2','3','4','5','6','7','8','9','A','B','C','D','E','F','G','H','I','J','K','L','M','N','O','P','Q','R','S','T','U','V','W','X','Y','Z'};
+        private static char[] Letters = new char[36] { '0','1','2','3','4','5','6','7','8','9','A','B','C','D','E','F','G','H','I','J','K','L','M','N','O','P','Q','R','S','T','U','V','W','X','Y','Z'};
 		private static LibSQL_YODA m_GP = new LibSQL_YODA();		
         public static bool   m_French = true;        
         public static ExportMode m_Option = ExportMode.None;
@@ -404,12 +404,12 @@ namespace YODA
                 string CompanyLine = "";
 				string action=""; 
                 int CompanyID = 0;
-                object obj;
-                if (SelectedRows) obj = DGV.SelectedRows[i].Cells["id"].Value;
-                else obj = DGV.Rows[i].Cells["id"].Value;
+                object IdValue;
+                if (SelectedRows) IdValue = DGV.SelectedRows[i].Cells["id"].Value;
+                else IdValue = DGV.Rows[i].Cells["id"].Value;
 
-                if (obj == null) break;
-                CompanyID = (int)obj;
+                if (IdValue == null) break;
+                CompanyID = (int)IdValue;
                 if (m_Option == ExportMode.None || IsSELTARIX(m_Option) || m_Option == ExportMode.Adresses || m_Option == ExportMode.Geocodeur || m_Option == ExportMode.GeocodeurAuto || m_Option == ExportMode.CSV_All_No_Action || m_Option == ExportMode.CSV_All_Action || m_Option == ExportMode.BelnenorEco_20)
                 {
                     if (m_Option == ExportMode.GeocodeurAuto) CompanyLine = MakeLineGeoAuto(DGV, CompanyID);
@@ -428,10 +428,10 @@ namespace YODA
                 if (m_Option == ExportMode.CSV_All_Action)
                 {
                     m_GP.Open(null);
-                    List<string> slist = m_GP.GetMyStringList("Select texte from t_actions where id_societe = " + CompanyID.ToString());
-                    if (slist != null && slist.Count > 0)
+                    List<string> Texts = m_GP.GetMyStringList("Select texte from t_actions where id_societe = " + CompanyID.ToString());
+                    if (Texts != null && Texts.Count > 0)
                     {
-                        action = slist[0].Replace("\r", "§");
+                        action = Texts[0].Replace("\r", "§");
                         action = "'" + action.Replace("\n", "§");
                     }
                     m_GP.Close();
@@ -625,9 +625,9 @@ namespace YODA
             s = s + "<br/>\r\n";
             for (int i = 0; i < 36; i++)
             {
-                s = s + "<a href=\""+Letters2[i] + ".html\">";
-                if (Letters2[i] == FirstLetter) s = s + "<b>" + Letters2[i] + "</b>";
-                else s = s + Letters2[i];
+                s = s + "<a href=\""+Letters[i] + ".html\">";
+                if (Letters[i] == FirstLetter) s = s + "<b>" + Letters[i] + "</b>";
+                else s = s + Letters[i];
                 s = s + "</a>";
                 s = s + "\r\n";
             }
@@ -895,12 +895,12 @@ namespace YODA
       {
         int id = (int)Row.Cells[0].Value;
         string Req = "SELECT mail, nom, prenom FROM t_contacts WHERE id_societe=" + id.ToString();
-        List<string> l = m_GP.GetMyStringList(Req);
+        List<string> Values = m_GP.GetMyStringList(Req);
         int i = 0;
         string mail = "";
         string nom = "";
         string prenom = "";
-        foreach (string s in l)
+        foreach (string s in Values)
         {
           switch (i % 3)
           {
