@@ -87,7 +87,7 @@ namespace YODA
             if (Lines == null) return 0;
             return Import(m_GP, Lines, false, ';', delegate (string[] Fields)
             {
-                int n = REJECTED;
+                int Ret = REJECTED;
                 foreach (string Field in Fields)
                     foreach (string Word in Field.Split(',', ' ', '\t'))
                     {
@@ -110,9 +110,9 @@ namespace YODA
                         Contact.mail = Mail;
                         Contact.id_societe = ID;
                         if (m_GP.CreateContact(Contact) != 0) return 1;
-                        n = 0;
+                        Ret = 0;
                     }
-                return n;
+                return Ret;
             });
         }
 
