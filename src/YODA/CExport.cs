@@ -610,7 +610,7 @@ namespace YODA
             return 0;
         }
 
-        private static string MyHeader3(char FirstLetter)
+        private static string HtmlHeader(char FirstLetter)
         {
             string s = "<html>\r\n";
             s = s + "<head>\r\n";
@@ -679,7 +679,7 @@ namespace YODA
             string HtmlFilePath = PathName + "\\index.html";
             StreamWriter sw = new StreamWriter(HtmlFilePath, false,System.Text.Encoding.UTF8);
             if (sw == null) return;
-            sw.WriteLine(MyHeader3('*'));
+            sw.WriteLine(HtmlHeader('*'));
             sw.WriteLine("</body></html>\r\n");
             sw.Close();
 			m_GP.SetYodaConnection(null); 
@@ -690,7 +690,7 @@ namespace YODA
                 sw = new StreamWriter(HtmlFile, false, System.Text.Encoding.UTF8);
                 if (sw == null) return;
                 string txt = Path.GetFileName(HtmlFile);
-                sw.WriteLine(MyHeader3(c));
+                sw.WriteLine(HtmlHeader(c));
                 object[] names = new object[1000];
                 
                 err=m_GP.Open(null);
@@ -736,7 +736,7 @@ namespace YODA
             string HtmlFilePath = PathName + "\\index.html";
             StreamWriter sw = new StreamWriter(HtmlFilePath, false, System.Text.Encoding.UTF8);
             if (sw == null) return 1;
-            sw.WriteLine(MyHeader3('*'));
+            sw.WriteLine(HtmlHeader('*'));
             sw.WriteLine("</body></html>\r\n");
             sw.Close();
 			m_GP.SetYodaConnection(null); 
@@ -747,7 +747,7 @@ namespace YODA
                 sw = new StreamWriter(HtmlFile, false, System.Text.Encoding.UTF8);
                 if (sw == null) return 2;
                 string txt = Path.GetFileName(HtmlFile);
-                sw.WriteLine(MyHeader3(c));
+                sw.WriteLine(HtmlHeader(c));
                 object[] names = new object[1000];
                 
                 err=m_GP.Open(null);
