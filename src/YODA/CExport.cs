@@ -35,7 +35,7 @@ namespace YODA
             BelnenorEco_20 = 15,
         }
 
-        private static char[] Letters2 = new char[36] { '0','1','2','3','4','5','6','7','8','9','A','B','C','D','E','F','G','H','I','J','K','L','M','N','O','P','Q','R','S','T','U','V','W','X','Y','Z'};
+        private static char[] Letters = new char[36] { '0','1','2','3','4','5','6','7','8','9','A','B','C','D','E','F','G','H','I','J','K','L','M','N','O','P','Q','R','S','T','U','V','W','X','Y','Z'};
 		private static LibSQL_YODA m_GP = new LibSQL_YODA();		
         public static bool   m_French = true;        
         public static ExportMode m_Option = ExportMode.None;
@@ -50,26 +50,26 @@ namespace YODA
 			if (row == null) return ";;;;;;;";
 		string s = "";
 
-		object o1 = row.Cells[1].Value;
-		object o2 = row.Cells[2].Value;
-		object o3 = row.Cells[3].Value;
-		object o4 = row.Cells[4].Value;
-		object o5 = row.Cells[5].Value;
-		object o6 = row.Cells[6].Value;
-		object o7 = row.Cells[7].Value;
-			if (o1 != null) s += o1.ToString();
+		object nom = row.Cells[1].Value;
+		object prenom = row.Cells[2].Value;
+		object poste = row.Cells[3].Value;
+		object mail = row.Cells[4].Value;
+		object tel1 = row.Cells[5].Value;
+		object tel2 = row.Cells[6].Value;
+		object listes = row.Cells[7].Value;
+			if (nom != null) s += nom.ToString();
 			s += ";";
-			if (o2 != null) s += o2.ToString();
+			if (prenom != null) s += prenom.ToString();
 			s += ";";
-			if (o3 != null) s += o3.ToString();
+			if (poste != null) s += poste.ToString();
 			s += ";";
-			if (o4 != null) s += o4.ToString();
+			if (mail != null) s += mail.ToString();
 			s += ";";
-			if (o5 != null) s += o5.ToString();
+			if (tel1 != null) s += tel1.ToString();
 			s += ";";
-			if (o6 != null) s += o6.ToString();
+			if (tel2 != null) s += tel2.ToString();
 			s += ";";
-			if (o7 != null) s += o7.ToString();
+			if (listes != null) s += listes.ToString();
 			s += ";";
 			return s;
 		}
@@ -82,14 +82,14 @@ namespace YODA
 		string s = "";
             try
             {
-	object o = row.Cells[4].Value;
-                if (o != null) s += o.ToString();
-                object o1 = row.Cells[1].Value;
-                object o2 = row.Cells[2].Value;
+	object mail = row.Cells[4].Value;
+                if (mail != null) s += mail.ToString();
+                object nom = row.Cells[1].Value;
+                object prenom = row.Cells[2].Value;
                 s += ";";
 			
-                if (o1 != null) s = s + o1.ToString() + ";";
-                if (o2 != null) s += o2.ToString();
+                if (nom != null) s = s + nom.ToString() + ";";
+                if (prenom != null) s += prenom.ToString();
             }
             catch
             {
@@ -103,8 +103,8 @@ namespace YODA
             if (row == null) return "";
 		string s = "";
 
-		object o4 = row.Cells[4].Value;
-			if (o4 != null) s = s + o4.ToString() + "\r\n";
+		object mail = row.Cells[4].Value;
+			if (mail != null) s = s + mail.ToString() + "\r\n";
             return s;
         }
 
@@ -261,8 +261,7 @@ namespace YODA
                         if (Anniv && j == 16)
                         {
                             string s = (string)row.Cells[j].Value;
-                            DateTime ad = SoltiDate.AddOneYearToStringDate(s);
-                            Line = Line + ad.ToShortDateString() + ";";
+                            Line = Line + SoltiDate.AddOneYearToStringDate(s).ToShortDateString() + ";";
                             continue;
                         }
                         Line = Line + row.Cells[j].Value.ToString() + ";";
@@ -274,14 +273,12 @@ namespace YODA
 
         private static string MakeHeaderGeo()
         {
-            string Line = "adresse,cp,ville,pays,nom,activite,id,statut";
-            return Line;
+            return "adresse,cp,ville,pays,nom,activite,id,statut";
         }
 
         private static string MakeHeaderGeoAuto()
         {
-            string Line = "<?php //lattitude,longitude,nom";
-            return Line;
+            return "<?php //lattitude,longitude,nom";
         }
 
         private static string MakeLineGeo(DataGridView DGV, int CompanyID)
@@ -407,12 +404,12 @@ namespace YODA
                 string CompanyLine = "";
 				string action=""; 
                 int CompanyID = 0;
-                object obj;
-                if (SelectedRows) obj = DGV.SelectedRows[i].Cells["id"].Value;
-                else obj = DGV.Rows[i].Cells["id"].Value;
+                object IdValue;
+                if (SelectedRows) IdValue = DGV.SelectedRows[i].Cells["id"].Value;
+                else IdValue = DGV.Rows[i].Cells["id"].Value;
 
-                if (obj == null) break;
-                CompanyID = (int)obj;
+                if (IdValue == null) break;
+                CompanyID = (int)IdValue;
                 if (m_Option == ExportMode.None || IsSELTARIX(m_Option) || m_Option == ExportMode.Adresses || m_Option == ExportMode.Geocodeur || m_Option == ExportMode.GeocodeurAuto || m_Option == ExportMode.CSV_All_No_Action || m_Option == ExportMode.CSV_All_Action || m_Option == ExportMode.BelnenorEco_20)
                 {
                     if (m_Option == ExportMode.GeocodeurAuto) CompanyLine = MakeLineGeoAuto(DGV, CompanyID);
@@ -431,10 +428,10 @@ namespace YODA
                 if (m_Option == ExportMode.CSV_All_Action)
                 {
                     m_GP.Open(null);
-                    List<string> slist = m_GP.GetMyStringList("Select texte from t_actions where id_societe = " + CompanyID.ToString());
-                    if (slist != null && slist.Count > 0)
+                    List<string> Texts = m_GP.GetMyStringList("Select texte from t_actions where id_societe = " + CompanyID.ToString());
+                    if (Texts != null && Texts.Count > 0)
                     {
-                        action = slist[0].Replace("\r", "§");
+                        action = Texts[0].Replace("\r", "§");
                         action = "'" + action.Replace("\n", "§");
                     }
                     m_GP.Close();
@@ -613,7 +610,7 @@ namespace YODA
             return 0;
         }
 
-        private static string MyHeader3(char FirstLetter)
+        private static string HtmlHeader(char FirstLetter)
         {
             string s = "<html>\r\n";
             s = s + "<head>\r\n";
@@ -628,9 +625,9 @@ namespace YODA
             s = s + "<br/>\r\n";
             for (int i = 0; i < 36; i++)
             {
-                s = s + "<a href=\""+Letters2[i] + ".html\">";
-                if (Letters2[i] == FirstLetter) s = s + "<b>" + Letters2[i] + "</b>";
-                else s = s + Letters2[i];
+                s = s + "<a href=\""+Letters[i] + ".html\">";
+                if (Letters[i] == FirstLetter) s = s + "<b>" + Letters[i] + "</b>";
+                else s = s + Letters[i];
                 s = s + "</a>";
                 s = s + "\r\n";
             }
@@ -644,12 +641,10 @@ namespace YODA
         {
             CCompany c = m_GP.GetCompanyByName(CompanyName);
             if (c == null) return;
-            int il = c.id;
 
-            object[] o1 = new object[1000];
-            string req = "SELECT id FROM t_contacts WHERE id_societe=  " + il.ToString() + " ORDER BY nom";
-            int n = m_GP.ExecuteReader(req, o1, 1000);
-            if (n > 0)
+            object[] ids = new object[1000];
+            string req = "SELECT id FROM t_contacts WHERE id_societe=  " + c.id.ToString() + " ORDER BY nom";
+            if (m_GP.ExecuteReader(req, ids, 1000) > 0)
             {
                 MessageBox.Show(m_GP.ErrorMsg);
                 return;
@@ -660,13 +655,13 @@ namespace YODA
             sw.Write("<div class=\"soc\">"+CompanyName+"<br/>\r\n");
             sw.Write("<div class=\"contact\">");
             int cpt = 0;
-            for (int i = 0; i < o1.Length; i++)
+            for (int i = 0; i < ids.Length; i++)
             {
-                if (o1[i]==null) break;
-                int id=(int)o1[i];
-                CContact c1 = m_GP.GetContact(id);
-                if (c1 == null) break;
-                MakeItemHTML(sw, c1.nom, c1.prenom, c1.tel1, c1.mail);
+                if (ids[i]==null) break;
+                int id=(int)ids[i];
+                CContact contact = m_GP.GetContact(id);
+                if (contact == null) break;
+                MakeItemHTML(sw, contact.nom, contact.prenom, contact.tel1, contact.mail);
                 cpt++;
             }
             if (cpt == 0) sw.Write("Aucun contacts pour la société " + CompanyName + "!");
@@ -684,7 +679,7 @@ namespace YODA
             string HtmlFilePath = PathName + "\\index.html";
             StreamWriter sw = new StreamWriter(HtmlFilePath, false,System.Text.Encoding.UTF8);
             if (sw == null) return;
-            sw.WriteLine(MyHeader3('*'));
+            sw.WriteLine(HtmlHeader('*'));
             sw.WriteLine("</body></html>\r\n");
             sw.Close();
 			m_GP.SetYodaConnection(null); 
@@ -695,13 +690,13 @@ namespace YODA
                 sw = new StreamWriter(HtmlFile, false, System.Text.Encoding.UTF8);
                 if (sw == null) return;
                 string txt = Path.GetFileName(HtmlFile);
-                sw.WriteLine(MyHeader3(c));
-                object[] o1 = new object[1000];
+                sw.WriteLine(HtmlHeader(c));
+                object[] names = new object[1000];
                 
                 err=m_GP.Open(null);
                 if (err != 0) MessageBox.Show("Erreur GridsToHTML");
                 string req = "SELECT nom FROM t_societes WHERE nom LIKE '" + c.ToString() + "%' ORDER BY nom";
-                err = m_GP.ExecuteReader(req, o1, 1000);
+                err = m_GP.ExecuteReader(req, names, 1000);
                 if (err > 0)
                 {
                     MessageBox.Show(m_GP.ErrorMsg);
@@ -710,10 +705,10 @@ namespace YODA
                     return;
                 }
                 int cpt = 0;
-                for (int i = 0; i < o1.Length; i++)
+                for (int i = 0; i < names.Length; i++)
                 {
-                    if (o1[i]==null) break;
-                    string s = (string)o1[i];
+                    if (names[i]==null) break;
+                    string s = (string)names[i];
                     if (s.Length == 0) s = "SansNom";
                     CompanyToHTML(DGVContacts, sw, s);
                     cpt++;
@@ -741,7 +736,7 @@ namespace YODA
             string HtmlFilePath = PathName + "\\index.html";
             StreamWriter sw = new StreamWriter(HtmlFilePath, false, System.Text.Encoding.UTF8);
             if (sw == null) return 1;
-            sw.WriteLine(MyHeader3('*'));
+            sw.WriteLine(HtmlHeader('*'));
             sw.WriteLine("</body></html>\r\n");
             sw.Close();
 			m_GP.SetYodaConnection(null); 
@@ -752,13 +747,13 @@ namespace YODA
                 sw = new StreamWriter(HtmlFile, false, System.Text.Encoding.UTF8);
                 if (sw == null) return 2;
                 string txt = Path.GetFileName(HtmlFile);
-                sw.WriteLine(MyHeader3(c));
-                object[] o1 = new object[1000];
+                sw.WriteLine(HtmlHeader(c));
+                object[] names = new object[1000];
                 
                 err=m_GP.Open(null);
                 if (err == 1) MessageBox.Show("Erreur GridsToHTML2");
                 string req = "SELECT nom FROM t_societes WHERE nom LIKE '" + c.ToString() + "%' ORDER BY nom";
-                err = m_GP.ExecuteReader(req, o1, 1000);
+                err = m_GP.ExecuteReader(req, names, 1000);
                 if (err > 0)
                 {
                     MessageBox.Show(m_GP.ErrorMsg);
@@ -767,10 +762,10 @@ namespace YODA
                     return 2;
                 }
                 int cpt = 0;
-                for (int i = 0; i < o1.Length; i++)
+                for (int i = 0; i < names.Length; i++)
                 {
-                    if (o1[i]==null) break;
-                    string s = (string)o1[i];
+                    if (names[i]==null) break;
+                    string s = (string)names[i];
                     if (s.Length == 0) s = "SansNom";
                     CompanyToHTML(DGVContacts, sw, s);
                     cpt++;
@@ -786,18 +781,16 @@ namespace YODA
             return 0;
         }
 
-        public static string ExportHTML(DataGridView DGVContacts,FolderBrowserDialog saveFileDialog1,DataGridView DGVCompany)
+        public static string ExportHTML(DataGridView DGVContacts,FolderBrowserDialog FolderDialog,DataGridView DGVCompany)
         {
-            DialogResult dlgresult = saveFileDialog1.ShowDialog();
-            if (dlgresult != DialogResult.OK) return null;
-            GridsToHTML(DGVContacts, saveFileDialog1.SelectedPath, DGVCompany);
-            return saveFileDialog1.SelectedPath;
+            if (FolderDialog.ShowDialog() != DialogResult.OK) return null;
+            GridsToHTML(DGVContacts, FolderDialog.SelectedPath, DGVCompany);
+            return FolderDialog.SelectedPath;
         }
 
         public static int ExportHTML2(DataGridView DGVContacts, string DirPath, DataGridView DGVCompany)
         {
-            int err = GridsToHTML2(DGVContacts, DirPath, DGVCompany);
-            return err;
+            return GridsToHTML2(DGVContacts, DirPath, DGVCompany);
         }
 
         public static void ExportYODA(DataGridView DGVContacts, SaveFileDialog saveFileDialog1, ExportMode Mode, DataGridView DGVCompany, DataGridView DGVCustom = null)
@@ -902,12 +895,12 @@ namespace YODA
       {
         int id = (int)Row.Cells[0].Value;
         string Req = "SELECT mail, nom, prenom FROM t_contacts WHERE id_societe=" + id.ToString();
-        List<string> l = m_GP.GetMyStringList(Req);
+        List<string> Values = m_GP.GetMyStringList(Req);
         int i = 0;
         string mail = "";
         string nom = "";
         string prenom = "";
-        foreach (string s in l)
+        foreach (string s in Values)
         {
           switch (i % 3)
           {
@@ -920,8 +913,7 @@ namespace YODA
       }
       m_SW.Close();
       m_GP.Close();
-      string s1 = "Enregistré " + nlines.ToString() + " lignes dans le fichier " + PathName;
-      MessageBox.Show(s1);
+      MessageBox.Show("Enregistré " + nlines.ToString() + " lignes dans le fichier " + PathName);
     }
 
 
@@ -929,8 +921,7 @@ namespace YODA
     public static string SaveFileDialogCSV(SaveFileDialog FD)
         {
             string Dir = @".\";
-            int ret = Browse.CSVWrite(FD, Dir);
-            if (ret != 0)
+            if (Browse.CSVWrite(FD, Dir) != 0)
             {
                 Local.MsgBox("Le fichier n'est pas accessible : ", "File cannot be accessed", Dir);
                 return null;
@@ -941,8 +932,7 @@ namespace YODA
         public static string SaveFileHTML(SaveFileDialog FD)
         {
             string Dir = @".\";
-            int ret = Browse.HTMLWrite(FD, Dir);
-            if (ret != 0)
+            if (Browse.HTMLWrite(FD, Dir) != 0)
             {
                 Local.MsgBox("Le fichier n'est pas accessible : ", "File cannot be accessed", Dir);
                 return null;
