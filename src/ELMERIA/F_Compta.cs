@@ -639,11 +639,11 @@ namespace ELMERIA
         }
         private void RefreshFromDB(string Cmd, BindingSource BS)
         {
-            DataTable DataTable = new DataTable();
+            DataTable table = new DataTable();
             // The table is bound even when loading failed, so the grid is emptied before the error
             // is reported.
-            int error = m_GP.LoadTable1(Cmd, DataTable);
-            BS.DataSource = DataTable;
+            int error = m_GP.LoadTable1(Cmd, table);
+            BS.DataSource = table;
             m_GP.Error(error);
         }
         private void RefreshAllVentes()
