@@ -1019,22 +1019,21 @@ namespace ELMERIA
             m_GP.Open();
             // Candidates are companies whose ca contains "ET". A company is cleared only when it
             // has no open sale (reel = 0) and the user confirms.
-            List<int> Solti = m_GP.GetMyIntList("SELECT id from t_societes WHERE ca like '%ET%'");
-            if (Solti == null)
+            List<int> companyIds = m_GP.GetMyIntList("SELECT id from t_societes WHERE ca like '%ET%'");
+            if (companyIds == null)
             {
                 m_GP.Close();
                 return;
             }
 
-            foreach (int iCompany in Solti)
+            foreach (int iCompany in companyIds)
             {
                 string cmd = "SELECT id from t_ventes where reel = 0 AND id_societe=" + iCompany.ToString();
-                List<object> list = m_GP.ExecuteReader(cmd);
-                if (list == null || list.Count == 0)
+                List<object> openSales = m_GP.ExecuteReader(cmd);
+                if (openSales == null || openSales.Count == 0)
                 {
                     CCompany comp = m_GP.GetCompany(iCompany);
-                    bool OK = Tools.MyQuestion(this, "Aucune dette pour " + comp.Nom + "\r\nmise à jour");
-                    if (OK)
+                    if (Tools.MyQuestion(this, "Aucune dette pour " + comp.Nom + "\r\nmise à jour"))
                     {
                         string s = comp.ca;
                         // "_DETTE" must be removed before "_DET". In the other order, "X_DETTE"
@@ -1066,10 +1065,10 @@ namespace ELMERIA
 
             // Each company with open sales comes back once, however many open sales it has. The
             // count below rises for every returned row.
-            List<int> optionList = m_GP.GetMyIntList(cmd);
-            if (optionList != null)
+            List<int> companyIds = m_GP.GetMyIntList(cmd);
+            if (companyIds != null)
             {
-                foreach (int iCompany in optionList)
+                foreach (int iCompany in companyIds)
                 {
                     CCompany Comp = m_GP.GetCompany(iCompany);
                     CLog.Trace("Mise en DETTE " + Comp.Nom);
@@ -1100,10 +1099,10 @@ namespace ELMERIA
             cmd += " WHERE t_ventes.montant = 1";
             cmd += " AND t_societes.id = t_ventes.id_societe";
 
-            List<string> optionList = m_GP.GetMyStringList(cmd);
-            if (optionList != null)
+            List<string> companyNames = m_GP.GetMyStringList(cmd);
+            if (companyNames != null)
             {
-                foreach (string sCompany in optionList)
+                foreach (string sCompany in companyNames)
                 {
                     CLog.Trace("Il reste une DETTE à 1€ pour la société " + sCompany);
                     count++;
