@@ -897,28 +897,28 @@ namespace ELMERIA
             if (dataGridViewSales.Columns[col].Name == "commentaire")
             {
                 SoltiMessageForm MessageForm = new SoltiMessageForm();
-                string s = dgvRow.Cells[col].Value.ToString();
+                string sComment = dgvRow.Cells[col].Value.ToString();
 
-                string[] tmp = s.Split(new char[] { ':' }, 3);
+                string[] parts = sComment.Split(new char[] { ':' }, 3);
                 // The grid copy starts with date and machine joined by colons, the stored comment
                 // with date and machine separated by spaces. Neither prefix is offered for editing,
                 // so that saving adds no second one; the comment's own colons are kept.
-                if (tmp.Length > 2 && DateTime.TryParseExact(tmp[0], "d", null, System.Globalization.DateTimeStyles.None, out DateTime d))
-                    s = tmp[2];
-                tmp = s.Split(new char[] { ' ' }, 3);
-                if (tmp.Length > 2 && DateTime.TryParseExact(tmp[0], "d", null, System.Globalization.DateTimeStyles.None, out d))
-                    s = tmp[2];
+                if (parts.Length > 2 && DateTime.TryParseExact(parts[0], "d", null, System.Globalization.DateTimeStyles.None, out DateTime d))
+                    sComment = parts[2];
+                parts = sComment.Split(new char[] { ' ' }, 3);
+                if (parts.Length > 2 && DateTime.TryParseExact(parts[0], "d", null, System.Globalization.DateTimeStyles.None, out d))
+                    sComment = parts[2];
                 MessageForm.m_Cancel = true;
-                s = MessageForm.GetString("Commentaire", s);
-                if (Tools.IsValidString(s))
+                sComment = MessageForm.GetString("Commentaire", sComment);
+                if (Tools.IsValidString(sComment))
                 {
                     // The stored comment is prefixed with the date and machine name separated by
                     // spaces. The grid copy uses colons instead.
-                    s = DateTime.Now.ToShortDateString() + " " + Environment.MachineName + " " + s;
+                    sComment = DateTime.Now.ToShortDateString() + " " + Environment.MachineName + " " + sComment;
                     // Column 0 holds the sale ID as an int, as selected by the sales queries.
                     int iID = (int)dgvRow.Cells[0].Value;
                     int error = m_GP.Open();
-                    error += m_GP.UpdateVenteComment(iID, s);
+                    error += m_GP.UpdateVenteComment(iID, sComment);
                     CVente Vente = m_GP.GetVente(iID);
                     m_GP.Close();
                     m_GP.Error(error);
