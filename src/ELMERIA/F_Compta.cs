@@ -936,25 +936,24 @@ namespace ELMERIA
         void SearchInDGV(TextBox TxBox, DataGridView DGV)
         {
             TxBox.BackColor = Color.White;
-            string s = TxBox.Text;
-            decimal montant = Tools.ConvToDecimal(s);
+            decimal montant = Tools.ConvToDecimal(TxBox.Text);
             // Amounts strictly within ±10% of the typed value are selected. For 100, rows from
             // 90.01 to 109.99 match, and 90 and 110 do not. A zero or negative entry never matches
             // anything because both comparisons are strict.
-            decimal half = montant * 1.1M;
-            decimal half2 = montant * 0.9M;
+            decimal upper = montant * 1.1M;
+            decimal lower = montant * 0.9M;
 
             int found = 0;
             DGV.ClearSelection();
             foreach (DataGridViewRow row in DGV.Rows)
             {
                 // Column 2 is Montant, because the Payzen import stores the amount there.
-                string s1 = row.Cells[2].Value.ToString();
+                string sMontant = row.Cells[2].Value.ToString();
                 // Dots become commas before conversion, so "12.50" and "12,50" are read the same
                 // way.
-                s1 = s1.Replace(".", ",");
-                decimal m = Tools.ConvToDecimal(s1);
-                if (m > half2 && m < half)
+                sMontant = sMontant.Replace(".", ",");
+                decimal rowMontant = Tools.ConvToDecimal(sMontant);
+                if (rowMontant > lower && rowMontant < upper)
                 {
                     row.Selected = true;
                     found++;
