@@ -802,8 +802,7 @@ namespace ELMERIA
             }
 
             this.openFileDialog1.Filter = "fichier csv (Listing*.csv)|Listing*.csv|All Files|*.*";
-            DialogResult dialogResult = openFileDialog1.ShowDialog();
-            if (dialogResult != DialogResult.OK)
+            if (openFileDialog1.ShowDialog() != DialogResult.OK)
                 return;
 
             this.dataGridViewPayzen.Rows.Clear();
@@ -821,12 +820,12 @@ namespace ELMERIA
             while (!sr.EndOfStream)
             {
                 string sLine = sr.ReadLine();
-                string[] split = sLine.Split(';');
-                if (split.Length > 3)
+                string[] fields = sLine.Split(';');
+                if (fields.Length > 3)
                 {
                     // Export fields are reordered for the grid: field 0 becomes Date, field 2
                     // Libelle, field 1 Montant. Lines with fewer than four fields are dropped.
-                    dataGridViewPayzen.Rows.Add(new object[] { split[0], split[2], split[1] });
+                    dataGridViewPayzen.Rows.Add(new object[] { fields[0], fields[2], fields[1] });
                 }
             }
             sr.Close();
@@ -1346,9 +1345,8 @@ namespace ELMERIA
             }
 
             this.openFileDialog1.Filter = "fichier csv (Cyber*.csv)|Cyber*.csv|All Files|*.*";
-            DialogResult dialogResult = openFileDialog1.ShowDialog();
 
-            if (dialogResult != DialogResult.OK)
+            if (openFileDialog1.ShowDialog() != DialogResult.OK)
                 return;
             int error = 0;
 
@@ -1373,21 +1371,21 @@ namespace ELMERIA
                         splitter = ';';
                 }
 
-                string[] split = sLine.Split(splitter);
+                string[] fields = sLine.Split(splitter);
                 // Bank lines need at least seven fields. Field 1 is the date, field 3 the payer
                 // label and field 6 the amount. Shorter lines, blank lines included, are skipped
                 // without being counted.
-                if (split.Length > 6)
+                if (fields.Length > 6)
                 {
-                    string test = split[6];
+                    string sMontant = fields[6];
                     CSale Bank = new CSale();
-                    Bank.company = Tools.CutString(split[3], 200);
+                    Bank.company = Tools.CutString(fields[3], 200);
                     // The label is cut to 200 characters and its quotes become underscores.
                     // Duplicate lookups on a later import compare against this altered text, so
                     // the same payer matches again.
                     Bank.company = Bank.company.Replace("'", "_");
-                    Bank.date = split[1];
-                    Bank.montant = Tools.ConvToDecimal2(split[6]);
+                    Bank.date = fields[1];
+                    Bank.montant = Tools.ConvToDecimal2(fields[6]);
                     Bank.vente = "0";
                     // The header row is recognised by "Date" in the date field. It is skipped
                     // before UsDate, which would otherwise rewrite it.
@@ -1401,7 +1399,7 @@ namespace ELMERIA
                     // A minus sign anywhere in the amount text sends the line to the expense
                     // table, otherwise it goes to the credit table. The two tests exclude each
                     // other, so each line lands in exactly one table.
-                    if (test.Contains("-") == false)
+                    if (sMontant.Contains("-") == false)
                     {
                         // Duplicates are detected on date plus label only. A second credit from
                         // the same payer on the same day is counted as ignored, even with a
@@ -1415,7 +1413,7 @@ namespace ELMERIA
                         else
                             ignored++;
                     }
-                    if (test.Contains("-"))
+                    if (sMontant.Contains("-"))
                     {
                         if (m_GP.GetExpenseBank(Bank.date, Bank.company) == null)
                         {
