@@ -1116,8 +1116,7 @@ namespace ELMERIA
             // The file is written to the current directory under a fixed name, and each export
             // writes to that same file.
             SoltiLib.DGV.ExportCSV2(true, "ExportVentes.csv", this.dataGridViewSales, false);
-            bool OK = Tools.MyQuestion(this, "Ouvrir le fichier");
-            if (OK)
+            if (Tools.MyQuestion(this, "Ouvrir le fichier"))
                 Tools.Launcher("ExportVentes.csv");
         }
 
@@ -1311,17 +1310,17 @@ namespace ELMERIA
                     {
                         if (v != "")
                         {
-                            CCompany COmp = GetCompanyFromVente(v);
-                            if (COmp == null)
+                            CCompany Comp = GetCompanyFromVente(v);
+                            if (Comp == null)
                                 MessageBox.Show("La vente " + v + " n'a pas de société");
                             else
                             {
-                                DataGridViewCell Cell1 = row.Cells["Pays"];
+                                DataGridViewCell paysCell = row.Cells["Pays"];
                                 // Values are appended with a trailing space. A row linked to two
                                 // sales shows both countries and both names in one cell.
-                                Cell1.Value = Cell1.Value?.ToString() + COmp.pays + " ";
-                                DataGridViewCell Cell2 = row.Cells["Client"];
-                                Cell2.Value = Cell2.Value?.ToString() + COmp.Nom + " ";
+                                paysCell.Value = paysCell.Value?.ToString() + Comp.pays + " ";
+                                DataGridViewCell clientCell = row.Cells["Client"];
+                                clientCell.Value = clientCell.Value?.ToString() + Comp.Nom + " ";
                             }
                         }
                     }
@@ -1331,8 +1330,7 @@ namespace ELMERIA
 
             SoltiLib.DGV.ExportCSV2(true, "ExportBanque.csv", this.dataGridViewBank, false);
 
-            bool OK = Tools.MyQuestion(this, "Ouvrir le fichier");
-            if (OK)
+            if (Tools.MyQuestion(this, "Ouvrir le fichier"))
                 Tools.Launcher("ExportBanque.csv");
         }
 
@@ -1679,8 +1677,7 @@ namespace ELMERIA
 
             string sCompany = rowSales.Cells["Nom"].Value.ToString();
             string sBanque = rowBanque.Cells["Societe"].Value.ToString();
-            bool OK = Tools.MyQuestion(this, "Associer la vente\r\n" + sCompany + "\r\nà\r\n" + sBanque);
-            if (!OK)
+            if (!Tools.MyQuestion(this, "Associer la vente\r\n" + sCompany + "\r\nà\r\n" + sBanque))
                 return;
 
             string sVente = rowSales.Cells["ID"].Value.ToString();
