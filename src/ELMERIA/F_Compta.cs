@@ -1139,8 +1139,8 @@ namespace ELMERIA
                 {
                     // "12,15" closes sales 12 and 15. A blank entry from a trailing comma converts
                     // through ConvToInt like any other entry.
-                    string[] list = sVentes.Split(',');
-                    foreach (string id in list)
+                    string[] ids = sVentes.Split(',');
+                    foreach (string id in ids)
                     {
                         error = m_GP.CloseVente(Tools.ConvToInt(id));
                         if (error == 0)
@@ -1172,10 +1172,10 @@ namespace ELMERIA
             // order as date and label during import.
             CSale Bank = m_GP.GetSaleBank(R.Cells[1].Value.ToString(), R.Cells[3].Value.ToString());
             string value = "oui";
-            string v = R.Cells[col].Value.ToString();
+            string current = R.Cells[col].Value.ToString();
             // This toggles the flag: an empty value or "non" becomes "oui", and any other value
             // becomes "non".
-            switch (v)
+            switch (current)
             {
                 case "":
                 case "non":
