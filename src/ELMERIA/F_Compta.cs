@@ -1244,20 +1244,20 @@ namespace ELMERIA
                 return;
 
             DataGridViewRow R = dataGridViewPayzen.Rows[row];
-            string s = R.Cells["Libelle"].Value.ToString();
+            string sMail = R.Cells["Libelle"].Value.ToString();
             string cmd = "SELECT t_societes.ID from t_contacts, t_societes WHERE";
             // The Libelle text is looked up as a contact mail address, and the first matching
             // company is opened.
-            cmd += " t_contacts.mail = '" + s.Replace("'", "''") + "' AND t_contacts.id_societe=t_societes.id";
+            cmd += " t_contacts.mail = '" + sMail.Replace("'", "''") + "' AND t_contacts.id_societe=t_societes.id";
 
             m_GP.Open();
-            List<int> list = m_GP.GetMyIntList(cmd);
+            List<int> companyIds = m_GP.GetMyIntList(cmd);
             m_GP.Close();
-            if (list == null)
+            if (companyIds == null)
                 return;
-            if (list.Count == 0)
+            if (companyIds.Count == 0)
                 return;
-            CCompany Comp = m_GP.GetCompany(list[0]);
+            CCompany Comp = m_GP.GetCompany(companyIds[0]);
             FormContact f = new FormContact();
             f.Set(Comp);
             f.Show();
@@ -1274,8 +1274,7 @@ namespace ELMERIA
             CCompany Comp = m_GP.GetCompany(Tools.ConvToInt(textBoxVenteClient.Text));
             m_GP.Close();
 
-            string s = Comp.Nom;
-            textBoxClient.Text = s;
+            textBoxClient.Text = Comp.Nom;
 
             RefreshFromDB("SELECT t_ventes.ID, nom, type, montant, commentaire from t_ventes, t_societes WHERE (t_societes.id = t_ventes.id_societe) AND (reel = 0) AND nom like '%" + textBoxClient.Text.Replace("'", "''") + "%'", bindingSource1);
         }
