@@ -1474,23 +1474,23 @@ namespace ELMERIA
             // Each box takes half the client height less 10, and each grid 70 less than its box. A
             // client height of 1000 gives boxes of 490, grids of 420, and the bottom box at y =
             // 500.
-            int height2 = this.ClientSize.Height / 2 - 10;
+            int boxHeight = this.ClientSize.Height / 2 - 10;
 
-            groupBoxTop.Height = height2;
-            groupBoxBottom.Height = height2;
+            groupBoxTop.Height = boxHeight;
+            groupBoxBottom.Height = boxHeight;
 
-            int datagridheight = height2 - 70;
+            int gridHeight = boxHeight - 70;
 
-            dataGridViewBank.Height = datagridheight;
-            dataGridViewSales.Height = datagridheight;
-            dataGridViewPayzen.Height = datagridheight;
+            dataGridViewBank.Height = gridHeight;
+            dataGridViewSales.Height = gridHeight;
+            dataGridViewPayzen.Height = gridHeight;
 
 
             // Both boxes are centred horizontally using the width of the top box.
             int xBorder = (this.ClientSize.Width - groupBoxTop.Width) / 2;
             groupBoxTop.Location = new Point(xBorder, 10);
 
-            groupBoxBottom.Location = new Point(xBorder, height2 + 10);
+            groupBoxBottom.Location = new Point(xBorder, boxHeight + 10);
         }
 
         /// <summary>
