@@ -1605,23 +1605,23 @@ namespace ELMERIA
             string sPath = System.Environment.CurrentDirectory + "\\Doc\\";
             // The pattern is "*{company id}_GSM_Facture_*.xlsx" under the Doc folder. One match
             // opens at once, and several are offered in a selection list.
-            string filterAuto2 = "*" + sCompanyID + "_GSM_Facture_*.xlsx";
+            string sPattern = "*" + sCompanyID + "_GSM_Facture_*.xlsx";
 
-            List<string> list = SoltiFile.DirToList(sPath, filterAuto2, true);
+            List<string> files = SoltiFile.DirToList(sPath, sPattern, true);
 
-            if (list == null)
-                MessageBox.Show(sPath, "*" + sCompanyID + filterAuto2 + " Introuvable");
+            if (files == null)
+                MessageBox.Show(sPath, "*" + sCompanyID + sPattern + " Introuvable");
             else
             {
-                if (list.Count == 1)
-                    Tools.Launcher(sPath + list[0]);
-                if (list.Count > 1)
+                if (files.Count == 1)
+                    Tools.Launcher(sPath + files[0]);
+                if (files.Count > 1)
                 {
                     SoltiSelectForm SelectForm = new SoltiSelectForm();
-                    SelectForm.Set(list);
+                    SelectForm.Set(files);
                     SelectForm.ShowDialog();
-                    string sBottomFile = SelectForm.GetString();
-                    Tools.Launcher(sPath + sBottomFile);
+                    string sChosenFile = SelectForm.GetString();
+                    Tools.Launcher(sPath + sChosenFile);
                 }
             }
         }
@@ -1644,12 +1644,12 @@ namespace ELMERIA
 
 
             CCompany Comp = m_GP.GetCompany(companyID);
-            List<string> list = m_GP.GetMyStringList("SELECT mail from t_contacts WHERE id_societe = " + sCompanyID);
+            List<string> mails = m_GP.GetMyStringList("SELECT mail from t_contacts WHERE id_societe = " + sCompanyID);
             m_GP.Close();
-            if (list == null || list.Count == 0)
+            if (mails == null || mails.Count == 0)
                 return;
             // The reminder goes to the first contact mail found for the company.
-            string sMail = list[0];
+            string sMail = mails[0];
 
             CreateMaiRelance(Comp, sMail);
 
