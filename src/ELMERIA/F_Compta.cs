@@ -834,11 +834,11 @@ namespace ELMERIA
 
         string ComptaToString(DataGridViewRow row)
         {
-            string d = row.Cells[1].Value.ToString();
-            string t = row.Cells[2].Value.ToString();
-            string m = row.Cells[3].Value.ToString();
+            string sCompany = row.Cells[1].Value.ToString();
+            string sType = row.Cells[2].Value.ToString();
+            string sMontant = row.Cells[3].Value.ToString();
 
-            return d + ";" + t + ";" + m;
+            return sCompany + ";" + sType + ";" + sMontant;
         }
         void UpdateVenteRowFromDB(CVente Vente)
         {
