@@ -1033,12 +1033,12 @@ namespace ELMERIA
                     CCompany comp = m_GP.GetCompany(iCompany);
                     if (Tools.MyQuestion(this, "Aucune dette pour " + comp.Nom + "\r\nmise à jour"))
                     {
-                        string s = comp.ca;
+                        string sCa = comp.ca;
                         // "_DETTE" must be removed before "_DET". In the other order, "X_DETTE"
                         // would become "XTE" instead of "X".
-                        s = s.Replace("_DETTE", "");
-                        s = s.Replace("_DET", "");
-                        comp.ca = s;
+                        sCa = sCa.Replace("_DETTE", "");
+                        sCa = sCa.Replace("_DET", "");
+                        comp.ca = sCa;
                         m_GP.UpdateCompany(comp);
                         CLog.Trace("Fin DETTE pour la société " + comp.Nom);
                         count++;
