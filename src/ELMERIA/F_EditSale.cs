@@ -44,8 +44,7 @@ namespace ELMERIA
         public void ModeModif(int ID)
         {
             m_Table = new DataTable();
-            int Ret = m_GP.LoadTable1(SQL_VENTES, m_Table);
-            if (Ret > 0)
+            if (m_GP.LoadTable1(SQL_VENTES, m_Table) > 0)
             {
                 MessageBox.Show(m_GP.ErrorMsg);
                 m_Table = null;
@@ -98,12 +97,12 @@ namespace ELMERIA
             foreach (DataColumn C in m_Table.Columns)
             {
                 if (C.Ordinal == 0 || string.Equals(C.ColumnName, "id_societe", StringComparison.OrdinalIgnoreCase)) continue;
-                string Text1 = ColumnLabel(C);
-                if (Text1 == null) continue;
+                string Caption = ColumnLabel(C);
+                if (Caption == null) continue;
                 Label L = new Label();
                 L.Location = new Point(6, Y + 3);
                 L.Size = new Size(130, 20);
-                L.Text = Text1;
+                L.Text = Caption;
                 Control Box;
                 object Value = m_Row[C];
                 if (C.DataType == typeof(DateTime))
