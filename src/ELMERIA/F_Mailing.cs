@@ -28,7 +28,7 @@ namespace ELMERIA
             CConfig.ChangeAppearance(this);
         }
 
-        FormTools Tools1()
+        FormTools ToolsForm()
         {
             if (m_Tools == null) m_Tools = new FormTools();
             return m_Tools;
@@ -41,7 +41,7 @@ namespace ELMERIA
                 MessageBox.Show("Choisissez au moins une liste");
                 return;
             }
-            FormTools T = Tools1();
+            FormTools T = ToolsForm();
             T.m_MailsFile = "";
             int Count = T.SelectionMailing(m_Lists[0].Checked, m_Lists[1].Checked, m_Lists[2].Checked, m_Lists[3].Checked, m_Lists[4].Checked);
             ShowMails(Count, T.m_MailsFile);
@@ -49,19 +49,19 @@ namespace ELMERIA
 
         private void buttonAll_Click(object sender, EventArgs e)
         {
-            FormTools T = Tools1();
+            FormTools T = ToolsForm();
             T.RefreshAll();
             T.m_MailsFile = "";
             int Count = T.ExportMail();
             ShowMails(Count, T.m_MailsFile);
         }
 
-        private void ShowMails(int Count, string File1)
+        private void ShowMails(int Count, string FileName)
         {
             labelCount.Text = Count.ToString() + " adresse(s)";
             textBoxMails.Text = "";
-            if (Count > 0 && Tools.IsValidString(File1) && File.Exists(File1))
-                textBoxMails.Text = File.ReadAllText(File1);
+            if (Count > 0 && Tools.IsValidString(FileName) && File.Exists(FileName))
+                textBoxMails.Text = File.ReadAllText(FileName);
         }
 
         private void buttonCopy_Click(object sender, EventArgs e)
