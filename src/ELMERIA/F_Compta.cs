@@ -996,15 +996,13 @@ namespace ELMERIA
         /// </summary>
         string UsDate(string sdate)
         {
-            string s = "";
-            string[] split = sdate.Split('/');
+            string[] parts = sdate.Split('/');
 
-            if (split.Length != 3)
+            if (parts.Length != 3)
                 return "2020/31/12";
-            if (split[0].Contains("202"))
+            if (parts[0].Contains("202"))
                 return sdate;
-            s = split[2] + "/" + split[1] + "/" + split[0];
-            return s;
+            return parts[2] + "/" + parts[1] + "/" + parts[0];
         }
 
         private void rButtonSupprimeDette_Click(object sender, EventArgs e)
