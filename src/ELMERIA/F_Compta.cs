@@ -1503,8 +1503,7 @@ namespace ELMERIA
                 m_Msg99 = true;
                 return 0m;
             }
-            string s = row.Cells["montant"].Value.ToString();
-            return Tools.ConvToDecimal(s);
+            return Tools.ConvToDecimal(row.Cells["montant"].Value.ToString());
         }
         /// <summary>
         /// This reads the columns "vente" and "montant" by name, so any grid passed here needs
@@ -1552,8 +1551,7 @@ namespace ELMERIA
             m_GP.Open();
             foreach (DataGridViewRow row in dataGridViewSales.SelectedRows)
             {
-                string s = row.Cells["montant"].Value.ToString();
-                total += Tools.ConvToDecimal(s);
+                total += Tools.ConvToDecimal(row.Cells["montant"].Value.ToString());
                 count++;
             }
             m_GP.Close();
