@@ -639,11 +639,11 @@ namespace ELMERIA
         }
         private void RefreshFromDB(string Cmd, BindingSource BS)
         {
-            DataTable DataTable = new DataTable();
+            DataTable table = new DataTable();
             // The table is bound even when loading failed, so the grid is emptied before the error
             // is reported.
-            int error = m_GP.LoadTable1(Cmd, DataTable);
-            BS.DataSource = DataTable;
+            int error = m_GP.LoadTable1(Cmd, table);
+            BS.DataSource = table;
             m_GP.Error(error);
         }
         private void RefreshAllVentes()
@@ -802,8 +802,7 @@ namespace ELMERIA
             }
 
             this.openFileDialog1.Filter = "fichier csv (Listing*.csv)|Listing*.csv|All Files|*.*";
-            DialogResult dialogResult = openFileDialog1.ShowDialog();
-            if (dialogResult != DialogResult.OK)
+            if (openFileDialog1.ShowDialog() != DialogResult.OK)
                 return;
 
             this.dataGridViewPayzen.Rows.Clear();
@@ -821,12 +820,12 @@ namespace ELMERIA
             while (!sr.EndOfStream)
             {
                 string sLine = sr.ReadLine();
-                string[] split = sLine.Split(';');
-                if (split.Length > 3)
+                string[] fields = sLine.Split(';');
+                if (fields.Length > 3)
                 {
                     // Export fields are reordered for the grid: field 0 becomes Date, field 2
                     // Libelle, field 1 Montant. Lines with fewer than four fields are dropped.
-                    dataGridViewPayzen.Rows.Add(new object[] { split[0], split[2], split[1] });
+                    dataGridViewPayzen.Rows.Add(new object[] { fields[0], fields[2], fields[1] });
                 }
             }
             sr.Close();
@@ -835,11 +834,11 @@ namespace ELMERIA
 
         string ComptaToString(DataGridViewRow row)
         {
-            string d = row.Cells[1].Value.ToString();
-            string t = row.Cells[2].Value.ToString();
-            string m = row.Cells[3].Value.ToString();
+            string sCompany = row.Cells[1].Value.ToString();
+            string sType = row.Cells[2].Value.ToString();
+            string sMontant = row.Cells[3].Value.ToString();
 
-            return d + ";" + t + ";" + m;
+            return sCompany + ";" + sType + ";" + sMontant;
         }
         void UpdateVenteRowFromDB(CVente Vente)
         {
@@ -897,28 +896,28 @@ namespace ELMERIA
             if (dataGridViewSales.Columns[col].Name == "commentaire")
             {
                 SoltiMessageForm MessageForm = new SoltiMessageForm();
-                string s = dgvRow.Cells[col].Value.ToString();
+                string sComment = dgvRow.Cells[col].Value.ToString();
 
-                string[] tmp = s.Split(new char[] { ':' }, 3);
+                string[] parts = sComment.Split(new char[] { ':' }, 3);
                 // The grid copy starts with date and machine joined by colons, the stored comment
                 // with date and machine separated by spaces. Neither prefix is offered for editing,
                 // so that saving adds no second one; the comment's own colons are kept.
-                if (tmp.Length > 2 && DateTime.TryParseExact(tmp[0], "d", null, System.Globalization.DateTimeStyles.None, out DateTime d))
-                    s = tmp[2];
-                tmp = s.Split(new char[] { ' ' }, 3);
-                if (tmp.Length > 2 && DateTime.TryParseExact(tmp[0], "d", null, System.Globalization.DateTimeStyles.None, out d))
-                    s = tmp[2];
+                if (parts.Length > 2 && DateTime.TryParseExact(parts[0], "d", null, System.Globalization.DateTimeStyles.None, out DateTime d))
+                    sComment = parts[2];
+                parts = sComment.Split(new char[] { ' ' }, 3);
+                if (parts.Length > 2 && DateTime.TryParseExact(parts[0], "d", null, System.Globalization.DateTimeStyles.None, out d))
+                    sComment = parts[2];
                 MessageForm.m_Cancel = true;
-                s = MessageForm.GetString("Commentaire", s);
-                if (Tools.IsValidString(s))
+                sComment = MessageForm.GetString("Commentaire", sComment);
+                if (Tools.IsValidString(sComment))
                 {
                     // The stored comment is prefixed with the date and machine name separated by
                     // spaces. The grid copy uses colons instead.
-                    s = DateTime.Now.ToShortDateString() + " " + Environment.MachineName + " " + s;
+                    sComment = DateTime.Now.ToShortDateString() + " " + Environment.MachineName + " " + sComment;
                     // Column 0 holds the sale ID as an int, as selected by the sales queries.
                     int iID = (int)dgvRow.Cells[0].Value;
                     int error = m_GP.Open();
-                    error += m_GP.UpdateVenteComment(iID, s);
+                    error += m_GP.UpdateVenteComment(iID, sComment);
                     CVente Vente = m_GP.GetVente(iID);
                     m_GP.Close();
                     m_GP.Error(error);
@@ -936,25 +935,24 @@ namespace ELMERIA
         void SearchInDGV(TextBox TxBox, DataGridView DGV)
         {
             TxBox.BackColor = Color.White;
-            string s = TxBox.Text;
-            decimal montant = Tools.ConvToDecimal(s);
+            decimal montant = Tools.ConvToDecimal(TxBox.Text);
             // Amounts strictly within ±10% of the typed value are selected. For 100, rows from
             // 90.01 to 109.99 match, and 90 and 110 do not. A zero or negative entry never matches
             // anything because both comparisons are strict.
-            decimal half = montant * 1.1M;
-            decimal half2 = montant * 0.9M;
+            decimal upper = montant * 1.1M;
+            decimal lower = montant * 0.9M;
 
             int found = 0;
             DGV.ClearSelection();
             foreach (DataGridViewRow row in DGV.Rows)
             {
                 // Column 2 is Montant, because the Payzen import stores the amount there.
-                string s1 = row.Cells[2].Value.ToString();
+                string sMontant = row.Cells[2].Value.ToString();
                 // Dots become commas before conversion, so "12.50" and "12,50" are read the same
                 // way.
-                s1 = s1.Replace(".", ",");
-                decimal m = Tools.ConvToDecimal(s1);
-                if (m > half2 && m < half)
+                sMontant = sMontant.Replace(".", ",");
+                decimal rowMontant = Tools.ConvToDecimal(sMontant);
+                if (rowMontant > lower && rowMontant < upper)
                 {
                     row.Selected = true;
                     found++;
@@ -998,15 +996,13 @@ namespace ELMERIA
         /// </summary>
         string UsDate(string sdate)
         {
-            string s = "";
-            string[] split = sdate.Split('/');
+            string[] parts = sdate.Split('/');
 
-            if (split.Length != 3)
+            if (parts.Length != 3)
                 return "2020/31/12";
-            if (split[0].Contains("202"))
+            if (parts[0].Contains("202"))
                 return sdate;
-            s = split[2] + "/" + split[1] + "/" + split[0];
-            return s;
+            return parts[2] + "/" + parts[1] + "/" + parts[0];
         }
 
         private void rButtonSupprimeDette_Click(object sender, EventArgs e)
@@ -1019,29 +1015,28 @@ namespace ELMERIA
             m_GP.Open();
             // Candidates are companies whose ca contains "ET". A company is cleared only when it
             // has no open sale (reel = 0) and the user confirms.
-            List<int> Solti = m_GP.GetMyIntList("SELECT id from t_societes WHERE ca like '%ET%'");
-            if (Solti == null)
+            List<int> companyIds = m_GP.GetMyIntList("SELECT id from t_societes WHERE ca like '%ET%'");
+            if (companyIds == null)
             {
                 m_GP.Close();
                 return;
             }
 
-            foreach (int iCompany in Solti)
+            foreach (int iCompany in companyIds)
             {
                 string cmd = "SELECT id from t_ventes where reel = 0 AND id_societe=" + iCompany.ToString();
-                List<object> list = m_GP.ExecuteReader(cmd);
-                if (list == null || list.Count == 0)
+                List<object> openSales = m_GP.ExecuteReader(cmd);
+                if (openSales == null || openSales.Count == 0)
                 {
                     CCompany comp = m_GP.GetCompany(iCompany);
-                    bool OK = Tools.MyQuestion(this, "Aucune dette pour " + comp.Nom + "\r\nmise à jour");
-                    if (OK)
+                    if (Tools.MyQuestion(this, "Aucune dette pour " + comp.Nom + "\r\nmise à jour"))
                     {
-                        string s = comp.ca;
+                        string sCa = comp.ca;
                         // "_DETTE" must be removed before "_DET". In the other order, "X_DETTE"
                         // would become "XTE" instead of "X".
-                        s = s.Replace("_DETTE", "");
-                        s = s.Replace("_DET", "");
-                        comp.ca = s;
+                        sCa = sCa.Replace("_DETTE", "");
+                        sCa = sCa.Replace("_DET", "");
+                        comp.ca = sCa;
                         m_GP.UpdateCompany(comp);
                         CLog.Trace("Fin DETTE pour la société " + comp.Nom);
                         count++;
@@ -1066,10 +1061,10 @@ namespace ELMERIA
 
             // Each company with open sales comes back once, however many open sales it has. The
             // count below rises for every returned row.
-            List<int> optionList = m_GP.GetMyIntList(cmd);
-            if (optionList != null)
+            List<int> companyIds = m_GP.GetMyIntList(cmd);
+            if (companyIds != null)
             {
-                foreach (int iCompany in optionList)
+                foreach (int iCompany in companyIds)
                 {
                     CCompany Comp = m_GP.GetCompany(iCompany);
                     CLog.Trace("Mise en DETTE " + Comp.Nom);
@@ -1100,10 +1095,10 @@ namespace ELMERIA
             cmd += " WHERE t_ventes.montant = 1";
             cmd += " AND t_societes.id = t_ventes.id_societe";
 
-            List<string> optionList = m_GP.GetMyStringList(cmd);
-            if (optionList != null)
+            List<string> companyNames = m_GP.GetMyStringList(cmd);
+            if (companyNames != null)
             {
-                foreach (string sCompany in optionList)
+                foreach (string sCompany in companyNames)
                 {
                     CLog.Trace("Il reste une DETTE à 1€ pour la société " + sCompany);
                     count++;
@@ -1119,8 +1114,7 @@ namespace ELMERIA
             // The file is written to the current directory under a fixed name, and each export
             // writes to that same file.
             SoltiLib.DGV.ExportCSV2(true, "ExportVentes.csv", this.dataGridViewSales, false);
-            bool OK = Tools.MyQuestion(this, "Ouvrir le fichier");
-            if (OK)
+            if (Tools.MyQuestion(this, "Ouvrir le fichier"))
                 Tools.Launcher("ExportVentes.csv");
         }
 
@@ -1143,8 +1137,8 @@ namespace ELMERIA
                 {
                     // "12,15" closes sales 12 and 15. A blank entry from a trailing comma converts
                     // through ConvToInt like any other entry.
-                    string[] list = sVentes.Split(',');
-                    foreach (string id in list)
+                    string[] ids = sVentes.Split(',');
+                    foreach (string id in ids)
                     {
                         error = m_GP.CloseVente(Tools.ConvToInt(id));
                         if (error == 0)
@@ -1176,10 +1170,10 @@ namespace ELMERIA
             // order as date and label during import.
             CSale Bank = m_GP.GetSaleBank(R.Cells[1].Value.ToString(), R.Cells[3].Value.ToString());
             string value = "oui";
-            string v = R.Cells[col].Value.ToString();
+            string current = R.Cells[col].Value.ToString();
             // This toggles the flag: an empty value or "non" becomes "oui", and any other value
             // becomes "non".
-            switch (v)
+            switch (current)
             {
                 case "":
                 case "non":
@@ -1248,20 +1242,20 @@ namespace ELMERIA
                 return;
 
             DataGridViewRow R = dataGridViewPayzen.Rows[row];
-            string s = R.Cells["Libelle"].Value.ToString();
+            string sMail = R.Cells["Libelle"].Value.ToString();
             string cmd = "SELECT t_societes.ID from t_contacts, t_societes WHERE";
             // The Libelle text is looked up as a contact mail address, and the first matching
             // company is opened.
-            cmd += " t_contacts.mail = '" + s.Replace("'", "''") + "' AND t_contacts.id_societe=t_societes.id";
+            cmd += " t_contacts.mail = '" + sMail.Replace("'", "''") + "' AND t_contacts.id_societe=t_societes.id";
 
             m_GP.Open();
-            List<int> list = m_GP.GetMyIntList(cmd);
+            List<int> companyIds = m_GP.GetMyIntList(cmd);
             m_GP.Close();
-            if (list == null)
+            if (companyIds == null)
                 return;
-            if (list.Count == 0)
+            if (companyIds.Count == 0)
                 return;
-            CCompany Comp = m_GP.GetCompany(list[0]);
+            CCompany Comp = m_GP.GetCompany(companyIds[0]);
             FormContact f = new FormContact();
             f.Set(Comp);
             f.Show();
@@ -1278,8 +1272,7 @@ namespace ELMERIA
             CCompany Comp = m_GP.GetCompany(Tools.ConvToInt(textBoxVenteClient.Text));
             m_GP.Close();
 
-            string s = Comp.Nom;
-            textBoxClient.Text = s;
+            textBoxClient.Text = Comp.Nom;
 
             RefreshFromDB("SELECT t_ventes.ID, nom, type, montant, commentaire from t_ventes, t_societes WHERE (t_societes.id = t_ventes.id_societe) AND (reel = 0) AND nom like '%" + textBoxClient.Text.Replace("'", "''") + "%'", bindingSource1);
         }
@@ -1314,17 +1307,17 @@ namespace ELMERIA
                     {
                         if (v != "")
                         {
-                            CCompany COmp = GetCompanyFromVente(v);
-                            if (COmp == null)
+                            CCompany Comp = GetCompanyFromVente(v);
+                            if (Comp == null)
                                 MessageBox.Show("La vente " + v + " n'a pas de société");
                             else
                             {
-                                DataGridViewCell Cell1 = row.Cells["Pays"];
+                                DataGridViewCell paysCell = row.Cells["Pays"];
                                 // Values are appended with a trailing space. A row linked to two
                                 // sales shows both countries and both names in one cell.
-                                Cell1.Value = Cell1.Value?.ToString() + COmp.pays + " ";
-                                DataGridViewCell Cell2 = row.Cells["Client"];
-                                Cell2.Value = Cell2.Value?.ToString() + COmp.Nom + " ";
+                                paysCell.Value = paysCell.Value?.ToString() + Comp.pays + " ";
+                                DataGridViewCell clientCell = row.Cells["Client"];
+                                clientCell.Value = clientCell.Value?.ToString() + Comp.Nom + " ";
                             }
                         }
                     }
@@ -1334,8 +1327,7 @@ namespace ELMERIA
 
             SoltiLib.DGV.ExportCSV2(true, "ExportBanque.csv", this.dataGridViewBank, false);
 
-            bool OK = Tools.MyQuestion(this, "Ouvrir le fichier");
-            if (OK)
+            if (Tools.MyQuestion(this, "Ouvrir le fichier"))
                 Tools.Launcher("ExportBanque.csv");
         }
 
@@ -1348,9 +1340,8 @@ namespace ELMERIA
             }
 
             this.openFileDialog1.Filter = "fichier csv (Cyber*.csv)|Cyber*.csv|All Files|*.*";
-            DialogResult dialogResult = openFileDialog1.ShowDialog();
 
-            if (dialogResult != DialogResult.OK)
+            if (openFileDialog1.ShowDialog() != DialogResult.OK)
                 return;
             int error = 0;
 
@@ -1375,21 +1366,21 @@ namespace ELMERIA
                         splitter = ';';
                 }
 
-                string[] split = sLine.Split(splitter);
+                string[] fields = sLine.Split(splitter);
                 // Bank lines need at least seven fields. Field 1 is the date, field 3 the payer
                 // label and field 6 the amount. Shorter lines, blank lines included, are skipped
                 // without being counted.
-                if (split.Length > 6)
+                if (fields.Length > 6)
                 {
-                    string test = split[6];
+                    string sMontant = fields[6];
                     CSale Bank = new CSale();
-                    Bank.company = Tools.CutString(split[3], 200);
+                    Bank.company = Tools.CutString(fields[3], 200);
                     // The label is cut to 200 characters and its quotes become underscores.
                     // Duplicate lookups on a later import compare against this altered text, so
                     // the same payer matches again.
                     Bank.company = Bank.company.Replace("'", "_");
-                    Bank.date = split[1];
-                    Bank.montant = Tools.ConvToDecimal2(split[6]);
+                    Bank.date = fields[1];
+                    Bank.montant = Tools.ConvToDecimal2(fields[6]);
                     Bank.vente = "0";
                     // The header row is recognised by "Date" in the date field. It is skipped
                     // before UsDate, which would otherwise rewrite it.
@@ -1403,7 +1394,7 @@ namespace ELMERIA
                     // A minus sign anywhere in the amount text sends the line to the expense
                     // table, otherwise it goes to the credit table. The two tests exclude each
                     // other, so each line lands in exactly one table.
-                    if (test.Contains("-") == false)
+                    if (sMontant.Contains("-") == false)
                     {
                         // Duplicates are detected on date plus label only. A second credit from
                         // the same payer on the same day is counted as ignored, even with a
@@ -1417,7 +1408,7 @@ namespace ELMERIA
                         else
                             ignored++;
                     }
-                    if (test.Contains("-"))
+                    if (sMontant.Contains("-"))
                     {
                         if (m_GP.GetExpenseBank(Bank.date, Bank.company) == null)
                         {
@@ -1481,23 +1472,23 @@ namespace ELMERIA
             // Each box takes half the client height less 10, and each grid 70 less than its box. A
             // client height of 1000 gives boxes of 490, grids of 420, and the bottom box at y =
             // 500.
-            int height2 = this.ClientSize.Height / 2 - 10;
+            int boxHeight = this.ClientSize.Height / 2 - 10;
 
-            groupBoxTop.Height = height2;
-            groupBoxBottom.Height = height2;
+            groupBoxTop.Height = boxHeight;
+            groupBoxBottom.Height = boxHeight;
 
-            int datagridheight = height2 - 70;
+            int gridHeight = boxHeight - 70;
 
-            dataGridViewBank.Height = datagridheight;
-            dataGridViewSales.Height = datagridheight;
-            dataGridViewPayzen.Height = datagridheight;
+            dataGridViewBank.Height = gridHeight;
+            dataGridViewSales.Height = gridHeight;
+            dataGridViewPayzen.Height = gridHeight;
 
 
             // Both boxes are centred horizontally using the width of the top box.
             int xBorder = (this.ClientSize.Width - groupBoxTop.Width) / 2;
             groupBoxTop.Location = new Point(xBorder, 10);
 
-            groupBoxBottom.Location = new Point(xBorder, height2 + 10);
+            groupBoxBottom.Location = new Point(xBorder, boxHeight + 10);
         }
 
         /// <summary>
@@ -1512,8 +1503,7 @@ namespace ELMERIA
                 m_Msg99 = true;
                 return 0m;
             }
-            string s = row.Cells["montant"].Value.ToString();
-            return Tools.ConvToDecimal(s);
+            return Tools.ConvToDecimal(row.Cells["montant"].Value.ToString());
         }
         /// <summary>
         /// This reads the columns "vente" and "montant" by name, so any grid passed here needs
@@ -1561,8 +1551,7 @@ namespace ELMERIA
             m_GP.Open();
             foreach (DataGridViewRow row in dataGridViewSales.SelectedRows)
             {
-                string s = row.Cells["montant"].Value.ToString();
-                total += Tools.ConvToDecimal(s);
+                total += Tools.ConvToDecimal(row.Cells["montant"].Value.ToString());
                 count++;
             }
             m_GP.Close();
@@ -1612,23 +1601,23 @@ namespace ELMERIA
             string sPath = System.Environment.CurrentDirectory + "\\Doc\\";
             // The pattern is "*{company id}_GSM_Facture_*.xlsx" under the Doc folder. One match
             // opens at once, and several are offered in a selection list.
-            string filterAuto2 = "*" + sCompanyID + "_GSM_Facture_*.xlsx";
+            string sPattern = "*" + sCompanyID + "_GSM_Facture_*.xlsx";
 
-            List<string> list = SoltiFile.DirToList(sPath, filterAuto2, true);
+            List<string> files = SoltiFile.DirToList(sPath, sPattern, true);
 
-            if (list == null)
-                MessageBox.Show(sPath, "*" + sCompanyID + filterAuto2 + " Introuvable");
+            if (files == null)
+                MessageBox.Show(sPath, "*" + sCompanyID + sPattern + " Introuvable");
             else
             {
-                if (list.Count == 1)
-                    Tools.Launcher(sPath + list[0]);
-                if (list.Count > 1)
+                if (files.Count == 1)
+                    Tools.Launcher(sPath + files[0]);
+                if (files.Count > 1)
                 {
                     SoltiSelectForm SelectForm = new SoltiSelectForm();
-                    SelectForm.Set(list);
+                    SelectForm.Set(files);
                     SelectForm.ShowDialog();
-                    string sBottomFile = SelectForm.GetString();
-                    Tools.Launcher(sPath + sBottomFile);
+                    string sChosenFile = SelectForm.GetString();
+                    Tools.Launcher(sPath + sChosenFile);
                 }
             }
         }
@@ -1651,12 +1640,12 @@ namespace ELMERIA
 
 
             CCompany Comp = m_GP.GetCompany(companyID);
-            List<string> list = m_GP.GetMyStringList("SELECT mail from t_contacts WHERE id_societe = " + sCompanyID);
+            List<string> mails = m_GP.GetMyStringList("SELECT mail from t_contacts WHERE id_societe = " + sCompanyID);
             m_GP.Close();
-            if (list == null || list.Count == 0)
+            if (mails == null || mails.Count == 0)
                 return;
             // The reminder goes to the first contact mail found for the company.
-            string sMail = list[0];
+            string sMail = mails[0];
 
             CreateMaiRelance(Comp, sMail);
 
@@ -1683,8 +1672,7 @@ namespace ELMERIA
 
             string sCompany = rowSales.Cells["Nom"].Value.ToString();
             string sBanque = rowBanque.Cells["Societe"].Value.ToString();
-            bool OK = Tools.MyQuestion(this, "Associer la vente\r\n" + sCompany + "\r\nà\r\n" + sBanque);
-            if (!OK)
+            if (!Tools.MyQuestion(this, "Associer la vente\r\n" + sCompany + "\r\nà\r\n" + sBanque))
                 return;
 
             string sVente = rowSales.Cells["ID"].Value.ToString();
