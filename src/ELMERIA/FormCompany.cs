@@ -312,8 +312,8 @@ namespace ELMERIA
                 int count = this.dataGridView1.SelectedRows.Count;
                 for (int i = 0; i < count; i++)
                 {
-                    int iD = (int) this.dataGridView1.SelectedRows[i].Cells[0].Value;
-                    this.ExportXML(iD);
+                    int companyId = (int) this.dataGridView1.SelectedRows[i].Cells[0].Value;
+                    this.ExportXML(companyId);
                 }
                 this.m_GP.Close();
             }
@@ -389,30 +389,27 @@ namespace ELMERIA
             }
             else
             {
-                bool flag = Tools.MyQuestion(this, "Voulez-vous imprimer les " + count + " sociétés ? ", false);
-                if (flag)
+                if (Tools.MyQuestion(this, "Voulez-vous imprimer les " + count + " sociétés ? ", false))
                 {
                     StreamWriter writer = new StreamWriter(this.FILE_NAME);
-                    int num2 = this.dataGridView1.Columns.Count;
-                    int num = 0;
+                    int columnCount = this.dataGridView1.Columns.Count;
+                    int rowNumber = 0;
                     for (int i = 0; i < count; i++)
                     {
-                        num++;
+                        rowNumber++;
                         writer.WriteLine("_____________________________________________________________");
-                        writer.WriteLine(num.ToString());
-                        for (int j = 0; j < num2; j++)
+                        writer.WriteLine(rowNumber.ToString());
+                        for (int j = 0; j < columnCount; j++)
                         {
-                            object obj2 = this.dataGridView1.SelectedRows[i].Cells[j].Value;
-                            if (obj2 == null)
+                            object value = this.dataGridView1.SelectedRows[i].Cells[j].Value;
+                            if (value == null)
                                 break;
-                            string str = obj2.ToString();
-                            writer.WriteLine(CFilePrinter.FormattedLine(str, 0x40));
+                            writer.WriteLine(CFilePrinter.FormattedLine(value.ToString(), 0x40));
                         }
                     }
                     writer.Close();
                     CFilePrinter printer = new CFilePrinter();
-                    int num5 = printer.Print(this.FILE_NAME);
-                    if (num5 != 0)
+                    if (printer.Print(this.FILE_NAME) != 0)
                         MessageBox.Show("Erreur pendant l'impression");
                     MessageBox.Show("Impression terminée");
                 }
@@ -750,26 +747,26 @@ namespace ELMERIA
         /// </summary>
         private void DeleteCompany(uint ID, string CompName)
         {
-            int num = this.m_GP.Open(null);
-            if (num != 0)
+            int result = this.m_GP.Open(null);
+            if (result != 0)
                 MessageBox.Show("Erreur DeleteCompany");
             object[] output = new object[100];
             this.m_GP.ExecuteReader("SELECT id FROM t_contacts WHERE id_societe = " + ID, output, 90);
-            int num2 = 0;
+            int contactCount = 0;
             for (int i = 0; i < 100; i++)
             {
                 if (output[i] == null)
                     break;
-                uint num4 = Convert.ToUInt32(output[i]);
-                this.m_GP.Delete("t_contacts", num4);
-                num2++;
+                uint contactId = Convert.ToUInt32(output[i]);
+                this.m_GP.Delete("t_contacts", contactId);
+                contactCount++;
             }
-            num = this.m_GP.Delete("t_societes", ID);
+            result = this.m_GP.Delete("t_societes", ID);
             this.m_GP.Close();
-            if (num != 0)
+            if (result != 0)
                 MessageBox.Show("Impossible de supprimer " + CompName);
-            else if (num2 > 0)
-                MessageBox.Show(CompName + " a été supprimée avec " + num2 + " contact(s)");
+            else if (contactCount > 0)
+                MessageBox.Show(CompName + " a été supprimée avec " + contactCount + " contact(s)");
             else
                 MessageBox.Show(CompName + " a été supprimée avec succès");
         }
@@ -851,19 +848,19 @@ namespace ELMERIA
         /// </summary>
         private void Delete(DataGridViewRow MyRow, bool Verbose)
         {
-            object obj2 = MyRow.Cells[1].Value;
-            if (obj2 != null)
+            object value = MyRow.Cells[1].Value;
+            if (value != null)
             {
-                string text = obj2.ToString();
+                string name = value.ToString();
                 if (Verbose)
                 {
-                    if (!Tools.MyQuestion(this, "Voulez-vous vraiment supprimer " + text + "?", false))
+                    if (!Tools.MyQuestion(this, "Voulez-vous vraiment supprimer " + name + "?", false))
                         return;
                     if (!Tools.MyQuestion(this, "Toutes les données seront également supprimées.\r\nContinuer ? ", false))
                         return;
                 }
-                uint iD = Convert.ToUInt32(MyRow.Cells[0].Value);
-                this.DeleteCompany(iD, text);
+                uint companyId = Convert.ToUInt32(MyRow.Cells[0].Value);
+                this.DeleteCompany(companyId, name);
             }
         }
 
