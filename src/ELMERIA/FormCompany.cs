@@ -819,15 +819,15 @@ namespace ELMERIA
             if (rowIndex != -1)
             {
                 int columnIndex = e.ColumnIndex;
-                Color white = Color.White;
+                Color color = Color.White;
                 if (columnIndex == COLUMN_CA)
-                    white = this.m_CaColumn.GetCellColor(this.dataGridView1, columnIndex, rowIndex);
+                    color = this.m_CaColumn.GetCellColor(this.dataGridView1, columnIndex, rowIndex);
                 if (columnIndex == COLUMN_EFFECTIF)
-                    white = this.m_EffectifColumn.GetCellColor(this.dataGridView1, columnIndex, rowIndex);
+                    color = this.m_EffectifColumn.GetCellColor(this.dataGridView1, columnIndex, rowIndex);
                 if (columnIndex == COLUMN_STATUS)
-                    white = this.m_StatusColumn.GetCellColor(this.dataGridView1, columnIndex, rowIndex);
-                if (white != Color.White)
-                    e.CellStyle.BackColor = white;
+                    color = this.m_StatusColumn.GetCellColor(this.dataGridView1, columnIndex, rowIndex);
+                if (color != Color.White)
+                    e.CellStyle.BackColor = color;
             }
         }
 
