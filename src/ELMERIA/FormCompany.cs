@@ -714,11 +714,11 @@ namespace ELMERIA
                     Name = "";
                 CCompany myCompany = new CCompany();
                 myCompany.Nom = Name;
-                int num = this.m_GP.Open(null);
-                num += this.m_GP.CreateCompany(myCompany);
+                int errors = this.m_GP.Open(null);
+                errors += this.m_GP.CreateCompany(myCompany);
                 myCompany.id = this.m_GP.GetMaxID("t_societes");
                 this.m_GP.Close();
-                if (num != 0)
+                if (errors != 0)
                 {
                     this.m_GP.Error();
                 }
@@ -884,23 +884,22 @@ namespace ELMERIA
                 if (myRow != null)
                 {
                     int index = myRow.Index;
-                    int num2 = (int) myRow.Cells[0].Value;
+                    int companyId = (int) myRow.Cells[0].Value;
                     this.m_GP.Open(null);
-                    string text = (string) this.m_GP.GetValue("select opened from t_societes where id = " + num2, true);
-                    if (text != "0")
+                    string opened = (string) this.m_GP.GetValue("select opened from t_societes where id = " + companyId, true);
+                    if (opened != "0")
                     {
-                        bool flag = Tools.MyQuestion(this, "La fiche est déjà ouverte\r\nVoulez-vous continuer", false);
-                        if (!flag)
+                        if (!Tools.MyQuestion(this, "La fiche est déjà ouverte\r\nVoulez-vous continuer", false))
                         {
                             this.m_GP.Close();
                             return;
                         }
                     }
-                    this.m_GP.NonQuery("UPDATE t_societes SET opened = '1' where id = " + num2);
+                    this.m_GP.NonQuery("UPDATE t_societes SET opened = '1' where id = " + companyId);
                     this.m_GP.Close();
                     FormContact editForm = new FormContact();
                     editForm.m_French = this.m_French;
-                    editForm.SetID(num2);
+                    editForm.SetID(companyId);
                     // When the loaded table has id_societe at column 8, that value replaces the
                     // row id passed to the form.
                     string name = this.dataGridView1.Columns[8].Name;
