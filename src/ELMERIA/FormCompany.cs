@@ -954,19 +954,18 @@ namespace ELMERIA
             DataGridViewRow myRow = DGV.DGV_GetSelectedRow(this.dataGridView1);
             if (myRow != null)
             {
-                string text = "";
-                SafeCopy.String(ref text, myRow.Cells[1].Value);
-                Process process = new Process();
-                string str2 = CConfig.GetValue("DIVERS", "APPLICATION", "");
-                if (Tools.IsValidString(str2))
+                string companyName = "";
+                SafeCopy.String(ref companyName, myRow.Cells[1].Value);
+                string application = CConfig.GetValue("DIVERS", "APPLICATION", "");
+                if (Tools.IsValidString(application))
                 {
                     try
                     {
-                        Process.Start(str2, text);
+                        Process.Start(application, companyName);
                     }
                     catch (Exception exception)
                     {
-                        Solti.Local.MsgBox("Impossible de lancer " + str2, "Cannot start " + str2, exception.Message);
+                        Solti.Local.MsgBox("Impossible de lancer " + application, "Cannot start " + application, exception.Message);
                     }
                 }
             }
@@ -980,12 +979,11 @@ namespace ELMERIA
             DataGridViewRow myRow = DGV.DGV_GetSelectedRow(this.dataGridView1);
             if (myRow != null)
             {
-                string text = "";
-                SafeCopy.String(ref text, myRow.Cells[2].Value);
-                Process process = new Process();
+                string webSite = "";
+                SafeCopy.String(ref webSite, myRow.Cells[2].Value);
                 try
                 {
-                    Process.Start("iexplore.exe", text);
+                    Process.Start("iexplore.exe", webSite);
                 }
                 catch (Exception exception)
                 {
