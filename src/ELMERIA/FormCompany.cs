@@ -2009,54 +2009,53 @@ namespace ELMERIA
             {
                 if (DateTime.Now > new DateTime(0x7e7, 3, 1))
                     MessageBox.Show("Votre licence est expirée.\r\n\r\n\r\nPour ne pas perdre vos données renvouvelez votre licence auprès de info@vendco.example");
-                int num = 0;
-                int num2 = this.m_GP.Open(null);
-                int num3 = 0;
+                int converted = 0;
+                int result = this.m_GP.Open(null);
+                int actionCount = 0;
                 try
                 {
-                    num3 = this.m_GP.GetCount("t_actions");
+                    actionCount = this.m_GP.GetCount("t_actions");
                 }
                 catch
                 {
                 }
-                if (num3 > 0)
+                if (actionCount > 0)
                 {
                     this.m_GP.Close();
                 }
                 else
                 {
                     MessageBox.Show("Aucune action dans la base!");
-                    bool flag = Tools.MyQuestion(this, "Voulez-vous convertir votre (ancienne) base ?", false);
-                    if (!flag)
+                    if (!Tools.MyQuestion(this, "Voulez-vous convertir votre (ancienne) base ?", false))
                     {
                         this.m_GP.Close();
                     }
                     else
                     {
-                        num2 = this.m_GP.CreateTableAction();
+                        result = this.m_GP.CreateTableAction();
                         bool failed = false;
-                        List<object> list = this.m_GP.ExecuteReader("SELECT id FROM t_societes");
-                        if (list != null)
+                        List<object> companyIds = this.m_GP.ExecuteReader("SELECT id FROM t_societes");
+                        if (companyIds != null)
                         {
-                            foreach (int num4 in list)
+                            foreach (int companyId in companyIds)
                             {
-                                string storedProcedure = "SELECT actions from t_societes WHERE id=" + num4;
-                                object obj2 = this.m_GP.GetValue(storedProcedure, true);
-                                if (obj2 != null)
+                                string query = "SELECT actions from t_societes WHERE id=" + companyId;
+                                object actions = this.m_GP.GetValue(query, true);
+                                if (actions != null)
                                 {
                                     CAction action = new CAction {
-                                        id_societe = num4,
-                                        texte = (string) obj2
+                                        id_societe = companyId,
+                                        texte = (string) actions
                                     };
-                                    num2 = this.m_GP.InsertAction(action);
-                                    if (num2 != 0)
+                                    result = this.m_GP.InsertAction(action);
+                                    if (result != 0)
                                     {
                                         this.m_GP.Error();
                                         failed = true;
                                     }
                                     else
                                     {
-                                        num++;
+                                        converted++;
                                     }
                                 }
                             }
@@ -2065,12 +2064,12 @@ namespace ELMERIA
                         // text is lost; failures are reported through Error().
                         if (!failed)
                         {
-                            num2 = this.m_GP.NonQuery("ALTER TABLE t_societes DROP COLUMN actions");
-                            if (num2 != 0)
+                            result = this.m_GP.NonQuery("ALTER TABLE t_societes DROP COLUMN actions");
+                            if (result != 0)
                                 this.m_GP.Error();
                         }
                         this.m_GP.Close();
-                        MessageBox.Show(num + " sociétés converties");
+                        MessageBox.Show(converted + " sociétés converties");
                     }
                 }
             }
