@@ -2335,43 +2335,43 @@ namespace ELMERIA
         /// </summary>
         private void UpdateRowFromDB(CCompany Comp)
         {
-            DataGridViewRow row1 = DGV.DGV_GetSelectedRow(this.dataGridView1);
-            if (row1 != null)
+            DataGridViewRow selectedRow = DGV.DGV_GetSelectedRow(this.dataGridView1);
+            if (selectedRow != null)
             {
                 DataTable dataSource = (DataTable) this.bindingSource1.DataSource;
                 dataSource.AcceptChanges();
-                foreach (DataRow row in (InternalDataCollectionBase) dataSource.Rows)
+                foreach (DataRow row in dataSource.Rows)
                 {
                     if (row[0] == null)
                         return;
                     if (row[0] is int)
                     {
-                        int num = (int) row[0];
-                        if (num == Comp.id)
+                        int id = (int) row[0];
+                        if (id == Comp.id)
                         {
-                            int num2 = 0;
-                            row[num2++] = Comp.id;
+                            int column = 0;
+                            row[column++] = Comp.id;
                             // The group column sits right after id only when Groupe is on. Every
                             // later position shifts by one.
                             if (CConfig.Groupe)
-                                row[num2++] = Comp.Groupe;
-                            row[num2++] = Comp.Nom;
-                            row[num2++] = Comp.Website;
-                            row[num2++] = Comp.activite;
+                                row[column++] = Comp.Groupe;
+                            row[column++] = Comp.Nom;
+                            row[column++] = Comp.Website;
+                            row[column++] = Comp.activite;
                             // Stops silently at the first position the table does not have, so
                             // narrower custom layouts keep the fields written so far.
                             try
                             {
-                                row[num2++] = Comp.ca;
-                                row[num2++] = Comp.effectif;
-                                row[num2++] = Comp.status;
-                                row[num2++] = Comp.dernierRV;
-                                row[num2++] = Comp.prochainRV;
-                                row[num2++] = Comp.adresse;
-                                row[num2++] = Comp.cp;
-                                row[num2++] = Comp.ville;
-                                row[num2++] = Comp.pays;
-                                row[num2++] = Comp.documents;
+                                row[column++] = Comp.ca;
+                                row[column++] = Comp.effectif;
+                                row[column++] = Comp.status;
+                                row[column++] = Comp.dernierRV;
+                                row[column++] = Comp.prochainRV;
+                                row[column++] = Comp.adresse;
+                                row[column++] = Comp.cp;
+                                row[column++] = Comp.ville;
+                                row[column++] = Comp.pays;
+                                row[column++] = Comp.documents;
                             }
                             catch { }
                             // Toggling Enabled makes the grid redraw the edited row from the
