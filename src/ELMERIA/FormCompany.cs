@@ -1964,11 +1964,11 @@ namespace ELMERIA
 
         public void MyResize()
         {
-            ResizeYODA aoda = new ResizeYODA();
-            List<Control> list = aoda.AddControl(new Control[] { this.buttonID, this.buttonGroup, this.buttonSociete, this.buttonActivity, this.buttonCA, this.buttonEffectif, this.buttonStatus, this.buttonContact, this.buttonMail, this.buttonCountry, this.buttonPostal, this.buttonAction, this.buttonOther, this.ButtonDetails, this.pictureBoxLogo });
-            List<Control> list2 = aoda.AddControl(new Control[] { this.comboBoxID, this.comboBoxGroup, this.comboBoxSociete, this.comboBoxActivity, this.comboBoxCA, this.comboBoxEffectif, this.comboBoxStatus, this.comboBoxContact, this.comboBoxMail, this.comboBoxCountry, this.textBoxPostal, this.comboBoxAction, this.comboBoxOther, this.comboBoxDetails });
-            List<Control> controls = aoda.AddControl(new Control[] { this.buttonHelp, this.buttonToDo, this.rButtonProspect, this.buttonPrint, this.buttonRefresh, this.buttonNew, this.buttonDelete, this.buttonExport, this.buttonRequest, this.buttonMailing, this.buttonTools, this.rButtonCompta, this.buttonQuit });
-            aoda.MyResize(this.flowLayoutPanel1, list, list2, this.dataGridView1, controls);
+            ResizeYODA resizer = new ResizeYODA();
+            List<Control> buttons = resizer.AddControl(new Control[] { this.buttonID, this.buttonGroup, this.buttonSociete, this.buttonActivity, this.buttonCA, this.buttonEffectif, this.buttonStatus, this.buttonContact, this.buttonMail, this.buttonCountry, this.buttonPostal, this.buttonAction, this.buttonOther, this.ButtonDetails, this.pictureBoxLogo });
+            List<Control> fields = resizer.AddControl(new Control[] { this.comboBoxID, this.comboBoxGroup, this.comboBoxSociete, this.comboBoxActivity, this.comboBoxCA, this.comboBoxEffectif, this.comboBoxStatus, this.comboBoxContact, this.comboBoxMail, this.comboBoxCountry, this.textBoxPostal, this.comboBoxAction, this.comboBoxOther, this.comboBoxDetails });
+            List<Control> panelButtons = resizer.AddControl(new Control[] { this.buttonHelp, this.buttonToDo, this.rButtonProspect, this.buttonPrint, this.buttonRefresh, this.buttonNew, this.buttonDelete, this.buttonExport, this.buttonRequest, this.buttonMailing, this.buttonTools, this.rButtonCompta, this.buttonQuit });
+            resizer.MyResize(this.flowLayoutPanel1, buttons, fields, this.dataGridView1, panelButtons);
         }
 
         private void MakeBigSize()
@@ -1984,14 +1984,14 @@ namespace ELMERIA
         /// </summary>
         private void MakeSize(int W, int H)
         {
-            int num = 90;
-            this.dataGridView1.Size = new Size(W - 180, (H - num) - 20);
+            int top = 90;
+            this.dataGridView1.Size = new Size(W - 180, (H - top) - 20);
             // The grid height is fixed before this change, so only the panel moves up when there
             // is no logo.
             if (!this.pictureBoxLogo.Visible)
-                num = 50;
-            this.flowLayoutPanel1.Size = new Size(W - this.dataGridView1.Width, H - num);
-            this.flowLayoutPanel1.Location = new Point((W - 180) + 20, num);
+                top = 50;
+            this.flowLayoutPanel1.Size = new Size(W - this.dataGridView1.Width, H - top);
+            this.flowLayoutPanel1.Location = new Point((W - 180) + 20, top);
         }
 
         private void MakeSmallSize()
