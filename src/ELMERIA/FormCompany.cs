@@ -2187,9 +2187,9 @@ namespace ELMERIA
         private int RefreshFromDB(string Cmd)
         {
             DataTable dataTable = new DataTable();
-            int num = this.m_GP.LoadTable1(Cmd, dataTable);
+            int result = this.m_GP.LoadTable1(Cmd, dataTable);
             this.bindingSource1.DataSource = dataTable;
-            if (num > 0)
+            if (result > 0)
             {
                 MessageBox.Show("Erreur au rafraichissement " + this.m_GP.ErrorMsg);
                 return 0;
@@ -2201,7 +2201,7 @@ namespace ELMERIA
             if (this.m_FirstDisplay)
             {
                 CSession session = new CSession();
-                num = session.Open(@".\yoda.ini");
+                result = session.Open(@".\yoda.ini");
                 this.ChangeButtonText(this.buttonGroup, "GROUPE");
                 this.ChangeButtonText(this.buttonSociete, "SOCIETE");
                 this.ChangeButtonText(this.buttonPostal, "CP");
@@ -2227,8 +2227,7 @@ namespace ELMERIA
             // column names keep their database name.
             foreach (DataGridViewColumn column in this.dataGridView1.Columns)
             {
-                string s = column.Name.ToUpper();
-                switch (s)
+                switch (column.Name.ToUpper())
                 {
                     case "ID":
                         this.ChangeColText(column, "ID");
@@ -2425,10 +2424,10 @@ namespace ELMERIA
         /// </summary>
         private int SelectInDataGrid(string Name)
         {
-            foreach (DataGridViewRow row in (IEnumerable) this.dataGridView1.Rows)
+            foreach (DataGridViewRow row in this.dataGridView1.Rows)
             {
-                string str = row.Cells[1].Value.ToString();
-                if (Name.Contains(str))
+                string rowName = row.Cells[1].Value.ToString();
+                if (Name.Contains(rowName))
                 {
                     this.dataGridView1.ClearSelection();
                     this.dataGridView1.Rows[row.Index].Selected = true;
