@@ -472,7 +472,7 @@ namespace ELMERIA
             this.RefreshFromDB(this.m_LastLoadRequest);
         }
 
-        private int BackupMySQL(int Num)
+        private int BackupMySQL(int Stamp)
         {
             return ((!File.Exists("SoltiDumpMySQL.dll")) ? 1 : 0);
         }
@@ -2398,23 +2398,23 @@ namespace ELMERIA
                 stamp++;
             if (lastBackup == stamp)
                 return;
-            int num = 0;
+            int result = 0;
             if (LibSQL.IsSQL)
-                num = this.BackupMySQL(stamp);
+                result = this.BackupMySQL(stamp);
             else
             {
-                num = SoltiBackup.SauvegardeAlways("YODA.mdb");
-                if (num != 0)
+                result = SoltiBackup.SauvegardeAlways("YODA.mdb");
+                if (result != 0)
                     Solti.Local.MsgBox("Impossible de sauvegarder la base", "Cannot save data base");
             }
-            // The remote backup result overwrites num, so only that result decides whether the
+            // The remote backup's result replaces the local one's, so only it decides whether the
             // stamp is recorded. A failed local copy shows a message but does not block it.
-            num = YodaTools.SauvegardeDistante(this);
+            result = YodaTools.SauvegardeDistante(this);
             if (CConfig.GetIntValue("DIVERS", "TODO", 0) != 0)
                 this.ShowToDo();
             // The stamp is written only on success, so a failed backup is retried at the next
             // launch in the same half-day.
-            if (num == 0)
+            if (result == 0)
                 Persistant2.Set("LastBackup.txt", stamp.ToString());
         }
 
