@@ -157,7 +157,7 @@ namespace ELMERIA
             if (this.m_DebugMode)
                 CLog.Trace("Open YODA.ini");
             this.dataGridView1.DataSource = this.bindingSource1;
-            int num = CConfig.Open(@".\yoda.ini");
+            int iniResult = CConfig.Open(@".\yoda.ini");
             if (this.m_DebugMode)
                 CLog.Trace("yoda.ini OK");
             CConfig.ChangeAppearance(this);
@@ -173,9 +173,9 @@ namespace ELMERIA
             this.Text = " YODA (C) Vendco 2020 - v " + CConfig.VERSION;
             // Sort order, UMIH and the group column shift are applied only when yoda.ini opened
             // with result 0.
-            if (num == 0)
+            if (iniResult == 0)
             {
-                string str2 = CConfig.GetValue("Divers", "ENTITE");
+                string entity = CConfig.GetValue("Divers", "ENTITE");
                 this.m_Alpha = CConfig.GetBoolValue("DIVERS", "ALPHA", 0);
                 // ALPHA sorts the default list by name; otherwise the newest id comes first.
                 if (this.m_Alpha)
