@@ -225,8 +225,8 @@ namespace ELMERIA
             this.m_SR = new StreamReader(FileName);
             while (!this.m_SR.EndOfStream)
             {
-                string str = this.m_SR.ReadLine();
-                if (str.Contains("labelPair"))
+                string line = this.m_SR.ReadLine();
+                if (line.Contains("labelPair"))
                     this.Analyse1();
             }
             this.m_SR.Close();
@@ -244,9 +244,9 @@ namespace ELMERIA
                 string line = this.m_SR.ReadLine();
                 if (line.Contains("</tr>"))
                     return;
-                string[] strArray = line.Split(new char[] { '<', '>' });
-                if (strArray.Length > 2)
-                    MessageBox.Show(strArray[2]);
+                string[] parts = line.Split(new char[] { '<', '>' });
+                if (parts.Length > 2)
+                    MessageBox.Show(parts[2]);
             }
         }
 
