@@ -1159,10 +1159,10 @@ namespace ELMERIA
 
         private string GetLabel(string Name, string DefValue)
         {
-            string str = CConfig.GetValue("Societes", Name);
-            if (!Tools.IsValidString(str))
-                str = DefValue;
-            return str;
+            string label = CConfig.GetValue("Societes", Name);
+            if (!Tools.IsValidString(label))
+                label = DefValue;
+            return label;
         }
 
         private void InitEnglish()
@@ -1930,22 +1930,22 @@ namespace ELMERIA
         /// </summary>
         public bool IsReadWrite()
         {
-            bool flag = false;
+            bool readWrite = false;
             try
             {
                 StreamWriter writer = new StreamWriter(@".\test.txt");
                 writer.Write("12345");
                 writer.Close();
                 StreamReader reader = new StreamReader(@".\test.txt");
-                string str = reader.ReadLine();
+                string line = reader.ReadLine();
                 reader.Close();
-                if (str == "12345")
-                    flag = true;
+                if (line == "12345")
+                    readWrite = true;
             }
             catch
             {
             }
-            return flag;
+            return readWrite;
         }
 
         /// <summary>
@@ -2104,24 +2104,24 @@ namespace ELMERIA
         /// </summary>
         public static bool PingSynchrone(string who, int Duration = 500)
         {
-            bool flag = false;
+            bool reachable = false;
             Ping ping = new Ping();
             PingOptions options = new PingOptions();
             options.DontFragment = true;
-            string str = "aaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaa";
-            byte[] buffer = Encoding.ASCII.GetBytes(str);
+            string data = "aaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaa";
+            byte[] buffer = Encoding.ASCII.GetBytes(data);
             int timeout = Duration;
             try
             {
                 PingReply reply = ping.Send(who, timeout, buffer, options);
                 if (reply.Status == IPStatus.Success)
-                    flag = true;
+                    reachable = true;
             }
             catch
             {
-                flag = false;
+                reachable = false;
             }
-            return flag;
+            return reachable;
         }
 
         /// <summary>
