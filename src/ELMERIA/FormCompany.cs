@@ -2282,22 +2282,22 @@ namespace ELMERIA
         /// company without contacts gets a first contact with an empty mail, so the result may be
         /// empty.
         /// </summary>
-        public string GetMailFromYODA(string str)
+        public string GetMailFromYODA(string companyName)
         {
             this.m_GP.Open(null);
-            CCompany company = this.m_GP.GetCompanyByName(str);
+            CCompany company = this.m_GP.GetCompanyByName(companyName);
             while (company == null)
             {
-                if (!Tools.MyQuestion(this, "Voulez-vous créer " + str + " ?", false))
+                if (!Tools.MyQuestion(this, "Voulez-vous créer " + companyName + " ?", false))
                 {
                     this.m_GP.Close();
                     return null;
                 }
                 company = new CCompany();
                 company.Init();
-                company.Nom = str;
+                company.Nom = companyName;
                 this.m_GP.CreateCompany(company);
-                company = this.m_GP.GetCompanyByName(str);
+                company = this.m_GP.GetCompanyByName(companyName);
             }
             CContact contact = this.m_GP.GetFirstContact(company.id);
             if (contact == null)
@@ -2305,7 +2305,7 @@ namespace ELMERIA
                 contact = new CContact();
                 contact.Init();
                 contact.id_societe = company.id;
-                contact.nom = str;
+                contact.nom = companyName;
                 contact.mail = "";
                 this.m_GP.CreateContact(contact);
             }
