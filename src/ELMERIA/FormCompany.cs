@@ -2540,8 +2540,7 @@ namespace ELMERIA
         private void SearchCompany()
         {
             this.Search2(1, this.comboBoxSociete);
-            int rows = this.dataGridView1.RowCount;
-            if (rows != 0)
+            if (this.dataGridView1.RowCount != 0)
                 return;
             if (!Tools.MyQuestion(this, "La fiche " + this.comboBoxSociete.Text + " n'existe pas, voulez-vous la créer ? ", true))
                 return;
