@@ -2611,19 +2611,19 @@ namespace ELMERIA
         private void ShowToDo()
         {
             string cmd = "select * from t_societes where ";
-            DateTime time = DateTime.Now;
-            time = time.AddDays(-((double) (CConfig.Todo1 + 1)));
-            DateTime time2 = DateTime.Now;
-            time2 = time2.AddDays((double) CConfig.Todo2);
+            DateTime start = DateTime.Now;
+            start = start.AddDays(-((double) (CConfig.Todo1 + 1)));
+            DateTime end = DateTime.Now;
+            end = end.AddDays((double) CConfig.Todo2);
             // Server databases take quoted date literals, while the local database needs dates
             // between # signs.
             if (LibSQL.IsSQL)
             {
-                cmd = cmd + "(prochainRV > '" + Tools.DateSharpToSQL(time) + "') AND(prochainRV < '" + Tools.DateSharpToSQL(time2) + "')";
+                cmd = cmd + "(prochainRV > '" + Tools.DateSharpToSQL(start) + "') AND(prochainRV < '" + Tools.DateSharpToSQL(end) + "')";
             }
             else
             {
-                cmd = cmd + "(prochainRV > #" + Tools.DateSharpToSQL(time) + "#) AND (prochainRV < #" + Tools.DateSharpToSQL(time2) + "#)";
+                cmd = cmd + "(prochainRV > #" + Tools.DateSharpToSQL(start) + "#) AND (prochainRV < #" + Tools.DateSharpToSQL(end) + "#)";
             }
             cmd = cmd + " ORDER BY prochainRV ASC " ;
             this.RefreshFromDB(cmd);
@@ -2636,8 +2636,7 @@ namespace ELMERIA
             {
                 F_Alarms alarms = new F_Alarms();
                 DataTable table = new DataTable();
-                int num = this.m_GP.LoadTable1("select * from t_societes", table);
-                if (num > 0)
+                if (this.m_GP.LoadTable1("select * from t_societes", table) > 0)
                 {
                     MessageBox.Show(this.m_GP.ErrorMsg);
                 }
