@@ -252,27 +252,27 @@ namespace ELMERIA
 
         private void buttonAction_Click(object sender, EventArgs e)
         {
-            this.Search2(4, this.comboBoxAction);
+            this.SearchFromCombo(4, this.comboBoxAction);
         }
 
         private void buttonActivity_Click(object sender, EventArgs e)
         {
-            this.Search2(6, this.comboBoxActivity);
+            this.SearchFromCombo(6, this.comboBoxActivity);
         }
 
         private void buttonCountry_Click(object sender, EventArgs e)
         {
-            this.Search2(9, this.comboBoxCountry);
+            this.SearchFromCombo(9, this.comboBoxCountry);
         }
 
         private void ButtonCA_Click(object sender, EventArgs e)
         {
-            this.Search2(10, this.comboBoxCA);
+            this.SearchFromCombo(10, this.comboBoxCA);
         }
 
         private void buttonContact_Click(object sender, EventArgs e)
         {
-            this.Search2(2, this.comboBoxContact);
+            this.SearchFromCombo(2, this.comboBoxContact);
         }
 
         private void buttonDelete_Click(object sender, EventArgs e)
@@ -297,7 +297,7 @@ namespace ELMERIA
 
         private void ButtonEffectif_Click(object sender, EventArgs e)
         {
-            this.Search2(11, this.comboBoxEffectif);
+            this.SearchFromCombo(11, this.comboBoxEffectif);
         }
 
         /// <summary>
@@ -327,7 +327,7 @@ namespace ELMERIA
 
         private void buttonGroup_Click(object sender, EventArgs e)
         {
-            this.Search2(8, this.comboBoxGroup);
+            this.SearchFromCombo(8, this.comboBoxGroup);
         }
 
         /// <summary>
@@ -343,7 +343,7 @@ namespace ELMERIA
 
         private void buttonID_Click(object sender, EventArgs e)
         {
-            this.Search2(0, this.comboBoxID);
+            this.SearchFromCombo(0, this.comboBoxID);
         }
 
         private void buttonInvisible_Click(object sender, EventArgs e)
@@ -352,7 +352,7 @@ namespace ELMERIA
 
         private void buttonMail_Click(object sender, EventArgs e)
         {
-            this.Search2(3, this.comboBoxMail);
+            this.SearchFromCombo(3, this.comboBoxMail);
         }
 
         private void buttonMailing_Click_1(object sender, EventArgs e)
@@ -453,7 +453,7 @@ namespace ELMERIA
 
         private void buttonStatus_Click(object sender, EventArgs e)
         {
-            this.Search2(7, this.comboBoxStatus);
+            this.SearchFromCombo(7, this.comboBoxStatus);
         }
 
         private void buttonToDo_Click(object sender, EventArgs e)
@@ -574,29 +574,29 @@ namespace ELMERIA
         private void comboBoxAction_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
-                this.Search2(4, this.comboBoxAction);
+                this.SearchFromCombo(4, this.comboBoxAction);
         }
 
         private void comboBoxAction_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.Search2(4, this.comboBoxAction);
+            this.SearchFromCombo(4, this.comboBoxAction);
         }
 
         private void comboBoxActivity_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
-                this.Search2(6, this.comboBoxActivity);
+                this.SearchFromCombo(6, this.comboBoxActivity);
         }
 
         private void comboBoxActivity_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.Search2(6, this.comboBoxActivity);
+            this.SearchFromCombo(6, this.comboBoxActivity);
         }
 
         private void comboBoxCA_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
-                this.Search2(10, this.comboBoxCA);
+                this.SearchFromCombo(10, this.comboBoxCA);
         }
 
         private void comboBoxCompany_KeyPress(object sender, KeyPressEventArgs e)
@@ -607,74 +607,74 @@ namespace ELMERIA
 
         private void comboBoxCompany_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.Search2(1, this.comboBoxSociete);
+            this.SearchFromCombo(1, this.comboBoxSociete);
         }
 
         private void comboBoxContact_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
-                this.Search2(2, this.comboBoxContact);
+                this.SearchFromCombo(2, this.comboBoxContact);
         }
 
         private void comboBoxContact_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.Search2(2, this.comboBoxContact);
+            this.SearchFromCombo(2, this.comboBoxContact);
         }
 
         private void comboBoxCountry_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
-                this.Search2(9, this.comboBoxCountry);
+                this.SearchFromCombo(9, this.comboBoxCountry);
         }
 
         private void comboBoxCountry_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.Search2(9, this.comboBoxCountry);
+            this.SearchFromCombo(9, this.comboBoxCountry);
         }
 
         private void comboBoxDetails_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
-                this.Search2(12, this.comboBoxDetails);
+                this.SearchFromCombo(12, this.comboBoxDetails);
         }
 
         private void comboBoxDetails_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.Search2(12, this.comboBoxDetails);
+            this.SearchFromCombo(12, this.comboBoxDetails);
         }
 
         private void comboBoxEffectif_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
-                this.Search2(11, this.comboBoxEffectif);
+                this.SearchFromCombo(11, this.comboBoxEffectif);
         }
 
         private void comboBoxGroup_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
-                this.Search2(8, this.comboBoxGroup);
+                this.SearchFromCombo(8, this.comboBoxGroup);
         }
 
         private void comboBoxGroup_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.Search2(8, this.comboBoxGroup);
+            this.SearchFromCombo(8, this.comboBoxGroup);
         }
 
         private void comboBoxID_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
-                this.Search2(0, this.comboBoxID);
+                this.SearchFromCombo(0, this.comboBoxID);
         }
 
         private void comboBoxMail_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
-                this.Search2(3, this.comboBoxMail);
+                this.SearchFromCombo(3, this.comboBoxMail);
         }
 
         private void comboBoxMail_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.Search2(3, this.comboBoxMail);
+            this.SearchFromCombo(3, this.comboBoxMail);
         }
 
         private void comboBoxOther_KeyPress(object sender, KeyPressEventArgs e)
@@ -685,18 +685,18 @@ namespace ELMERIA
 
         private void comboBoxOther_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.Search2(5, this.comboBoxOther);
+            this.SearchFromCombo(5, this.comboBoxOther);
         }
 
         private void comboBoxStatus_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
-                this.Search2(7, this.comboBoxStatus);
+                this.SearchFromCombo(7, this.comboBoxStatus);
         }
 
         private void comboBoxStatus_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.Search2(7, this.comboBoxStatus);
+            this.SearchFromCombo(7, this.comboBoxStatus);
         }
 
         /// <summary>
@@ -2158,7 +2158,7 @@ namespace ELMERIA
 
         private void rButtonDetails_Click(object sender, EventArgs e)
         {
-            this.Search2(12, this.comboBoxDetails);
+            this.SearchFromCombo(12, this.comboBoxDetails);
         }
 
         private void RenameButton(Button Bt, int i)
@@ -2528,7 +2528,7 @@ namespace ELMERIA
         /// m_Loading is set while Form1_Load fills the combos. That stops the SelectedIndexChanged
         /// handlers from firing one search per loaded entry.
         /// </summary>
-        private void Search2(int NumCombo, ComboBox CB)
+        private void SearchFromCombo(int NumCombo, ComboBox CB)
         {
             if (!this.m_Loading)
             {
@@ -2539,7 +2539,7 @@ namespace ELMERIA
 
         private void SearchCompany()
         {
-            this.Search2(1, this.comboBoxSociete);
+            this.SearchFromCombo(1, this.comboBoxSociete);
             if (this.dataGridView1.RowCount != 0)
                 return;
             if (!Tools.MyQuestion(this, "La fiche " + this.comboBoxSociete.Text + " n'existe pas, voulez-vous la créer ? ", true))
@@ -2572,7 +2572,7 @@ namespace ELMERIA
                 }
                 else
                 {
-                    this.Search2(5, this.comboBoxOther);
+                    this.SearchFromCombo(5, this.comboBoxOther);
                 }
             }
         }
