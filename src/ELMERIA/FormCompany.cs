@@ -68,7 +68,7 @@ namespace ELMERIA
         private bool m_FirstDisplay = true;
         private FormWindowState LastWindowState = FormWindowState.Minimized;
         private bool m_FirstRefresh = true;
-        private StreamReader m_SR = null;
+        private StreamReader m_Reader = null;
         /// <summary>
         /// These column indices assume no group column. The constructor moves them one place right
         /// when Groupe is on.
@@ -218,18 +218,18 @@ namespace ELMERIA
 
         /// <summary>
         /// Reads the downloaded page line by line. Each line containing labelPair starts a block
-        /// that Analyse1 reads from the same shared reader.
+        /// that AnalyseRow reads from the same shared reader.
         /// </summary>
         private void AnalyseImpots(string FileName)
         {
-            this.m_SR = new StreamReader(FileName);
-            while (!this.m_SR.EndOfStream)
+            this.m_Reader = new StreamReader(FileName);
+            while (!this.m_Reader.EndOfStream)
             {
-                string line = this.m_SR.ReadLine();
+                string line = this.m_Reader.ReadLine();
                 if (line.Contains("labelPair"))
-                    this.Analyse1();
+                    this.AnalyseRow();
             }
-            this.m_SR.Close();
+            this.m_Reader.Close();
         }
 
         /// <summary>
@@ -237,11 +237,11 @@ namespace ELMERIA
         /// For example, "&lt;td&gt;Nom&lt;/td&gt;" splits into "", "td", "Nom", "/td", "", and
         /// "Nom" is shown.
         /// </summary>
-        private void Analyse1()
+        private void AnalyseRow()
         {
-            while (!this.m_SR.EndOfStream)
+            while (!this.m_Reader.EndOfStream)
             {
-                string line = this.m_SR.ReadLine();
+                string line = this.m_Reader.ReadLine();
                 if (line.Contains("</tr>"))
                     return;
                 string[] parts = line.Split(new char[] { '<', '>' });
