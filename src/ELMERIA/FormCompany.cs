@@ -2089,13 +2089,13 @@ namespace ELMERIA
         /// Places a button and its field at the same x and returns the next free x. For example,
         /// Pos 10 and width 58 give 76 with X_SPACE 8. Hidden controls take no space.
         /// </summary>
-        private int MoveXControl(Control cx1, Control cx2, int Pos)
+        private int MoveXControl(Control Btn, Control Field, int Pos)
         {
-            if (!cx1.Visible)
+            if (!Btn.Visible)
                 return Pos;
-            cx1.Location = new Point(Pos, cx1.Location.Y);
-            cx2.Location = new Point(Pos, cx2.Location.Y);
-            return Pos + cx1.Width + this.X_SPACE;
+            Btn.Location = new Point(Pos, Btn.Location.Y);
+            Field.Location = new Point(Pos, Field.Location.Y);
+            return Pos + Btn.Width + this.X_SPACE;
         }
 
         /// <summary>
