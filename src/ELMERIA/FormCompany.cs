@@ -68,7 +68,7 @@ namespace ELMERIA
         private bool m_FirstDisplay = true;
         private FormWindowState LastWindowState = FormWindowState.Minimized;
         private bool m_FirstRefresh = true;
-        private StreamReader m_SR = null;
+        private StreamReader m_Reader = null;
         /// <summary>
         /// These column indices assume no group column. The constructor moves them one place right
         /// when Groupe is on.
@@ -157,7 +157,7 @@ namespace ELMERIA
             if (this.m_DebugMode)
                 CLog.Trace("Open YODA.ini");
             this.dataGridView1.DataSource = this.bindingSource1;
-            int num = CConfig.Open(@".\yoda.ini");
+            int iniResult = CConfig.Open(@".\yoda.ini");
             if (this.m_DebugMode)
                 CLog.Trace("yoda.ini OK");
             CConfig.ChangeAppearance(this);
@@ -173,9 +173,9 @@ namespace ELMERIA
             this.Text = " YODA (C) Vendco 2020 - v " + CConfig.VERSION;
             // Sort order, UMIH and the group column shift are applied only when yoda.ini opened
             // with result 0.
-            if (num == 0)
+            if (iniResult == 0)
             {
-                string str2 = CConfig.GetValue("Divers", "ENTITE");
+                string entity = CConfig.GetValue("Divers", "ENTITE");
                 this.m_Alpha = CConfig.GetBoolValue("DIVERS", "ALPHA", 0);
                 // ALPHA sorts the default list by name; otherwise the newest id comes first.
                 if (this.m_Alpha)
@@ -218,18 +218,18 @@ namespace ELMERIA
 
         /// <summary>
         /// Reads the downloaded page line by line. Each line containing labelPair starts a block
-        /// that Analyse1 reads from the same shared reader.
+        /// that AnalyseRow reads from the same shared reader.
         /// </summary>
         private void AnalyseImpots(string FileName)
         {
-            this.m_SR = new StreamReader(FileName);
-            while (!this.m_SR.EndOfStream)
+            this.m_Reader = new StreamReader(FileName);
+            while (!this.m_Reader.EndOfStream)
             {
-                string str = this.m_SR.ReadLine();
-                if (str.Contains("labelPair"))
-                    this.Analyse1();
+                string line = this.m_Reader.ReadLine();
+                if (line.Contains("labelPair"))
+                    this.AnalyseRow();
             }
-            this.m_SR.Close();
+            this.m_Reader.Close();
         }
 
         /// <summary>
@@ -237,42 +237,42 @@ namespace ELMERIA
         /// For example, "&lt;td&gt;Nom&lt;/td&gt;" splits into "", "td", "Nom", "/td", "", and
         /// "Nom" is shown.
         /// </summary>
-        private void Analyse1()
+        private void AnalyseRow()
         {
-            while (!this.m_SR.EndOfStream)
+            while (!this.m_Reader.EndOfStream)
             {
-                string line = this.m_SR.ReadLine();
+                string line = this.m_Reader.ReadLine();
                 if (line.Contains("</tr>"))
                     return;
-                string[] strArray = line.Split(new char[] { '<', '>' });
-                if (strArray.Length > 2)
-                    MessageBox.Show(strArray[2]);
+                string[] parts = line.Split(new char[] { '<', '>' });
+                if (parts.Length > 2)
+                    MessageBox.Show(parts[2]);
             }
         }
 
         private void buttonAction_Click(object sender, EventArgs e)
         {
-            this.Search2(4, this.comboBoxAction);
+            this.SearchFromCombo(4, this.comboBoxAction);
         }
 
         private void buttonActivity_Click(object sender, EventArgs e)
         {
-            this.Search2(6, this.comboBoxActivity);
+            this.SearchFromCombo(6, this.comboBoxActivity);
         }
 
         private void buttonCountry_Click(object sender, EventArgs e)
         {
-            this.Search2(9, this.comboBoxCountry);
+            this.SearchFromCombo(9, this.comboBoxCountry);
         }
 
         private void ButtonCA_Click(object sender, EventArgs e)
         {
-            this.Search2(10, this.comboBoxCA);
+            this.SearchFromCombo(10, this.comboBoxCA);
         }
 
         private void buttonContact_Click(object sender, EventArgs e)
         {
-            this.Search2(2, this.comboBoxContact);
+            this.SearchFromCombo(2, this.comboBoxContact);
         }
 
         private void buttonDelete_Click(object sender, EventArgs e)
@@ -297,7 +297,7 @@ namespace ELMERIA
 
         private void ButtonEffectif_Click(object sender, EventArgs e)
         {
-            this.Search2(11, this.comboBoxEffectif);
+            this.SearchFromCombo(11, this.comboBoxEffectif);
         }
 
         /// <summary>
@@ -312,8 +312,8 @@ namespace ELMERIA
                 int count = this.dataGridView1.SelectedRows.Count;
                 for (int i = 0; i < count; i++)
                 {
-                    int iD = (int) this.dataGridView1.SelectedRows[i].Cells[0].Value;
-                    this.ExportXML(iD);
+                    int companyId = (int) this.dataGridView1.SelectedRows[i].Cells[0].Value;
+                    this.ExportXML(companyId);
                 }
                 this.m_GP.Close();
             }
@@ -327,7 +327,7 @@ namespace ELMERIA
 
         private void buttonGroup_Click(object sender, EventArgs e)
         {
-            this.Search2(8, this.comboBoxGroup);
+            this.SearchFromCombo(8, this.comboBoxGroup);
         }
 
         /// <summary>
@@ -343,7 +343,7 @@ namespace ELMERIA
 
         private void buttonID_Click(object sender, EventArgs e)
         {
-            this.Search2(0, this.comboBoxID);
+            this.SearchFromCombo(0, this.comboBoxID);
         }
 
         private void buttonInvisible_Click(object sender, EventArgs e)
@@ -352,7 +352,7 @@ namespace ELMERIA
 
         private void buttonMail_Click(object sender, EventArgs e)
         {
-            this.Search2(3, this.comboBoxMail);
+            this.SearchFromCombo(3, this.comboBoxMail);
         }
 
         private void buttonMailing_Click_1(object sender, EventArgs e)
@@ -389,30 +389,27 @@ namespace ELMERIA
             }
             else
             {
-                bool flag = Tools.MyQuestion(this, "Voulez-vous imprimer les " + count + " sociétés ? ", false);
-                if (flag)
+                if (Tools.MyQuestion(this, "Voulez-vous imprimer les " + count + " sociétés ? ", false))
                 {
                     StreamWriter writer = new StreamWriter(this.FILE_NAME);
-                    int num2 = this.dataGridView1.Columns.Count;
-                    int num = 0;
+                    int columnCount = this.dataGridView1.Columns.Count;
+                    int rowNumber = 0;
                     for (int i = 0; i < count; i++)
                     {
-                        num++;
+                        rowNumber++;
                         writer.WriteLine("_____________________________________________________________");
-                        writer.WriteLine(num.ToString());
-                        for (int j = 0; j < num2; j++)
+                        writer.WriteLine(rowNumber.ToString());
+                        for (int j = 0; j < columnCount; j++)
                         {
-                            object obj2 = this.dataGridView1.SelectedRows[i].Cells[j].Value;
-                            if (obj2 == null)
+                            object value = this.dataGridView1.SelectedRows[i].Cells[j].Value;
+                            if (value == null)
                                 break;
-                            string str = obj2.ToString();
-                            writer.WriteLine(CFilePrinter.FormattedLine(str, 0x40));
+                            writer.WriteLine(CFilePrinter.FormattedLine(value.ToString(), 0x40));
                         }
                     }
                     writer.Close();
                     CFilePrinter printer = new CFilePrinter();
-                    int num5 = printer.Print(this.FILE_NAME);
-                    if (num5 != 0)
+                    if (printer.Print(this.FILE_NAME) != 0)
                         MessageBox.Show("Erreur pendant l'impression");
                     MessageBox.Show("Impression terminée");
                 }
@@ -456,7 +453,7 @@ namespace ELMERIA
 
         private void buttonStatus_Click(object sender, EventArgs e)
         {
-            this.Search2(7, this.comboBoxStatus);
+            this.SearchFromCombo(7, this.comboBoxStatus);
         }
 
         private void buttonToDo_Click(object sender, EventArgs e)
@@ -475,7 +472,7 @@ namespace ELMERIA
             this.RefreshFromDB(this.m_LastLoadRequest);
         }
 
-        private int BackupMySQL(int Num)
+        private int BackupMySQL(int Stamp)
         {
             return ((!File.Exists("SoltiDumpMySQL.dll")) ? 1 : 0);
         }
@@ -577,29 +574,29 @@ namespace ELMERIA
         private void comboBoxAction_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
-                this.Search2(4, this.comboBoxAction);
+                this.SearchFromCombo(4, this.comboBoxAction);
         }
 
         private void comboBoxAction_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.Search2(4, this.comboBoxAction);
+            this.SearchFromCombo(4, this.comboBoxAction);
         }
 
         private void comboBoxActivity_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
-                this.Search2(6, this.comboBoxActivity);
+                this.SearchFromCombo(6, this.comboBoxActivity);
         }
 
         private void comboBoxActivity_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.Search2(6, this.comboBoxActivity);
+            this.SearchFromCombo(6, this.comboBoxActivity);
         }
 
         private void comboBoxCA_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
-                this.Search2(10, this.comboBoxCA);
+                this.SearchFromCombo(10, this.comboBoxCA);
         }
 
         private void comboBoxCompany_KeyPress(object sender, KeyPressEventArgs e)
@@ -610,74 +607,74 @@ namespace ELMERIA
 
         private void comboBoxCompany_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.Search2(1, this.comboBoxSociete);
+            this.SearchFromCombo(1, this.comboBoxSociete);
         }
 
         private void comboBoxContact_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
-                this.Search2(2, this.comboBoxContact);
+                this.SearchFromCombo(2, this.comboBoxContact);
         }
 
         private void comboBoxContact_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.Search2(2, this.comboBoxContact);
+            this.SearchFromCombo(2, this.comboBoxContact);
         }
 
         private void comboBoxCountry_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
-                this.Search2(9, this.comboBoxCountry);
+                this.SearchFromCombo(9, this.comboBoxCountry);
         }
 
         private void comboBoxCountry_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.Search2(9, this.comboBoxCountry);
+            this.SearchFromCombo(9, this.comboBoxCountry);
         }
 
         private void comboBoxDetails_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
-                this.Search2(12, this.comboBoxDetails);
+                this.SearchFromCombo(12, this.comboBoxDetails);
         }
 
         private void comboBoxDetails_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.Search2(12, this.comboBoxDetails);
+            this.SearchFromCombo(12, this.comboBoxDetails);
         }
 
         private void comboBoxEffectif_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
-                this.Search2(11, this.comboBoxEffectif);
+                this.SearchFromCombo(11, this.comboBoxEffectif);
         }
 
         private void comboBoxGroup_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
-                this.Search2(8, this.comboBoxGroup);
+                this.SearchFromCombo(8, this.comboBoxGroup);
         }
 
         private void comboBoxGroup_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.Search2(8, this.comboBoxGroup);
+            this.SearchFromCombo(8, this.comboBoxGroup);
         }
 
         private void comboBoxID_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
-                this.Search2(0, this.comboBoxID);
+                this.SearchFromCombo(0, this.comboBoxID);
         }
 
         private void comboBoxMail_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
-                this.Search2(3, this.comboBoxMail);
+                this.SearchFromCombo(3, this.comboBoxMail);
         }
 
         private void comboBoxMail_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.Search2(3, this.comboBoxMail);
+            this.SearchFromCombo(3, this.comboBoxMail);
         }
 
         private void comboBoxOther_KeyPress(object sender, KeyPressEventArgs e)
@@ -688,18 +685,18 @@ namespace ELMERIA
 
         private void comboBoxOther_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.Search2(5, this.comboBoxOther);
+            this.SearchFromCombo(5, this.comboBoxOther);
         }
 
         private void comboBoxStatus_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
-                this.Search2(7, this.comboBoxStatus);
+                this.SearchFromCombo(7, this.comboBoxStatus);
         }
 
         private void comboBoxStatus_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.Search2(7, this.comboBoxStatus);
+            this.SearchFromCombo(7, this.comboBoxStatus);
         }
 
         /// <summary>
@@ -717,11 +714,11 @@ namespace ELMERIA
                     Name = "";
                 CCompany myCompany = new CCompany();
                 myCompany.Nom = Name;
-                int num = this.m_GP.Open(null);
-                num += this.m_GP.CreateCompany(myCompany);
+                int errors = this.m_GP.Open(null);
+                errors += this.m_GP.CreateCompany(myCompany);
                 myCompany.id = this.m_GP.GetMaxID("t_societes");
                 this.m_GP.Close();
-                if (num != 0)
+                if (errors != 0)
                 {
                     this.m_GP.Error();
                 }
@@ -750,26 +747,26 @@ namespace ELMERIA
         /// </summary>
         private void DeleteCompany(uint ID, string CompName)
         {
-            int num = this.m_GP.Open(null);
-            if (num != 0)
+            int result = this.m_GP.Open(null);
+            if (result != 0)
                 MessageBox.Show("Erreur DeleteCompany");
             object[] output = new object[100];
             this.m_GP.ExecuteReader("SELECT id FROM t_contacts WHERE id_societe = " + ID, output, 90);
-            int num2 = 0;
+            int contactCount = 0;
             for (int i = 0; i < 100; i++)
             {
                 if (output[i] == null)
                     break;
-                uint num4 = Convert.ToUInt32(output[i]);
-                this.m_GP.Delete("t_contacts", num4);
-                num2++;
+                uint contactId = Convert.ToUInt32(output[i]);
+                this.m_GP.Delete("t_contacts", contactId);
+                contactCount++;
             }
-            num = this.m_GP.Delete("t_societes", ID);
+            result = this.m_GP.Delete("t_societes", ID);
             this.m_GP.Close();
-            if (num != 0)
+            if (result != 0)
                 MessageBox.Show("Impossible de supprimer " + CompName);
-            else if (num2 > 0)
-                MessageBox.Show(CompName + " a été supprimée avec " + num2 + " contact(s)");
+            else if (contactCount > 0)
+                MessageBox.Show(CompName + " a été supprimée avec " + contactCount + " contact(s)");
             else
                 MessageBox.Show(CompName + " a été supprimée avec succès");
         }
@@ -822,15 +819,15 @@ namespace ELMERIA
             if (rowIndex != -1)
             {
                 int columnIndex = e.ColumnIndex;
-                Color white = Color.White;
+                Color color = Color.White;
                 if (columnIndex == COLUMN_CA)
-                    white = this.m_CaColumn.GetCellColor(this.dataGridView1, columnIndex, rowIndex);
+                    color = this.m_CaColumn.GetCellColor(this.dataGridView1, columnIndex, rowIndex);
                 if (columnIndex == COLUMN_EFFECTIF)
-                    white = this.m_EffectifColumn.GetCellColor(this.dataGridView1, columnIndex, rowIndex);
+                    color = this.m_EffectifColumn.GetCellColor(this.dataGridView1, columnIndex, rowIndex);
                 if (columnIndex == COLUMN_STATUS)
-                    white = this.m_StatusColumn.GetCellColor(this.dataGridView1, columnIndex, rowIndex);
-                if (white != Color.White)
-                    e.CellStyle.BackColor = white;
+                    color = this.m_StatusColumn.GetCellColor(this.dataGridView1, columnIndex, rowIndex);
+                if (color != Color.White)
+                    e.CellStyle.BackColor = color;
             }
         }
 
@@ -851,19 +848,19 @@ namespace ELMERIA
         /// </summary>
         private void Delete(DataGridViewRow MyRow, bool Verbose)
         {
-            object obj2 = MyRow.Cells[1].Value;
-            if (obj2 != null)
+            object value = MyRow.Cells[1].Value;
+            if (value != null)
             {
-                string text = obj2.ToString();
+                string name = value.ToString();
                 if (Verbose)
                 {
-                    if (!Tools.MyQuestion(this, "Voulez-vous vraiment supprimer " + text + "?", false))
+                    if (!Tools.MyQuestion(this, "Voulez-vous vraiment supprimer " + name + "?", false))
                         return;
                     if (!Tools.MyQuestion(this, "Toutes les données seront également supprimées.\r\nContinuer ? ", false))
                         return;
                 }
-                uint iD = Convert.ToUInt32(MyRow.Cells[0].Value);
-                this.DeleteCompany(iD, text);
+                uint companyId = Convert.ToUInt32(MyRow.Cells[0].Value);
+                this.DeleteCompany(companyId, name);
             }
         }
 
@@ -887,23 +884,22 @@ namespace ELMERIA
                 if (myRow != null)
                 {
                     int index = myRow.Index;
-                    int num2 = (int) myRow.Cells[0].Value;
+                    int companyId = (int) myRow.Cells[0].Value;
                     this.m_GP.Open(null);
-                    string text = (string) this.m_GP.GetValue("select opened from t_societes where id = " + num2, true);
-                    if (text != "0")
+                    string opened = (string) this.m_GP.GetValue("select opened from t_societes where id = " + companyId, true);
+                    if (opened != "0")
                     {
-                        bool flag = Tools.MyQuestion(this, "La fiche est déjà ouverte\r\nVoulez-vous continuer", false);
-                        if (!flag)
+                        if (!Tools.MyQuestion(this, "La fiche est déjà ouverte\r\nVoulez-vous continuer", false))
                         {
                             this.m_GP.Close();
                             return;
                         }
                     }
-                    this.m_GP.NonQuery("UPDATE t_societes SET opened = '1' where id = " + num2);
+                    this.m_GP.NonQuery("UPDATE t_societes SET opened = '1' where id = " + companyId);
                     this.m_GP.Close();
                     FormContact editForm = new FormContact();
                     editForm.m_French = this.m_French;
-                    editForm.SetID(num2);
+                    editForm.SetID(companyId);
                     // When the loaded table has id_societe at column 8, that value replaces the
                     // row id passed to the form.
                     string name = this.dataGridView1.Columns[8].Name;
@@ -958,19 +954,18 @@ namespace ELMERIA
             DataGridViewRow myRow = DGV.DGV_GetSelectedRow(this.dataGridView1);
             if (myRow != null)
             {
-                string text = "";
-                SafeCopy.String(ref text, myRow.Cells[1].Value);
-                Process process = new Process();
-                string str2 = CConfig.GetValue("DIVERS", "APPLICATION", "");
-                if (Tools.IsValidString(str2))
+                string companyName = "";
+                SafeCopy.String(ref companyName, myRow.Cells[1].Value);
+                string application = CConfig.GetValue("DIVERS", "APPLICATION", "");
+                if (Tools.IsValidString(application))
                 {
                     try
                     {
-                        Process.Start(str2, text);
+                        Process.Start(application, companyName);
                     }
                     catch (Exception exception)
                     {
-                        Solti.Local.MsgBox("Impossible de lancer " + str2, "Cannot start " + str2, exception.Message);
+                        Solti.Local.MsgBox("Impossible de lancer " + application, "Cannot start " + application, exception.Message);
                     }
                 }
             }
@@ -984,12 +979,11 @@ namespace ELMERIA
             DataGridViewRow myRow = DGV.DGV_GetSelectedRow(this.dataGridView1);
             if (myRow != null)
             {
-                string text = "";
-                SafeCopy.String(ref text, myRow.Cells[2].Value);
-                Process process = new Process();
+                string webSite = "";
+                SafeCopy.String(ref webSite, myRow.Cells[2].Value);
                 try
                 {
-                    Process.Start("iexplore.exe", text);
+                    Process.Start("iexplore.exe", webSite);
                 }
                 catch (Exception exception)
                 {
@@ -1165,10 +1159,10 @@ namespace ELMERIA
 
         private string GetLabel(string Name, string DefValue)
         {
-            string str = CConfig.GetValue("Societes", Name);
-            if (!Tools.IsValidString(str))
-                str = DefValue;
-            return str;
+            string label = CConfig.GetValue("Societes", Name);
+            if (!Tools.IsValidString(label))
+                label = DefValue;
+            return label;
         }
 
         private void InitEnglish()
@@ -1936,22 +1930,22 @@ namespace ELMERIA
         /// </summary>
         public bool IsReadWrite()
         {
-            bool flag = false;
+            bool readWrite = false;
             try
             {
                 StreamWriter writer = new StreamWriter(@".\test.txt");
                 writer.Write("12345");
                 writer.Close();
                 StreamReader reader = new StreamReader(@".\test.txt");
-                string str = reader.ReadLine();
+                string line = reader.ReadLine();
                 reader.Close();
-                if (str == "12345")
-                    flag = true;
+                if (line == "12345")
+                    readWrite = true;
             }
             catch
             {
             }
-            return flag;
+            return readWrite;
         }
 
         /// <summary>
@@ -1970,11 +1964,11 @@ namespace ELMERIA
 
         public void MyResize()
         {
-            ResizeYODA aoda = new ResizeYODA();
-            List<Control> list = aoda.AddControl(new Control[] { this.buttonID, this.buttonGroup, this.buttonSociete, this.buttonActivity, this.buttonCA, this.buttonEffectif, this.buttonStatus, this.buttonContact, this.buttonMail, this.buttonCountry, this.buttonPostal, this.buttonAction, this.buttonOther, this.ButtonDetails, this.pictureBoxLogo });
-            List<Control> list2 = aoda.AddControl(new Control[] { this.comboBoxID, this.comboBoxGroup, this.comboBoxSociete, this.comboBoxActivity, this.comboBoxCA, this.comboBoxEffectif, this.comboBoxStatus, this.comboBoxContact, this.comboBoxMail, this.comboBoxCountry, this.textBoxPostal, this.comboBoxAction, this.comboBoxOther, this.comboBoxDetails });
-            List<Control> controls = aoda.AddControl(new Control[] { this.buttonHelp, this.buttonToDo, this.rButtonProspect, this.buttonPrint, this.buttonRefresh, this.buttonNew, this.buttonDelete, this.buttonExport, this.buttonRequest, this.buttonMailing, this.buttonTools, this.rButtonCompta, this.buttonQuit });
-            aoda.MyResize(this.flowLayoutPanel1, list, list2, this.dataGridView1, controls);
+            ResizeYODA resizer = new ResizeYODA();
+            List<Control> buttons = resizer.AddControl(new Control[] { this.buttonID, this.buttonGroup, this.buttonSociete, this.buttonActivity, this.buttonCA, this.buttonEffectif, this.buttonStatus, this.buttonContact, this.buttonMail, this.buttonCountry, this.buttonPostal, this.buttonAction, this.buttonOther, this.ButtonDetails, this.pictureBoxLogo });
+            List<Control> fields = resizer.AddControl(new Control[] { this.comboBoxID, this.comboBoxGroup, this.comboBoxSociete, this.comboBoxActivity, this.comboBoxCA, this.comboBoxEffectif, this.comboBoxStatus, this.comboBoxContact, this.comboBoxMail, this.comboBoxCountry, this.textBoxPostal, this.comboBoxAction, this.comboBoxOther, this.comboBoxDetails });
+            List<Control> panelButtons = resizer.AddControl(new Control[] { this.buttonHelp, this.buttonToDo, this.rButtonProspect, this.buttonPrint, this.buttonRefresh, this.buttonNew, this.buttonDelete, this.buttonExport, this.buttonRequest, this.buttonMailing, this.buttonTools, this.rButtonCompta, this.buttonQuit });
+            resizer.MyResize(this.flowLayoutPanel1, buttons, fields, this.dataGridView1, panelButtons);
         }
 
         private void MakeBigSize()
@@ -1990,14 +1984,14 @@ namespace ELMERIA
         /// </summary>
         private void MakeSize(int W, int H)
         {
-            int num = 90;
-            this.dataGridView1.Size = new Size(W - 180, (H - num) - 20);
+            int top = 90;
+            this.dataGridView1.Size = new Size(W - 180, (H - top) - 20);
             // The grid height is fixed before this change, so only the panel moves up when there
             // is no logo.
             if (!this.pictureBoxLogo.Visible)
-                num = 50;
-            this.flowLayoutPanel1.Size = new Size(W - this.dataGridView1.Width, H - num);
-            this.flowLayoutPanel1.Location = new Point((W - 180) + 20, num);
+                top = 50;
+            this.flowLayoutPanel1.Size = new Size(W - this.dataGridView1.Width, H - top);
+            this.flowLayoutPanel1.Location = new Point((W - 180) + 20, top);
         }
 
         private void MakeSmallSize()
@@ -2015,54 +2009,53 @@ namespace ELMERIA
             {
                 if (DateTime.Now > new DateTime(0x7e7, 3, 1))
                     MessageBox.Show("Votre licence est expirée.\r\n\r\n\r\nPour ne pas perdre vos données renvouvelez votre licence auprès de info@vendco.example");
-                int num = 0;
-                int num2 = this.m_GP.Open(null);
-                int num3 = 0;
+                int converted = 0;
+                int result = this.m_GP.Open(null);
+                int actionCount = 0;
                 try
                 {
-                    num3 = this.m_GP.GetCount("t_actions");
+                    actionCount = this.m_GP.GetCount("t_actions");
                 }
                 catch
                 {
                 }
-                if (num3 > 0)
+                if (actionCount > 0)
                 {
                     this.m_GP.Close();
                 }
                 else
                 {
                     MessageBox.Show("Aucune action dans la base!");
-                    bool flag = Tools.MyQuestion(this, "Voulez-vous convertir votre (ancienne) base ?", false);
-                    if (!flag)
+                    if (!Tools.MyQuestion(this, "Voulez-vous convertir votre (ancienne) base ?", false))
                     {
                         this.m_GP.Close();
                     }
                     else
                     {
-                        num2 = this.m_GP.CreateTableAction();
+                        result = this.m_GP.CreateTableAction();
                         bool failed = false;
-                        List<object> list = this.m_GP.ExecuteReader("SELECT id FROM t_societes");
-                        if (list != null)
+                        List<object> companyIds = this.m_GP.ExecuteReader("SELECT id FROM t_societes");
+                        if (companyIds != null)
                         {
-                            foreach (int num4 in list)
+                            foreach (int companyId in companyIds)
                             {
-                                string storedProcedure = "SELECT actions from t_societes WHERE id=" + num4;
-                                object obj2 = this.m_GP.GetValue(storedProcedure, true);
-                                if (obj2 != null)
+                                string query = "SELECT actions from t_societes WHERE id=" + companyId;
+                                object actions = this.m_GP.GetValue(query, true);
+                                if (actions != null)
                                 {
                                     CAction action = new CAction {
-                                        id_societe = num4,
-                                        texte = (string) obj2
+                                        id_societe = companyId,
+                                        texte = (string) actions
                                     };
-                                    num2 = this.m_GP.InsertAction(action);
-                                    if (num2 != 0)
+                                    result = this.m_GP.InsertAction(action);
+                                    if (result != 0)
                                     {
                                         this.m_GP.Error();
                                         failed = true;
                                     }
                                     else
                                     {
-                                        num++;
+                                        converted++;
                                     }
                                 }
                             }
@@ -2071,12 +2064,12 @@ namespace ELMERIA
                         // text is lost; failures are reported through Error().
                         if (!failed)
                         {
-                            num2 = this.m_GP.NonQuery("ALTER TABLE t_societes DROP COLUMN actions");
-                            if (num2 != 0)
+                            result = this.m_GP.NonQuery("ALTER TABLE t_societes DROP COLUMN actions");
+                            if (result != 0)
                                 this.m_GP.Error();
                         }
                         this.m_GP.Close();
-                        MessageBox.Show(num + " sociétés converties");
+                        MessageBox.Show(converted + " sociétés converties");
                     }
                 }
             }
@@ -2096,13 +2089,13 @@ namespace ELMERIA
         /// Places a button and its field at the same x and returns the next free x. For example,
         /// Pos 10 and width 58 give 76 with X_SPACE 8. Hidden controls take no space.
         /// </summary>
-        private int MoveXControl(Control cx1, Control cx2, int Pos)
+        private int MoveXControl(Control Btn, Control Field, int Pos)
         {
-            if (!cx1.Visible)
+            if (!Btn.Visible)
                 return Pos;
-            cx1.Location = new Point(Pos, cx1.Location.Y);
-            cx2.Location = new Point(Pos, cx2.Location.Y);
-            return Pos + cx1.Width + this.X_SPACE;
+            Btn.Location = new Point(Pos, Btn.Location.Y);
+            Field.Location = new Point(Pos, Field.Location.Y);
+            return Pos + Btn.Width + this.X_SPACE;
         }
 
         /// <summary>
@@ -2111,24 +2104,24 @@ namespace ELMERIA
         /// </summary>
         public static bool PingSynchrone(string who, int Duration = 500)
         {
-            bool flag = false;
+            bool reachable = false;
             Ping ping = new Ping();
             PingOptions options = new PingOptions();
             options.DontFragment = true;
-            string str = "aaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaa";
-            byte[] buffer = Encoding.ASCII.GetBytes(str);
+            string data = "aaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaa";
+            byte[] buffer = Encoding.ASCII.GetBytes(data);
             int timeout = Duration;
             try
             {
                 PingReply reply = ping.Send(who, timeout, buffer, options);
                 if (reply.Status == IPStatus.Success)
-                    flag = true;
+                    reachable = true;
             }
             catch
             {
-                flag = false;
+                reachable = false;
             }
-            return flag;
+            return reachable;
         }
 
         /// <summary>
@@ -2165,7 +2158,7 @@ namespace ELMERIA
 
         private void rButtonDetails_Click(object sender, EventArgs e)
         {
-            this.Search2(12, this.comboBoxDetails);
+            this.SearchFromCombo(12, this.comboBoxDetails);
         }
 
         private void RenameButton(Button Bt, int i)
@@ -2194,9 +2187,9 @@ namespace ELMERIA
         private int RefreshFromDB(string Cmd)
         {
             DataTable dataTable = new DataTable();
-            int num = this.m_GP.LoadTable1(Cmd, dataTable);
+            int result = this.m_GP.LoadTable1(Cmd, dataTable);
             this.bindingSource1.DataSource = dataTable;
-            if (num > 0)
+            if (result > 0)
             {
                 MessageBox.Show("Erreur au rafraichissement " + this.m_GP.ErrorMsg);
                 return 0;
@@ -2208,7 +2201,7 @@ namespace ELMERIA
             if (this.m_FirstDisplay)
             {
                 CSession session = new CSession();
-                num = session.Open(@".\yoda.ini");
+                result = session.Open(@".\yoda.ini");
                 this.ChangeButtonText(this.buttonGroup, "GROUPE");
                 this.ChangeButtonText(this.buttonSociete, "SOCIETE");
                 this.ChangeButtonText(this.buttonPostal, "CP");
@@ -2234,8 +2227,7 @@ namespace ELMERIA
             // column names keep their database name.
             foreach (DataGridViewColumn column in this.dataGridView1.Columns)
             {
-                string s = column.Name.ToUpper();
-                switch (s)
+                switch (column.Name.ToUpper())
                 {
                     case "ID":
                         this.ChangeColText(column, "ID");
@@ -2290,22 +2282,22 @@ namespace ELMERIA
         /// company without contacts gets a first contact with an empty mail, so the result may be
         /// empty.
         /// </summary>
-        public string GetMailFromYODA(string str)
+        public string GetMailFromYODA(string companyName)
         {
             this.m_GP.Open(null);
-            CCompany company = this.m_GP.GetCompanyByName(str);
+            CCompany company = this.m_GP.GetCompanyByName(companyName);
             while (company == null)
             {
-                if (!Tools.MyQuestion(this, "Voulez-vous créer " + str + " ?", false))
+                if (!Tools.MyQuestion(this, "Voulez-vous créer " + companyName + " ?", false))
                 {
                     this.m_GP.Close();
                     return null;
                 }
                 company = new CCompany();
                 company.Init();
-                company.Nom = str;
+                company.Nom = companyName;
                 this.m_GP.CreateCompany(company);
-                company = this.m_GP.GetCompanyByName(str);
+                company = this.m_GP.GetCompanyByName(companyName);
             }
             CContact contact = this.m_GP.GetFirstContact(company.id);
             if (contact == null)
@@ -2313,7 +2305,7 @@ namespace ELMERIA
                 contact = new CContact();
                 contact.Init();
                 contact.id_societe = company.id;
-                contact.nom = str;
+                contact.nom = companyName;
                 contact.mail = "";
                 this.m_GP.CreateContact(contact);
             }
@@ -2342,43 +2334,43 @@ namespace ELMERIA
         /// </summary>
         private void UpdateRowFromDB(CCompany Comp)
         {
-            DataGridViewRow row1 = DGV.DGV_GetSelectedRow(this.dataGridView1);
-            if (row1 != null)
+            DataGridViewRow selectedRow = DGV.DGV_GetSelectedRow(this.dataGridView1);
+            if (selectedRow != null)
             {
                 DataTable dataSource = (DataTable) this.bindingSource1.DataSource;
                 dataSource.AcceptChanges();
-                foreach (DataRow row in (InternalDataCollectionBase) dataSource.Rows)
+                foreach (DataRow row in dataSource.Rows)
                 {
                     if (row[0] == null)
                         return;
                     if (row[0] is int)
                     {
-                        int num = (int) row[0];
-                        if (num == Comp.id)
+                        int id = (int) row[0];
+                        if (id == Comp.id)
                         {
-                            int num2 = 0;
-                            row[num2++] = Comp.id;
+                            int column = 0;
+                            row[column++] = Comp.id;
                             // The group column sits right after id only when Groupe is on. Every
                             // later position shifts by one.
                             if (CConfig.Groupe)
-                                row[num2++] = Comp.Groupe;
-                            row[num2++] = Comp.Nom;
-                            row[num2++] = Comp.Website;
-                            row[num2++] = Comp.activite;
+                                row[column++] = Comp.Groupe;
+                            row[column++] = Comp.Nom;
+                            row[column++] = Comp.Website;
+                            row[column++] = Comp.activite;
                             // Stops silently at the first position the table does not have, so
                             // narrower custom layouts keep the fields written so far.
                             try
                             {
-                                row[num2++] = Comp.ca;
-                                row[num2++] = Comp.effectif;
-                                row[num2++] = Comp.status;
-                                row[num2++] = Comp.dernierRV;
-                                row[num2++] = Comp.prochainRV;
-                                row[num2++] = Comp.adresse;
-                                row[num2++] = Comp.cp;
-                                row[num2++] = Comp.ville;
-                                row[num2++] = Comp.pays;
-                                row[num2++] = Comp.documents;
+                                row[column++] = Comp.ca;
+                                row[column++] = Comp.effectif;
+                                row[column++] = Comp.status;
+                                row[column++] = Comp.dernierRV;
+                                row[column++] = Comp.prochainRV;
+                                row[column++] = Comp.adresse;
+                                row[column++] = Comp.cp;
+                                row[column++] = Comp.ville;
+                                row[column++] = Comp.pays;
+                                row[column++] = Comp.documents;
                             }
                             catch { }
                             // Toggling Enabled makes the grid redraw the edited row from the
@@ -2406,23 +2398,23 @@ namespace ELMERIA
                 stamp++;
             if (lastBackup == stamp)
                 return;
-            int num = 0;
+            int result = 0;
             if (LibSQL.IsSQL)
-                num = this.BackupMySQL(stamp);
+                result = this.BackupMySQL(stamp);
             else
             {
-                num = SoltiBackup.SauvegardeAlways("YODA.mdb");
-                if (num != 0)
+                result = SoltiBackup.SauvegardeAlways("YODA.mdb");
+                if (result != 0)
                     Solti.Local.MsgBox("Impossible de sauvegarder la base", "Cannot save data base");
             }
-            // The remote backup result overwrites num, so only that result decides whether the
+            // The remote backup's result replaces the local one's, so only it decides whether the
             // stamp is recorded. A failed local copy shows a message but does not block it.
-            num = YodaTools.SauvegardeDistante(this);
+            result = YodaTools.SauvegardeDistante(this);
             if (CConfig.GetIntValue("DIVERS", "TODO", 0) != 0)
                 this.ShowToDo();
             // The stamp is written only on success, so a failed backup is retried at the next
             // launch in the same half-day.
-            if (num == 0)
+            if (result == 0)
                 Persistant2.Set("LastBackup.txt", stamp.ToString());
         }
 
@@ -2432,10 +2424,10 @@ namespace ELMERIA
         /// </summary>
         private int SelectInDataGrid(string Name)
         {
-            foreach (DataGridViewRow row in (IEnumerable) this.dataGridView1.Rows)
+            foreach (DataGridViewRow row in this.dataGridView1.Rows)
             {
-                string str = row.Cells[1].Value.ToString();
-                if (Name.Contains(str))
+                string rowName = row.Cells[1].Value.ToString();
+                if (Name.Contains(rowName))
                 {
                     this.dataGridView1.ClearSelection();
                     this.dataGridView1.Rows[row.Index].Selected = true;
@@ -2536,7 +2528,7 @@ namespace ELMERIA
         /// m_Loading is set while Form1_Load fills the combos. That stops the SelectedIndexChanged
         /// handlers from firing one search per loaded entry.
         /// </summary>
-        private void Search2(int NumCombo, ComboBox CB)
+        private void SearchFromCombo(int NumCombo, ComboBox CB)
         {
             if (!this.m_Loading)
             {
@@ -2547,9 +2539,8 @@ namespace ELMERIA
 
         private void SearchCompany()
         {
-            this.Search2(1, this.comboBoxSociete);
-            int rows = this.dataGridView1.RowCount;
-            if (rows != 0)
+            this.SearchFromCombo(1, this.comboBoxSociete);
+            if (this.dataGridView1.RowCount != 0)
                 return;
             if (!Tools.MyQuestion(this, "La fiche " + this.comboBoxSociete.Text + " n'existe pas, voulez-vous la créer ? ", true))
                 return;
@@ -2581,7 +2572,7 @@ namespace ELMERIA
                 }
                 else
                 {
-                    this.Search2(5, this.comboBoxOther);
+                    this.SearchFromCombo(5, this.comboBoxOther);
                 }
             }
         }
@@ -2620,19 +2611,19 @@ namespace ELMERIA
         private void ShowToDo()
         {
             string cmd = "select * from t_societes where ";
-            DateTime time = DateTime.Now;
-            time = time.AddDays(-((double) (CConfig.Todo1 + 1)));
-            DateTime time2 = DateTime.Now;
-            time2 = time2.AddDays((double) CConfig.Todo2);
+            DateTime start = DateTime.Now;
+            start = start.AddDays(-((double) (CConfig.Todo1 + 1)));
+            DateTime end = DateTime.Now;
+            end = end.AddDays((double) CConfig.Todo2);
             // Server databases take quoted date literals, while the local database needs dates
             // between # signs.
             if (LibSQL.IsSQL)
             {
-                cmd = cmd + "(prochainRV > '" + Tools.DateSharpToSQL(time) + "') AND(prochainRV < '" + Tools.DateSharpToSQL(time2) + "')";
+                cmd = cmd + "(prochainRV > '" + Tools.DateSharpToSQL(start) + "') AND(prochainRV < '" + Tools.DateSharpToSQL(end) + "')";
             }
             else
             {
-                cmd = cmd + "(prochainRV > #" + Tools.DateSharpToSQL(time) + "#) AND (prochainRV < #" + Tools.DateSharpToSQL(time2) + "#)";
+                cmd = cmd + "(prochainRV > #" + Tools.DateSharpToSQL(start) + "#) AND (prochainRV < #" + Tools.DateSharpToSQL(end) + "#)";
             }
             cmd = cmd + " ORDER BY prochainRV ASC " ;
             this.RefreshFromDB(cmd);
@@ -2645,8 +2636,7 @@ namespace ELMERIA
             {
                 F_Alarms alarms = new F_Alarms();
                 DataTable table = new DataTable();
-                int num = this.m_GP.LoadTable1("select * from t_societes", table);
-                if (num > 0)
+                if (this.m_GP.LoadTable1("select * from t_societes", table) > 0)
                 {
                     MessageBox.Show(this.m_GP.ErrorMsg);
                 }
