@@ -2050,18 +2050,18 @@ namespace ELMERIA
 
       // GetContactCell returns "" for a non-string cell, and null only when no contact row is
       // found.
-      object Adress = GetContactCell(1, false);
-      object CodePostal = GetContactCell(2, false);
-      object Telephone = GetContactCell(4, false);
-      object Fax = GetContactCell(5, false);
-      object Portable = GetContactCell(6, false);
-      object Mail = GetContactCell(7, false);
+      object Nom = GetContactCell(1, false);
+      object Prenom = GetContactCell(2, false);
+      object Mail = GetContactCell(4, false);
+      object Tel1 = GetContactCell(5, false);
+      object Tel2 = GetContactCell(6, false);
+      object Listes = GetContactCell(7, false);
 
 
       string CA = "0";
        if (CConfig.Customized == CConfig.Custom.SELTARIX) CA = m_Company.ca.ToString ();
 
-       CDocData DocData = new CDocData(Adress, CodePostal, Fax, Portable, Telephone, Mail, CA, null, null);
+       CDocData DocData = new CDocData(Nom, Prenom, Tel1, Tel2, Mail, Listes, CA, null, null);
 
       Form87.Set(m_Company, DocData);
       // With a model name, the document is created directly without showing the dialog.
