@@ -2035,9 +2035,9 @@ namespace ELMERIA
       if (!CheckOptionEchange()) return;
 
 
-      F_DocumentChoice Form87 = new F_DocumentChoice();
+      F_DocumentChoice Choice = new F_DocumentChoice();
 
-      Form87.SetFileNameFormat(CConfig.Customized);
+      Choice.SetFileNameFormat(CConfig.Customized);
 
       object ss = m_Company.id;
       if ((!(ss is uint)) && (!(ss is int))) ss = 0;
@@ -2063,13 +2063,13 @@ namespace ELMERIA
 
        CDocData DocData = new CDocData(Nom, Prenom, Tel1, Tel2, Mail, Listes, CA, null, null);
 
-      Form87.Set(m_Company, DocData);
+      Choice.Set(m_Company, DocData);
       // With a model name, the document is created directly without showing the dialog.
-      if (ModelAuto != null) Form87.CreateDoc(ModelAuto);
-      else Form87.ShowDialog();
+      if (ModelAuto != null) Choice.CreateDoc(ModelAuto);
+      else Choice.ShowDialog();
       RefreshDocuments();
 
-      if (Form87.NewSale()) NewSale();
+      if (Choice.NewSale()) NewSale();
 
 
     }
@@ -2121,18 +2121,18 @@ namespace ELMERIA
 
         if (CConfig.Ventes == 2)
         {
-            F_EditSale2 form2 = new F_EditSale2();
-            form2.Set(m_Company, m_GP);
-            form2.ModeModif(-1);
-            form2.ShowDialog();
+            F_EditSale2 SaleForm = new F_EditSale2();
+            SaleForm.Set(m_Company, m_GP);
+            SaleForm.ModeModif(-1);
+            SaleForm.ShowDialog();
 
         }
         else
         {
-            F_EditSale Form87 = new F_EditSale();
-            Form87.Set(m_Company, m_GP);
-            Form87.ModeModif(-1);
-            Form87.ShowDialog();
+            F_EditSale SaleForm = new F_EditSale();
+            SaleForm.Set(m_Company, m_GP);
+            SaleForm.ModeModif(-1);
+            SaleForm.ShowDialog();
         }
         RefreshSales();
 
@@ -2175,18 +2175,18 @@ namespace ELMERIA
     {
         if (CConfig.Ventes == 2)   // faxing
         {
-            F_EditSale2 form2 = new F_EditSale2();
-            form2.Set(m_Company, m_GP);
-            form2.ModeModif(ID);
-            form2.ShowDialog();
+            F_EditSale2 SaleForm = new F_EditSale2();
+            SaleForm.Set(m_Company, m_GP);
+            SaleForm.ModeModif(ID);
+            SaleForm.ShowDialog();
 
         }
         else
         {
-            F_EditSale Form87 = new F_EditSale();
-            Form87.Set(m_Company, m_GP);
-            Form87.ModeModif(ID);
-            Form87.ShowDialog();
+            F_EditSale SaleForm = new F_EditSale();
+            SaleForm.Set(m_Company, m_GP);
+            SaleForm.ModeModif(ID);
+            SaleForm.ShowDialog();
         }
         RefreshSales();
     }
