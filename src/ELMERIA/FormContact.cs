@@ -809,13 +809,13 @@ namespace ELMERIA
     {
 
       // 1) sécurité et control
-      object ss = m_Company.id;
+      object BoxedId = m_Company.id;
       // The id is boxed only to check its type. A value that is neither int nor uint counts as 0
       // and passes the -1 test below.
-      if ((!(ss is uint)) && (!(ss is int))) ss = 0;
+      if ((!(BoxedId is uint)) && (!(BoxedId is int))) BoxedId = 0;
 
       // Only -1 is treated as an unsaved company here. A new company with id 0 passes this check.
-      if (((int)ss) == -1)
+      if (((int)BoxedId) == -1)
       {
         MessageBox.Show("Enregistrez la fiche avant de supprimer un contacts");
         return;
@@ -2039,10 +2039,10 @@ namespace ELMERIA
 
       Choice.SetFileNameFormat(CConfig.Customized);
 
-      object ss = m_Company.id;
-      if ((!(ss is uint)) && (!(ss is int))) ss = 0;
+      object BoxedId = m_Company.id;
+      if ((!(BoxedId is uint)) && (!(BoxedId is int))) BoxedId = 0;
 
-      if (((int)ss) == -1)
+      if (((int)BoxedId) == -1)
       {
         MessageBox.Show("Enregistrez la fiche avant de créer un document!");
         return;
@@ -2110,10 +2110,10 @@ namespace ELMERIA
     // ----------------
     void NewSale()
     {
-        object ss = m_Company.id;
-      if ((!(ss is uint)) && (!(ss is int))) ss = 0;
+        object BoxedId = m_Company.id;
+      if ((!(BoxedId is uint)) && (!(BoxedId is int))) BoxedId = 0;
 
-      if (((int)ss) == -1)
+      if (((int)BoxedId) == -1)
       {
         MessageBox.Show("Enregistrez la fiche avant de créer!");
         return;
@@ -2141,10 +2141,10 @@ namespace ELMERIA
      // ----------------
     void NewProduct()
     {
-        object ss = m_Company.id;
-      if ((!(ss is uint)) && (!(ss is int))) ss = 0;
+        object BoxedId = m_Company.id;
+      if ((!(BoxedId is uint)) && (!(BoxedId is int))) BoxedId = 0;
 
-      if (((int)ss) == -1)
+      if (((int)BoxedId) == -1)
       {
         MessageBox.Show("Enregistrez la fiche avant de créer!");
         return;
