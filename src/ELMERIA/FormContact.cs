@@ -2564,11 +2564,11 @@ namespace ELMERIA
         return;
       }
 
-      SoltiLib.SoltiMessageForm mySonnette = new SoltiLib.SoltiMessageForm();
-      mySonnette.SetColors(this.BackColor, Control.DefaultBackColor);
+      SoltiLib.SoltiMessageForm Prompt = new SoltiLib.SoltiMessageForm();
+      Prompt.SetColors(this.BackColor, Control.DefaultBackColor);
       
       // The description is written back even when the dialog returns unchanged text.
-      string desc = mySonnette.GetString2("Nouvelle description", txt);
+      string desc = Prompt.GetString2("Nouvelle description", txt);
 
       m_GP.Open();
       Doc.m_Description = desc;
@@ -2671,9 +2671,9 @@ namespace ELMERIA
       if (!Tools.ControlKeyPressed()) return;
       if (e.KeyCode != Keys.F) return;
 
-      SoltiLib.SoltiMessageForm mySonnette = new SoltiLib.SoltiMessageForm();
-      mySonnette.SetColors(this.BackColor, buttonFermer.BackColor);
-      m_SearchedString = mySonnette.GetString("Rechercher le texte", m_SearchedString);
+      SoltiLib.SoltiMessageForm Prompt = new SoltiLib.SoltiMessageForm();
+      Prompt.SetColors(this.BackColor, buttonFermer.BackColor);
+      m_SearchedString = Prompt.GetString("Rechercher le texte", m_SearchedString);
       if(Tools.IsValidString(m_SearchedString))
       FindInText(m_SearchedString);
     }
