@@ -2290,10 +2290,9 @@ namespace ELMERIA
 
       if (!File.Exists(Fic))
       {
-        bool ouiNon3 = Tools.MyQuestion(this, "Le fichier " + Fic + " n'existe pas.\r\nVoulez-vous le créer ? ", false);
+        if (!Tools.MyQuestion(this, "Le fichier " + Fic + " n'existe pas.\r\nVoulez-vous le créer ? ", false)) return;
         
         
-        if (!ouiNon3) return;
 
         openFileDialog2.Filter = "image  (*.jpg)|*.jpg | image (*.png)|*.png";
 
@@ -2534,11 +2533,9 @@ namespace ELMERIA
       if (Row == null) return;
       string Nom = Row.Cells[1].Value.ToString();
 
-      bool ouiNon3 = Tools.MyQuestion(this, "Voulez-vous vraiment supprimer " + Nom + "?", false);
-      if (!ouiNon3) return;
+      if (!Tools.MyQuestion(this, "Voulez-vous vraiment supprimer " + Nom + "?", false)) return;
 
-      ouiNon3 = Tools.MyQuestion(this, "Toutes les données seront également supprimées.\r\nContinuer ? ", false);
-      if (!ouiNon3) return;
+      if (!Tools.MyQuestion(this, "Toutes les données seront également supprimées.\r\nContinuer ? ", false)) return;
 
       // Convert accepts the id whether the provider returns it as int or uint.
       int ID = Convert.ToInt32(Row.Cells[0].Value);
@@ -2640,8 +2637,7 @@ namespace ELMERIA
 
 
       // demande enregistrer un nouveau contact ?
-        bool ouiNon3 = Tools.MyQuestion(this, "Voulez-vous enregistrer maintenant cette nouvelle fiche ?", false);
-      if (ouiNon3) SaveAll(true);
+      if (Tools.MyQuestion(this, "Voulez-vous enregistrer maintenant cette nouvelle fiche ?", false)) SaveAll(true);
       m_Working = true;
 
       // relance le timer
