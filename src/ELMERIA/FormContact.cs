@@ -978,9 +978,9 @@ namespace ELMERIA
       // Menu de secours
       if ((ModifierKeys & Keys.Control) == Keys.Control)
       {
-        string[] Keys = { "EXPORT SOCIETE XML", "IMPORT CONTACT", "COPIER" };
+        string[] Choices = { "EXPORT SOCIETE XML", "IMPORT CONTACT", "COPIER" };
         SoltiSelectForm Select = new SoltiSelectForm();
-        Select.Set(Keys);
+        Select.Set(Choices);
         Select.SetColors(this);
         Select.ShowDialog();
         int Result = Select.GetResult();
@@ -1667,9 +1667,9 @@ namespace ELMERIA
       if ((ModifierKeys & Keys.Control) == Keys.Control)
       {
 
-        string[] Keys = { "ALBETRO", "SOLTISCAN" };
+        string[] Choices = { "ALBETRO", "SOLTISCAN" };
         SoltiSelectForm Select = new SoltiSelectForm();
-        Select.Set(Keys);
+        Select.Set(Choices);
         Select.SetColors(this);
         Select.ShowDialog();
         int Result = Select.GetResult();
