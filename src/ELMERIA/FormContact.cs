@@ -36,7 +36,7 @@ namespace ELMERIA
     Boolean m_Echanges = false;
 
     int m_Modif = 0;
-    ToolTip toolTip2 = null;
+    ToolTip toolTipTabs = null;
 
     Boolean m_InitCustomizedDone = false;    
 
@@ -441,8 +441,8 @@ namespace ELMERIA
     // ------------------------------
     void MyToolTips(string stnew, string stmodif)
     { 
-      toolTip2.SetToolTip(buttonNew, stnew);
-      toolTip2.SetToolTip(buttonCopyModif, stmodif);
+      toolTipTabs.SetToolTip(buttonNew, stnew);
+      toolTipTabs.SetToolTip(buttonCopyModif, stmodif);
     }
 
     // ---------------------
@@ -519,9 +519,9 @@ namespace ELMERIA
 
         // The previous tooltip is disposed before a new one is built, so tab changes do not pile
         // up tooltip instances.
-        if (toolTip2 != null) toolTip2.Dispose();
+        if (toolTipTabs != null) toolTipTabs.Dispose();
 
-        toolTip2 = SoltiDesign.MyToolTip();
+        toolTipTabs = SoltiDesign.MyToolTip();
 
         if (Local.IsFrench()) SetToolTipTabsFrench();
         else SetToolTipTabsEnglish();
