@@ -917,23 +917,23 @@ namespace ELMERIA
     {
       string XmlString = m_Company.Serialize();
       // The company id suffixes every export file, for example serializeCompany_42.txt.
-      string SS = "_" + m_Company.id.ToString();
+      string Suffix = "_" + m_Company.id.ToString();
 
-      string Path = m_PathSerializeCompany + SS + ".txt";
+      string Path = m_PathSerializeCompany + Suffix + ".txt";
       SoltiLib.Persistant.Set(Path, XmlString);
 
       m_GP.Open();
-      List<CContact> Res = m_GP.GetAllContactID(m_Company.id);
+      List<CContact> Contacts = m_GP.GetAllContactID(m_Company.id);
       m_GP.Close();
 
       string XmlStringC = "";
       int I = 0;
       // Files are numbered 0, 1, 2... per company, so exporting again overwrites earlier files for
       // the same company.
-      foreach (CContact C in Res)
+      foreach (CContact C in Contacts)
       {
         XmlStringC = C.Serialize();
-        SoltiLib.Persistant.Set(m_PathSerializeContact + SS + "_" + I.ToString() + ".txt", XmlStringC);
+        SoltiLib.Persistant.Set(m_PathSerializeContact + Suffix + "_" + I.ToString() + ".txt", XmlStringC);
         I++;
       }
 
@@ -951,18 +951,18 @@ namespace ELMERIA
 
       foreach (string FileName in FileNames)
       {
-        string SS = SoltiLib.Persistant.GetAll(FileName);
-        CContact Test = new CContact();
+        string Xml = SoltiLib.Persistant.GetAll(FileName);
+        CContact Contact = new CContact();
         // DeSerialiaze returns a new instance, which replaces the empty one created just above.
-        Test = Test.DeSerialiaze(SS);
+        Contact = Contact.DeSerialiaze(Xml);
 
-        Test.id_societe = m_Company.id;
+        Contact.id_societe = m_Company.id;
         // The next id is computed client side as max + 1 for each file. This is read before the
         // base is opened for the insert.
         int MaxID = m_GP.GetMaxID("t_contacts");
-        Test.id = MaxID + 1;
+        Contact.id = MaxID + 1;
         m_GP.Open();
-        int Ret = m_GP.InsertContact(Test);
+        int Ret = m_GP.InsertContact(Contact);
         m_GP.Close();
 
         if (Ret != 0) m_GP.Error();
