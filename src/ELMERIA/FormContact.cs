@@ -1435,10 +1435,10 @@ namespace ELMERIA
 
 
       // 2
-      int Nbr = 0;
+      int Saved = 0;
       // The grid shows an empty new-row line at the end, so the real row count is one less than
       // Rows.Count. Reaching that index means the loop has arrived at the placeholder row.
-      int Nbr2 = dataGridViewContacts.Rows.Count - 1;
+      int NewRowIndex = dataGridViewContacts.Rows.Count - 1;
 
       CAction Action;
       int IDCOMP = 0;
@@ -1473,7 +1473,7 @@ namespace ELMERIA
         Contact.id_societe = IDCOMP;
 
         // Evite la ligne vide:  si Nom vide, sauf prenom, mail, tels, .... !
-        if (Nbr == Nbr2)
+        if (Saved == NewRowIndex)
         {
           // Only the placeholder row is skipped, and only when it is fully empty. A trailing row
           // with just a position or list value would still be saved.
@@ -1510,20 +1510,20 @@ namespace ELMERIA
         }
 
         CLog.Trace("Contact: " + Contact.nom);
-        Nbr++;
+        Saved++;
       }
 
       if (Verbose)
       {
         // The count is for all contacts in the base, not only this company's.
-        int C = m_GP.GetCount("t_contacts");
+        int Total = m_GP.GetCount("t_contacts");
 
-        string S = Nbr.ToString() + " contacts ont été enregistrés avec succès\n";
-        S += "Il y a maintenant " + C.ToString() + " contacts dans la base";
+        string French = Saved.ToString() + " contacts ont été enregistrés avec succès\n";
+        French += "Il y a maintenant " + Total.ToString() + " contacts dans la base";
 
-        string S2 = Nbr.ToString() + " contacts saved\n";
-        S2 += "There are " + C.ToString() + " contacts in data base";
-        Local.MsgBox(S, S2);
+        string English = Saved.ToString() + " contacts saved\n";
+        English += "There are " + Total.ToString() + " contacts in data base";
+        Local.MsgBox(French, English);
       }
 
       // Les actions
