@@ -838,8 +838,8 @@ namespace ELMERIA
       if (DataRow.Cells[1].Value == null) return;
 
       string Nom = (string)DataRow.Cells[1].Value;
-      string C = Local.Msg("Voulez-vous supprimer ", "Dou you want to delete ");
-      if (!Tools.MyQuestion(this, C + Nom + " ?", false)) return;
+      string Question = Local.Msg("Voulez-vous supprimer ", "Dou you want to delete ");
+      if (!Tools.MyQuestion(this, Question + Nom + " ?", false)) return;
 
 
 
