@@ -831,13 +831,13 @@ namespace ELMERIA
       }
 
       // 3 demande de confirmation
-      DataGridViewRow DataRow = DGV.DGV_GetSelectedRow(dataGridViewContacts);
-      if (DataRow == null) return;
+      DataGridViewRow Row = DGV.DGV_GetSelectedRow(dataGridViewContacts);
+      if (Row == null) return;
       // The name in column 1 is needed for the confirmation text, so a row with no name is
       // silently not deleted.
-      if (DataRow.Cells[1].Value == null) return;
+      if (Row.Cells[1].Value == null) return;
 
-      string Nom = (string)DataRow.Cells[1].Value;
+      string Nom = (string)Row.Cells[1].Value;
       string Question = Local.Msg("Voulez-vous supprimer ", "Dou you want to delete ");
       if (!Tools.MyQuestion(this, Question + Nom + " ?", false)) return;
 
@@ -1443,24 +1443,24 @@ namespace ELMERIA
       CAction Action;
       int IDCOMP = 0;
 
-      foreach (DataGridViewRow DataRow in dataGridViewContacts.Rows)
+      foreach (DataGridViewRow Row in dataGridViewContacts.Rows)
       {
 
         int ID = 0;
-        SafeCopy.Int(ref ID, DataRow.Cells[0].Value); // ID
+        SafeCopy.Int(ref ID, Row.Cells[0].Value); // ID
         CContact Contact = new CContact();
 
-        SafeCopy.String2(ref Contact.nom, DataRow.Cells[1].Value); // nom
+        SafeCopy.String2(ref Contact.nom, Row.Cells[1].Value); // nom
         if (CConfig.UpperCase) Contact.nom = Contact.nom.ToUpper();
 
-        SafeCopy.String2(ref Contact.prenom, DataRow.Cells[2].Value); // prenom
-        SafeCopy.String2(ref Contact.poste, DataRow.Cells[3].Value); // poste
-        SafeCopy.String2(ref Contact.mail, DataRow.Cells[4].Value); // mail
+        SafeCopy.String2(ref Contact.prenom, Row.Cells[2].Value); // prenom
+        SafeCopy.String2(ref Contact.poste, Row.Cells[3].Value); // poste
+        SafeCopy.String2(ref Contact.mail, Row.Cells[4].Value); // mail
 
-        SafeCopy.String2(ref Contact.tel1, DataRow.Cells[5].Value); // tel1
-        SafeCopy.String2(ref Contact.tel2, DataRow.Cells[6].Value); // tel2
+        SafeCopy.String2(ref Contact.tel1, Row.Cells[5].Value); // tel1
+        SafeCopy.String2(ref Contact.tel2, Row.Cells[6].Value); // tel2
 
-        SafeCopy.String2(ref Contact.listes, DataRow.Cells[7].Value); // Listes
+        SafeCopy.String2(ref Contact.listes, Row.Cells[7].Value); // Listes
 
         Contact.id = ID;
 
@@ -1468,7 +1468,7 @@ namespace ELMERIA
         // current company is used, which covers rows typed in and not yet saved. IDCOMP keeps the
         // last row's value after the loop, and the action text is tied to it.
         IDCOMP = m_Company.id;
-        if (DataRow.Cells["id_societe"].Value is int) IDCOMP = (int)DataRow.Cells["id_societe"].Value;
+        if (Row.Cells["id_societe"].Value is int) IDCOMP = (int)Row.Cells["id_societe"].Value;
 
         Contact.id_societe = IDCOMP;
 
