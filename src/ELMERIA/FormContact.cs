@@ -861,7 +861,7 @@ namespace ELMERIA
     {
       object Selection = null;
 
-      string S1;
+      string Header;
 
       int Index = tabControlFooter.SelectedIndex;
         Persistant2.Set("TabContactPosition.txt", Index.ToString());
@@ -872,10 +872,10 @@ namespace ELMERIA
       {
         case "tabPageActions":
 
-          S1 = companyControl1.textBoxName.Text + "\r\n";
-          S1 += companyControl1.textBoxAdresse.Text + "\r\n";
-          S1 += companyControl1.textBoxCP.Text + " "+ companyControl1.textBoxVille.Text + "\r\n";
-          SoltiLib.DGV.DGV_CopyToClip(S1, dataGridViewContacts);
+          Header = companyControl1.textBoxName.Text + "\r\n";
+          Header += companyControl1.textBoxAdresse.Text + "\r\n";
+          Header += companyControl1.textBoxCP.Text + " "+ companyControl1.textBoxVille.Text + "\r\n";
+          SoltiLib.DGV.DGV_CopyToClip(Header, dataGridViewContacts);
           break;
 
         case "tabPageExchanges":
