@@ -1645,9 +1645,9 @@ namespace ELMERIA
     // ------------
     void buttonAction_Click(object sender, System.EventArgs e)
     {
-      string SS = tabControlFooter.TabPages[tabControlFooter.SelectedIndex].Name;
+      string TabName = tabControlFooter.TabPages[tabControlFooter.SelectedIndex].Name;
 
-      switch (SS)
+      switch (TabName)
       {
         case "tabPageActions": NewAction(); break;
         case "tabPageExchanges": NewDoc(); break;
@@ -1731,18 +1731,18 @@ namespace ELMERIA
         // More than 4 selected characters are needed before the keyword handling runs.
         if (textBoxActions.SelectionLength > 4)
         {
-            string SS = textBoxActions.SelectedText;
+            string Selection = textBoxActions.SelectedText;
             // The processed selection is put in front of the whole log, so the log keeps its
             // original text after it.
-            textBoxActions.Text = Special(SS) + textBoxActions.Text;
+            textBoxActions.Text = Special(Selection) + textBoxActions.Text;
 
         }
 
 
       if (CConfig.GSM != "")
       {
-        string S = "t_journal:Client:" + m_Company.Nom;
-        Tools.Launcher(CConfig.GSM, S);
+        string Argument = "t_journal:Client:" + m_Company.Nom;
+        Tools.Launcher(CConfig.GSM, Argument);
 
       }
       else
@@ -1764,13 +1764,13 @@ namespace ELMERIA
         if(CConfig.SpecialBtn3.ToUpper().Contains ("GOOGLE"))
         {
 
-            object O1 = GetContactCell(1, false);
-            object O2 = GetContactCell(2, false);
-            if (O1 != null && Tools.IsValidString(O1.ToString()))
+            object Nom = GetContactCell(1, false);
+            object Prenom = GetContactCell(2, false);
+            if (Nom != null && Tools.IsValidString(Nom.ToString()))
             {
                 // Column 1 and column 2 are joined with '+' as the search terms. Column 2 may be
                 // an empty string.
-                Tools.Launcher("https://google.fr/search?q=" + O1 + "+" + O2, true);
+                Tools.Launcher("https://google.fr/search?q=" + Nom + "+" + Prenom, true);
                 return;
 
             }
