@@ -2266,15 +2266,15 @@ namespace ELMERIA
     private void buttonPhoto_Click(object sender, EventArgs e)
     {
 
-      DataGridViewRow D = DGV.DGV_GetSelectedRow (dataGridViewContacts);
-      if (D == null)
+      DataGridViewRow Row = DGV.DGV_GetSelectedRow (dataGridViewContacts);
+      if (Row == null)
       {
         MessageBox.Show("Selectionnez un contact!");
         return;
       }
 
       // This cast assumes column 0 holds an int. An unsaved row with a null id throws here.
-      int I = (int)D.Cells[0].Value;
+      int ID = (int)Row.Cells[0].Value;
 
 
       if (!Directory.Exists(PHOTO_DIR))
@@ -2286,7 +2286,7 @@ namespace ELMERIA
 
 
       // Photos are named by contact id padded to five digits, for example id 37 gives 00037.jpg.
-      string Fic = PHOTO_DIR + I.ToString("00000") + ".jpg";
+      string Fic = PHOTO_DIR + ID.ToString("00000") + ".jpg";
 
       if (!File.Exists(Fic))
       {
