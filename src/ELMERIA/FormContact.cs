@@ -2428,12 +2428,12 @@ namespace ELMERIA
     void CallMailSpecial(string mail)
     {
       // Read Contact ............
-      var R3 = GetSelectedNameMailAndTel ();
+      var Selected = GetSelectedNameMailAndTel ();
       
-      if (R3.Item1 == "?") return;
+      if (Selected.Item1 == "?") return;
 
 
-      string Contact = GetContact(R3.Item1, R3.Item2, R3.Item3);
+      string Contact = GetContact(Selected.Item1, Selected.Item2, Selected.Item3);
       
       // Log
       CLog.MyLog("\r\n-----------------" + Environment.MachineName + "\r\n" + Contact, "Albetro.txt", true);
@@ -2444,8 +2444,8 @@ namespace ELMERIA
       string Default = "mailto: commandes@orders.example?subject=CECI EST UNE COMMANDE&cc=info@vendor.example&body=" + Contact;
       // The configured value replaces the whole mailto link, including its body, so a configured
       // link does not carry the contact text.
-      string mail1 =  CConfig.GetValue("CONTACTS", "MAIL", Default);
-       SoltiProcess.Start(mail1);
+      string Link =  CConfig.GetValue("CONTACTS", "MAIL", Default);
+       SoltiProcess.Start(Link);
     }
     
 
