@@ -218,11 +218,11 @@ namespace ELMERIA
       // The value 2 is accepted alongside 0 as a usable open result.
       if(Ret == 0 || Ret ==2)
         {
-          int IDZONE = m_GP.GetCodeZone("73000", false);
+          int Zone = m_GP.GetCodeZone("73000", false);
 
           // A zone lookup of 0 is taken to mean the table is missing. The table is then created
           // and seeded with one row.
-          if(IDZONE==0)
+          if(Zone==0)
           {
             Ret = m_GP.CreateTableCodeZone();
 
@@ -618,13 +618,13 @@ namespace ELMERIA
 		// -----------------
 		void InitColors()
 		{
-      Color Col3 = CConfig.GetColorValue("APPARENCE", "CONTACTS", 0xEEFFEE);
+      Color GridColor = CConfig.GetColorValue("APPARENCE", "CONTACTS", 0xEEFFEE);
 
-      SoltiLib.DGV.ChangeColor(dataGridViewContacts, Col3);
-      SoltiLib.DGV.ChangeColor(dataGridViewExchanges, Col3);
-      SoltiLib.DGV.ChangeColor(dataGridViewSales, Col3);
-      SoltiLib.DGV.ChangeColor(dataGridViewCash, Col3);
-      SoltiLib.DGV.ChangeColor(dataGridViewProducts, Col3);
+      SoltiLib.DGV.ChangeColor(dataGridViewContacts, GridColor);
+      SoltiLib.DGV.ChangeColor(dataGridViewExchanges, GridColor);
+      SoltiLib.DGV.ChangeColor(dataGridViewSales, GridColor);
+      SoltiLib.DGV.ChangeColor(dataGridViewCash, GridColor);
+      SoltiLib.DGV.ChangeColor(dataGridViewProducts, GridColor);
     }
 
     // -----------------
@@ -684,7 +684,7 @@ namespace ELMERIA
     int SaveAll(Boolean Verbose)
     {
       // This must be read before SaveCompany, which sets the id of a newly created company.
-      Boolean NewS = (m_Company.id < 1);
+      Boolean IsNew = (m_Company.id < 1);
 
       // 1) Company  ...............
       int Ret = SaveCompany();
@@ -697,7 +697,7 @@ namespace ELMERIA
       }
 
       // 2) Custom is new ? ...............
-      if (NewS)
+      if (IsNew)
       {
 
         // The custom tab was removed at first display for an unsaved company, so it is added back
