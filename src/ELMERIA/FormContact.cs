@@ -1026,8 +1026,7 @@ namespace ELMERIA
 
         if(CConfig.Customized == CConfig.Custom.SELTARIX)
             {
-        DateTime Date1 = this.customDataControl1.dateTimePickerAnniversary.Value;
-        m_Company.dernierRV = Date1;
+        m_Company.dernierRV = this.customDataControl1.dateTimePickerAnniversary.Value;
         }
 
 
