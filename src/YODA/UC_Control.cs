@@ -171,10 +171,10 @@ namespace YODA
             m_Loading = false;
 
         }
-        private int CopyToClip(string str)
+        private int CopyToClip(string Txt)
         {
             Clipboard.Clear();
-            Clipboard.SetText(str);
+            Clipboard.SetText(Txt);
             return 0;
         }
 
@@ -184,7 +184,6 @@ namespace YODA
             {
                 if (!strURL.Contains("http"))
                     strURL = "http://" + strURL;
-                Process process = new Process();
                 try
                 { SoltiProcess.Start(strURL); }
                 catch { Solti.Local.MsgBox("Impossible de lancer", "Cannot start ", strURL); }
@@ -243,10 +242,10 @@ namespace YODA
         /// </summary>
         private string GetLabel(int Col, string DefValue)
         {
-            string str;
-            str = CConfig.m_Session.GetValue("SOCIETES", "COLONNE" + Col.ToString());
-            if (!Tools.IsValidString(str)) str = DefValue;
-            return str;
+            string Caption;
+            Caption = CConfig.m_Session.GetValue("SOCIETES", "COLONNE" + Col.ToString());
+            if (!Tools.IsValidString(Caption)) Caption = DefValue;
+            return Caption;
         }
 
         /// <summary>
