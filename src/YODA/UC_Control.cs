@@ -520,8 +520,7 @@ namespace YODA
             if (m_Loading) return;
             if (CConfig.Customized == CConfig.Custom.MOIS)   // for first customer, check if SetDate Annif is needed
             {
-                int DateFlag = CWorkFlow.ActionFromManualStatusChange(comboBoxStatus.Text);
-                if( DateFlag == 1)
+                if (CWorkFlow.ActionFromManualStatusChange(comboBoxStatus.Text) == 1)
                 {
                     // An ID of 0 means the record has not been saved yet, so there is nothing to
                     // update.
@@ -531,8 +530,7 @@ namespace YODA
                         MessageBox.Show("Merci d'enregistrer la fiche avant de changer son status");
                         return;
                     }
-                    int ret = SetAnniversaryDate(Id);
-                    if(ret != 0) MessageBox.Show("Impossible de changer la date d'anniversaire");
+                    if (SetAnniversaryDate(Id) != 0) MessageBox.Show("Impossible de changer la date d'anniversaire");
 
                 }
             }
