@@ -615,8 +615,7 @@ namespace YODA
             // Special treatment: if Control pressed, reset Path to ""
             if ((ModifierKeys & Keys.Control) == Keys.Control)
             {
-                bool ret = SoltiLib.Tools.MyQuestion(this, "Voulez-vous supprimer ce chemin ?\r\nLe dossier ne sera pas détruit.");
-                if (ret)
+                if (SoltiLib.Tools.MyQuestion(this, "Voulez-vous supprimer ce chemin ?\r\nLe dossier ne sera pas détruit."))
                 {
                     Path = "";
                     textBoxDocuments.Text = "";
@@ -627,11 +626,9 @@ namespace YODA
             {
                 if (Path.Length == 0)
                 {
-                    bool ret = SoltiLib.Tools.MyQuestion(this, "Voulez-vous choisir ou créer le répertoire des documents ? ");
-                    if (!ret)
+                    if (!SoltiLib.Tools.MyQuestion(this, "Voulez-vous choisir ou créer le répertoire des documents ? "))
                     {
-                        ret = SoltiLib.Tools.MyQuestion(this, "Voulez-vous saisir le chemin directement en texte ? ");
-                        if (!ret) return;
+                        if (!SoltiLib.Tools.MyQuestion(this, "Voulez-vous saisir le chemin directement en texte ? ")) return;
                         // Lets the user type the path by hand instead of browsing.
                         textBoxDocuments.Enabled = true;
                         textBoxDocuments.ReadOnly = false;
@@ -647,8 +644,7 @@ namespace YODA
                 }
                 if (!Directory.Exists(Path))
                 {
-                    bool ret = SoltiLib.Tools.MyQuestion(this, "Le répertoire " + Path + " n'existe pas, voulez-vous le créer ?");
-                    if (!ret) return;
+                    if (!SoltiLib.Tools.MyQuestion(this, "Le répertoire " + Path + " n'existe pas, voulez-vous le créer ?")) return;
                     Directory.CreateDirectory(Path);
                     m_Modif++;
                 }
