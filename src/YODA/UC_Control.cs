@@ -365,7 +365,7 @@ namespace YODA
         /// <summary>
         /// Colors the headcount combo from the "PRODUIT" color column.
         /// </summary>
-        void ComboActivityColor()
+        void ComboEffectifColor()
         {
             CColorColumn Filter = new CColorColumn("PRODUIT", 0);
             Filter.loadColor();
@@ -415,7 +415,7 @@ namespace YODA
             ReplaceLabels();
             ComboStatusColor();
             ComboCaColor();
-            ComboActivityColor();
+            ComboEffectifColor();
 
             m_Loading = false;
         }
@@ -539,7 +539,7 @@ namespace YODA
             RememberChange();
             ComboStatusColor();
             ComboCaColor();
-            ComboActivityColor();
+            ComboEffectifColor();
         }
 
         private void textBoxEffectif_TextChanged(object sender, EventArgs e)
