@@ -1831,45 +1831,45 @@ namespace ELMERIA
             // bracketed part is then cut on ':', '.' and '@'.
             string Head = Txt.Substring(0, Math.Min(Txt.Length, 200));
 
-           string[] SS = Head.Split(new char[] { '[', ']' });
-            if (SS.Length < 2) SS = Head.Split(new char[] { '<', '>' });
+           string[] Parts = Head.Split(new char[] { '[', ']' });
+            if (Parts.Length < 2) Parts = Head.Split(new char[] { '<', '>' });
 
-            if (SS.Length < 2)
+            if (Parts.Length < 2)
             { MessageBox.Show("Impossible d'extraire le mail de : " + Head); return ""; }
 
 
-            string[] MM = SS[1].Split(new char[] { ':', '.', '@' });
+            string[] AddressParts = Parts[1].Split(new char[] { ':', '.', '@' });
 
-            string S = null;
+            string Message = null;
         string Dom = "";
         string EP = "";
         string Nom1 = "";
         string Prenom1 = "";
         string Mail1 = "";
-            switch (MM.Length)
+            switch (AddressParts.Length)
             {
                 case 4:
 
-                    Prenom1 = MM[0];
-                    Nom1 = MM[1].ToUpper();
-                    Dom = MM[2];
-                    EP = MM[3];
+                    Prenom1 = AddressParts[0];
+                    Nom1 = AddressParts[1].ToUpper();
+                    Dom = AddressParts[2];
+                    EP = AddressParts[3];
                     Mail1 = Prenom1 + "." + Nom1 + "@" + Dom + "." + EP;
-                    S = "Prénom: " + Prenom1 + "\r\nNom: " + Nom1 + "\r\nMail: " + Mail1;
+                    Message = "Prénom: " + Prenom1 + "\r\nNom: " + Nom1 + "\r\nMail: " + Mail1;
                     break;
 
                 case 3:
-                    Nom1 = MM[0].ToUpper();
-                    Dom = MM[1];
-                    EP = MM[2];
+                    Nom1 = AddressParts[0].ToUpper();
+                    Dom = AddressParts[1];
+                    EP = AddressParts[2];
                     Mail1 = Nom1 + "@" + Dom + "." + EP;
-                    S = "Nom: " + Nom1 + "\r\nMail: " + Mail1;
+                    Message = "Nom: " + Nom1 + "\r\nMail: " + Mail1;
                 break;
 
                 default: return Txt;
             }
 
-            if (S != null) MessageBox.Show(S);
+            if (Message != null) MessageBox.Show(Message);
 
             // Ajout
             int R;
@@ -1900,7 +1900,7 @@ namespace ELMERIA
             }
             else
             {
-                Dom = SS[0].ToUpper();
+                Dom = Parts[0].ToUpper();
                 Dom = Dom.Replace("DE : ", "");
                 if (!Tools.IsValidString2(companyControl1.textBoxName.Text)) companyControl1.textBoxName.Text = Dom ;
             }
