@@ -1615,10 +1615,10 @@ namespace ELMERIA
     }
 
     // ----------------------------------
-    int CopyToClip(string str)
+    int CopyToClip(string Txt)
     {
       Clipboard.Clear();
-      Clipboard.SetText(str);
+      Clipboard.SetText(Txt);
       return 0;
     }
 
