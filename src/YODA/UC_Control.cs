@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using System.Diagnostics;
 using System.IO;
 using SoltiLib;
 using SoltiSQL;
