@@ -36,7 +36,7 @@ namespace ELMERIA
     Boolean m_Echanges = false;
 
     int m_Modif = 0;
-    ToolTip toolTip2 = null;
+    ToolTip toolTipTabs = null;
 
     Boolean m_InitCustomizedDone = false;    
 
@@ -218,11 +218,11 @@ namespace ELMERIA
       // The value 2 is accepted alongside 0 as a usable open result.
       if(Ret == 0 || Ret ==2)
         {
-          int IDZONE = m_GP.GetCodeZone("73000", false);
+          int Zone = m_GP.GetCodeZone("73000", false);
 
           // A zone lookup of 0 is taken to mean the table is missing. The table is then created
           // and seeded with one row.
-          if(IDZONE==0)
+          if(Zone==0)
           {
             Ret = m_GP.CreateTableCodeZone();
 
@@ -441,8 +441,8 @@ namespace ELMERIA
     // ------------------------------
     void MyToolTips(string stnew, string stmodif)
     { 
-      toolTip2.SetToolTip(buttonNew, stnew);
-      toolTip2.SetToolTip(buttonCopyModif, stmodif);
+      toolTipTabs.SetToolTip(buttonNew, stnew);
+      toolTipTabs.SetToolTip(buttonCopyModif, stmodif);
     }
 
     // ---------------------
@@ -519,9 +519,9 @@ namespace ELMERIA
 
         // The previous tooltip is disposed before a new one is built, so tab changes do not pile
         // up tooltip instances.
-        if (toolTip2 != null) toolTip2.Dispose();
+        if (toolTipTabs != null) toolTipTabs.Dispose();
 
-        toolTip2 = SoltiDesign.MyToolTip();
+        toolTipTabs = SoltiDesign.MyToolTip();
 
         if (Local.IsFrench()) SetToolTipTabsFrench();
         else SetToolTipTabsEnglish();
@@ -618,13 +618,13 @@ namespace ELMERIA
 		// -----------------
 		void InitColors()
 		{
-      Color Col3 = CConfig.GetColorValue("APPARENCE", "CONTACTS", 0xEEFFEE);
+      Color GridColor = CConfig.GetColorValue("APPARENCE", "CONTACTS", 0xEEFFEE);
 
-      SoltiLib.DGV.ChangeColor(dataGridViewContacts, Col3);
-      SoltiLib.DGV.ChangeColor(dataGridViewExchanges, Col3);
-      SoltiLib.DGV.ChangeColor(dataGridViewSales, Col3);
-      SoltiLib.DGV.ChangeColor(dataGridViewCash, Col3);
-      SoltiLib.DGV.ChangeColor(dataGridViewProducts, Col3);
+      SoltiLib.DGV.ChangeColor(dataGridViewContacts, GridColor);
+      SoltiLib.DGV.ChangeColor(dataGridViewExchanges, GridColor);
+      SoltiLib.DGV.ChangeColor(dataGridViewSales, GridColor);
+      SoltiLib.DGV.ChangeColor(dataGridViewCash, GridColor);
+      SoltiLib.DGV.ChangeColor(dataGridViewProducts, GridColor);
     }
 
     // -----------------
@@ -684,7 +684,7 @@ namespace ELMERIA
     int SaveAll(Boolean Verbose)
     {
       // This must be read before SaveCompany, which sets the id of a newly created company.
-      Boolean NewS = (m_Company.id < 1);
+      Boolean IsNew = (m_Company.id < 1);
 
       // 1) Company  ...............
       int Ret = SaveCompany();
@@ -697,7 +697,7 @@ namespace ELMERIA
       }
 
       // 2) Custom is new ? ...............
-      if (NewS)
+      if (IsNew)
       {
 
         // The custom tab was removed at first display for an unsaved company, so it is added back
@@ -809,13 +809,13 @@ namespace ELMERIA
     {
 
       // 1) sécurité et control
-      object ss = m_Company.id;
+      object BoxedId = m_Company.id;
       // The id is boxed only to check its type. A value that is neither int nor uint counts as 0
       // and passes the -1 test below.
-      if ((!(ss is uint)) && (!(ss is int))) ss = 0;
+      if ((!(BoxedId is uint)) && (!(BoxedId is int))) BoxedId = 0;
 
       // Only -1 is treated as an unsaved company here. A new company with id 0 passes this check.
-      if (((int)ss) == -1)
+      if (((int)BoxedId) == -1)
       {
         MessageBox.Show("Enregistrez la fiche avant de supprimer un contacts");
         return;
@@ -831,15 +831,15 @@ namespace ELMERIA
       }
 
       // 3 demande de confirmation
-      DataGridViewRow DataRow = DGV.DGV_GetSelectedRow(dataGridViewContacts);
-      if (DataRow == null) return;
+      DataGridViewRow Row = DGV.DGV_GetSelectedRow(dataGridViewContacts);
+      if (Row == null) return;
       // The name in column 1 is needed for the confirmation text, so a row with no name is
       // silently not deleted.
-      if (DataRow.Cells[1].Value == null) return;
+      if (Row.Cells[1].Value == null) return;
 
-      string Nom = (string)DataRow.Cells[1].Value;
-      string C = Local.Msg("Voulez-vous supprimer ", "Dou you want to delete ");
-      if (!Tools.MyQuestion(this, C + Nom + " ?", false)) return;
+      string Nom = (string)Row.Cells[1].Value;
+      string Question = Local.Msg("Voulez-vous supprimer ", "Dou you want to delete ");
+      if (!Tools.MyQuestion(this, Question + Nom + " ?", false)) return;
 
 
 
@@ -861,7 +861,7 @@ namespace ELMERIA
     {
       object Selection = null;
 
-      string S1;
+      string Header;
 
       int Index = tabControlFooter.SelectedIndex;
         Persistant2.Set("TabContactPosition.txt", Index.ToString());
@@ -872,10 +872,10 @@ namespace ELMERIA
       {
         case "tabPageActions":
 
-          S1 = companyControl1.textBoxName.Text + "\r\n";
-          S1 += companyControl1.textBoxAdresse.Text + "\r\n";
-          S1 += companyControl1.textBoxCP.Text + " "+ companyControl1.textBoxVille.Text + "\r\n";
-          SoltiLib.DGV.DGV_CopyToClip(S1, dataGridViewContacts);
+          Header = companyControl1.textBoxName.Text + "\r\n";
+          Header += companyControl1.textBoxAdresse.Text + "\r\n";
+          Header += companyControl1.textBoxCP.Text + " "+ companyControl1.textBoxVille.Text + "\r\n";
+          SoltiLib.DGV.DGV_CopyToClip(Header, dataGridViewContacts);
           break;
 
         case "tabPageExchanges":
@@ -917,23 +917,23 @@ namespace ELMERIA
     {
       string XmlString = m_Company.Serialize();
       // The company id suffixes every export file, for example serializeCompany_42.txt.
-      string SS = "_" + m_Company.id.ToString();
+      string Suffix = "_" + m_Company.id.ToString();
 
-      string Path = m_PathSerializeCompany + SS + ".txt";
+      string Path = m_PathSerializeCompany + Suffix + ".txt";
       SoltiLib.Persistant.Set(Path, XmlString);
 
       m_GP.Open();
-      List<CContact> Res = m_GP.GetAllContactID(m_Company.id);
+      List<CContact> Contacts = m_GP.GetAllContactID(m_Company.id);
       m_GP.Close();
 
       string XmlStringC = "";
       int I = 0;
       // Files are numbered 0, 1, 2... per company, so exporting again overwrites earlier files for
       // the same company.
-      foreach (CContact C in Res)
+      foreach (CContact C in Contacts)
       {
         XmlStringC = C.Serialize();
-        SoltiLib.Persistant.Set(m_PathSerializeContact + SS + "_" + I.ToString() + ".txt", XmlStringC);
+        SoltiLib.Persistant.Set(m_PathSerializeContact + Suffix + "_" + I.ToString() + ".txt", XmlStringC);
         I++;
       }
 
@@ -951,18 +951,18 @@ namespace ELMERIA
 
       foreach (string FileName in FileNames)
       {
-        string SS = SoltiLib.Persistant.GetAll(FileName);
-        CContact Test = new CContact();
+        string Xml = SoltiLib.Persistant.GetAll(FileName);
+        CContact Contact = new CContact();
         // DeSerialiaze returns a new instance, which replaces the empty one created just above.
-        Test = Test.DeSerialiaze(SS);
+        Contact = Contact.DeSerialiaze(Xml);
 
-        Test.id_societe = m_Company.id;
+        Contact.id_societe = m_Company.id;
         // The next id is computed client side as max + 1 for each file. This is read before the
         // base is opened for the insert.
         int MaxID = m_GP.GetMaxID("t_contacts");
-        Test.id = MaxID + 1;
+        Contact.id = MaxID + 1;
         m_GP.Open();
-        int Ret = m_GP.InsertContact(Test);
+        int Ret = m_GP.InsertContact(Contact);
         m_GP.Close();
 
         if (Ret != 0) m_GP.Error();
@@ -978,9 +978,9 @@ namespace ELMERIA
       // Menu de secours
       if ((ModifierKeys & Keys.Control) == Keys.Control)
       {
-        string[] Keys = { "EXPORT SOCIETE XML", "IMPORT CONTACT", "COPIER" };
+        string[] Choices = { "EXPORT SOCIETE XML", "IMPORT CONTACT", "COPIER" };
         SoltiSelectForm Select = new SoltiSelectForm();
-        Select.Set(Keys);
+        Select.Set(Choices);
         Select.SetColors(this);
         Select.ShowDialog();
         int Result = Select.GetResult();
@@ -1026,8 +1026,7 @@ namespace ELMERIA
 
         if(CConfig.Customized == CConfig.Custom.SELTARIX)
             {
-        DateTime Date1 = this.customDataControl1.dateTimePickerAnniversary.Value;
-        m_Company.dernierRV = Date1;
+        m_Company.dernierRV = this.customDataControl1.dateTimePickerAnniversary.Value;
         }
 
 
@@ -1435,32 +1434,32 @@ namespace ELMERIA
 
 
       // 2
-      int Nbr = 0;
+      int Saved = 0;
       // The grid shows an empty new-row line at the end, so the real row count is one less than
       // Rows.Count. Reaching that index means the loop has arrived at the placeholder row.
-      int Nbr2 = dataGridViewContacts.Rows.Count - 1;
+      int NewRowIndex = dataGridViewContacts.Rows.Count - 1;
 
       CAction Action;
       int IDCOMP = 0;
 
-      foreach (DataGridViewRow DataRow in dataGridViewContacts.Rows)
+      foreach (DataGridViewRow Row in dataGridViewContacts.Rows)
       {
 
         int ID = 0;
-        SafeCopy.Int(ref ID, DataRow.Cells[0].Value); // ID
+        SafeCopy.Int(ref ID, Row.Cells[0].Value); // ID
         CContact Contact = new CContact();
 
-        SafeCopy.String2(ref Contact.nom, DataRow.Cells[1].Value); // nom
+        SafeCopy.String2(ref Contact.nom, Row.Cells[1].Value); // nom
         if (CConfig.UpperCase) Contact.nom = Contact.nom.ToUpper();
 
-        SafeCopy.String2(ref Contact.prenom, DataRow.Cells[2].Value); // prenom
-        SafeCopy.String2(ref Contact.poste, DataRow.Cells[3].Value); // poste
-        SafeCopy.String2(ref Contact.mail, DataRow.Cells[4].Value); // mail
+        SafeCopy.String2(ref Contact.prenom, Row.Cells[2].Value); // prenom
+        SafeCopy.String2(ref Contact.poste, Row.Cells[3].Value); // poste
+        SafeCopy.String2(ref Contact.mail, Row.Cells[4].Value); // mail
 
-        SafeCopy.String2(ref Contact.tel1, DataRow.Cells[5].Value); // tel1
-        SafeCopy.String2(ref Contact.tel2, DataRow.Cells[6].Value); // tel2
+        SafeCopy.String2(ref Contact.tel1, Row.Cells[5].Value); // tel1
+        SafeCopy.String2(ref Contact.tel2, Row.Cells[6].Value); // tel2
 
-        SafeCopy.String2(ref Contact.listes, DataRow.Cells[7].Value); // Listes
+        SafeCopy.String2(ref Contact.listes, Row.Cells[7].Value); // Listes
 
         Contact.id = ID;
 
@@ -1468,12 +1467,12 @@ namespace ELMERIA
         // current company is used, which covers rows typed in and not yet saved. IDCOMP keeps the
         // last row's value after the loop, and the action text is tied to it.
         IDCOMP = m_Company.id;
-        if (DataRow.Cells["id_societe"].Value is int) IDCOMP = (int)DataRow.Cells["id_societe"].Value;
+        if (Row.Cells["id_societe"].Value is int) IDCOMP = (int)Row.Cells["id_societe"].Value;
 
         Contact.id_societe = IDCOMP;
 
         // Evite la ligne vide:  si Nom vide, sauf prenom, mail, tels, .... !
-        if (Nbr == Nbr2)
+        if (Saved == NewRowIndex)
         {
           // Only the placeholder row is skipped, and only when it is fully empty. A trailing row
           // with just a position or list value would still be saved.
@@ -1510,20 +1509,20 @@ namespace ELMERIA
         }
 
         CLog.Trace("Contact: " + Contact.nom);
-        Nbr++;
+        Saved++;
       }
 
       if (Verbose)
       {
         // The count is for all contacts in the base, not only this company's.
-        int C = m_GP.GetCount("t_contacts");
+        int Total = m_GP.GetCount("t_contacts");
 
-        string S = Nbr.ToString() + " contacts ont été enregistrés avec succès\n";
-        S += "Il y a maintenant " + C.ToString() + " contacts dans la base";
+        string French = Saved.ToString() + " contacts ont été enregistrés avec succès\n";
+        French += "Il y a maintenant " + Total.ToString() + " contacts dans la base";
 
-        string S2 = Nbr.ToString() + " contacts saved\n";
-        S2 += "There are " + C.ToString() + " contacts in data base";
-        Local.MsgBox(S, S2);
+        string English = Saved.ToString() + " contacts saved\n";
+        English += "There are " + Total.ToString() + " contacts in data base";
+        Local.MsgBox(French, English);
       }
 
       // Les actions
@@ -1616,10 +1615,10 @@ namespace ELMERIA
     }
 
     // ----------------------------------
-    int CopyToClip(string str)
+    int CopyToClip(string Txt)
     {
       Clipboard.Clear();
-      Clipboard.SetText(str);
+      Clipboard.SetText(Txt);
       return 0;
     }
 
@@ -1645,9 +1644,9 @@ namespace ELMERIA
     // ------------
     void buttonAction_Click(object sender, System.EventArgs e)
     {
-      string SS = tabControlFooter.TabPages[tabControlFooter.SelectedIndex].Name;
+      string TabName = tabControlFooter.TabPages[tabControlFooter.SelectedIndex].Name;
 
-      switch (SS)
+      switch (TabName)
       {
         case "tabPageActions": NewAction(); break;
         case "tabPageExchanges": NewDoc(); break;
@@ -1667,9 +1666,9 @@ namespace ELMERIA
       if ((ModifierKeys & Keys.Control) == Keys.Control)
       {
 
-        string[] Keys = { "ALBETRO", "SOLTISCAN" };
+        string[] Choices = { "ALBETRO", "SOLTISCAN" };
         SoltiSelectForm Select = new SoltiSelectForm();
-        Select.Set(Keys);
+        Select.Set(Choices);
         Select.SetColors(this);
         Select.ShowDialog();
         int Result = Select.GetResult();
@@ -1731,18 +1730,18 @@ namespace ELMERIA
         // More than 4 selected characters are needed before the keyword handling runs.
         if (textBoxActions.SelectionLength > 4)
         {
-            string SS = textBoxActions.SelectedText;
+            string Selection = textBoxActions.SelectedText;
             // The processed selection is put in front of the whole log, so the log keeps its
             // original text after it.
-            textBoxActions.Text = Special(SS) + textBoxActions.Text;
+            textBoxActions.Text = Special(Selection) + textBoxActions.Text;
 
         }
 
 
       if (CConfig.GSM != "")
       {
-        string S = "t_journal:Client:" + m_Company.Nom;
-        Tools.Launcher(CConfig.GSM, S);
+        string Argument = "t_journal:Client:" + m_Company.Nom;
+        Tools.Launcher(CConfig.GSM, Argument);
 
       }
       else
@@ -1764,13 +1763,13 @@ namespace ELMERIA
         if(CConfig.SpecialBtn3.ToUpper().Contains ("GOOGLE"))
         {
 
-            object O1 = GetContactCell(1, false);
-            object O2 = GetContactCell(2, false);
-            if (O1 != null && Tools.IsValidString(O1.ToString()))
+            object Nom = GetContactCell(1, false);
+            object Prenom = GetContactCell(2, false);
+            if (Nom != null && Tools.IsValidString(Nom.ToString()))
             {
                 // Column 1 and column 2 are joined with '+' as the search terms. Column 2 may be
                 // an empty string.
-                Tools.Launcher("https://google.fr/search?q=" + O1 + "+" + O2, true);
+                Tools.Launcher("https://google.fr/search?q=" + Nom + "+" + Prenom, true);
                 return;
 
             }
@@ -1832,45 +1831,45 @@ namespace ELMERIA
             // bracketed part is then cut on ':', '.' and '@'.
             string Head = Txt.Substring(0, Math.Min(Txt.Length, 200));
 
-           string[] SS = Head.Split(new char[] { '[', ']' });
-            if (SS.Length < 2) SS = Head.Split(new char[] { '<', '>' });
+           string[] Parts = Head.Split(new char[] { '[', ']' });
+            if (Parts.Length < 2) Parts = Head.Split(new char[] { '<', '>' });
 
-            if (SS.Length < 2)
+            if (Parts.Length < 2)
             { MessageBox.Show("Impossible d'extraire le mail de : " + Head); return ""; }
 
 
-            string[] MM = SS[1].Split(new char[] { ':', '.', '@' });
+            string[] AddressParts = Parts[1].Split(new char[] { ':', '.', '@' });
 
-            string S = null;
+            string Message = null;
         string Dom = "";
         string EP = "";
         string Nom1 = "";
         string Prenom1 = "";
         string Mail1 = "";
-            switch (MM.Length)
+            switch (AddressParts.Length)
             {
                 case 4:
 
-                    Prenom1 = MM[0];
-                    Nom1 = MM[1].ToUpper();
-                    Dom = MM[2];
-                    EP = MM[3];
+                    Prenom1 = AddressParts[0];
+                    Nom1 = AddressParts[1].ToUpper();
+                    Dom = AddressParts[2];
+                    EP = AddressParts[3];
                     Mail1 = Prenom1 + "." + Nom1 + "@" + Dom + "." + EP;
-                    S = "Prénom: " + Prenom1 + "\r\nNom: " + Nom1 + "\r\nMail: " + Mail1;
+                    Message = "Prénom: " + Prenom1 + "\r\nNom: " + Nom1 + "\r\nMail: " + Mail1;
                     break;
 
                 case 3:
-                    Nom1 = MM[0].ToUpper();
-                    Dom = MM[1];
-                    EP = MM[2];
+                    Nom1 = AddressParts[0].ToUpper();
+                    Dom = AddressParts[1];
+                    EP = AddressParts[2];
                     Mail1 = Nom1 + "@" + Dom + "." + EP;
-                    S = "Nom: " + Nom1 + "\r\nMail: " + Mail1;
+                    Message = "Nom: " + Nom1 + "\r\nMail: " + Mail1;
                 break;
 
                 default: return Txt;
             }
 
-            if (S != null) MessageBox.Show(S);
+            if (Message != null) MessageBox.Show(Message);
 
             // Ajout
             int R;
@@ -1901,7 +1900,7 @@ namespace ELMERIA
             }
             else
             {
-                Dom = SS[0].ToUpper();
+                Dom = Parts[0].ToUpper();
                 Dom = Dom.Replace("DE : ", "");
                 if (!Tools.IsValidString2(companyControl1.textBoxName.Text)) companyControl1.textBoxName.Text = Dom ;
             }
@@ -2035,14 +2034,14 @@ namespace ELMERIA
       if (!CheckOptionEchange()) return;
 
 
-      F_DocumentChoice Form87 = new F_DocumentChoice();
+      F_DocumentChoice Choice = new F_DocumentChoice();
 
-      Form87.SetFileNameFormat(CConfig.Customized);
+      Choice.SetFileNameFormat(CConfig.Customized);
 
-      object ss = m_Company.id;
-      if ((!(ss is uint)) && (!(ss is int))) ss = 0;
+      object BoxedId = m_Company.id;
+      if ((!(BoxedId is uint)) && (!(BoxedId is int))) BoxedId = 0;
 
-      if (((int)ss) == -1)
+      if (((int)BoxedId) == -1)
       {
         MessageBox.Show("Enregistrez la fiche avant de créer un document!");
         return;
@@ -2050,26 +2049,26 @@ namespace ELMERIA
 
       // GetContactCell returns "" for a non-string cell, and null only when no contact row is
       // found.
-      object Adress = GetContactCell(1, false);
-      object CodePostal = GetContactCell(2, false);
-      object Telephone = GetContactCell(4, false);
-      object Fax = GetContactCell(5, false);
-      object Portable = GetContactCell(6, false);
-      object Mail = GetContactCell(7, false);
+      object Nom = GetContactCell(1, false);
+      object Prenom = GetContactCell(2, false);
+      object Mail = GetContactCell(4, false);
+      object Tel1 = GetContactCell(5, false);
+      object Tel2 = GetContactCell(6, false);
+      object Listes = GetContactCell(7, false);
 
 
       string CA = "0";
        if (CConfig.Customized == CConfig.Custom.SELTARIX) CA = m_Company.ca.ToString ();
 
-       CDocData DocData = new CDocData(Adress, CodePostal, Fax, Portable, Telephone, Mail, CA, null, null);
+       CDocData DocData = new CDocData(Nom, Prenom, Tel1, Tel2, Mail, Listes, CA, null, null);
 
-      Form87.Set(m_Company, DocData);
+      Choice.Set(m_Company, DocData);
       // With a model name, the document is created directly without showing the dialog.
-      if (ModelAuto != null) Form87.CreateDoc(ModelAuto);
-      else Form87.ShowDialog();
+      if (ModelAuto != null) Choice.CreateDoc(ModelAuto);
+      else Choice.ShowDialog();
       RefreshDocuments();
 
-      if (Form87.NewSale()) NewSale();
+      if (Choice.NewSale()) NewSale();
 
 
     }
@@ -2110,10 +2109,10 @@ namespace ELMERIA
     // ----------------
     void NewSale()
     {
-        object ss = m_Company.id;
-      if ((!(ss is uint)) && (!(ss is int))) ss = 0;
+        object BoxedId = m_Company.id;
+      if ((!(BoxedId is uint)) && (!(BoxedId is int))) BoxedId = 0;
 
-      if (((int)ss) == -1)
+      if (((int)BoxedId) == -1)
       {
         MessageBox.Show("Enregistrez la fiche avant de créer!");
         return;
@@ -2121,18 +2120,18 @@ namespace ELMERIA
 
         if (CConfig.Ventes == 2)
         {
-            F_EditSale2 form2 = new F_EditSale2();
-            form2.Set(m_Company, m_GP);
-            form2.ModeModif(-1);
-            form2.ShowDialog();
+            F_EditSale2 SaleForm = new F_EditSale2();
+            SaleForm.Set(m_Company, m_GP);
+            SaleForm.ModeModif(-1);
+            SaleForm.ShowDialog();
 
         }
         else
         {
-            F_EditSale Form87 = new F_EditSale();
-            Form87.Set(m_Company, m_GP);
-            Form87.ModeModif(-1);
-            Form87.ShowDialog();
+            F_EditSale SaleForm = new F_EditSale();
+            SaleForm.Set(m_Company, m_GP);
+            SaleForm.ModeModif(-1);
+            SaleForm.ShowDialog();
         }
         RefreshSales();
 
@@ -2141,10 +2140,10 @@ namespace ELMERIA
      // ----------------
     void NewProduct()
     {
-        object ss = m_Company.id;
-      if ((!(ss is uint)) && (!(ss is int))) ss = 0;
+        object BoxedId = m_Company.id;
+      if ((!(BoxedId is uint)) && (!(BoxedId is int))) BoxedId = 0;
 
-      if (((int)ss) == -1)
+      if (((int)BoxedId) == -1)
       {
         MessageBox.Show("Enregistrez la fiche avant de créer!");
         return;
@@ -2175,18 +2174,18 @@ namespace ELMERIA
     {
         if (CConfig.Ventes == 2)   // faxing
         {
-            F_EditSale2 form2 = new F_EditSale2();
-            form2.Set(m_Company, m_GP);
-            form2.ModeModif(ID);
-            form2.ShowDialog();
+            F_EditSale2 SaleForm = new F_EditSale2();
+            SaleForm.Set(m_Company, m_GP);
+            SaleForm.ModeModif(ID);
+            SaleForm.ShowDialog();
 
         }
         else
         {
-            F_EditSale Form87 = new F_EditSale();
-            Form87.Set(m_Company, m_GP);
-            Form87.ModeModif(ID);
-            Form87.ShowDialog();
+            F_EditSale SaleForm = new F_EditSale();
+            SaleForm.Set(m_Company, m_GP);
+            SaleForm.ModeModif(ID);
+            SaleForm.ShowDialog();
         }
         RefreshSales();
     }
@@ -2266,15 +2265,15 @@ namespace ELMERIA
     private void buttonPhoto_Click(object sender, EventArgs e)
     {
 
-      DataGridViewRow D = DGV.DGV_GetSelectedRow (dataGridViewContacts);
-      if (D == null)
+      DataGridViewRow Row = DGV.DGV_GetSelectedRow (dataGridViewContacts);
+      if (Row == null)
       {
         MessageBox.Show("Selectionnez un contact!");
         return;
       }
 
       // This cast assumes column 0 holds an int. An unsaved row with a null id throws here.
-      int I = (int)D.Cells[0].Value;
+      int ID = (int)Row.Cells[0].Value;
 
 
       if (!Directory.Exists(PHOTO_DIR))
@@ -2286,14 +2285,13 @@ namespace ELMERIA
 
 
       // Photos are named by contact id padded to five digits, for example id 37 gives 00037.jpg.
-      string Fic = PHOTO_DIR + I.ToString("00000") + ".jpg";
+      string Fic = PHOTO_DIR + ID.ToString("00000") + ".jpg";
 
       if (!File.Exists(Fic))
       {
-        bool ouiNon3 = Tools.MyQuestion(this, "Le fichier " + Fic + " n'existe pas.\r\nVoulez-vous le créer ? ", false);
+        if (!Tools.MyQuestion(this, "Le fichier " + Fic + " n'existe pas.\r\nVoulez-vous le créer ? ", false)) return;
         
         
-        if (!ouiNon3) return;
 
         openFileDialog2.Filter = "image  (*.jpg)|*.jpg | image (*.png)|*.png";
 
@@ -2429,12 +2427,12 @@ namespace ELMERIA
     void CallMailSpecial(string mail)
     {
       // Read Contact ............
-      var R3 = GetSelectedNameMailAndTel ();
+      var Selected = GetSelectedNameMailAndTel ();
       
-      if (R3.Item1 == "?") return;
+      if (Selected.Item1 == "?") return;
 
 
-      string Contact = GetContact(R3.Item1, R3.Item2, R3.Item3);
+      string Contact = GetContact(Selected.Item1, Selected.Item2, Selected.Item3);
       
       // Log
       CLog.MyLog("\r\n-----------------" + Environment.MachineName + "\r\n" + Contact, "Albetro.txt", true);
@@ -2445,8 +2443,8 @@ namespace ELMERIA
       string Default = "mailto: commandes@orders.example?subject=CECI EST UNE COMMANDE&cc=info@vendor.example&body=" + Contact;
       // The configured value replaces the whole mailto link, including its body, so a configured
       // link does not carry the contact text.
-      string mail1 =  CConfig.GetValue("CONTACTS", "MAIL", Default);
-       SoltiProcess.Start(mail1);
+      string Link =  CConfig.GetValue("CONTACTS", "MAIL", Default);
+       SoltiProcess.Start(Link);
     }
     
 
@@ -2534,11 +2532,9 @@ namespace ELMERIA
       if (Row == null) return;
       string Nom = Row.Cells[1].Value.ToString();
 
-      bool ouiNon3 = Tools.MyQuestion(this, "Voulez-vous vraiment supprimer " + Nom + "?", false);
-      if (!ouiNon3) return;
+      if (!Tools.MyQuestion(this, "Voulez-vous vraiment supprimer " + Nom + "?", false)) return;
 
-      ouiNon3 = Tools.MyQuestion(this, "Toutes les données seront également supprimées.\r\nContinuer ? ", false);
-      if (!ouiNon3) return;
+      if (!Tools.MyQuestion(this, "Toutes les données seront également supprimées.\r\nContinuer ? ", false)) return;
 
       // Convert accepts the id whether the provider returns it as int or uint.
       int ID = Convert.ToInt32(Row.Cells[0].Value);
@@ -2564,11 +2560,11 @@ namespace ELMERIA
         return;
       }
 
-      SoltiLib.SoltiMessageForm mySonnette = new SoltiLib.SoltiMessageForm();
-      mySonnette.SetColors(this.BackColor, Control.DefaultBackColor);
+      SoltiLib.SoltiMessageForm Prompt = new SoltiLib.SoltiMessageForm();
+      Prompt.SetColors(this.BackColor, Control.DefaultBackColor);
       
       // The description is written back even when the dialog returns unchanged text.
-      string desc = mySonnette.GetString2("Nouvelle description", txt);
+      string desc = Prompt.GetString2("Nouvelle description", txt);
 
       m_GP.Open();
       Doc.m_Description = desc;
@@ -2640,8 +2636,7 @@ namespace ELMERIA
 
 
       // demande enregistrer un nouveau contact ?
-        bool ouiNon3 = Tools.MyQuestion(this, "Voulez-vous enregistrer maintenant cette nouvelle fiche ?", false);
-      if (ouiNon3) SaveAll(true);
+      if (Tools.MyQuestion(this, "Voulez-vous enregistrer maintenant cette nouvelle fiche ?", false)) SaveAll(true);
       m_Working = true;
 
       // relance le timer
@@ -2671,9 +2666,9 @@ namespace ELMERIA
       if (!Tools.ControlKeyPressed()) return;
       if (e.KeyCode != Keys.F) return;
 
-      SoltiLib.SoltiMessageForm mySonnette = new SoltiLib.SoltiMessageForm();
-      mySonnette.SetColors(this.BackColor, buttonFermer.BackColor);
-      m_SearchedString = mySonnette.GetString("Rechercher le texte", m_SearchedString);
+      SoltiLib.SoltiMessageForm Prompt = new SoltiLib.SoltiMessageForm();
+      Prompt.SetColors(this.BackColor, buttonFermer.BackColor);
+      m_SearchedString = Prompt.GetString("Rechercher le texte", m_SearchedString);
       if(Tools.IsValidString(m_SearchedString))
       FindInText(m_SearchedString);
     }

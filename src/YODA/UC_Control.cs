@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using System.Diagnostics;
 using System.IO;
 using SoltiLib;
 using SoltiSQL;
@@ -171,10 +170,10 @@ namespace YODA
             m_Loading = false;
 
         }
-        private int CopyToClip(string str)
+        private int CopyToClip(string Txt)
         {
             Clipboard.Clear();
-            Clipboard.SetText(str);
+            Clipboard.SetText(Txt);
             return 0;
         }
 
@@ -184,7 +183,6 @@ namespace YODA
             {
                 if (!strURL.Contains("http"))
                     strURL = "http://" + strURL;
-                Process process = new Process();
                 try
                 { SoltiProcess.Start(strURL); }
                 catch { Solti.Local.MsgBox("Impossible de lancer", "Cannot start ", strURL); }
@@ -243,10 +241,10 @@ namespace YODA
         /// </summary>
         private string GetLabel(int Col, string DefValue)
         {
-            string str;
-            str = CConfig.m_Session.GetValue("SOCIETES", "COLONNE" + Col.ToString());
-            if (!Tools.IsValidString(str)) str = DefValue;
-            return str;
+            string Caption;
+            Caption = CConfig.m_Session.GetValue("SOCIETES", "COLONNE" + Col.ToString());
+            if (!Tools.IsValidString(Caption)) Caption = DefValue;
+            return Caption;
         }
 
         /// <summary>
@@ -366,7 +364,7 @@ namespace YODA
         /// <summary>
         /// Colors the headcount combo from the "PRODUIT" color column.
         /// </summary>
-        void ComboActivityColor()
+        void ComboEffectifColor()
         {
             CColorColumn Filter = new CColorColumn("PRODUIT", 0);
             Filter.loadColor();
@@ -416,7 +414,7 @@ namespace YODA
             ReplaceLabels();
             ComboStatusColor();
             ComboCaColor();
-            ComboActivityColor();
+            ComboEffectifColor();
 
             m_Loading = false;
         }
@@ -521,8 +519,7 @@ namespace YODA
             if (m_Loading) return;
             if (CConfig.Customized == CConfig.Custom.MOIS)   // for first customer, check if SetDate Annif is needed
             {
-                int DateFlag = CWorkFlow.ActionFromManualStatusChange(comboBoxStatus.Text);
-                if( DateFlag == 1)
+                if (CWorkFlow.ActionFromManualStatusChange(comboBoxStatus.Text) == 1)
                 {
                     // An ID of 0 means the record has not been saved yet, so there is nothing to
                     // update.
@@ -532,8 +529,7 @@ namespace YODA
                         MessageBox.Show("Merci d'enregistrer la fiche avant de changer son status");
                         return;
                     }
-                    int ret = SetAnniversaryDate(Id);
-                    if(ret != 0) MessageBox.Show("Impossible de changer la date d'anniversaire");
+                    if (SetAnniversaryDate(Id) != 0) MessageBox.Show("Impossible de changer la date d'anniversaire");
 
                 }
             }
@@ -542,7 +538,7 @@ namespace YODA
             RememberChange();
             ComboStatusColor();
             ComboCaColor();
-            ComboActivityColor();
+            ComboEffectifColor();
         }
 
         private void textBoxEffectif_TextChanged(object sender, EventArgs e)
@@ -618,8 +614,7 @@ namespace YODA
             // Special treatment: if Control pressed, reset Path to ""
             if ((ModifierKeys & Keys.Control) == Keys.Control)
             {
-                bool ret = SoltiLib.Tools.MyQuestion(this, "Voulez-vous supprimer ce chemin ?\r\nLe dossier ne sera pas détruit.");
-                if (ret)
+                if (SoltiLib.Tools.MyQuestion(this, "Voulez-vous supprimer ce chemin ?\r\nLe dossier ne sera pas détruit."))
                 {
                     Path = "";
                     textBoxDocuments.Text = "";
@@ -630,11 +625,9 @@ namespace YODA
             {
                 if (Path.Length == 0)
                 {
-                    bool ret = SoltiLib.Tools.MyQuestion(this, "Voulez-vous choisir ou créer le répertoire des documents ? ");
-                    if (!ret)
+                    if (!SoltiLib.Tools.MyQuestion(this, "Voulez-vous choisir ou créer le répertoire des documents ? "))
                     {
-                        ret = SoltiLib.Tools.MyQuestion(this, "Voulez-vous saisir le chemin directement en texte ? ");
-                        if (!ret) return;
+                        if (!SoltiLib.Tools.MyQuestion(this, "Voulez-vous saisir le chemin directement en texte ? ")) return;
                         // Lets the user type the path by hand instead of browsing.
                         textBoxDocuments.Enabled = true;
                         textBoxDocuments.ReadOnly = false;
@@ -650,8 +643,7 @@ namespace YODA
                 }
                 if (!Directory.Exists(Path))
                 {
-                    bool ret = SoltiLib.Tools.MyQuestion(this, "Le répertoire " + Path + " n'existe pas, voulez-vous le créer ?");
-                    if (!ret) return;
+                    if (!SoltiLib.Tools.MyQuestion(this, "Le répertoire " + Path + " n'existe pas, voulez-vous le créer ?")) return;
                     Directory.CreateDirectory(Path);
                     m_Modif++;
                 }
