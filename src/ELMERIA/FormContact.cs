@@ -923,7 +923,7 @@ namespace ELMERIA
       SoltiLib.Persistant.Set(Path, XmlString);
 
       m_GP.Open();
-      List<CContact> Contacts = m_GP.GetAllContactID(m_Company.id);
+      List<CContact> Contacts = m_GP.GetAllContacts(m_Company.id);
       m_GP.Close();
 
       string XmlStringC = "";
@@ -953,8 +953,8 @@ namespace ELMERIA
       {
         string Xml = SoltiLib.Persistant.GetAll(FileName);
         CContact Contact = new CContact();
-        // DeSerialiaze returns a new instance, which replaces the empty one created just above.
-        Contact = Contact.DeSerialiaze(Xml);
+        // Deserialize returns a new instance, which replaces the empty one created just above.
+        Contact = Contact.Deserialize(Xml);
 
         Contact.id_societe = m_Company.id;
         // The next id is computed client side as max + 1 for each file. This is read before the

@@ -1419,7 +1419,7 @@ namespace ELMERIA
             ofd.ShowDialog();
             string xml = Persistant.GetAll(ofd.FileName);
             CCompany importcompany = new CCompany();
-            importcompany = (CCompany)importcompany.DeSerialiaze(xml);
+            importcompany = importcompany.Deserialize(xml);
             try
             {
                 m_GP.Open(null);

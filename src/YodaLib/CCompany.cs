@@ -46,7 +46,7 @@ namespace ELMERIA
         }
 
         /// <summary>A new company read from the XML that Serialize wrote.</summary>
-        public CCompany DeSerialiaze(string xml)
+        public CCompany Deserialize(string xml)
         {
             return (CCompany)new XmlSerializer(typeof(CCompany)).Deserialize(new StringReader(xml));
         }

@@ -38,7 +38,7 @@ namespace ELMERIA
         }
 
         /// <summary>A new contact read from the XML that Serialize wrote.</summary>
-        public CContact DeSerialiaze(string xml)
+        public CContact Deserialize(string xml)
         {
             return (CContact)new XmlSerializer(typeof(CContact)).Deserialize(new StringReader(xml));
         }

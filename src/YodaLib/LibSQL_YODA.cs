@@ -274,7 +274,7 @@ namespace YodaLib
         }
 
         /// <summary>All contacts of a company (an empty list when none or on error).</summary>
-        public List<CContact> GetAllContactID(int idSociete)
+        public List<CContact> GetAllContacts(int idSociete)
         {
             return ReadContacts("id_societe = ?", idSociete) ?? new List<CContact>();
         }
