@@ -32,7 +32,7 @@ namespace YODA
         /// Next-meeting date as last loaded or pushed to a calendar. SaveNextDate compares against
         /// it so the same date is not sent twice.
         /// </summary>
-        public DateTime m_dateTimePicker2_InitialValue = new DateTime();
+        public DateTime m_NextDateInitialValue = new DateTime();
         private MyDelegate m_UpdateCustom = null;
         public void SetCallBack(MyDelegate Proc)
         {
@@ -289,10 +289,10 @@ namespace YODA
         public void SaveNextDate()
         {
             if ((CConfig.Agenda & 1) == 0) return;
-            if (dateTimePickerNext.Value == m_dateTimePicker2_InitialValue) return;
+            if (dateTimePickerNext.Value == m_NextDateInitialValue) return;
             // The stored value is updated before sending, so a failed Outlook call is not retried
             // on the next save.
-            m_dateTimePicker2_InitialValue = dateTimePickerNext.Value;
+            m_NextDateInitialValue = dateTimePickerNext.Value;
 
             if ((CConfig.Agenda & 4) != 0)
             {
@@ -401,13 +401,13 @@ namespace YODA
                 dateTimePickerLast.Value = Company.dernierRV;
                 dateTimePickerNext.Value = Company.prochainRV;
                 dateTimePickerTime.Value = Company.prochainRV;
-                m_dateTimePicker2_InitialValue = Company.prochainRV;
+                m_NextDateInitialValue = Company.prochainRV;
             }
             catch
             {
                 dateTimePickerLast.Value = DateTime.Now;
                 dateTimePickerNext.Value = DateTime.Now;
-                m_dateTimePicker2_InitialValue = DateTime.Now;
+                m_NextDateInitialValue = DateTime.Now;
                 MessageBox.Show("Dates incorrectes");
             }
 
