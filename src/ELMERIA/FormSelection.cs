@@ -147,7 +147,7 @@ namespace ELMERIA
                 FillMyList(listBoxStatut, "select distinct status from t_societes");
         }
 
-        private void checkBoxPoste_CheckedChanged(object sender, EventArgs e) {
+        private void checkBoxProduit_CheckedChanged(object sender, EventArgs e) {
             listBoxProduit.Visible = checkBoxProduit.Checked;
             if (checkBoxProduit.Checked)
                 FillMyList(listBoxProduit, "select distinct produit from t_produits");
@@ -172,7 +172,7 @@ namespace ELMERIA
                 FillMyList(listBoxAchats, "select distinct achat from t_achats");
         }
 
-        private void checkBoxOrigin_CheckedChanged(object sender, EventArgs e) {
+        private void checkBoxCustom1_CheckedChanged(object sender, EventArgs e) {
             listBoxCustom1.Visible = checkBoxCustom1.Checked;
             if (checkBoxCustom1.Checked)
                 FillMyList(listBoxCustom1, "select distinct effectif from t_societes");
@@ -387,11 +387,11 @@ namespace ELMERIA
             BuildRequest();
         }
 
-        private void listBoxAchetes_SelectedIndexChanged(object sender, EventArgs e) {
+        private void listBoxAchats_SelectedIndexChanged(object sender, EventArgs e) {
             BuildRequest();
         }
 
-        private void listBoxOrigin_SelectedIndexChanged(object sender, EventArgs e) {
+        private void listBoxCustom1_SelectedIndexChanged(object sender, EventArgs e) {
             BuildRequest();
         }
 
@@ -475,7 +475,7 @@ namespace ELMERIA
             EditCompany();
         }
 
-        private void checkBoxUserText_CheckedChanged(object sender, EventArgs e) {
+        private void checkBoxRequeteAuto_CheckedChanged(object sender, EventArgs e) {
             // Unchecking Auto switches to free editing, and checking it switches back to the
             // filters.
             ConfigRequestBox(!checkBoxRequeteAuto.Checked);

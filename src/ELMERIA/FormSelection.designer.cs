@@ -116,7 +116,7 @@ namespace ELMERIA
 			this.checkBoxProduit.TabIndex = 32;
 			this.checkBoxProduit.Text = "Produit";
 			this.checkBoxProduit.UseVisualStyleBackColor = true;
-			this.checkBoxProduit.CheckedChanged += new System.EventHandler(this.checkBoxPoste_CheckedChanged);
+			this.checkBoxProduit.CheckedChanged += new System.EventHandler(this.checkBoxProduit_CheckedChanged);
 			// 
 			// listBoxStatut
 			// 
@@ -192,7 +192,7 @@ namespace ELMERIA
 			this.checkBoxCustom1.TabIndex = 58;
 			this.checkBoxCustom1.Text = "Origine";
 			this.checkBoxCustom1.UseVisualStyleBackColor = true;
-			this.checkBoxCustom1.CheckedChanged += new System.EventHandler(this.checkBoxOrigin_CheckedChanged);
+			this.checkBoxCustom1.CheckedChanged += new System.EventHandler(this.checkBoxCustom1_CheckedChanged);
 			// 
 			// listBoxCustom1
 			// 
@@ -203,7 +203,7 @@ namespace ELMERIA
 			this.listBoxCustom1.Size = new System.Drawing.Size(114, 186);
 			this.listBoxCustom1.TabIndex = 57;
 			this.listBoxCustom1.Visible = false;
-			this.listBoxCustom1.SelectedIndexChanged += new System.EventHandler(this.listBoxOrigin_SelectedIndexChanged);
+			this.listBoxCustom1.SelectedIndexChanged += new System.EventHandler(this.listBoxCustom1_SelectedIndexChanged);
 			// 
 			// listBoxAchats
 			// 
@@ -214,7 +214,7 @@ namespace ELMERIA
 			this.listBoxAchats.Size = new System.Drawing.Size(114, 186);
 			this.listBoxAchats.TabIndex = 56;
 			this.listBoxAchats.Visible = false;
-			this.listBoxAchats.SelectedIndexChanged += new System.EventHandler(this.listBoxAchetes_SelectedIndexChanged);
+			this.listBoxAchats.SelectedIndexChanged += new System.EventHandler(this.listBoxAchats_SelectedIndexChanged);
 			// 
 			// checkBoxAchats
 			// 
@@ -505,7 +505,7 @@ namespace ELMERIA
 			this.checkBoxRequeteAuto.TabIndex = 56;
 			this.checkBoxRequeteAuto.Text = "Auto";
 			this.checkBoxRequeteAuto.UseVisualStyleBackColor = true;
-			this.checkBoxRequeteAuto.CheckedChanged += new System.EventHandler(this.checkBoxUserText_CheckedChanged);
+			this.checkBoxRequeteAuto.CheckedChanged += new System.EventHandler(this.checkBoxRequeteAuto_CheckedChanged);
 			// 
 			// rButtonCustom
 			// 
