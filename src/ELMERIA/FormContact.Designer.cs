@@ -352,7 +352,7 @@ namespace ELMERIA
       this.tabControlFooter.ShowToolTips = true;
       this.tabControlFooter.Size = new System.Drawing.Size(833, 285);
       this.tabControlFooter.TabIndex = 75;
-      this.tabControlFooter.SelectedIndexChanged += new System.EventHandler(this.tabControl1_SelectedIndexChanged);
+      this.tabControlFooter.SelectedIndexChanged += new System.EventHandler(this.tabControlFooter_SelectedIndexChanged);
       // 
       // tabPageActions
       // 
@@ -686,12 +686,12 @@ namespace ELMERIA
       // 
       // timerFillData
       // 
-      this.timerFillData.Tick += new System.EventHandler(this.timer1_Tick);
+      this.timerFillData.Tick += new System.EventHandler(this.timerFillData_Tick);
       // 
       // timerOpen
       // 
       this.timerOpen.Interval = 10000;
-      this.timerOpen.Tick += new System.EventHandler(this.timerNew_Tick);
+      this.timerOpen.Tick += new System.EventHandler(this.timerOpen_Tick);
       // 
       // FormContact
       // 

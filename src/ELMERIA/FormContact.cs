@@ -293,7 +293,7 @@ namespace ELMERIA
     }
 
     // --------------
-    private void timer1_Tick(object sender, EventArgs e)
+    private void timerFillData_Tick(object sender, EventArgs e)
 		{
       timerFillData.Stop();
       InitForm();
@@ -653,7 +653,7 @@ namespace ELMERIA
     }
 
     // -----------------
-    void tabControl1_SelectedIndexChanged(object sender, System.EventArgs e)
+    void tabControlFooter_SelectedIndexChanged(object sender, System.EventArgs e)
     {
       UpdateTab();
     }
@@ -2621,7 +2621,7 @@ namespace ELMERIA
     }
 
     // --------------------
-    private void timerNew_Tick(object sender, EventArgs e)
+    private void timerOpen_Tick(object sender, EventArgs e)
     {
 
       timerOpen.Stop();

@@ -312,7 +312,7 @@ namespace YODA
             this.dateTimePickerNext.Name = "dateTimePickerNext";
             this.dateTimePickerNext.Size = new System.Drawing.Size(103, 22);
             this.dateTimePickerNext.TabIndex = 14;
-            this.dateTimePickerNext.ValueChanged += new System.EventHandler(this.dateTimePicker2_ValueChanged);
+            this.dateTimePickerNext.ValueChanged += new System.EventHandler(this.dateTimePickerNext_ValueChanged);
             // 
             // dateTimePickerLast
             // 
@@ -322,7 +322,7 @@ namespace YODA
             this.dateTimePickerLast.Name = "dateTimePickerLast";
             this.dateTimePickerLast.Size = new System.Drawing.Size(114, 22);
             this.dateTimePickerLast.TabIndex = 13;
-            this.dateTimePickerLast.ValueChanged += new System.EventHandler(this.dateTimePicker1_ValueChanged);
+            this.dateTimePickerLast.ValueChanged += new System.EventHandler(this.dateTimePickerLast_ValueChanged);
             // 
             // labelNext
             // 

@@ -589,12 +589,12 @@ namespace YODA
             RememberChange();
         }
 
-        private void dateTimePicker1_ValueChanged(object sender, EventArgs e)
+        private void dateTimePickerLast_ValueChanged(object sender, EventArgs e)
         {
             RememberChange();
         }
 
-        private void dateTimePicker2_ValueChanged(object sender, EventArgs e)
+        private void dateTimePickerNext_ValueChanged(object sender, EventArgs e)
         {
             RememberChange();
         }
