@@ -377,7 +377,7 @@ namespace ELMERIA
             this.rButtonTotal2.TabIndex = 116;
             this.rButtonTotal2.Text = "Total";
             this.rButtonTotal2.UseVisualStyleBackColor = true;
-            this.rButtonTotal2.Click += new System.EventHandler(this.rButtonTotalExpanses_Click);
+            this.rButtonTotal2.Click += new System.EventHandler(this.rButtonTotalBank_Click);
             // 
             // rButtonExport
             // 
@@ -1538,7 +1538,7 @@ namespace ELMERIA
 
             MessageBox.Show(message);
         }
-        private void rButtonTotalExpanses_Click(object sender, EventArgs e)
+        private void rButtonTotalBank_Click(object sender, EventArgs e)
         {
             DisplayTotal(dataGridViewBank);
         }

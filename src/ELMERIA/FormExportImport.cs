@@ -212,14 +212,14 @@ namespace ELMERIA
 			textBox1.Text += "Adresse; Code postal; Ville; Pays; Document, Action";
 		}
 
-		private void checkBoxCSV1_CheckedChanged(object sender, System.EventArgs e)
+		private void radioButtonCSV1_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if( !m_Import ) return;
 			textBox1.Text = "Format du fichier CSV contacts:\r\n";
 			textBox1.Text += "ID(nombre); Nom; Prénom; Poste; Mail; Tel1; Tel2; Listes; ID_societe (nombre);";
 		}
 
-		private void checkBoxCSV2_CheckedChanged(object sender, System.EventArgs e)
+		private void radioButtonCSV2_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if( !m_Import ) return;
 			textBox1.Text = "Format du fichier CSV complet:\r\n";
@@ -312,7 +312,7 @@ namespace ELMERIA
 			this.radioButtonCSV1.TabIndex = 3;
 			this.radioButtonCSV1.Text = "Fichier CSV: Mail;Nom;Prénom";
 			this.radioButtonCSV1.UseVisualStyleBackColor = true;
-			this.radioButtonCSV1.CheckedChanged += new System.EventHandler(this.checkBoxCSV1_CheckedChanged);
+			this.radioButtonCSV1.CheckedChanged += new System.EventHandler(this.radioButtonCSV1_CheckedChanged);
 			// 
 			// radioButtonCSV2
 			// 
@@ -323,7 +323,7 @@ namespace ELMERIA
 			this.radioButtonCSV2.TabIndex = 4;
 			this.radioButtonCSV2.Text = "Fichier CSV: Mail";
 			this.radioButtonCSV2.UseVisualStyleBackColor = true;
-			this.radioButtonCSV2.CheckedChanged += new System.EventHandler(this.checkBoxCSV2_CheckedChanged);
+			this.radioButtonCSV2.CheckedChanged += new System.EventHandler(this.radioButtonCSV2_CheckedChanged);
 			// 
 			// groupBox1
 			// 
