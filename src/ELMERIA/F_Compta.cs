@@ -1576,7 +1576,7 @@ namespace ELMERIA
             DisplayTotal(dataGridViewBank, true);
         }
 
-        public CDocParams CreateMaiRelance(CCompany Comp, string mail)
+        public CDocParams CreateMailRelance(CCompany Comp, string mail)
         {
             string Model = "Mail_Relance-Comptable";
             int ret = 1;
@@ -1647,7 +1647,7 @@ namespace ELMERIA
             // The reminder goes to the first contact mail found for the company.
             string sMail = mails[0];
 
-            CreateMaiRelance(Comp, sMail);
+            CreateMailRelance(Comp, sMail);
 
             CLog.MyLog("\r\n-----------------" + Environment.MachineName + "\r\nRELANCE: " + Comp.Nom, "Relances.txt");
 
