@@ -81,7 +81,7 @@ namespace Yoda.Tests
             return grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => Convert.ToString(r.Cells[col].Value)).ToList();
         }
 
-        // ---------------------------------------------------------------- sales, debts, reminders, Payzen, bank, matching
+        // ---------------------------------------------------------------- sales, debts, reminders, Payzen, bank, matching, web sites
 
         [Fact]
         public void Sales_FromMainWindow_OpenClosedFiltersTotalExport()
