@@ -1239,8 +1239,8 @@ namespace ELMERIA
         }
 
         /// <summary>
-        /// The grid's double-click is the only grid click event wired here, and it goes to
-        /// dataGridView1_CellClick.
+        /// The grid's double-click goes to dataGridView1_CellClick, and its mouse click to
+        /// dataGridView1_CellMouseClick, which acts on the right button only.
         /// </summary>
         private void InitializeComponent()
         {
