@@ -156,9 +156,9 @@ namespace YODA
                 Contact.poste = SoltiLib.Tools.CutString(Contact.poste, 48);
                 Contact.mail    =  GetNext(n++);
                 Contact.tel1    =  GetNext(n++);
-                Contact.tel1 = SoltiLib.Tools.CutString(Contact.tel1, 24);
+                Contact.tel1 = SoltiLib.Tools.CutString(Contact.tel1, SoltiTel.MAX_LENGTH);
                 Contact.tel2    =  GetNext(n++);
-                Contact.tel2 = SoltiLib.Tools.CutString(Contact.tel2, 24);
+                Contact.tel2 = SoltiLib.Tools.CutString(Contact.tel2, SoltiTel.MAX_LENGTH);
                 Contact.listes  =  GetNext(n++);
                 Contact.listes = SoltiLib.Tools.CutString(Contact.listes, 24);
             }
